@@ -1,0 +1,18 @@
+using Devart.Shell;
+using SqlServerProduct;
+
+namespace Devart.SytaTor.Studio
+{
+	/// <summary>
+	/// Marked for discovery so the container builder gets this module's registrations.
+	/// </summary>
+	[IocRegistration]
+	public class IocModuleRegistration : IIocModuleRegistration
+	{
+		public void Register(IIocContainerBuilder builder)
+		{
+			// Registers the SQL Server product info as the single shared IProductInfo instance.
+			builder.RegisterSingletone<SqlServerProductInfo, IProductInfo>();
+		}
+	}
+}

@@ -1,0 +1,13 @@
+using Devart.Shell;
+using SourceControlSettings;
+
+namespace Devart.SytaTor.SourceControl {
+  /// <summary>
+  /// Registers the source control options singleton under the service interface.
+  /// </summary>
+  public class IocModuleRegistration : IIocModuleRegistration {
+    public void Register(IIocContainerBuilder builder) {
+      ((IIocContainerBuilder)ServiceManager.Container).RegisterSingletone<SourceControlOptions, ISourceControlService>();
+    }
+  }
+}

@@ -1,0 +1,17 @@
+using System.Collections.Generic;
+using NDVQOVaRLfXpq7n78n;
+using ObjectBatches;
+
+namespace ObjectBatchJobs
+{
+    /// <summary>
+    /// Object batch with no data beyond its items.
+    /// </summary>
+    class ObjectBatchJob : ObjectBatch
+    {
+        public ObjectBatchJob(IEnumerable<ComparisonItem> objects)
+        {
+            SetObjects(objects);
+        }
+    }
+}

@@ -1,0 +1,19 @@
+namespace Devart.SytaTor.SourceControl.SqlServer
+{
+	#region Namespaces
+
+	using System;
+	using System.Runtime.InteropServices;
+
+	#endregion
+
+
+	/// <summary>
+	/// This fixed GUID identifies the module type and must stay stable.
+	/// </summary>
+	[Guid("F1EB0620-AAA4-4DFB-901F-91D372AC4F4A")]
+	public class SqlSourceControlModule : SourceControlModule
+	{
+
+	}
+}
