@@ -1,5 +1,5 @@
 using Devart.Shell;
-using SqlServerProduct;
+using Branding;
 
 namespace Devart.SytaTor.Studio
 {
@@ -12,7 +12,7 @@ namespace Devart.SytaTor.Studio
 		public void Register(IIocContainerBuilder builder)
 		{
 			// Registers the SQL Server product info as the single shared IProductInfo instance.
-			builder.RegisterSingletone<SqlServerProductInfo, IProductInfo>();
+			builder.RegisterSingletone<ProductInfoBranding, IProductInfo>();
 		}
 	}
 }

@@ -1,0 +1,14 @@
+using System.Resources;
+
+namespace Devart.SytaTor.SqlServer
+{
+	/// <summary>
+	/// Texts of the event profiler, read from the SqlTraceSR resources.
+	/// </summary>
+	internal static class SqlTraceSR
+	{
+		private static readonly ResourceManager ResourceManager = new ResourceManager("Devart.SytaTor.SqlServer.SqlTraceSR", typeof(SqlTraceSR).Assembly);
+
+		internal static string ToolbarProfiler { get { return ResourceManager.GetString("ToolbarProfiler"); } }
+	}
+}

@@ -1,0 +1,229 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell): commands, their groups, the
+// handlers that modules register, and the routing that decides a command's state and runs it.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Devart.Shell.Core.Interfaces.Services.Command;
+
+namespace Devart.Shell.Core.Interfaces.Services.Command
+{
+	/// <summary>Takes the handlers of commands.</summary>
+	public interface ICommandHandlerRegistrator
+	{
+		void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update);
+	}
+}
+
+namespace Devart.Shell
+{
+	/// <summary>The outcome of invoking or updating a command in a target.</summary>
+	public enum CommandStatus
+	{
+		Unsupported,
+		Supported,
+		OK,
+		Handled,
+		ShowPassive
+	}
+
+	[Flags]
+	public enum CommandBehaviour
+	{
+		None = 0,
+		CheckStatus = 1,
+		DrawButtonWithText = 2,
+		Dynamic = 4
+	}
+
+	/// <summary>Runs or updates a command; status tells the shell what the handler did.</summary>
+	public delegate void CommandHandler(ICommand command, ref CommandStatus status, object instance);
+
+	public interface ICommand
+	{
+		string Name { get; }
+		string Group { get; }
+		string Text { get; set; }
+		string ToolTip { get; }
+		int ImageIndex { get; }
+		bool Enabled { get; set; }
+		bool Visible { get; set; }
+		bool Checked { get; set; }
+	}
+
+	/// <summary>An object that handles commands: modules, documents, tool windows and the shell.</summary>
+	public interface ICommandTarget : ICommandHandlerRegistrator
+	{
+		CommandStatus InvokeCommand(ICommand command, object instance);
+		CommandStatus UpdateCommand(ICommand command, object instance);
+		string ShortcutContext { get; }
+	}
+
+	public interface ICommandService
+	{
+		void RegisterCommandGroup(string group, Guid targetId);
+		ICommand AddCommand(string name, string group, string category, string text, string toolTip, int imageIndex, CommandBehaviour behaviour = CommandBehaviour.None);
+		ICommand FindCommand(string group, string name);
+		CommandStatus InvokeCommand(ICommand command, object instance);
+		CommandStatus UpdateCommand(ICommand command, object instance);
+	}
+
+	internal sealed class Command : ICommand
+	{
+		public Command(string name, string group)
+		{
+			Name = name;
+			Group = group;
+			Text = name;
+			ImageIndex = -1;
+			Visible = true;
+		}
+
+		public string Name { get; private set; }
+		public string Group { get; private set; }
+		public string Category { get; set; }
+		public string Text { get; set; }
+		public string ToolTip { get; set; }
+		public int ImageIndex { get; set; }
+		public CommandBehaviour Behaviour { get; set; }
+		public bool Enabled { get; set; }
+		public bool Visible { get; set; }
+		public bool Checked { get; set; }
+		/// <summary>False while the command is only named by a bar and no one has added it.</summary>
+		public bool Defined { get; set; }
+	}
+
+	/// <summary>
+	/// Keeps the handlers registered by name and group and runs them for the commands that reach
+	/// this target.
+	/// </summary>
+	public class CommandTargetHelper : ICommandTarget
+	{
+		private readonly Dictionary<string, CommandHandler[]> handlers = new Dictionary<string, CommandHandler[]>();
+
+		private static string Key(string name, string group)
+		{
+			return group + "\n" + name;
+		}
+
+		public virtual string ShortcutContext
+		{
+			get { return string.Empty; }
+		}
+
+		public virtual void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			handlers[Key(commandName, commandGroup)] = new[] { invoke, update };
+		}
+
+		internal bool Handles(ICommand command)
+		{
+			return handlers.ContainsKey(Key(command.Name, command.Group));
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance)
+		{
+			CommandHandler[] pair;
+			if (!handlers.TryGetValue(Key(command.Name, command.Group), out pair) || pair[0] == null)
+				return CommandStatus.Unsupported;
+			CommandStatus status = CommandStatus.Handled;
+			pair[0](command, ref status, instance);
+			return CommandStatus.Handled;
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance)
+		{
+			CommandHandler[] pair;
+			if (!handlers.TryGetValue(Key(command.Name, command.Group), out pair))
+				return CommandStatus.Unsupported;
+			// A registered command is enabled unless its update handler says otherwise; a command
+			// registered without an invoke handler (a submenu) is shown but does nothing.
+			command.Enabled = command.Visible = true;
+			CommandStatus status = CommandStatus.Handled;
+			if (pair[1] != null)
+				pair[1](command, ref status, instance);
+			return CommandStatus.Handled;
+		}
+	}
+
+	/// <summary>
+	/// The command registry. A command is routed to the active document or tool window first, then
+	/// to the module that owns its group, then to every other module and the shell's own target.
+	/// </summary>
+	internal sealed class CommandService : ICommandService, Integration.Interfaces.ICommandsIntegration
+	{
+		private readonly Dictionary<string, Command> commands = new Dictionary<string, Command>();
+		private readonly Dictionary<string, Guid> groups = new Dictionary<string, Guid>();
+		private readonly Func<IEnumerable<ICommandTarget>> targets;
+		private readonly Func<Guid, ICommandTarget> groupOwner;
+
+		public CommandService(Func<IEnumerable<ICommandTarget>> targets, Func<Guid, ICommandTarget> groupOwner)
+		{
+			this.targets = targets;
+			this.groupOwner = groupOwner;
+		}
+
+		public void RegisterCommandGroup(string group, Guid targetId)
+		{
+			groups[group] = targetId;
+		}
+
+		public ICommand AddCommand(string name, string group, string category, string text, string toolTip, int imageIndex, CommandBehaviour behaviour = CommandBehaviour.None)
+		{
+			Command command = GetOrAdd(name, group);
+			command.Category = category;
+			command.Text = text ?? name;
+			command.ToolTip = toolTip;
+			command.ImageIndex = imageIndex;
+			command.Behaviour = behaviour;
+			command.Defined = true;
+			return command;
+		}
+
+		internal Command GetOrAdd(string name, string group)
+		{
+			Command command;
+			if (!commands.TryGetValue(group + "\n" + name, out command))
+				commands.Add(group + "\n" + name, command = new Command(name, group));
+			return command;
+		}
+
+		public ICommand FindCommand(string group, string name)
+		{
+			Command command;
+			return commands.TryGetValue(group + "\n" + name, out command) && command.Defined ? command : null;
+		}
+
+		private IEnumerable<ICommandTarget> Route(ICommand command)
+		{
+			Guid owner;
+			ICommandTarget first = groups.TryGetValue(command.Group ?? string.Empty, out owner) ? groupOwner(owner) : null;
+			return (first == null ? targets() : targets().Where(t => t != first).Prepend(first));
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance)
+		{
+			if (command == null)
+				throw new ArgumentNullException("command");
+			foreach (ICommandTarget target in Route(command))
+			{
+				CommandStatus status = target.InvokeCommand(command, instance);
+				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
+					return status;
+			}
+			return CommandStatus.Unsupported;
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance)
+		{
+			foreach (ICommandTarget target in Route(command))
+			{
+				CommandStatus status = target.UpdateCommand(command, instance);
+				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
+					return status;
+			}
+			// No target knows the command: it is shown but can't be run.
+			command.Enabled = false;
+			return CommandStatus.Unsupported;
+		}
+	}
+}

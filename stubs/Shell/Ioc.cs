@@ -1,0 +1,97 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell): the IoC container that the modules
+// fill through their IIocModuleRegistration classes and read through ServiceManager.Container.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace Devart.Shell
+{
+	/// <summary>Marks a class whose registrations the container builder collects.</summary>
+	[AttributeUsage(AttributeTargets.Class)]
+	public sealed class IocRegistrationAttribute : Attribute
+	{
+	}
+
+	/// <summary>A module's registrations.</summary>
+	public interface IIocModuleRegistration
+	{
+		void Register(IIocContainerBuilder builder);
+	}
+
+	public interface IIocContainerBuilder
+	{
+		void Register<TImplementation, TService>() where TImplementation : TService;
+		void RegisterSingletone<TImplementation, TService>() where TImplementation : TService;
+	}
+
+	public interface IIocContainer
+	{
+		T Resolve<T>();
+		bool IsRegistered<T>();
+	}
+
+	/// <summary>
+	/// A plain container: a service type maps to an implementation type, created through its
+	/// public constructor (parameters resolved from the container), once for singletons.
+	/// </summary>
+	public sealed class IocContainer : IIocContainer, IIocContainerBuilder
+	{
+		private sealed class Entry
+		{
+			public Type Implementation;
+			public bool Singleton;
+			public object Instance;
+		}
+
+		private readonly Dictionary<Type, Entry> entries = new Dictionary<Type, Entry>();
+
+		public void Register<TImplementation, TService>() where TImplementation : TService
+		{
+			entries[typeof(TService)] = new Entry { Implementation = typeof(TImplementation) };
+		}
+
+		public void RegisterSingletone<TImplementation, TService>() where TImplementation : TService
+		{
+			entries[typeof(TService)] = new Entry { Implementation = typeof(TImplementation), Singleton = true };
+		}
+
+		public void RegisterInstance(Type service, object instance)
+		{
+			entries[service] = new Entry { Implementation = instance.GetType(), Singleton = true, Instance = instance };
+		}
+
+		public bool IsRegistered<T>()
+		{
+			return entries.ContainsKey(typeof(T));
+		}
+
+		public T Resolve<T>()
+		{
+			return (T)Resolve(typeof(T));
+		}
+
+		public object Resolve(Type service)
+		{
+			Entry entry;
+			if (!entries.TryGetValue(service, out entry))
+				throw new InvalidOperationException(string.Format("The service '{0}' is not registered.", service.FullName));
+			if (entry.Instance != null)
+				return entry.Instance;
+			ConstructorInfo ctor = entry.Implementation
+				.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance)
+				.OrderBy(c => c.GetParameters().Length).First();
+			object instance = ctor.Invoke(ctor.GetParameters().Select(p => Resolve(p.ParameterType)).ToArray());
+			if (entry.Singleton)
+				entry.Instance = instance;
+			return instance;
+		}
+
+		/// <summary>Runs every IIocModuleRegistration class of the assembly.</summary>
+		internal void RegisterModules(Assembly assembly)
+		{
+			foreach (Type type in assembly.GetTypes().Where(t => !t.IsAbstract && typeof(IIocModuleRegistration).IsAssignableFrom(t)))
+				((IIocModuleRegistration)Activator.CreateInstance(type, true)).Register(this);
+		}
+	}
+}

@@ -1,0 +1,74 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell): the service locator through which
+// every part reaches the running shell. The studio application fills it at start.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace Devart.Shell.Integration.Interfaces
+{
+	/// <summary>What the shell hands to the product while it registers its commands.</summary>
+	public interface ICommandsIntegration
+	{
+	}
+}
+
+namespace Devart.Shell
+{
+	public static class ServiceManager
+	{
+		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
+
+		public static IShell Shell { get; internal set; }
+		public static IFeatureService Features { get; internal set; }
+		public static ICommandService Commands { get; internal set; }
+		public static ICommandBarService CommandBars { get; internal set; }
+		public static IocContainer Container { get; internal set; }
+		public static IModuleService Modules { get; internal set; }
+		public static IWindowService Windows { get; internal set; }
+		public static IMessageService Messages { get; internal set; }
+		public static IOptionService Options { get; internal set; }
+		public static Form MainWindow { get; internal set; }
+		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+
+		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
+		public static IIocContainer GetContainer(Guid providerId)
+		{
+			return Container;
+		}
+
+		public static T GetService<T>() where T : class
+		{
+			return TryGetService<T>();
+		}
+
+		public static T TryGetService<T>() where T : class
+		{
+			object service;
+			if (services.TryGetValue(typeof(T), out service))
+				return (T)service;
+			return Container != null && Container.IsRegistered<T>() ? Container.Resolve<T>() : null;
+		}
+
+		public static void AddService<T>(T service) where T : class
+		{
+			services[typeof(T)] = service;
+		}
+
+		internal static void Reset()
+		{
+			services.Clear();
+			Shell = null;
+			Features = null;
+			Commands = null;
+			CommandBars = null;
+			Container = null;
+			Modules = null;
+			Windows = null;
+			Messages = null;
+			Options = null;
+			MainWindow = null;
+			SyncInvoke = null;
+		}
+	}
+}

@@ -1,0 +1,259 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell.Studio): the studio application. It
+// fills ServiceManager, installs the edition's features, loads the program's modules and IoC
+// registrations, builds the command bars and runs the main form.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using Devart.Shell.Integration.Interfaces;
+
+namespace Devart.Shell.Studio
+{
+	/// <summary>What the studio is started with.</summary>
+	public class StudioInitParameters
+	{
+		public StudioInitParameters(IProductInfo productInfo)
+		{
+			ProductInfo = productInfo;
+		}
+
+		public IProductInfo ProductInfo { get; private set; }
+		public string ApplicationName { get; set; }
+		public string MainFormCaption { get; set; }
+		public Assembly DefaultLayoutResourceAssembly { get; set; }
+		public string DefaultLayoutResourceName { get; set; }
+		/// <summary>The user's settings folder; by default a folder named after the application in the user's application data.</summary>
+		public string ConfigFolder { get; set; }
+	}
+
+	public class StudioApplication : IShell, IModuleService, IDisposable
+	{
+		/// <summary>The shell's start page tool window.</summary>
+		public static readonly Guid StartPageId = new Guid("22FAD0BA-CC6D-49EE-9C0C-0A12BA977E93");
+
+		private readonly StudioInitParameters parameters;
+		private readonly Dictionary<Guid, IModule> modules = new Dictionary<Guid, IModule>();
+		private readonly ShellCommandTarget commandTarget = new ShellCommandTarget();
+		private CommandService commands;
+		private CommandBarService commandBars;
+		private WindowService windows;
+		private MainForm mainForm;
+
+		protected StudioApplication(StudioInitParameters parameters)
+		{
+			this.parameters = parameters;
+		}
+
+		public event EventHandler IdeClosing;
+
+		public IProductInfo ProductInfo
+		{
+			get { return parameters.ProductInfo; }
+		}
+
+		public IdeType IdeType
+		{
+			get { return IdeType.SytaTorStudio; }
+		}
+
+		public string ConfigFolder
+		{
+			get { return parameters.ConfigFolder ?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), parameters.ApplicationName ?? "Studio"); }
+		}
+
+		public CultureInfo LocaleInfo
+		{
+			get { return CultureInfo.CurrentUICulture; }
+		}
+
+		public string GetRegistryRoot()
+		{
+			return @"Software\" + (parameters.ApplicationName ?? "Studio");
+		}
+
+		/// <summary>Where the shell's own handlers are registered.</summary>
+		protected ICommandTarget CommandTarget
+		{
+			get { return commandTarget; }
+		}
+
+		/// <summary>The modules of the program, by id.</summary>
+		protected IEnumerable<IModule> Modules
+		{
+			get { return modules.Values; }
+		}
+
+		public bool IsModuleRegistered(Guid id)
+		{
+			return modules.ContainsKey(id);
+		}
+
+		public IModule LoadModule(Guid id)
+		{
+			IModule module;
+			return modules.TryGetValue(id, out module) ? module : null;
+		}
+
+		/// <summary>Installs the features of the edition.</summary>
+		protected virtual void InitializeFeatures(IFeaturesContainer featuresContainer)
+		{
+		}
+
+		/// <summary>Adds the standard menus, toolbars and the shell's own commands.</summary>
+		public virtual void RegisterCommands(ICommandsIntegration commandsIntegration)
+		{
+			ICommandBarService bars = ServiceManager.CommandBars;
+			bars.AddCommandBar(CommandBarType.Menu, "CRMainMenu", null, null, 0, true, null, null, Guid.Empty);
+			string[,] menus =
+			{
+				{ "CRFileMenu", "&File" }, { "CREditMenu", "&Edit" }, { "CRViewMenu", "&View" }, { "CRDatabaseMenu", "&Database" },
+				{ "CRSqlMenu", "&SQL" }, { "CRToolsMenu", "&Tools" }, { "CRWindowMenu", "&Window" }, { "CRHelpMenu", "&Help" }
+			};
+			for (int i = 0; i < menus.GetLength(0); i++)
+				bars.AddCommandBar(CommandBarType.Menu, menus[i, 0], menus[i, 1], "CRMainMenu", (i + 1) * 100, true, null, null, Guid.Empty);
+			bars.AddCommandBar(CommandBarType.Menu, "CRFileNew", "&New", "CRFileMenu", 10, true, null, null, Guid.Empty);
+			bars.AddCommandBar(CommandBarType.Menu, "TasksMenu", "&Tasks", "CRDatabaseMenu", 1000, true, null, null, Guid.Empty);
+			bars.AddCommandBar(CommandBarType.ToolBar, "ToolbarStandard", "Standard", null, 1, true, null, null, Guid.Empty);
+
+			AddShellCommand("Exit", "E&xit", "CRFileMenu", 9000, (ICommand c, ref CommandStatus s, object i) => mainForm.Close());
+			AddShellCommand("ShowStartPage", "&Start Page", "CRViewMenu", 10, (ICommand c, ref CommandStatus s, object i) => ShowStartPage());
+			AddShellCommand("ResetWindowLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
+		}
+
+		/// <summary>Adds a command of the shell's Standard group to a bar, handled by the shell.</summary>
+		protected void AddShellCommand(string name, string text, string bar, int order, CommandHandler invoke)
+		{
+			commands.AddCommand(name, "Standard", "Shell", text, null, -1);
+			commandTarget.RegisterCommandHandlers(name, "Standard", invoke, null);
+			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Menu, name, "Standard", bar, order);
+		}
+
+		/// <summary>Registers the handlers of the shell's own commands.</summary>
+		protected virtual void RegisterCommandHandlers()
+		{
+		}
+
+		/// <summary>Builds the shell, opens the main window and runs it until it is closed.</summary>
+		public void Start()
+		{
+			ServiceManager.Reset();
+			ServiceManager.Shell = this;
+			ServiceManager.Modules = this;
+			ServiceManager.Messages = new MessageService(parameters.ApplicationName);
+			Assembly assembly = GetType().Assembly;
+
+			var features = new FeaturesContainer();
+			InitializeFeatures(features);
+			ServiceManager.Features = features;
+
+			var container = new IocContainer();
+			ServiceManager.Container = container;
+			container.RegisterModules(assembly);
+
+			foreach (Type type in assembly.GetTypes().Where(t => typeof(IModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null))
+				modules[type.GUID] = (IModule)Activator.CreateInstance(type);
+
+			commands = new CommandService(Targets, id => LoadModule(id) as ICommandTarget);
+			commandBars = new CommandBarService(commands);
+			ServiceManager.Commands = commands;
+			ServiceManager.CommandBars = commandBars;
+			ServiceManager.AddService<IUIContextsService>(commandBars);
+			windows = new WindowService(assembly, () => modules.Values);
+			ServiceManager.Windows = windows;
+			var options = new OptionService(() => modules.Values.OfType<IOptionProvider>());
+			Type shellOptions = assembly.GetTypes().FirstOrDefault(t => typeof(StudioShellOptionGroup).IsAssignableFrom(t) && !t.IsAbstract);
+			options.Add(shellOptions == null ? new StudioShellOptionGroup() : (IOptionGroup)Activator.CreateInstance(shellOptions, true));
+			ServiceManager.Options = options;
+
+			RegisterCommands(commands);
+			foreach (IModule module in modules.Values)
+				module.Attach();
+			RegisterCommandHandlers();
+			foreach (IModule module in modules.Values)
+				module.SetupUI();
+
+			using (mainForm = new MainForm(commandBars, commands, parameters.MainFormCaption ?? parameters.ApplicationName, ProductInfo.Icon))
+			{
+				ServiceManager.MainWindow = mainForm;
+				ServiceManager.SyncInvoke = mainForm;
+				windows.Host = mainForm;
+				mainForm.Shown += (s, e) => OnShown();
+				mainForm.FormClosing += (s, e) => { EventHandler h = IdeClosing; if (h != null) h(this, EventArgs.Empty); };
+				Application.Run(mainForm);
+			}
+			foreach (IModule module in modules.Values)
+				module.Detach();
+		}
+
+		private void OnShown()
+		{
+			ApplyDefaultLayout();
+			if (Equals(ServiceManager.Options.GetValue("Shell", "StartupAction"), StartupAction.ShowStartPage))
+				ShowStartPage();
+		}
+
+		private void ShowStartPage()
+		{
+			IToolWindow startPage = windows.FindToolWindow(StartPageId);
+			if (startPage != null)
+				startPage.Activate();
+		}
+
+		/// <summary>Shows the tool windows that the default layout lists.</summary>
+		private void ApplyDefaultLayout()
+		{
+			Assembly assembly = parameters.DefaultLayoutResourceAssembly;
+			Stream stream = assembly == null ? null : assembly.GetManifestResourceStream(parameters.DefaultLayoutResourceName ?? string.Empty);
+			if (stream == null)
+				return;
+			using (stream)
+				foreach (XElement element in XDocument.Load(stream).Descendants("ToolWindow"))
+				{
+					IToolWindow window = windows.FindToolWindow(new Guid((string)element.Attribute("Id")));
+					if (window != null)
+						window.Show();
+				}
+		}
+
+		/// <summary>Resets the window layout through the user settings that the program exports.</summary>
+		private void ResetWindowLayout()
+		{
+			foreach (IUserSettings settings in UserSettings.Load(GetType().Assembly))
+				settings.Reset();
+		}
+
+		/// <summary>The command targets in routing order: the active window, the modules, the shell.</summary>
+		private IEnumerable<ICommandTarget> Targets()
+		{
+			if (mainForm != null && mainForm.ActiveTarget != null)
+				yield return mainForm.ActiveTarget;
+			foreach (ICommandTarget target in modules.Values.OfType<ICommandTarget>())
+				yield return target;
+			yield return commandTarget;
+		}
+
+		public void Dispose()
+		{
+			Dispose(true);
+		}
+
+		protected virtual void Dispose(bool disposing)
+		{
+		}
+
+		/// <summary>The shell's target: registering a handler here defines the command.</summary>
+		private sealed class ShellCommandTarget : CommandTargetHelper
+		{
+			public override void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+			{
+				base.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+				if (ServiceManager.Commands.FindCommand(commandGroup, commandName) == null)
+					ServiceManager.Commands.AddCommand(commandName, commandGroup, "Shell", commandName, null, -1);
+			}
+		}
+	}
+}

@@ -1,0 +1,100 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.Shell.Studio;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace SytaTor.Tests
+{
+	/// <summary>
+	/// Starts the program's shell as Program.Run does behind the licence check, on its own UI
+	/// thread, and closes it when disposed.
+	/// </summary>
+	internal sealed class RunningShell : IDisposable
+	{
+		private readonly Thread thread;
+		private Exception failure;
+
+		public RunningShell(IProductInfo product = null)
+		{
+			ConfigFolder = Path.Combine(Path.GetTempPath(), "sytator-tests", Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(ConfigFolder);
+			var started = new ManualResetEventSlim();
+			thread = new Thread(() =>
+			{
+				try
+				{
+					var productInfo = product ?? new Branding.ProductInfoBranding();
+					var parameters = new StudioInitParameters(productInfo)
+					{
+						ApplicationName = productInfo.GetString("ProductName"),
+						DefaultLayoutResourceAssembly = typeof(Startup.Program).Assembly,
+						DefaultLayoutResourceName = "DefaultLayout.xml",
+						ConfigFolder = ConfigFolder
+					};
+					Application.Idle += (s, e) => { if (ServiceManager.MainWindow != null && ServiceManager.MainWindow.Visible) started.Set(); };
+					using (var shell = new ShellApp.SytaTorApplication(parameters))
+						shell.Start();
+				}
+				catch (Exception e)
+				{
+					failure = e;
+				}
+				started.Set();
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			started.Wait(TimeSpan.FromSeconds(60));
+			if (failure != null)
+				throw new InvalidOperationException("The shell did not start.", failure);
+			Form = ServiceManager.MainWindow;
+		}
+
+		public string ConfigFolder { get; private set; }
+
+		public Form Form { get; private set; }
+
+		/// <summary>Runs a function on the shell's UI thread.</summary>
+		public T Ui<T>(Func<T> function)
+		{
+			return (T)Form.Invoke(function);
+		}
+
+		public void Ui(Action action)
+		{
+			Form.Invoke(action);
+		}
+
+		/// <summary>The menu entry reached by a path of item names, e.g. "CRDatabaseMenu", "TasksMenu".</summary>
+		public ToolStripMenuItem MenuItem(params string[] path)
+		{
+			return Ui(() =>
+			{
+				ToolStripItemCollection items = Form.MainMenuStrip.Items;
+				ToolStripMenuItem item = null;
+				foreach (string name in path)
+				{
+					item = items.OfType<ToolStripMenuItem>().FirstOrDefault(i => i.Name == name);
+					if (item == null)
+						return null;
+					items = item.DropDownItems;
+				}
+				return item;
+			});
+		}
+
+		public void Dispose()
+		{
+			if (Form != null && !Form.IsDisposed)
+				Ui(() => Form.Close());
+			thread.Join(TimeSpan.FromSeconds(30));
+			if (failure != null)
+				throw new InvalidOperationException("The shell failed.", failure);
+		}
+	}
+}
