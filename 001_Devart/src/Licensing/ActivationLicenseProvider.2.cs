@@ -42,14 +42,14 @@ namespace Licensing
                     System.Reflection.AssemblyTrademarkAttribute trademarkAttribute = (System.Reflection.AssemblyTrademarkAttribute)assembly.GetCustomAttributes(attributeType, false)[0];
                     return trademarkAttribute.Trademark.ToString();
                 }
-                else if (attributeType == System.Type.GetTypeFromHandle(Support.ResourceLocator.e53w34m968awCm9P85taUZe(16777707)))
+                else if (attributeType == System.Type.GetTypeFromHandle(Support.ResourceLocator.GetTypeHandle(16777707)))
                 {
                     // The version comes from the assembly name, not from an attribute. Two fixed
                     // substrings returned by avo are removed from its text before it is returned.
                     System.Version version = assembly.GetName().Version;
                     return version.ToString().Replace(Text2.FeatureFlags.avo(1552), "").Replace(Text2.FeatureFlags.avo(1560), "");
                 }
-                else if (attributeType == System.Type.GetTypeFromHandle(Support.ResourceLocator.e53w34m968awCm9P85taUZe(16777390)))
+                else if (attributeType == System.Type.GetTypeFromHandle(Support.ResourceLocator.GetTypeHandle(16777390)))
                 {
                     return assembly.GetName().Name;
                 }

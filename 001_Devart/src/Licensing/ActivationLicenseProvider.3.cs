@@ -11,7 +11,7 @@ using System.Text;
 
 namespace Licensing
 {
-	partial class ActivationLicenseProvider : LicenseProvider
+	internal partial class ActivationLicenseProvider : LicenseProvider
 	{
 		#region Private/Public Methods
 
@@ -110,7 +110,7 @@ namespace Licensing
 				{
 					try
 					{
-						ActivationToken = bcp();
+						ActivationToken = ReadAdapterSerial();
 					}
 					catch
 					{
@@ -187,7 +187,7 @@ namespace Licensing
 
 		internal static bool VerifySignature(RsaKeyVerifier verifier, byte[] data, byte[] signature)
 		{
-			return verifier.AVTRh4DrEn(data, signature);
+			return verifier.VerifyData(data, signature);
 		}
 
 
@@ -371,8 +371,8 @@ namespace Licensing
 			{
 				try
 				{
-					// The WMI adapter scan runs only when bcu returns an empty string.
-					string result = bcu();
+					// The WMI adapter scan runs only when ReadSmbiosSerial returns an empty string.
+					string result = ReadSmbiosSerial();
 					if (result.Length == 0)
 					{
 						result = string.Empty;

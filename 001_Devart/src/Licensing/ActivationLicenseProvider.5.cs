@@ -211,7 +211,7 @@ namespace Licensing
 				{
 					try
 					{
-						ChannelFactory<IActivationService> factory = new ChannelFactory<IActivationService>(HotbdEKk3, new EndpointAddress(new Uri(serviceUrl)));
+						ChannelFactory<IActivationService> factory = new ChannelFactory<IActivationService>(binding, new EndpointAddress(new Uri(serviceUrl)));
 						if (credential != null)
 						{
 							factory.Credentials.Windows.ClientCredential = credential;
@@ -308,11 +308,11 @@ namespace Licensing
 						Array.Copy(array, 0, array2, 9, 8);
 						Array.Copy(sessionId.ToByteArray(), 0, array2, 17, 16);
 						Array.Copy(payload, 0, array2, 33, payload.Length);
-						byte[] array3 = serviceChannel.EIGwTGOrLkVIf0FnPhJw9iR(array2);
+						byte[] array3 = serviceChannel.Activate(array2);
 						if (array3 != null && array3.Length >= 8)
 						{
 							byte[] array4 = array3;
-							if (ActivationInfo.bij(array4))
+							if (ActivationInfo.VerifyServerBlob(array4))
 							{
 								MemoryStream input = new MemoryStream(array4);
 								BinaryReader binaryReader = new BinaryReader(input);
@@ -357,25 +357,25 @@ namespace Licensing
 				// reply 301 seconds ago expires the session.
 				if ((DateTime.Now - lastHeartbeat).TotalSeconds > maxIdleSeconds)
 				{
-					if (LicenseCore.LicenseSession.aHcfIfmNVl().lBRfagh8L4)
+					if (LicenseCore.LicenseSession.GetInstance().lBRfagh8L4)
 					{
-						LicenseCore.LicenseSession.aHcfIfmNVl().SCyf5PmnMR = ActionCodes.ActionCode.SessionExpired;
+						LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.SessionExpired);
 					}
 					else
 					{
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.HDD)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.HDD)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().ssNnaFETQg(ActionCodes.ActionCode.SessionExpired);
+							LicenseCore.LicenseSession.GetInstance().SaveToDisk(ActionCodes.ActionCode.SessionExpired);
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.ExternalAssembly)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.ExternalAssembly)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().uRbnHPDST3(ActionCodes.ActionCode.SessionExpired);
+							LicenseCore.LicenseSession.GetInstance().SaveToAssembly(ActionCodes.ActionCode.SessionExpired);
 						}
 					}
 					StopHeartbeat();
-					LicenseCore.LicenseSession.TRRfV4wRJc(sessionKey);
-					LicenseCore.LicenseSession.asCfN1UEsq();
-					DM6atqh36(options);
+					CloseSession(sessionKey);
+					LicenseCore.LicenseSession.EndSession();
+					HandleExpiredLicense(options);
 				}
 			}
 		}
@@ -434,19 +434,19 @@ namespace Licensing
 					{
 						if (policy != null && policy.ForceRefresh)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().vl8n8clGDQ(ActionCodes.ActionCode.RefreshRequired);
+							LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.RefreshRequired);
 						}
 						else
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().vl8n8clGDQ(ActionCodes.ActionCode.Expired);
+							LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.Expired);
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.HDD)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.HDD)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().ssNnaFETQg(LicenseCore.LicenseSession.aHcfIfmNVl().tnJnBq77Jn());
+							LicenseCore.LicenseSession.GetInstance().SaveToDisk(LicenseCore.LicenseSession.GetInstance().GetLicenseKey());
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.ExternalAssembly)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.ExternalAssembly)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().uRbnHPDST3(LicenseCore.LicenseSession.aHcfIfmNVl().tnJnBq77Jn());
+							LicenseCore.LicenseSession.GetInstance().SaveToAssembly(LicenseCore.LicenseSession.GetInstance().GetLicenseKey());
 						}
 						if (policy.EnableCheck09)
 						{
@@ -472,7 +472,7 @@ namespace Licensing
 							string e = policy.WelcomeText;
 							ActivationLicenseProvider.ShowMessage(e);
 						}
-						LicenseCore.LicenseSession.HN7fSXpLhb();
+						LicenseCore.LicenseSession.Shutdown();
 						if (policy.EnableCheck04)
 						{
 							try
@@ -498,7 +498,7 @@ namespace Licensing
 			internal void OnShutdownTimer(object state)
 			{
 				shutdownTimer.Dispose();
-				LicenseCore.LicenseSession.HN7fSXpLhb();
+				LicenseCore.LicenseSession.Shutdown();
 				try
 				{
 					TerminateProcess(GetCurrentProcess(), 1);
@@ -583,19 +583,19 @@ namespace Licensing
 					{
 						if (policy != null && policy.ForceRefresh)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().vl8n8clGDQ(ActionCodes.ActionCode.RefreshRequired);
+							LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.RefreshRequired);
 						}
 						else
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().vl8n8clGDQ(ActionCodes.ActionCode.Expired);
+							LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.Expired);
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.HDD)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.HDD)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().ssNnaFETQg(LicenseCore.LicenseSession.aHcfIfmNVl().tnJnBq77Jn());
+							LicenseCore.LicenseSession.GetInstance().SaveToDisk(LicenseCore.LicenseSession.GetInstance().GetLicenseKey());
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.ExternalAssembly)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.ExternalAssembly)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().uRbnHPDST3(LicenseCore.LicenseSession.aHcfIfmNVl().tnJnBq77Jn());
+							LicenseCore.LicenseSession.GetInstance().SaveToAssembly(LicenseCore.LicenseSession.GetInstance().GetLicenseKey());
 						}
 						// The timer is disposed only on the acting path; ticks that return early
 						// keep it running.
@@ -622,7 +622,7 @@ namespace Licensing
 							}
 							ActivationLicenseProvider.ShowMessage(text);
 						}
-						LicenseCore.LicenseSession.HN7fSXpLhb();
+						LicenseCore.LicenseSession.Shutdown();
 						if (!policy.EnableCheck04)
 						{
 							return;
@@ -712,7 +712,7 @@ namespace Licensing
 							state.TrialDays += Math.Abs(DateTime.Now.Subtract(state.LastCheckDate).Days);
 						}
 						state.LastCheckDate = (now = DateTime.Now);
-						LicenseCore.LicenseSession.aHcfIfmNVl().mdZnLLaawo(state.TrialDays);
+						LicenseCore.LicenseSession.GetInstance().mdZnLLaawo(state.TrialDays);
 						StoreLicense(ref state, checkType, true, null);
 					}
 					// Days up to GraceDays are allowed. With GraceDays 30, the 31st counted day
@@ -734,19 +734,19 @@ namespace Licensing
 					{
 						if (policy != null && policy.ForceRefresh)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().vl8n8clGDQ(ActionCodes.ActionCode.RefreshRequired);
+							LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.RefreshRequired);
 						}
 						else
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().vl8n8clGDQ(ActionCodes.ActionCode.Expired);
+							LicenseCore.LicenseSession.GetInstance().SetAction(ActionCodes.ActionCode.Expired);
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.HDD)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.HDD)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().ssNnaFETQg(LicenseCore.LicenseSession.aHcfIfmNVl().tnJnBq77Jn());
+							LicenseCore.LicenseSession.GetInstance().SaveToDisk(LicenseCore.LicenseSession.GetInstance().GetLicenseKey());
 						}
-						if (LicenseCore.LicenseSession.aHcfIfmNVl().ch8n4kTXSa() == HostEnvironment.HostKind.ExternalAssembly)
+						if (LicenseCore.LicenseSession.GetInstance().GetHostKind() == HostEnvironment.HostKind.ExternalAssembly)
 						{
-							LicenseCore.LicenseSession.aHcfIfmNVl().uRbnHPDST3(LicenseCore.LicenseSession.aHcfIfmNVl().tnJnBq77Jn());
+							LicenseCore.LicenseSession.GetInstance().SaveToAssembly(LicenseCore.LicenseSession.GetInstance().GetLicenseKey());
 						}
 						checkTimer.Dispose();
 						if (policy.EnableCheck06)
@@ -778,7 +778,7 @@ namespace Licensing
 							}
 							ActivationLicenseProvider.ShowMessage(text);
 						}
-						LicenseCore.LicenseSession.HN7fSXpLhb();
+						LicenseCore.LicenseSession.Shutdown();
 						if (!policy.EnableCheck04)
 						{
 							return;

@@ -108,7 +108,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
 	{
 		private void ValidateLicense()
 		{
-			License license = LicenseManager.Validate(typeof(ActivationLicenseProvider), this);
+			License license = System.ComponentModel.LicenseManager.Validate(typeof(ActivationLicenseProvider), this);
 		}
 	}
 

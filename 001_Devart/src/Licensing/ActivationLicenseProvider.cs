@@ -173,7 +173,7 @@ namespace Licensing
 				ShowMessage(e);
 			}
 
-			LicenseCore.LicenseSession.ReportLicenseFailure();
+			LicenseCore.LicenseSession.Shutdown();
 			if (c.EnableCheck04)
 			{
 				try
@@ -213,7 +213,7 @@ namespace Licensing
 				ShowMessage(e);
 			}
 
-			LicenseCore.LicenseSession.ReportLicenseFailure();
+			LicenseCore.LicenseSession.Shutdown();
 			if (c.EnableCheck04)
 			{
 				try
@@ -547,7 +547,7 @@ namespace Licensing
 										// the new one is registered.
 										if ((@as == true))
 										{
-											ActivationLicenseProvider.LicenseSession.CloseAll();
+											ActivationLicenseProvider.LicenseSession.CloseAllSessions();
 										}
 
 										ActivationLicenseProvider.LicenseSession bjr = new ActivationLicenseProvider.LicenseSession(@is, on, licenseId, seatCount, f.ProductVersion, intervalSeconds, l, bjg, bjf);
@@ -640,7 +640,7 @@ namespace Licensing
 				{
 					e = ActivationLicenseProvider.ComputeLicenseKey(false);
 					ActivationLicenseProvider.ReadRegistryLicense(ref l, null, e);
-					ActivationLicenseProvider.ReadAssemblyLicense(ref l, Type.GetTypeFromHandle(Support.ResourceLocator.ResolveTypeHandle(33554617)), e);
+					ActivationLicenseProvider.ReadAssemblyLicense(ref l, Type.GetTypeFromHandle(Support.ResourceLocator.GetTypeHandle(33554617)), e);
 					ActivationLicenseProvider.ReadCommonFileLicense(ref l, null, e);
 					// Company holds key, user and machine separated by backslashes; fewer than
 					// three parts throw, are swallowed, and the identity is rebuilt below.
@@ -692,7 +692,7 @@ namespace Licensing
 
 					l.Company = ActivationLicenseProvider.cachedKey + (Text2.FeatureFlags.GetString(290)) + ActivationLicenseProvider.cachedUserName + (Text2.FeatureFlags.GetString(290)) + ActivationLicenseProvider.cachedMachineName;
 					l.Email = Convert.ToBase64String(System.Text.Encoding.Unicode.GetBytes(ActivationLicenseProvider.cachedHardwareId));
-					ActivationLicenseProvider.StoreLicense(ref l, Type.GetTypeFromHandle(Support.ResourceLocator.ResolveTypeHandle(33554617)), false, e);
+					ActivationLicenseProvider.StoreLicense(ref l, Type.GetTypeFromHandle(Support.ResourceLocator.GetTypeHandle(33554617)), false, e);
 				}
 
 				object lockTarget = null;

@@ -305,12 +305,12 @@ namespace Licensing {
         /// folder.
         /// </summary>
         internal static string BuildUserLicensePath(string fileName) {
-            string directory = GetLicenseDirectory(LicenseManager.CurrentContext);
+            string directory = GetLicenseDirectory(System.ComponentModel.LicenseManager.CurrentContext);
             return string.Format(FeatureFlags.GetString(0), directory, Type.GetTypeFromHandle(ResourceLocator.GetTypeHandle(33554610)).Assembly.GetName().Name + FeatureFlags.GetString(26) + fileName);
         }
 
         internal static string BuildMachineLicensePath(string fileName) {
-            string directory = GetLicenseDirectory(LicenseManager.CurrentContext);
+            string directory = GetLicenseDirectory(System.ComponentModel.LicenseManager.CurrentContext);
             return string.Format(FeatureFlags.GetString(32), directory, Type.GetTypeFromHandle(ResourceLocator.GetTypeHandle(33554610)).Assembly.GetName().Name + FeatureFlags.GetString(26) + fileName);
         }
 
