@@ -28,6 +28,8 @@ namespace Devart.Shell
 		public static IWindowService Windows { get; internal set; }
 		public static IMessageService Messages { get; internal set; }
 		public static IOptionService Options { get; internal set; }
+		public static IImageService Images { get; internal set; }
+		public static IOutputService Output { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
 
@@ -67,6 +69,8 @@ namespace Devart.Shell
 			Windows = null;
 			Messages = null;
 			Options = null;
+			Images = null;
+			Output = null;
 			MainWindow = null;
 			SyncInvoke = null;
 		}

@@ -174,6 +174,14 @@ namespace Devart.Shell
 			return window;
 		}
 
+		/// <summary>Adds a window that the shell itself provides.</summary>
+		internal IToolWindow Add(Guid id, IToolWindowControl control, string caption)
+		{
+			var window = new ToolWindow(this, id, control, caption);
+			windows[id] = window;
+			return window;
+		}
+
 		/// <summary>Reads a static text property of a resource class.</summary>
 		internal static string ResourceText(Type resource, string name)
 		{

@@ -11,6 +11,15 @@ namespace Devart.Shell.Common
 		{
 			return new Bitmap(Math.Max(1, (int)(scaleWidth > 0 ? scaleWidth : width)), Math.Max(1, (int)(scaleHeight > 0 ? scaleHeight : height)));
 		}
+
+		/// <summary>A WPF element of the XAML drawing at the given size (needs WPF at run time).</summary>
+		public static System.Windows.FrameworkElement LoadFrameworkElement(string xaml, int width, int height)
+		{
+			var element = (System.Windows.FrameworkElement)System.Windows.Markup.XamlReader.Parse(xaml);
+			element.Width = width;
+			element.Height = height;
+			return element;
+		}
 	}
 
 	public static class ProductPresentation

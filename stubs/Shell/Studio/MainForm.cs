@@ -31,6 +31,7 @@ namespace Devart.Shell.Studio
 			MainMenuStrip = menu;
 			BuildBars();
 			bars.Changed += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)BuildBars); };
+			ServiceManager.GetService<IShortcutService>().Changed += (s, e) => BuildBars();
 		}
 
 		IWin32Window IWindowHost.Owner
@@ -73,6 +74,9 @@ namespace Devart.Shell.Studio
 					ICommand command = control.Command;
 					item = new ToolStripMenuItem(control.Caption ?? command.Text) { Name = command.Name, Tag = command, ToolTipText = command.ToolTip };
 					item.Click += (s, e) => Invoke(command);
+					Keys keys = ServiceManager.GetService<IShortcutService>().GetShortcut(command.Group, command.Name);
+					if (ToolStripManager.IsValidShortcut(keys))
+						item.ShortcutKeys = keys;
 					Update(item);
 				}
 				else

@@ -28,6 +28,8 @@ namespace Devart.Shell.Studio
 		public string DefaultLayoutResourceName { get; set; }
 		/// <summary>The user's settings folder; by default a folder named after the application in the user's application data.</summary>
 		public string ConfigFolder { get; set; }
+		/// <summary>The command line; by default the process's.</summary>
+		public string[] CommandLine { get; set; }
 	}
 
 	public class StudioApplication : IShell, IModuleService, IDisposable
@@ -121,7 +123,9 @@ namespace Devart.Shell.Studio
 
 			AddShellCommand("Exit", "E&xit", "CRFileMenu", 9000, (ICommand c, ref CommandStatus s, object i) => mainForm.Close());
 			AddShellCommand("ShowStartPage", "&Start Page", "CRViewMenu", 10, (ICommand c, ref CommandStatus s, object i) => ShowStartPage());
-			AddShellCommand("ResetWindowLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
+			AddShellCommand("ShowOutput", "&Output", "CRViewMenu", 20, (ICommand c, ref CommandStatus s, object i) => ServiceManager.Output.Window.Activate());
+			AddShellCommand("Options", "&Options...", "CRToolsMenu", 9000, (ICommand c, ref CommandStatus s, object i) => { using (var form = new OptionsForm()) form.ShowDialog(mainForm); });
+			AddShellCommand("ResetWindowsLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
 		}
 
 		/// <summary>Adds a command of the shell's Standard group to a bar, handled by the shell.</summary>
@@ -137,7 +141,13 @@ namespace Devart.Shell.Studio
 		{
 		}
 
-		/// <summary>Builds the shell, opens the main window and runs it until it is closed.</summary>
+		/// <summary>What the command-line provider returned, when the studio ran one.</summary>
+		public int ExitCode { get; private set; }
+
+		/// <summary>
+		/// Builds the shell, then runs the command line's provider when the command line names one,
+		/// else opens the main window and runs it until it is closed.
+		/// </summary>
 		public void Start()
 		{
 			ServiceManager.Reset();
@@ -168,6 +178,10 @@ namespace Devart.Shell.Studio
 			Type shellOptions = assembly.GetTypes().FirstOrDefault(t => typeof(StudioShellOptionGroup).IsAssignableFrom(t) && !t.IsAbstract);
 			options.Add(shellOptions == null ? new StudioShellOptionGroup() : (IOptionGroup)Activator.CreateInstance(shellOptions, true));
 			ServiceManager.Options = options;
+			ServiceManager.Images = new ImageService();
+			ServiceManager.Output = new OutputService(windows);
+			var shortcuts = new ShortcutService(assembly);
+			ServiceManager.AddService<IShortcutService>(shortcuts);
 
 			RegisterCommands(commands);
 			foreach (IModule module in modules.Values)
@@ -175,6 +189,13 @@ namespace Devart.Shell.Studio
 			RegisterCommandHandlers();
 			foreach (IModule module in modules.Values)
 				module.SetupUI();
+
+			var commandLine = new CommandLine(parameters.CommandLine ?? Environment.GetCommandLineArgs().Skip(1).ToArray());
+			if (commandLine.Argument != null)
+			{
+				Environment.ExitCode = ExitCode = RunCommandLine(assembly, commandLine);
+				return;
+			}
 
 			using (mainForm = new MainForm(commandBars, commands, parameters.MainFormCaption ?? parameters.ApplicationName, ProductInfo.Icon))
 			{
@@ -187,6 +208,30 @@ namespace Devart.Shell.Studio
 			}
 			foreach (IModule module in modules.Values)
 				module.Detach();
+		}
+
+		/// <summary>Hands the command line to the provider registered for its argument.</summary>
+		private static int RunCommandLine(Assembly assembly, CommandLine commandLine)
+		{
+			Type type = assembly.GetTypes().FirstOrDefault(t => typeof(ICommandLineProvider).IsAssignableFrom(t)
+				&& t.GetCustomAttributes(typeof(CommandLineProviderAttribute), false).Cast<CommandLineProviderAttribute>().Any(a => string.Equals(a.Argument, commandLine.Argument, StringComparison.OrdinalIgnoreCase)));
+			if (type == null)
+			{
+				Console.Error.WriteLine("Unknown command-line argument: /" + commandLine.Argument);
+				return 2;
+			}
+			var provider = (ICommandLineProvider)Activator.CreateInstance(type, true);
+			try
+			{
+				return provider.DoWork(commandLine);
+			}
+			catch (CommandLineUsageException e)
+			{
+				Console.Error.WriteLine(e.Message);
+				foreach (var option in provider.GetOptionsDescription(commandLine.Argument, CommandLineOutputFormatType.Console))
+					Console.Error.WriteLine("  /{0}: {1}", option.Key, option.Value);
+				return 2;
+			}
 		}
 
 		private void OnShown()

@@ -1,4 +1,4 @@
-namespace Devart.SytaTor.MsSql {
+namespace Devart.SytaTor.SqlServer {
     using System.Diagnostics;
 
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]

@@ -10,5 +10,7 @@ namespace Devart.SytaTor.SqlServer
 		private static readonly ResourceManager ResourceManager = new ResourceManager("Devart.SytaTor.SqlServer.SqlTraceSR", typeof(SqlTraceSR).Assembly);
 
 		internal static string ToolbarProfiler { get { return ResourceManager.GetString("ToolbarProfiler"); } }
+		internal static string ProfileServerEventsCommandText { get { return ResourceManager.GetString("ProfileServerEventsCommandText"); } }
+		internal static string ProfileServerEventsCommandDisplayText { get { return ResourceManager.GetString("ProfileServerEventsCommandDisplayText"); } }
 	}
 }

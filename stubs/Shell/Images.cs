@@ -1,0 +1,56 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell): the shell's image set. The program
+// ships no art: every image id maps to a blank 16x16 placeholder in one image list.
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	public enum SkinColors
+	{
+		Default
+	}
+
+	public interface IImageService
+	{
+		ImageList ImageList { get; }
+		/// <summary>The index in ImageList of the image with the id.</summary>
+		int GetImageIndex(int imageId);
+		Image GetImage(int imageId);
+		/// <summary>The XAML drawing of the image with the id.</summary>
+		string GetXaml(int imageId, SkinColors colors);
+	}
+
+	internal sealed class ImageService : IImageService
+	{
+		private const string BlankXaml = "<Canvas xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" Width=\"16\" Height=\"16\" />";
+		private readonly Dictionary<int, int> indexes = new Dictionary<int, int>();
+		private readonly ImageList imageList = new ImageList { ImageSize = new Size(16, 16) };
+
+		public ImageList ImageList
+		{
+			get { return imageList; }
+		}
+
+		public int GetImageIndex(int imageId)
+		{
+			int index;
+			if (!indexes.TryGetValue(imageId, out index))
+			{
+				imageList.Images.Add(new Bitmap(16, 16));
+				indexes.Add(imageId, index = imageList.Images.Count - 1);
+			}
+			return index;
+		}
+
+		public Image GetImage(int imageId)
+		{
+			return imageList.Images[GetImageIndex(imageId)];
+		}
+
+		public string GetXaml(int imageId, SkinColors colors)
+		{
+			return BlankXaml;
+		}
+	}
+}

@@ -1,0 +1,77 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell): the Output pane, where the shell and
+// the parts write what they report.
+using System;
+using System.Windows.Forms;
+
+namespace Devart.Shell
+{
+	public interface IOutputService
+	{
+		IToolWindow Window { get; }
+		string Text { get; }
+		void OutputString(string text);
+		void OutputErrorString(string text);
+		void StartGroup(string caption);
+		void EndGroup();
+		void SetScroll(bool scroll);
+	}
+
+	internal sealed class OutputControl : ToolWindowControl
+	{
+		public readonly TextBox TextBox = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Dock = DockStyle.Fill, WordWrap = false };
+
+		public OutputControl()
+		{
+			Text = "Output";
+			Controls.Add(TextBox);
+		}
+	}
+
+	internal sealed class OutputService : IOutputService
+	{
+		/// <summary>The Output pane's id.</summary>
+		public static readonly Guid Id = new Guid("34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3");
+		private readonly OutputControl control = new OutputControl();
+		private bool scroll = true;
+
+		public OutputService(WindowService windows)
+		{
+			Window = windows.Add(Id, control, "Output");
+		}
+
+		public IToolWindow Window { get; private set; }
+
+		public string Text
+		{
+			get { return control.TextBox.Text; }
+		}
+
+		public void OutputString(string text)
+		{
+			control.TextBox.AppendText(text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine));
+			if (scroll)
+				control.TextBox.ScrollToCaret();
+		}
+
+		public void OutputErrorString(string text)
+		{
+			OutputString(text);
+			Window.Show();
+		}
+
+		public void StartGroup(string caption)
+		{
+			OutputString("------ " + caption + " ------" + Environment.NewLine);
+		}
+
+		public void EndGroup()
+		{
+			OutputString(Environment.NewLine);
+		}
+
+		public void SetScroll(bool scroll)
+		{
+			this.scroll = scroll;
+		}
+	}
+}

@@ -1,0 +1,79 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell.Studio): the options dialog. A page
+// lists an option group's values, which can be edited or reset to the group's defaults; the
+// Keyboard page applies a shortcut scheme.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace Devart.Shell.Studio
+{
+	internal sealed class OptionsForm : Form
+	{
+		public const string KeyboardPage = "Keyboard";
+
+		private readonly ListBox pages = new ListBox { Name = "pages", Dock = DockStyle.Left, Width = 160 };
+		private readonly DataGridView values = new DataGridView { Name = "values", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
+		private readonly Panel keyboard = new Panel { Name = "keyboard", Dock = DockStyle.Fill, Visible = false };
+		private readonly ComboBox schemes = new ComboBox { Name = "schemes", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(8, 8), Width = 240 };
+
+		public OptionsForm()
+		{
+			Text = "Options";
+			ClientSize = new Size(640, 400);
+			StartPosition = FormStartPosition.CenterParent;
+			values.Columns.Add("Name", "Name");
+			values.Columns.Add("Value", "Value");
+			values.Columns[0].ReadOnly = true;
+			values.CellEndEdit += (s, e) => Store(e.RowIndex);
+			var shortcuts = ServiceManager.GetService<IShortcutService>();
+			schemes.Items.AddRange(shortcuts.Schemes.Cast<object>().ToArray());
+			schemes.SelectedItem = shortcuts.CurrentScheme;
+			var apply = new Button { Name = "applyScheme", Text = "Apply", Location = new Point(256, 7) };
+			apply.Click += (s, e) => { if (schemes.SelectedItem != null) shortcuts.ApplyScheme((string)schemes.SelectedItem); };
+			keyboard.Controls.AddRange(new Control[] { schemes, apply });
+			var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
+			var close = new Button { Name = "close", Text = "Close", DialogResult = DialogResult.OK };
+			var reset = new Button { Name = "reset", Text = "Reset" };
+			reset.Click += (s, e) => { if (Group != null) { Group.SetDefaults(); ShowGroup(); } };
+			buttons.Controls.AddRange(new Control[] { close, reset });
+			Controls.AddRange(new Control[] { values, keyboard, pages, buttons });
+			AcceptButton = close;
+			pages.Items.AddRange(ServiceManager.Options.Groups.Select(g => g.Id).Cast<object>().ToArray());
+			pages.Items.Add(KeyboardPage);
+			pages.SelectedIndexChanged += (s, e) => ShowGroup();
+			pages.SelectedIndex = 0;
+		}
+
+		/// <summary>The option group of the selected page; null on the Keyboard page.</summary>
+		public IOptionGroup Group
+		{
+			get { return ServiceManager.Options.GetOptionGroup((string)pages.SelectedItem ?? string.Empty); }
+		}
+
+		public void SelectPage(string id)
+		{
+			pages.SelectedItem = id;
+		}
+
+		private void ShowGroup()
+		{
+			IOptionGroup group = Group;
+			keyboard.Visible = group == null;
+			values.Visible = group != null;
+			values.Rows.Clear();
+			if (group != null)
+				foreach (string name in group.Names)
+					values.Rows.Add(name, Convert.ToString(group.GetValue(name)));
+		}
+
+		private void Store(int row)
+		{
+			var name = (string)values.Rows[row].Cells[0].Value;
+			object old = Group.GetValue(name);
+			var text = (string)values.Rows[row].Cells[1].Value;
+			Group.SetValue(name, old == null ? text : TypeDescriptor.GetConverter(old.GetType()).ConvertFromString(text));
+		}
+	}
+}
