@@ -175,6 +175,12 @@ namespace SqlServerStandIn
         [SqliteFunction(Name = "ERROR_STATE", Arguments = 0, FuncType = FunctionType.Scalar)]
         sealed class ErrorState : Fn { protected override object Call(object[] a) => S.Error?.State; }
 
+        [SqliteFunction(Name = "__setvar", Arguments = 2, FuncType = FunctionType.Scalar)]
+        sealed class SetVar : Fn { protected override object Call(object[] a) { S.Assign(S.Frame, Str(a[0]), a[1] is DBNull ? null : a[1]); return a[1]; } }
+
+        [SqliteFunction(Name = "__getvar", Arguments = 1, FuncType = FunctionType.Scalar)]
+        sealed class GetVar : Fn { protected override object Call(object[] a) => Session.ToSqlite(S.Frame.Vars[Str(a[0])].Value); }
+
         [SqliteFunction(Name = "__udf", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class UserFunction : Fn { protected override object Call(object[] a) => S.CallFunction(Str(a[0]), a.Skip(1).ToArray()); }
     }

@@ -40,7 +40,7 @@ namespace SqlServerStandIn
 
         public static Module Parse(List<Token> t)
         {
-            int i = t[1].Is("OR") ? 4 : 1;
+            int i = t[1].Is("OR") ? 3 : 1;
             var m = new Module();
             string kind = t[i++].Upper;
             int start = i;

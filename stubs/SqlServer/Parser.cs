@@ -137,7 +137,7 @@ namespace SqlServerStandIn
                 || (u == "EXEC" || u == "EXECUTE") && first == "INSERT"
                 || (u == "INSERT" || u == "UPDATE" || u == "DELETE" || u == "MERGE") && first == "WITH"))
                 return body = true;
-            if (u == "SET" && (first == "UPDATE" || first == "ALTER" || first == "MERGE")) return true;
+            if (u == "SET" && (first == "UPDATE" || first == "ALTER" || first == "MERGE") || (u == "DROP" || u == "ALTER") && first == "ALTER") return true;
             if (u == "IF" && i + 1 < t.Count && t[i + 1].Is("EXISTS")) return true;
             if (u == "WITH")
                 return !(i + 2 < t.Count && t[i + 1].IsName && (t[i + 2].Is("AS") || t[i + 2].IsSym("(")));

@@ -320,8 +320,7 @@ namespace SqlServerStandIn
                 cmd.CommandText = sql;
                 foreach (var kv in p)
                 {
-                    object v = kv.Value ?? DBNull.Value;
-                    cmd.Parameters.Add(new SqliteParameter(kv.Key, v is Guid || v is DateTime ? Text(v) : v is bool b ? (b ? 1 : 0) : v is decimal d ? (double)d : v));
+                    cmd.Parameters.Add(new SqliteParameter(kv.Key, ToSqlite(kv.Value)));
                 }
                 try
                 {
@@ -334,6 +333,9 @@ namespace SqlServerStandIn
                 catch (SqliteException e) { throw Translate(e); }
             }
         }
+
+        /// <summary>A value as SQLite stores it.</summary>
+        public static object ToSqlite(object v) => v == null ? DBNull.Value : v is Guid || v is DateTime ? Text(v) : v is bool b ? (b ? 1 : 0) : v is decimal d ? (double)d : v;
 
         static string Text(object v) => v is DateTime d ? d.ToString("yyyy-MM-dd HH:mm:ss.fff", CultureInfo.InvariantCulture) : v is Guid g ? g.ToString().ToUpperInvariant() : Convert.ToString(v, CultureInfo.InvariantCulture);
 
@@ -452,7 +454,7 @@ namespace SqlServerStandIn
             return v is DBNull ? null : v;
         }
 
-        void Assign(Frame f, string name, object value)
+        public void Assign(Frame f, string name, object value)
         {
             if (!f.Vars.TryGetValue(name, out var v)) throw new SqlException("Must declare the scalar variable \"" + name + "\".", 137);
             v.Value = Coerce(value, v.Type);
@@ -481,21 +483,24 @@ namespace SqlServerStandIn
             int k = SkipTop(t, 1);
             if (k + 1 < t.Count && t[k].Kind == TokenKind.Variable && t[k + 1].IsSym("="))
             {
-                // SELECT @a = x, @b = y FROM ...: the last row's values go to the variables.
+                // SELECT @a = x, @b = y FROM ...: each row assigns the variables in turn (__setvar), reading them as they are then (__getvar).
                 int end = AtDepth0(t, k, x => x.Is("FROM", "WHERE", "GROUP", "ORDER", "HAVING", "UNION"));
                 if (end < 0) end = t.Count;
                 var items = Lexer.SplitCommas(t, k, end);
+                var assigned = new HashSet<string>(items.Select(x => x[0].Text), StringComparer.OrdinalIgnoreCase);
                 var q = t.GetRange(0, k);
-                for (int i = 0; i < items.Count; i++)
+                Func<string, Token> sym = x => new Token(TokenKind.Symbol, x);
+                foreach (var item in items)
                 {
-                    if (i > 0) q.Add(new Token(TokenKind.Symbol, ","));
-                    q.AddRange(items[i].Skip(2));
+                    if (q.Count > k) q.Add(sym(","));
+                    q.AddRange(new[] { W("__setvar"), sym("("), new Token(TokenKind.String, item[0].Text), sym(",") });
+                    foreach (var x in item.Skip(2))
+                        if (x.Kind == TokenKind.Variable && assigned.Contains(x.Text)) q.AddRange(new[] { W("__getvar"), sym("("), new Token(TokenKind.String, x.Text), sym(")") });
+                        else q.Add(x);
+                    q.Add(sym(")"));
                 }
                 q.AddRange(t.Skip(end));
-                var r = Execute(q, f, out _);
-                if (r.Rows.Count > 0)
-                    for (int i = 0; i < items.Count; i++) Assign(f, items[i][0].Text, r.Rows.Last()[i] is DBNull ? null : r.Rows.Last()[i]);
-                rowCount = r.Rows.Count;
+                rowCount = Execute(q, f, out _).Rows.Count;
                 return Flow.Next;
             }
             int into = AtDepth0(t, k, x => x.Is("INTO", "FROM"));
