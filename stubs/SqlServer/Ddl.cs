@@ -140,23 +140,25 @@ namespace SqlServerStandIn
             if (parts.Count == 1 && parts[0].StartsWith("#"))
             {
                 Sql("CREATE TEMP TABLE " + Token.Quote(parts[0]) + " (" + TableDefs(defs, "temp", cons, identity) + ")");
+                Identity("temp", parts[0], defs);
                 return;
             }
             var n = NewName(parts, f);
-            string sqlite = SqliteName(n.Schema, n.Name);
             Sql("CREATE TABLE " + Table(n.Db, n.Schema, n.Name) + " (" + TableDefs(defs, n.Db, cons, identity) + ")");
-            foreach (var d in defs.Where((x, k) => x.Is("IDENTITY") && !IsPrimaryKeyColumn(defs, k)))
-            {
-                // An IDENTITY column that is not the rowid takes the next number after each insert.
-                int k = defs.IndexOf(d);
-                int start = k - 1;
-                while (start > 0 && !defs[start - 1].IsSym(",")) start--;
-                string col = Token.Quote(defs[start].Text), q = Token.Quote(sqlite);
-                var seed = k + 1 < defs.Count && defs[k + 1].IsSym("(") ? Lexer.SplitCommas(defs, k + 2, Lexer.Close(defs, k + 1)).Select(a => a[0].Text).ToList() : new List<string> { "1", "1" };
-                Sql("CREATE TRIGGER " + Token.Quote(n.Db) + "." + Token.Quote(sqlite + ".identity." + defs[start].Text) + " AFTER INSERT ON " + q + " WHEN NEW." + col + " IS NULL BEGIN UPDATE " + q
-                    + " SET " + col + " = (SELECT IFNULL(MAX(" + col + "), " + seed[0] + " - " + seed[1] + ") + " + seed[1] + " FROM " + q + ") WHERE rowid = NEW.rowid; END");
-            }
+            Identity(n.Db, SqliteName(n.Schema, n.Name), defs);
             RecordTable(n.Db, n.Schema, n.Name, cons, identity);
+        }
+
+        /// <summary>An IDENTITY column that is not the rowid takes the next number after each insert (a trigger).</summary>
+        void Identity(string db, string table, List<Token> defs)
+        {
+            var item = Lexer.SplitCommas(defs, 0, defs.Count).FirstOrDefault(x => !x[0].Is("CONSTRAINT") && x.Exists(y => y.Is("IDENTITY")));
+            if (item == null || IsPrimaryKeyColumn(defs, defs.IndexOf(item.First(y => y.Is("IDENTITY"))))) return;
+            int k = item.FindIndex(y => y.Is("IDENTITY"));
+            var seed = k + 1 < item.Count && item[k + 1].IsSym("(") ? Lexer.SplitCommas(item, k + 2, Lexer.Close(item, k + 1)).Select(Lexer.Join).ToList() : new List<string> { "1", "1" };
+            string col = Token.Quote(item[0].Text), q = Token.Quote(table);
+            Sql("CREATE TRIGGER " + Token.Quote(db) + "." + Token.Quote(table + ".identity") + " AFTER INSERT ON " + q + " WHEN NEW." + col + " IS NULL BEGIN UPDATE " + q
+                + " SET " + col + " = (SELECT IFNULL(MAX(" + col + "), " + seed[0] + " - " + seed[1] + ") + " + seed[1] + " FROM " + q + ") WHERE rowid = NEW.rowid; END");
         }
 
         /// <summary>Whether the IDENTITY at defs[k] belongs to the column that is the table's only primary key column.</summary>
@@ -483,12 +485,7 @@ namespace SqlServerStandIn
                     if (ifExists) continue;
                     throw new SqlException("Cannot drop the " + what.ToLowerInvariant() + " '" + string.Join(".", parts) + "', because it does not exist or you do not have permission.", 3701);
                 }
-                if (obj.Type == "U")
-                {
-                    Sql("DROP TABLE " + Table(obj.Db, obj.Schema, obj.Name));
-                    foreach (var trigger in Rows("SELECT name FROM " + Token.Quote(obj.Db) + ".sqlite_master WHERE type = 'trigger' AND tbl_name = @p0", SqliteName(obj.Schema, obj.Name)))
-                        Sql("DROP TRIGGER " + Token.Quote(obj.Db) + "." + Token.Quote((string)trigger[0]));
-                }
+                if (obj.Type == "U") Sql("DROP TABLE " + Table(obj.Db, obj.Schema, obj.Name));
                 DeleteObject(obj.Db, obj.Id);
             }
         }

@@ -561,6 +561,7 @@ namespace SqlServerStandIn
                     string temp = item[0].Text + "#" + ++tempCount;
                     var defs = item.GetRange(k + 2, Lexer.Close(item, k + 1) - k - 2);
                     Sql("CREATE TEMP TABLE " + Token.Quote(temp) + " (" + TableDefs(defs, "temp", new List<Constraint>(), new List<string>()) + ")");
+                    Identity("temp", temp, defs);
                     f.Temps.Add(temp);
                     f.Vars[item[0].Text] = new Var { Type = "TABLE", Table = temp };
                     continue;
