@@ -340,7 +340,7 @@ namespace SqlServerStandIn
             }
         }
 
-        ObjectInfo Table(List<string> parts, Frame f)
+        ObjectInfo UserTable(List<string> parts, Frame f)
         {
             var obj = Find(parts, f.Db);
             if (obj == null || obj.Type != "U") throw new SqlException("Cannot find the object \"" + string.Join(".", parts) + "\" because it does not exist or you do not have permissions.", 1088);
@@ -349,7 +349,7 @@ namespace SqlServerStandIn
 
         void AlterTable(List<Token> t, int i, Frame f)
         {
-            var obj = Table(Parts(t, ref i), f);
+            var obj = UserTable(Parts(t, ref i), f);
             string table = Table(obj.Db, obj.Schema, obj.Name);
             i++;
             if (t[i].Is("WITH")) i++;
@@ -404,7 +404,7 @@ namespace SqlServerStandIn
         {
             string name = t[i].Text;
             i += 2;   // ON
-            var obj = Table(Parts(t, ref i), f);
+            var obj = UserTable(Parts(t, ref i), f);
             int open = i + 1, close = Lexer.Close(t, open);
             var keys = Lexer.SplitCommas(t, open + 1, close).Select(k => (k[0].Text, k.Last().Is("DESC"))).ToList();
             var included = close + 1 < t.Count && t[close + 1].Is("INCLUDE") ? Names(t, close + 2) : new List<string>();
@@ -429,7 +429,7 @@ namespace SqlServerStandIn
             string name = t[i].Text;
             bool all = t[i].Is("ALL");
             i += 2;
-            var obj = Table(Parts(t, ref i), f);
+            var obj = UserTable(Parts(t, ref i), f);
             string action = t[i + 1].Upper, where = all ? "" : " AND name = @p1";
             if (!all && Scalar("SELECT 1 FROM " + Sys(obj.Db, "indexes") + " WHERE object_id = @p0 AND name = @p1", obj.Id, name) == null)
                 throw new SqlException("Cannot find index '" + name + "'.", 2727);
@@ -453,7 +453,7 @@ namespace SqlServerStandIn
                 string name;
                 if (k + 1 < item.Count && item[k + 1].Is("ON")) { name = parts[0]; k += 2; table = Parts(item, ref k); }
                 else { name = parts.Last(); table = parts.Take(parts.Count - 1).ToList(); }
-                var obj = Table(table, f);
+                var obj = UserTable(table, f);
                 var index = Scalar("SELECT index_id FROM " + Sys(obj.Db, "indexes") + " WHERE object_id = @p0 AND name = @p1", obj.Id, name);
                 if (index == null)
                 {
@@ -503,13 +503,13 @@ namespace SqlServerStandIn
             var sid = SchemaId(n.Db, n.Schema) ?? throw new SqlException("The specified schema name \"" + n.Schema + "\" either does not exist or you do not have permission to use it.", 2760);
             var existing = Find(parts, f.Db);
             bool alter = verb == "ALTER" || verb == "CREATE OR ALTER" && existing != null;
-            if (alter && (existing == null || existing.Type != m.Kind && !(existing.Type.EndsWith("F") && m.Kind.EndsWith("F") || existing.Type == "FN" && m.Kind.EndsWith("F"))))
-                throw new SqlException("Invalid object name '" + string.Join(".", parts) + "'.", 208);
+            if (alter && existing == null) throw new SqlException("Invalid object name '" + string.Join(".", parts) + "'.", 208);
+            if (alter && existing.Type != m.Kind) throw new SqlException("Cannot perform alter on '" + n.Name + "' because it is an incompatible object type.", 2010);
             if (!alter && existing != null) throw new SqlException("There is already an object named '" + n.Name + "' in the database.", 2714);
             int verbEnd = verb == "CREATE OR ALTER" ? 2 : 0;
             string definition = "CREATE" + f.Source.Substring(t[verbEnd].End, t.Last().End - t[verbEnd].End);
             int parent = 0;
-            if (m.On != null) parent = Table(m.On.Where(x => x.IsName).Select(x => x.Text).ToList(), new Frame { Db = n.Db }).Id;
+            if (m.On != null) parent = UserTable(m.On.Where(x => x.IsName).Select(x => x.Text).ToList(), new Frame { Db = n.Db }).Id;
             int id;
             if (alter)
             {
