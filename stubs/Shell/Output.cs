@@ -2,6 +2,7 @@
 // the parts write what they report.
 using System;
 using System.Windows.Forms;
+using Devart.Shell.Controls;
 
 namespace Devart.Shell
 {

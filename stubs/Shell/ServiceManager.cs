@@ -30,6 +30,7 @@ namespace Devart.Shell
 		public static IOptionService Options { get; internal set; }
 		public static IImageService Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
+		public static IDocumentService Documents { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
 
@@ -71,6 +72,7 @@ namespace Devart.Shell
 			Options = null;
 			Images = null;
 			Output = null;
+			Documents = null;
 			MainWindow = null;
 			SyncInvoke = null;
 		}

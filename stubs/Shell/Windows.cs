@@ -32,22 +32,6 @@ namespace Devart.Shell
 		IToolWindow Window { get; set; }
 	}
 
-	/// <summary>Base of the controls shown in tool windows.</summary>
-	public class ToolWindowControl : UserControl, IToolWindowControl
-	{
-		Control IToolWindowControl.Control
-		{
-			get { return this; }
-		}
-
-		public IToolWindow Window { get; set; }
-
-		public virtual string ShortcutContext
-		{
-			get { return string.Empty; }
-		}
-	}
-
 	/// <summary>Marks a tool window control that the shell creates by the window id.</summary>
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ToolWindowAttribute : Attribute
@@ -72,6 +56,8 @@ namespace Devart.Shell
 		IToolWindow FindToolWindow(Guid id);
 		IWin32Window DialogOwner { get; }
 		IEnumerable<IToolWindow> ToolWindows { get; }
+		/// <summary>Opens a window for the document, or returns the one it has.</summary>
+		IDocumentWindow CreateDocumentWindow(IDocument document);
 		/// <summary>Closes every tool window and returns to the layout of the start.</summary>
 		bool ResetLayout();
 	}
@@ -118,8 +104,8 @@ namespace Devart.Shell
 	/// <summary>What the main form does for the windows.</summary>
 	internal interface IWindowHost
 	{
-		void ShowWindow(ToolWindow window, bool activate);
-		void HideWindow(ToolWindow window);
+		void ShowWindow(IToolWindow window, bool activate);
+		void HideWindow(IToolWindow window);
 		IWin32Window Owner { get; }
 	}
 
@@ -136,6 +122,28 @@ namespace Devart.Shell
 		}
 
 		internal IWindowHost Host { get; set; }
+
+		internal DocumentService Documents { get; set; }
+
+		public IDocumentWindow CreateDocumentWindow(IDocument document)
+		{
+			if (document.Window == null)
+			{
+				var window = new DocumentWindow(this, document);
+				var sql = document as SqlDocument;
+				if (sql != null)
+					sql.Window = window;
+			}
+			return document.Window;
+		}
+
+		internal void Close(IDocument document)
+		{
+			var sql = document as SqlDocument;
+			if (sql != null)
+				sql.Window = null;
+			Documents.Remove(document);
+		}
 
 		public IWin32Window DialogOwner
 		{
@@ -195,6 +203,25 @@ namespace Devart.Shell
 			foreach (ToolWindow window in windows.Values.ToList())
 				window.Hide();
 			return true;
+		}
+	}
+}
+
+namespace Devart.Shell.Controls
+{
+	/// <summary>Base of the controls shown in tool windows.</summary>
+	public class ToolWindowControl : UserControl, IToolWindowControl
+	{
+		Control IToolWindowControl.Control
+		{
+			get { return this; }
+		}
+
+		public IToolWindow Window { get; set; }
+
+		public virtual string ShortcutContext
+		{
+			get { return string.Empty; }
 		}
 	}
 }

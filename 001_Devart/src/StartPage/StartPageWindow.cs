@@ -2,6 +2,7 @@ namespace StartPage
 {
 	#region
 
+	using System;
 	using Devart.SytaTor;
 	using Devart.SytaTor.Shell.StartPage.Model;
 	using Devart.SytaTor.SqlServer;
@@ -42,6 +43,26 @@ namespace StartPage
 		private const string DevOpsUrl = @"https://www.vendor.example/sytator/sql/database-devops";
 
 		private readonly StudioStartPageModel model;
+
+		/// <summary>
+		/// Builds the page's links and its view. Where the view can't load, the Output pane says
+		/// so and the page goes on without it.
+		/// </summary>
+		public StartPageWindow()
+		{
+			Text = StudioSR.StartPageCaption;
+			model = new StudioStartPageModel();
+			model.AddPage(StudioSR.StartPageTasksCaption, BackupDatabase(), RestoreDatabase(), CreateCopyDatabaseLink(), GenerateScript(), AttachDatabase(), ManageIndexFragmentation(), Monitor(), UnitTestCommand(), ProfileServerEvents());
+			model.AddPage(StudioSR.StartPageDevOpsCaption, PowerShellCommand(), JenkinsCommand(), TeamCityCommand(), BambooCommand(), AzureDevopsCommand(), DevopsDocumentationCommand());
+			try
+			{
+				Controls.Add(model.CreateView());
+			}
+			catch (Exception e)
+			{
+				ServiceManager.Output.OutputErrorString(string.Format(StudioSR.StartPageViewError, e.Message) + Environment.NewLine);
+			}
+		}
 
 		/// <summary>
 		/// Releases the unmanaged resources used by the System.Windows.Forms.Control and its child controls and optionally releases the managed resources.

@@ -120,7 +120,7 @@ namespace Devart.Shell.Studio
 			}
 		}
 
-		public void ShowWindow(ToolWindow window, bool activate)
+		public void ShowWindow(IToolWindow window, bool activate)
 		{
 			Control control = window.Control.Control;
 			TabPage page = control.Parent as TabPage;
@@ -132,17 +132,19 @@ namespace Devart.Shell.Studio
 			}
 			if (!tabs.TabPages.Contains(page))
 				tabs.TabPages.Add(page);
-			window.Visible = true;
+			if (window is ToolWindow)
+				((ToolWindow)window).Visible = true;
 			if (activate)
 				tabs.SelectedTab = page;
 		}
 
-		public void HideWindow(ToolWindow window)
+		public void HideWindow(IToolWindow window)
 		{
 			var page = window.Control.Control.Parent as TabPage;
 			if (page != null)
 				tabs.TabPages.Remove(page);
-			window.Visible = false;
+			if (window is ToolWindow)
+				((ToolWindow)window).Visible = false;
 		}
 	}
 }

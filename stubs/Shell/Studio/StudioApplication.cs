@@ -180,6 +180,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.Options = options;
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
+			ServiceManager.Documents = new DocumentService(windows);
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
 

@@ -17,6 +17,7 @@ namespace Devart.SytaTor
 		internal static string StartPageRecentFilesCaption { get { return ResourceManager.GetString("StartPageRecentFilesCaption"); } }
 		internal static string StartPageTasksCaption { get { return ResourceManager.GetString("StartPageTasksCaption"); } }
 		internal static string StartPageDevOpsCaption { get { return ResourceManager.GetString("StartPageDevOpsCaption"); } }
+		internal static string StartPageEditionRequired { get { return ResourceManager.GetString("StartPageEditionRequired"); } }
 		internal static string StartPageViewError { get { return ResourceManager.GetString("StartPageViewError"); } }
 	}
 }

@@ -15,6 +15,8 @@ using Devart.SytaTor.StartPage;
 using Devart.Shell;
 using Devart.Shell.Common;
 using Devart.Shell.Common.Utils;
+using Devart.SytaTor.PluginSystem;
+using StartPage.Commands;
 using StartPage.Connections;
 using ICommand = System.Windows.Input.ICommand;
 
@@ -113,7 +115,7 @@ namespace StartPage.ViewModels
             #endregion
         }
 
-        public E9jH4aL71E7fhihm84.IStartPageView View
+        public IStartPageControl View
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
@@ -278,6 +280,43 @@ namespace StartPage.ViewModels
             this.ResetPinnedItemImages();
             this.RefreshConnections();
         }
+
+        #region Start page view
+
+        /// <summary>
+        /// Name of the property that changes with the theme of the view
+        /// </summary>
+        public const string ThemePropertyName = "Theme";
+
+        /// <summary>
+        /// Property Pages
+        /// </summary>
+        public List<TabGroupInfo> Pages { get; } = new List<TabGroupInfo>();
+
+        /// <summary>
+        /// Opens the recent item that the view passes
+        /// </summary>
+        public ICommand DisplayRecentConnection { get { return this.GetOpenFileCommand(); } }
+
+        /// <summary>
+        /// Property RssListViewModel
+        /// </summary>
+        public RssListViewModel RssListViewModel { get; } = new RssListViewModel();
+
+        /// <summary>
+        /// Opens the product's home page
+        /// </summary>
+        public ICommand OpenDevartHomePage { get; } = new OpenLinkCommand("https://www.vendor.example/sytator/sql/studio");
+
+        /// <summary>
+        /// Returns the resources of the view's theme
+        /// </summary>
+        public ResourceDictionary GetViewThemeResources()
+        {
+            return new ResourceDictionary();
+        }
+
+        #endregion
 
         #region Private Implementation
 

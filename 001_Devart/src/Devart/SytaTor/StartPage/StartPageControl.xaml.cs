@@ -7,6 +7,7 @@ using System.Windows.Markup;
 using System.Windows.Media.Animation;
 
 using Devart.Shell;
+using StartPageViewModel = StartPage.ViewModels.StartPageViewModel;
 
 namespace Devart.SytaTor.StartPage
 {

@@ -5,6 +5,7 @@ using System.Windows.Input;
 
 using Devart.SytaTor.PluginSystem;
 using Devart.SytaTor.StartPage.ViewModels.CommandViewModels;
+using StudioStartPageViewModel = StartPage.ViewModels.StartPageViewModel;
 
 namespace Devart.SytaTor.StartPage
 {

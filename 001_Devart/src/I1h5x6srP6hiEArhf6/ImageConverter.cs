@@ -1,0 +1,23 @@
+using System;
+using System.Drawing;
+using System.Windows;
+using System.Windows.Interop;
+using System.Windows.Media.Imaging;
+
+namespace I1h5x6srP6hiEArhf6
+{
+	/// <summary>
+	/// Converts WinForms images for the WPF views.
+	/// </summary>
+	internal static class ImageConverter
+	{
+		/// <summary>
+		/// Converts a bitmap to a WPF bitmap source.
+		/// </summary>
+		public static BitmapSource nnYtBdGhGV(Bitmap bitmap)
+		{
+			IntPtr handle = bitmap.GetHbitmap();
+			return Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using StartPage.Commands;
+
+namespace QGVZtyidBDSx66uO4is
+{
+	/// <summary>
+	/// Runs the shell's New Connection command.
+	/// </summary>
+	internal class NewConnectionCommand : RunNamedCommand
+	{
+		public NewConnectionCommand()
+			: base("NewConnection", "Standard")
+		{
+		}
+	}
+}

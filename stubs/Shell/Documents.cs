@@ -1,0 +1,167 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell): documents. A document has named
+// views and is shown in a window (a tab of the main form); the shell's own document is a plain
+// SQL document, a text editor.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell.Controls;
+
+namespace Devart.Shell
+{
+	public interface IDocumentView
+	{
+		string Name { get; }
+		Control Control { get; }
+	}
+
+	public interface IDocument
+	{
+		/// <summary>The name that finds the document, e.g. its file name.</summary>
+		string Moniker { get; }
+		IDictionary<string, IDocumentView> Views { get; }
+		IDocumentWindow Window { get; }
+	}
+
+	public interface IDocumentWindow : IWindow
+	{
+		IDocument Document { get; }
+		IDocumentView ActiveView { get; set; }
+	}
+
+	/// <summary>A document of SQL text.</summary>
+	public interface ISqlDocument : IDocument
+	{
+		string Text { get; set; }
+	}
+
+	public interface IDocumentService
+	{
+		IEnumerable<IDocument> Documents { get; }
+		IDocument FindDocument(string moniker);
+		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
+		ISqlDocument NewSqlDocument(string moniker, string text);
+	}
+
+	internal sealed class DocumentView : IDocumentView
+	{
+		public string Name { get; set; }
+		public Control Control { get; set; }
+	}
+
+	/// <summary>The shell's plain SQL document: one "Code" view, a text editor.</summary>
+	internal sealed class SqlDocument : ISqlDocument
+	{
+		private readonly TextBox editor = new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, AcceptsTab = true, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 10) };
+
+		public SqlDocument(string moniker, string text)
+		{
+			Moniker = moniker;
+			editor.Text = text;
+			Views = new Dictionary<string, IDocumentView> { { "Code", new DocumentView { Name = "Code", Control = editor } } };
+		}
+
+		public string Moniker { get; private set; }
+		public IDictionary<string, IDocumentView> Views { get; private set; }
+		public IDocumentWindow Window { get; internal set; }
+
+		public string Text
+		{
+			get { return editor.Text; }
+			set { editor.Text = value; }
+		}
+	}
+
+	/// <summary>A document's window: its active view in a tab.</summary>
+	internal sealed class DocumentWindow : ToolWindowControl, IDocumentWindow, IToolWindow
+	{
+		private readonly WindowService owner;
+		private IDocumentView activeView;
+
+		public DocumentWindow(WindowService owner, IDocument document)
+		{
+			this.owner = owner;
+			Document = document;
+			Id = Guid.NewGuid();
+			Caption = document.Moniker;
+			Window = this;
+			ActiveView = document.Views.Values.First();
+		}
+
+		public IDocument Document { get; private set; }
+		public Guid Id { get; private set; }
+		public string Caption { get; set; }
+		IToolWindowControl IToolWindow.Control { get { return this; } }
+		bool IWindow.Visible { get { return Parent != null; } }
+
+		public IDocumentView ActiveView
+		{
+			get { return activeView; }
+			set
+			{
+				activeView = value;
+				Controls.Clear();
+				value.Control.Dock = DockStyle.Fill;
+				Controls.Add(value.Control);
+			}
+		}
+
+		public new void Show()
+		{
+			owner.Host.ShowWindow(this, false);
+		}
+
+		public void Activate()
+		{
+			owner.Host.ShowWindow(this, true);
+		}
+
+		public new void Hide()
+		{
+			owner.Host.HideWindow(this);
+		}
+
+		public void Close()
+		{
+			Hide();
+			owner.Close(Document);
+		}
+	}
+
+	internal sealed class DocumentService : IDocumentService
+	{
+		private readonly List<IDocument> documents = new List<IDocument>();
+		private readonly WindowService windows;
+		private int count;
+
+		public DocumentService(WindowService windows)
+		{
+			this.windows = windows;
+			windows.Documents = this;
+		}
+
+		public IEnumerable<IDocument> Documents
+		{
+			get { return documents; }
+		}
+
+		public IDocument FindDocument(string moniker)
+		{
+			return documents.FirstOrDefault(d => string.Equals(d.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
+		}
+
+		public ISqlDocument NewSqlDocument(string moniker, string text)
+		{
+			var document = new SqlDocument(moniker ?? "SQL" + (++count) + ".sql", text);
+			documents.Add(document);
+			windows.CreateDocumentWindow(document).Activate();
+			return document;
+		}
+
+		internal void Remove(IDocument document)
+		{
+			documents.Remove(document);
+		}
+	}
+}
