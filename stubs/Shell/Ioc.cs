@@ -90,7 +90,7 @@ namespace Devart.Shell
 		/// <summary>Runs every IIocModuleRegistration class of the assembly.</summary>
 		internal void RegisterModules(Assembly assembly)
 		{
-			foreach (Type type in assembly.GetTypes().Where(t => !t.IsAbstract && typeof(IIocModuleRegistration).IsAssignableFrom(t)))
+			foreach (Type type in AssemblyTypes.Of(assembly).Where(t => !t.IsAbstract && typeof(IIocModuleRegistration).IsAssignableFrom(t)))
 				((IIocModuleRegistration)Activator.CreateInstance(type, true)).Register(this);
 		}
 	}

@@ -44,7 +44,7 @@ namespace Devart.Shell
 
 		public ShortcutService(Assembly assembly)
 		{
-			schemes = assembly.GetTypes()
+			schemes = AssemblyTypes.Of(assembly)
 				.Where(t => typeof(IShortcutSchemeComponent).IsAssignableFrom(t) && t.IsDefined(typeof(ShortcutSchemeAttribute), false))
 				.ToDictionary(t => ((ShortcutSchemeAttribute)t.GetCustomAttributes(typeof(ShortcutSchemeAttribute), false)[0]).Name, StringComparer.OrdinalIgnoreCase);
 		}

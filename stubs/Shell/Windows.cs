@@ -163,7 +163,7 @@ namespace Devart.Shell
 				return window;
 			string caption = null;
 			IToolWindowControl control = null;
-			foreach (Type type in assembly.GetTypes())
+			foreach (Type type in AssemblyTypes.Of(assembly))
 			{
 				var attribute = (ToolWindowAttribute)type.GetCustomAttributes(typeof(ToolWindowAttribute), false).FirstOrDefault();
 				if (attribute != null && new Guid(attribute.Id) == id)

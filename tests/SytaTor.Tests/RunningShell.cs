@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Threading;
@@ -20,11 +21,12 @@ namespace SytaTor.Tests
 		private readonly Thread thread;
 		private Exception failure;
 
-		public RunningShell(IProductInfo product = null)
+		public RunningShell(IProductInfo product = null, string[] commandLine = null)
 		{
 			ConfigFolder = Path.Combine(Path.GetTempPath(), "sytator-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(ConfigFolder);
 			var started = new ManualResetEventSlim();
+			MessageService.Showing += OnMessage;
 			thread = new Thread(() =>
 			{
 				try
@@ -35,11 +37,15 @@ namespace SytaTor.Tests
 						ApplicationName = productInfo.GetString("ProductName"),
 						DefaultLayoutResourceAssembly = typeof(Startup.Program).Assembly,
 						DefaultLayoutResourceName = "DefaultLayout.xml",
-						ConfigFolder = ConfigFolder
+						ConfigFolder = ConfigFolder,
+						CommandLine = commandLine ?? new string[0]
 					};
 					Application.Idle += (s, e) => { if (ServiceManager.MainWindow != null && ServiceManager.MainWindow.Visible) started.Set(); };
 					using (var shell = new ShellApp.SytaTorApplication(parameters))
+					{
 						shell.Start();
+						ExitCode = shell.ExitCode;
+					}
 				}
 				catch (Exception e)
 				{
@@ -56,6 +62,12 @@ namespace SytaTor.Tests
 		}
 
 		public string ConfigFolder { get; private set; }
+
+		/// <summary>What the shell's command-line provider returned.</summary>
+		public int ExitCode { get; private set; }
+
+		/// <summary>The messages the shell has shown, answered with yes.</summary>
+		public List<string> Messages { get; } = new List<string>();
 
 		public Form Form { get; private set; }
 
@@ -88,13 +100,56 @@ namespace SytaTor.Tests
 			});
 		}
 
+		private void OnMessage(object sender, MessageEventArgs e)
+		{
+			lock (Messages)
+				Messages.Add(e.Text);
+			e.Answer = true;
+		}
+
+		/// <summary>Polls on the UI thread until the probe returns a value.</summary>
+		public T WaitFor<T>(Func<T> probe) where T : class
+		{
+			for (int i = 0; i < 600; i++)
+			{
+				T value = Ui(probe);
+				if (value != null)
+					return value;
+				Thread.Sleep(100);
+			}
+			throw new TimeoutException("The shell did not get there.");
+		}
+
+		/// <summary>Waits for the next message the shell shows.</summary>
+		public string WaitForMessage(int count = 1)
+		{
+			return WaitFor(() => { lock (Messages) return Messages.Count >= count ? Messages[count - 1] : null; });
+		}
+
 		public void Dispose()
 		{
 			if (Form != null && !Form.IsDisposed)
 				Ui(() => Form.Close());
 			thread.Join(TimeSpan.FromSeconds(30));
+			MessageService.Showing -= OnMessage;
 			if (failure != null)
 				throw new InvalidOperationException("The shell failed.", failure);
+		}
+	}
+
+	/// <summary>The shipped product information under another edition.</summary>
+	internal sealed class EditionProductInfo : Devart.SytaTor.Trial.TrialProductInfo
+	{
+		private readonly string edition;
+
+		public EditionProductInfo(string edition)
+		{
+			this.edition = edition;
+		}
+
+		public override string GetString(string name)
+		{
+			return name == "ProductEditionSite" ? edition : base.GetString(name);
 		}
 	}
 }

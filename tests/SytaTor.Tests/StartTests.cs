@@ -74,21 +74,5 @@ namespace SytaTor.Tests
 				Assert.Equal("The command 'FindInvalidObjects' was not found.", failure.Message);
 			}
 		}
-
-		/// <summary>The shipped product information under another edition.</summary>
-		private sealed class EditionProductInfo : Devart.SytaTor.Trial.TrialProductInfo
-		{
-			private readonly string edition;
-
-			public EditionProductInfo(string edition)
-			{
-				this.edition = edition;
-			}
-
-			public override string GetString(string name)
-			{
-				return name == "ProductEditionSite" ? edition : base.GetString(name);
-			}
-		}
 	}
 }

@@ -37,6 +37,9 @@ namespace Devart.Shell.Studio
 		/// <summary>The shell's start page tool window.</summary>
 		public static readonly Guid StartPageId = new Guid("22FAD0BA-CC6D-49EE-9C0C-0A12BA977E93");
 
+		/// <summary>The object search tool window.</summary>
+		public static readonly Guid SqlSearchId = new Guid("B40D5583-8019-491C-B9F3-C558019EA512");
+
 		private readonly StudioInitParameters parameters;
 		private readonly Dictionary<Guid, IModule> modules = new Dictionary<Guid, IModule>();
 		private readonly ShellCommandTarget commandTarget = new ShellCommandTarget();
@@ -123,6 +126,7 @@ namespace Devart.Shell.Studio
 
 			AddShellCommand("Exit", "E&xit", "CRFileMenu", 9000, (ICommand c, ref CommandStatus s, object i) => mainForm.Close());
 			AddShellCommand("ShowStartPage", "&Start Page", "CRViewMenu", 10, (ICommand c, ref CommandStatus s, object i) => ShowStartPage());
+			AddShellCommand("ObjectSearch", "Object &Search", "CRViewMenu", 15, (ICommand c, ref CommandStatus s, object i) => ShowToolWindow(SqlSearchId));
 			AddShellCommand("ShowOutput", "&Output", "CRViewMenu", 20, (ICommand c, ref CommandStatus s, object i) => ServiceManager.Output.Window.Activate());
 			AddShellCommand("Options", "&Options...", "CRToolsMenu", 9000, (ICommand c, ref CommandStatus s, object i) => { using (var form = new OptionsForm()) form.ShowDialog(mainForm); });
 			AddShellCommand("ResetWindowsLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
@@ -164,7 +168,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.Container = container;
 			container.RegisterModules(assembly);
 
-			foreach (Type type in assembly.GetTypes().Where(t => typeof(IModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null))
+			foreach (Type type in AssemblyTypes.Of(assembly).Where(t => typeof(IModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null))
 				modules[type.GUID] = (IModule)Activator.CreateInstance(type);
 
 			commands = new CommandService(Targets, id => LoadModule(id) as ICommandTarget);
@@ -175,7 +179,7 @@ namespace Devart.Shell.Studio
 			windows = new WindowService(assembly, () => modules.Values);
 			ServiceManager.Windows = windows;
 			var options = new OptionService(() => modules.Values.OfType<IOptionProvider>());
-			Type shellOptions = assembly.GetTypes().FirstOrDefault(t => typeof(StudioShellOptionGroup).IsAssignableFrom(t) && !t.IsAbstract);
+			Type shellOptions = AssemblyTypes.Of(assembly).FirstOrDefault(t => typeof(StudioShellOptionGroup).IsAssignableFrom(t) && !t.IsAbstract);
 			options.Add(shellOptions == null ? new StudioShellOptionGroup() : (IOptionGroup)Activator.CreateInstance(shellOptions, true));
 			ServiceManager.Options = options;
 			ServiceManager.Images = new ImageService();
@@ -214,7 +218,7 @@ namespace Devart.Shell.Studio
 		/// <summary>Hands the command line to the provider registered for its argument.</summary>
 		private static int RunCommandLine(Assembly assembly, CommandLine commandLine)
 		{
-			Type type = assembly.GetTypes().FirstOrDefault(t => typeof(ICommandLineProvider).IsAssignableFrom(t)
+			Type type = AssemblyTypes.Of(assembly).FirstOrDefault(t => typeof(ICommandLineProvider).IsAssignableFrom(t)
 				&& t.GetCustomAttributes(typeof(CommandLineProviderAttribute), false).Cast<CommandLineProviderAttribute>().Any(a => string.Equals(a.Argument, commandLine.Argument, StringComparison.OrdinalIgnoreCase)));
 			if (type == null)
 			{
@@ -244,9 +248,14 @@ namespace Devart.Shell.Studio
 
 		private void ShowStartPage()
 		{
-			IToolWindow startPage = windows.FindToolWindow(StartPageId);
-			if (startPage != null)
-				startPage.Activate();
+			ShowToolWindow(StartPageId);
+		}
+
+		private void ShowToolWindow(Guid id)
+		{
+			IToolWindow window = windows.FindToolWindow(id);
+			if (window != null)
+				window.Activate();
 		}
 
 		/// <summary>Shows the tool windows that the default layout lists.</summary>

@@ -2,7 +2,9 @@
 // exports through MEF (e.g. the window layout), which the shell can reset.
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.Composition;
 using System.ComponentModel.Composition.Hosting;
+using System.Linq;
 using System.Reflection;
 
 namespace Devart.Shell
@@ -36,8 +38,8 @@ namespace Devart.Shell
 	{
 		public static IEnumerable<IUserSettings> Load(Assembly assembly)
 		{
-			using (var container = new CompositionContainer(new AssemblyCatalog(assembly)))
-				return container.GetExportedValues<IUserSettings>();
+			using (var container = new CompositionContainer(new TypeCatalog(AssemblyTypes.Of(assembly).Where(t => t.IsDefined(typeof(ExportAttribute), false)))))
+				return container.GetExportedValues<IUserSettings>().ToList();
 		}
 	}
 }
