@@ -13,6 +13,10 @@ namespace Devart.SytaTor.Studio
 		{
 			// Registers the SQL Server product info as the single shared IProductInfo instance.
 			builder.RegisterSingletone<ProductInfoBranding, IProductInfo>();
+			// The user's connections, the explorer's current one, and a connection support per request.
+			builder.RegisterSingletone<DataConnectionService, IDataConnectionService>();
+			builder.RegisterSingletone<ExplorerService, IExplorerService>();
+			builder.Register<DataConnectionSupport, IDataConnectionSupport>();
 		}
 	}
 }
