@@ -64,6 +64,13 @@ namespace Devart.Shell
 		About
 	}
 
+	/// <summary>Named properties that an object may support.</summary>
+	public interface IPropertyProvider
+	{
+		bool IsPropertySupported(string name);
+		object GetProperty(string name);
+	}
+
 	/// <summary>What the shell knows of the licence of the product.</summary>
 	public interface ILicenseInfo
 	{
@@ -72,6 +79,7 @@ namespace Devart.Shell
 	public interface IProductInfo
 	{
 		string GetString(string name);
+		Version Version { get; }
 		Icon Icon { get; }
 		Image GetImage(ProductImage kind, double width, double height);
 		ILicenseInfo LicenseInfo { get; }
@@ -84,6 +92,12 @@ namespace Devart.Shell
 		private ILicenseInfo licenseInfo;
 
 		public abstract string GetString(string name);
+
+		/// <summary>The version of the product: that of the assembly defining the product information.</summary>
+		public virtual Version Version
+		{
+			get { return GetType().Assembly.GetName().Version; }
+		}
 
 		public Icon Icon
 		{

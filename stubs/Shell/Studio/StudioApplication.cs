@@ -135,9 +135,15 @@ namespace Devart.Shell.Studio
 		/// <summary>Adds a command of the shell's Standard group to a bar, handled by the shell.</summary>
 		protected void AddShellCommand(string name, string text, string bar, int order, CommandHandler invoke)
 		{
-			commands.AddCommand(name, "Standard", "Shell", text, null, -1);
-			commandTarget.RegisterCommandHandlers(name, "Standard", invoke, null);
-			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Menu, name, "Standard", bar, order);
+			AddShellCommand("Standard", name, text, bar, order, invoke);
+		}
+
+		/// <summary>Adds a command of a group to a bar, handled by the shell.</summary>
+		protected void AddShellCommand(string group, string name, string text, string bar, int order, CommandHandler invoke)
+		{
+			commands.AddCommand(name, group, "Shell", text, null, -1);
+			commandTarget.RegisterCommandHandlers(name, group, invoke, null);
+			ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Menu, name, group, bar, order);
 		}
 
 		/// <summary>Registers the handlers of the shell's own commands.</summary>

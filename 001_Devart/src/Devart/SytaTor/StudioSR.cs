@@ -9,6 +9,7 @@ namespace Devart.SytaTor
 	{
 		private static readonly ResourceManager ResourceManager = new ResourceManager("Devart.SytaTor.StudioSR", typeof(StudioSR).Assembly);
 
+		internal static string NewSqlQueryCmdText { get { return ResourceManager.GetString("NewSqlQueryCmdText"); } }
 		internal static string StartPageCaption { get { return ResourceManager.GetString("StartPageCaption"); } }
 		internal static string GroupStartPageRecentFiles { get { return ResourceManager.GetString("GroupStartPageRecentFiles"); } }
 		internal static string ParamMaxItemCount { get { return ResourceManager.GetString("ParamMaxItemCount"); } }

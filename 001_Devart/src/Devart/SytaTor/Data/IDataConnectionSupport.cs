@@ -48,13 +48,11 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// What the server is and supports.
 	/// </summary>
-	public interface IServerInformation
+	public interface IServerInformation : Devart.Shell.IPropertyProvider
 	{
 		string ServerVersion { get; }
 		/// <summary>The version as one number: 9.00.3027 is 9003027.</summary>
 		int ServerVersionNumber { get; }
-		bool IsPropertySupported(string name);
-		object GetProperty(string name);
 	}
 
 	public interface IDbConnectionExtension : IDbConnection

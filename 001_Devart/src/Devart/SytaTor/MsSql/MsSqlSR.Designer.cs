@@ -4,7 +4,7 @@ namespace Devart.SytaTor.SqlServer {
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "2.0.0.0")]
     [DebuggerNonUserCode()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    internal class MsSqlSR {
+    internal partial class MsSqlSR {
 
         private static global::System.Resources.ResourceManager resourceMan;
 

@@ -20,12 +20,13 @@ namespace Devart.SytaTor.Shell
 		}
 
 		/// <summary>
-		/// Adds the standard commands, then Activate and Deactivate when the product has activation
-		/// commands.
+		/// Adds the standard commands and the new SQL query, then Activate and Deactivate when the
+		/// product has activation commands.
 		/// </summary>
 		public override void RegisterCommands(ICommandsIntegration commandsIntegration)
 		{
 			base.RegisterCommands(commandsIntegration);
+			AddShellCommand(EntityNames.CmdGrp_GuidProjectNew, "NewSytaTorSqlQuery", StudioSR.NewSqlQueryCmdText, "CRFileNew", 10, (ICommand c, ref CommandStatus s, object i) => ServiceManager.Documents.NewSqlDocument(null, string.Empty));
 			activationCommands = CreateActivationCommands();
 			if (activationCommands != null)
 			{
