@@ -3,6 +3,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.Common;
 using System.Globalization;
 using SqlServerStandIn;
@@ -134,6 +135,19 @@ namespace Devart.Data.SqlServer
             int n = (int)Math.Max(0, Math.Min(length, data.Length - dataOffset));
             Array.Copy(data, dataOffset, buffer, bufferOffset, n);
             return n;
+        }
+
+        /// <summary>One row per column: ColumnName, ColumnOrdinal, DataType and ProviderType (the SqlType number).</summary>
+        public override DataTable GetSchemaTable()
+        {
+            var table = new DataTable("SchemaTable");
+            table.Columns.Add("ColumnName", typeof(string));
+            table.Columns.Add("ColumnOrdinal", typeof(int));
+            table.Columns.Add("DataType", typeof(Type));
+            table.Columns.Add("ProviderType", typeof(int));
+            for (int i = 0; i < FieldCount; i++)
+                table.Rows.Add(GetName(i), i, GetFieldType(i), Catalog.Describe(GetDataTypeName(i)).SystemId);
+            return table;
         }
 
         public override IEnumerator GetEnumerator() => new DbEnumerator(this);

@@ -2,7 +2,9 @@
 // toolbars) that the modules fill; the main form builds its menus and toolbars from them.
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
+using System.Windows.Forms;
 
 namespace Devart.Shell
 {
@@ -72,6 +74,8 @@ namespace Devart.Shell
 		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, string caption, CommandBarItemFlags flags = CommandBarItemFlags.None);
 		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, int imageIndex, CommandBarItemFlags flags = CommandBarItemFlags.None);
 		CommandBar FindCommandBar(string name);
+		/// <summary>Shows at the screen point a popup of the commands the target handles, run on the instance.</summary>
+		void ShowPopup(Point point, object instance, ICommandTarget target);
 		IEnumerable<CommandBar> Bars { get; }
 		event EventHandler Changed;
 	}
@@ -159,6 +163,23 @@ namespace Devart.Shell
 				Flags = flags
 			});
 			OnChanged();
+		}
+
+		public void ShowPopup(Point point, object instance, ICommandTarget target)
+		{
+			var helper = target as CommandTargetHelper;
+			if (helper == null)
+				return;
+			var menu = new ContextMenuStrip();
+			foreach (string[] handled in helper.Handled)
+			{
+				ICommand command = commands.GetOrAdd(handled[0], handled[1]);
+				target.UpdateCommand(command, instance);
+				if (command.Visible)
+					menu.Items.Add(new ToolStripMenuItem(command.Text, null, (s, e) => target.InvokeCommand(command, instance)) { Name = command.Name, Enabled = command.Enabled });
+			}
+			menu.Closed += (s, e) => menu.BeginInvoke((Action)menu.Dispose);
+			menu.Show(point);
 		}
 
 		public void BindCommandBar(string bar, string context)

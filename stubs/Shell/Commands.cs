@@ -115,6 +115,12 @@ namespace Devart.Shell
 			handlers[Key(commandName, commandGroup)] = new[] { invoke, update };
 		}
 
+		/// <summary>The name and group of each command handled here.</summary>
+		internal IEnumerable<string[]> Handled
+		{
+			get { return handlers.Keys.Select(k => k.Split('\n')).Select(p => new[] { p[1], p[0] }); }
+		}
+
 		internal bool Handles(ICommand command)
 		{
 			return handlers.ContainsKey(Key(command.Name, command.Group));

@@ -3,7 +3,6 @@
 // SQL document, a text editor.
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell.Controls;
@@ -34,6 +33,14 @@ namespace Devart.Shell
 	public interface ISqlDocument : IDocument
 	{
 		string Text { get; set; }
+		/// <summary>The query the document is running, if any.</summary>
+		IAsyncSqlOperation AsyncSqlOperation { get; }
+	}
+
+	/// <summary>A query that a document runs in the background.</summary>
+	public interface IAsyncSqlOperation
+	{
+		event EventHandler Completed;
 	}
 
 	public interface IDocumentService
@@ -53,7 +60,7 @@ namespace Devart.Shell
 	/// <summary>The shell's plain SQL document: one "Code" view, a text editor.</summary>
 	internal sealed class SqlDocument : ISqlDocument
 	{
-		private readonly TextBox editor = new TextBox { Multiline = true, ScrollBars = ScrollBars.Both, WordWrap = false, AcceptsTab = true, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 10) };
+		private readonly TextEditor editor = new TextEditor();
 
 		public SqlDocument(string moniker, string text)
 		{
@@ -65,6 +72,12 @@ namespace Devart.Shell
 		public string Moniker { get; private set; }
 		public IDictionary<string, IDocumentView> Views { get; private set; }
 		public IDocumentWindow Window { get; internal set; }
+
+		/// <summary>The plain SQL document runs no query of its own.</summary>
+		public IAsyncSqlOperation AsyncSqlOperation
+		{
+			get { return null; }
+		}
 
 		public string Text
 		{
@@ -93,6 +106,7 @@ namespace Devart.Shell
 		public Guid Id { get; private set; }
 		public string Caption { get; set; }
 		IToolWindowControl IToolWindow.Control { get { return this; } }
+		Control IToolWindow.HostedControl { get { return this; } }
 		bool IWindow.Visible { get { return Parent != null; } }
 
 		public IDocumentView ActiveView

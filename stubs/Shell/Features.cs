@@ -27,6 +27,11 @@ namespace Devart.Shell
 	{
 		private readonly HashSet<string> features = new HashSet<string>(StringComparer.Ordinal);
 
+		internal IEnumerable<string> Names
+		{
+			get { return features; }
+		}
+
 		public void AddFeature(string name)
 		{
 			features.Add(name);

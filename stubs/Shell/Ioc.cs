@@ -45,6 +45,7 @@ namespace Devart.Shell
 		}
 
 		private readonly Dictionary<Type, Entry> entries = new Dictionary<Type, Entry>();
+		private readonly HashSet<string> names = new HashSet<string>();
 
 		public void Register<TImplementation, TService>() where TImplementation : TService
 		{
@@ -59,6 +60,17 @@ namespace Devart.Shell
 		public void RegisterInstance(Type service, object instance)
 		{
 			entries[service] = new Entry { Implementation = instance.GetType(), Singleton = true, Instance = instance };
+		}
+
+		/// <summary>Registers a name under a service, e.g. each feature of the edition under IFeature.</summary>
+		internal void RegisterName(Type service, string name)
+		{
+			names.Add(service.FullName + "\n" + name);
+		}
+
+		public bool IsRegistered<T>(string name)
+		{
+			return names.Contains(typeof(T).FullName + "\n" + name);
 		}
 
 		public bool IsRegistered<T>()

@@ -31,6 +31,8 @@ namespace Devart.Shell
 		public static IImageService Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
+		public static IUIShell UIShell { get; internal set; }
+		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
 
@@ -73,6 +75,8 @@ namespace Devart.Shell
 			Images = null;
 			Output = null;
 			Documents = null;
+			UIShell = null;
+			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
 		}

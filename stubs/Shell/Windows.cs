@@ -23,6 +23,8 @@ namespace Devart.Shell
 	{
 		Guid Id { get; }
 		IToolWindowControl Control { get; }
+		/// <summary>The control shown in the window.</summary>
+		Control HostedControl { get; }
 	}
 
 	/// <summary>The content of a tool window.</summary>
@@ -77,6 +79,7 @@ namespace Devart.Shell
 
 		public Guid Id { get; private set; }
 		public IToolWindowControl Control { get; private set; }
+		public Control HostedControl { get { return Control.Control; } }
 		public string Caption { get; set; }
 		public bool Visible { get; internal set; }
 

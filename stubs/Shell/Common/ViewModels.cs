@@ -56,7 +56,7 @@ namespace Devart.Shell.Common.Utils
 		public bool Handled { get; set; }
 	}
 
-	public static class MiscUtils
+	public static partial class MiscUtils
 	{
 		/// <summary>Raised before a link opens; setting Handled keeps the browser from starting.</summary>
 		public static event EventHandler<LinkEventArgs> LinkOpening;

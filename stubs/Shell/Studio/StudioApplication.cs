@@ -172,6 +172,8 @@ namespace Devart.Shell.Studio
 
 			var container = new IocContainer();
 			ServiceManager.Container = container;
+			foreach (string feature in features.Names)
+				container.RegisterName(typeof(IFeature), feature);
 			container.RegisterModules(assembly);
 
 			foreach (Type type in AssemblyTypes.Of(assembly).Where(t => typeof(IModule).IsAssignableFrom(t) && !t.IsAbstract && !t.IsInterface && t.GetConstructor(Type.EmptyTypes) != null))
@@ -191,6 +193,8 @@ namespace Devart.Shell.Studio
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
 			ServiceManager.Documents = new DocumentService(windows);
+			ServiceManager.UIShell = new UIShell(assembly);
+			ServiceManager.Wait = new WaitService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
 

@@ -1,0 +1,51 @@
+// Stand-in for the maker's IDE shell framework (Devart.Shell.Common.Utils and Devart.Shell.Common):
+// file name and search pattern helpers, and the help keyword tables.
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+
+namespace Devart.Shell.Common.Utils
+{
+	public static class FileUtils
+	{
+		/// <summary>The name with every character that a file name can't hold replaced by '_'.</summary>
+		public static string ValidateDocumentName(string name)
+		{
+			char[] invalid = Path.GetInvalidFileNameChars();
+			return new string(name.Select(c => invalid.Contains(c) ? '_' : c).ToArray());
+		}
+	}
+
+	public static partial class MiscUtils
+	{
+		/// <summary>
+		/// The regular expression that finds the text: taken as it is when it is a regular expression,
+		/// else literally, with * and ? as wildcards when useWildCards, and only as a whole word when wholeWord.
+		/// </summary>
+		public static string GetRegexpPattern(string text, bool useWildCards, bool wholeWord, bool isRegularExpression)
+		{
+			string pattern = isRegularExpression ? text : Regex.Escape(text ?? string.Empty);
+			if (useWildCards && !isRegularExpression)
+				pattern = pattern.Replace(@"\*", ".*").Replace(@"\?", ".");
+			return wholeWord ? @"\b" + pattern + @"\b" : pattern;
+		}
+	}
+}
+
+namespace Devart.Shell.Common
+{
+	/// <summary>The help topics of the shell's windows, by keyword.</summary>
+	public static class CommonHelpKeywords
+	{
+		private static readonly Dictionary<string, string> webKeywords = new Dictionary<string, string>();
+
+		/// <summary>Adds keywords and the web help topics they open; a keyword added again takes the new topic.</summary>
+		public static void AddWebKeywordTable(IDictionary<string, string> keywords)
+		{
+			lock (webKeywords)
+				foreach (var pair in keywords)
+					webKeywords[pair.Key] = pair.Value;
+		}
+	}
+}
