@@ -172,7 +172,7 @@ namespace ObjectSearch
             lock (this)
             {
                 // Results arriving in any other mode are dropped without notice.
-                if (m_Criteria.ObjectSearchMode == ObjectSearchMode.ByName || m_Criteria.ObjectSearchMode == ObjectSearchMode.ByScript )
+                if (m_Criteria.ObjectSearchMode == ObjectSearchMode.ByName || m_Criteria.ObjectSearchMode == ObjectSearchMode.BySource )
                 {
                     LiveSearchResult row = new LiveSearchResult(res, m_Criteria.ObjectSearchMode);
                     this.Items.Add(row);
@@ -267,7 +267,7 @@ namespace ObjectSearch
         /// </summary>
         public void Clear()
         {
-            if (m_Criteria.ObjectSearchMode == ObjectSearchMode.ByName || m_Criteria.ObjectSearchMode == ObjectSearchMode.ByScript)
+            if (m_Criteria.ObjectSearchMode == ObjectSearchMode.ByName || m_Criteria.ObjectSearchMode == ObjectSearchMode.BySource)
             {
                 if (Items is BindingList<LiveSearchResult>)
                 {

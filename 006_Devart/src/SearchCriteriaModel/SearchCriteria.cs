@@ -31,7 +31,7 @@ namespace SearchCriteriaModel
         public SearchCriteria()
         {
             this.SearchString = (string)null;
-            this.ObjectSearchMode = ObjectSearchMode.OnEnter;
+            this.ObjectSearchMode = ObjectSearchMode.ByName;
             this.SetObjectTypes(new List<string>());
             this.SetFilters(new Dictionary<string, ICollection<string>>());
             // A HashSet keeps object names free of duplicates while exposed only as ICollection.

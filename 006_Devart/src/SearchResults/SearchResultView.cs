@@ -14,6 +14,7 @@ using Devart.SytaTor.UI;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using ObjectSearch;
+using SearchResultItems;
 
 namespace SearchResults
 {
@@ -108,7 +109,7 @@ namespace SearchResults
 			
 			foreach (GridColumn col in _gridView.Columns)
 			{
-				col.Visible = Model.IsVisibleColumn(col.FieldName);
+				col.Visible = Model.IsBindablePropertyName(col.FieldName);
 			}
 			_gridView.ClearColumnsFilter();
 

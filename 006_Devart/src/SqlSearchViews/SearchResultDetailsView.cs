@@ -77,12 +77,12 @@ namespace SqlSearchViews
 
             // Object and database searches get the edit hint only when the ObjectEditors feature
             // is registered; otherwise they fall to the navigate-to-source hint.
-            if (ServiceManager.Container.IsRegistered<IFeature>("ObjectEditors")
-                && (SearchState.ObjectSearchMode == ObjectSearchMode.ObjectSearch || SearchState.ObjectSearchMode == ObjectSearchMode.DatabaseSearch))
+            if (ServiceManager.Container.IsRegistered<IFeature>("DbObjectEditors")
+                && (SearchState.ObjectSearchMode == ObjectSearchMode.ByName || SearchState.ObjectSearchMode == ObjectSearchMode.BySource))
             {
                 btnEditObject.Hint = DbStringsRes.ButtonEdit_Hint;
             }
-            else if (SearchState.ObjectSearchMode == ObjectSearchMode.DataSearch)
+            else if (SearchState.ObjectSearchMode == ObjectSearchMode.ByData)
             {
                 btnEditObject.Hint = CommonServicesSR.NavigateToDataHint;
             }
@@ -92,13 +92,13 @@ namespace SqlSearchViews
             }
 
             ResultViewer newResult = null;
-            if (SearchState.ObjectSearchMode == ObjectSearchMode.ObjectSearch || SearchState.ObjectSearchMode == ObjectSearchMode.DatabaseSearch)
+            if (SearchState.ObjectSearchMode == ObjectSearchMode.ByName || SearchState.ObjectSearchMode == ObjectSearchMode.BySource)
             {
                 // The SQL viewer needs the current container before it is shown.
                 this.sqlViewer.SetEditorContext(SearchState.GetIocContainer());
                 newResult = this.sqlViewer;
             }
-            else if (SearchState.ObjectSearchMode == ObjectSearchMode.DataSearch)
+            else if (SearchState.ObjectSearchMode == ObjectSearchMode.ByData)
             {
                 newResult = this.dataViewer;
             }
@@ -220,7 +220,7 @@ namespace SqlSearchViews
                 // Navigate and edit need only a data connection; drop also needs the item to allow
                 // dropping.
                 btnNavigate.Enabled = btnEditObject.Enabled = SearchState.HasDataConnection();
-                btnDelete.Enabled = SearchState.HasDataConnection() && SearchState.SearchResultItem.CanDrop();
+                btnDelete.Enabled = SearchState.HasDataConnection() && SearchState.SearchResultItem.HasNoOwner;
             }
             else
             {

@@ -10,5 +10,9 @@ namespace Devart.SytaTor
 		private static readonly ResourceManager ResourceManager = new ResourceManager("Devart.SytaTor.SR", typeof(SR).Assembly);
 
 		internal static string FindObjectForm_CannotFindObject { get { return ResourceManager.GetString("FindObjectForm_CannotFindObject"); } }
+		internal static string FindObjectForm_SearchStated { get { return ResourceManager.GetString("FindObjectForm_SearchStated"); } }
+		internal static string FindObjectForm_SearchStatusName { get { return ResourceManager.GetString("FindObjectForm_SearchStatusName"); } }
+		internal static string FindObjectForm_SearchStatusSource { get { return ResourceManager.GetString("FindObjectForm_SearchStatusSource"); } }
+		internal static string FindObjectForm_SearchStatusData { get { return ResourceManager.GetString("FindObjectForm_SearchStatusData"); } }
 	}
 }

@@ -14,7 +14,7 @@ namespace Devart.SytaTor
   {
     private readonly FindObjectsDelegate findObjectFunc = null;
     private IDbCommandExtension command = null;
-    private ObjectSearchMode searchMode = ObjectSearchMode.Data;
+    private ObjectSearchMode searchMode = ObjectSearchMode.ByData;
     private IDataConnectionSupport connectionSupport = null;
     private int matchCount;
 
@@ -70,11 +70,11 @@ namespace Devart.SytaTor
       if (isFound)
         ++this.matchCount;
 
-      if (this.searchMode == ObjectSearchMode.Names)
+      if (this.searchMode == ObjectSearchMode.ByName)
         this.StatusText = string.Format(SR.FindObjectForm_SearchStatusName, this.matchCount);
-      else if (this.searchMode == ObjectSearchMode.Source)
+      else if (this.searchMode == ObjectSearchMode.BySource)
         this.StatusText = string.Format(SR.FindObjectForm_SearchStatusSource, this.matchCount);
-      else if (this.searchMode == ObjectSearchMode.Data)
+      else if (this.searchMode == ObjectSearchMode.ByData)
         this.StatusText = string.Format(SR.FindObjectForm_SearchStatusData, this.matchCount) + ": " + schema + "." + name;
     }
 

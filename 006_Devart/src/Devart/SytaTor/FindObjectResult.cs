@@ -327,7 +327,7 @@ namespace Devart.SytaTor
     {
       // Without the object editors feature, objects that have a summary are shown as script in the
       // summary window and the rest are shown in the object tree.
-      if (!ServiceManager.Container.IsRegistered<IFeature>("ObjectEditors"))
+      if (!ServiceManager.Container.IsRegistered<IFeature>("DbObjectEditors"))
       {
         IDbObject dbObj = this.CreateDbObject();
         ISummaryObject summaryObj = dbObj as ISummaryObject;
@@ -383,7 +383,7 @@ namespace Devart.SytaTor
         return;
       }
 
-      if (searchMode == ObjectSearchMode.Data)
+      if (searchMode == ObjectSearchMode.ByData)
       {
         string docName = FileUtils.ValidateDocumentName(dbObj.FullName + "(found data)");
         // Rounds Position down to the start of its page, e.g. Position 130 with page length 50
@@ -411,7 +411,7 @@ namespace Devart.SytaTor
           document.Window.ActiveView = document.Views["Data"];
         }
       }
-      else if (searchMode == ObjectSearchMode.Source)
+      else if (searchMode == ObjectSearchMode.BySource)
       {
         string url = DocumentUtils.GenerateObjectMoniker(dbObj);
         if (url != string.Empty)

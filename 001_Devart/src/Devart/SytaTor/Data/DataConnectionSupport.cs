@@ -14,7 +14,7 @@ namespace Devart.SytaTor
 	/// <summary>
 	/// Connection support over one provider connection to SQL Server.
 	/// </summary>
-	internal sealed class DataConnectionSupport : IDataConnectionSupport
+	internal sealed partial class DataConnectionSupport : IDataConnectionSupport
 	{
 		private readonly DbConnectionExtension connection = new DbConnectionExtension();
 		private readonly ServerInformation serverInformation = new ServerInformation();

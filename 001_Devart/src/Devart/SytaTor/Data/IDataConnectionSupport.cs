@@ -9,7 +9,7 @@ namespace Devart.SytaTor
 	/// The working side of a connection: one server connection that is opened, locked for a job's
 	/// commands and scripts, and closed.
 	/// </summary>
-	public interface IDataConnectionSupport
+	public partial interface IDataConnectionSupport
 	{
 		/// <summary>The saved connection this belongs to; null for one made on its own.</summary>
 		IDataConnection DataConnection { get; }

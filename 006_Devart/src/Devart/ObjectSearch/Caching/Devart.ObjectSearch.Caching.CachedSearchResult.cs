@@ -7,6 +7,7 @@ namespace Devart.ObjectSearch.Caching {
     using System.ComponentModel;
     using Devart.SytaTor;
     using Devart.SytaTor.UI;
+    using SearchResultItems;
     /// <summary>
     /// Search result item built from a stored result; it always edits and opens the source in
     /// by-body mode and reads matches from XML.
@@ -91,7 +92,7 @@ namespace Devart.ObjectSearch.Caching {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void Edit() {
-            result.Edit(ObjectSearchMode.ByBody);
+            result.Edit(ObjectSearchMode.BySource);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool Drop() {
@@ -108,7 +109,7 @@ namespace Devart.ObjectSearch.Caching {
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void NavigateToSource() {
-            result.NavigateToSource(ObjectSearchMode.ByBody);
+            result.NavigateToSource(ObjectSearchMode.BySource);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public IDbObject CreateDbObject() {

@@ -2,6 +2,7 @@ namespace Devart.ObjectSearch.Panels {
     using System.Runtime.CompilerServices;
     using Devart.Shell;
     using System.ComponentModel;
+    using SearchResultItems;
     /// <summary>
     /// Holds the state of the results panel: the selected item, the found-object count and the data
     /// connection used by the details view.
@@ -18,7 +19,7 @@ namespace Devart.ObjectSearch.Panels {
             detailsView = view;
             // The view receives this view model before the criteria are assigned, so the view must
             // not read ObjectSearchMode during that call.
-            detailsView.SearchState(this);
+            detailsView.SearchState = this;
             criteria = searchCriteria;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

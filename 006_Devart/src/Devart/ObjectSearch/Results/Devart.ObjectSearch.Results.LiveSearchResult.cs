@@ -6,6 +6,7 @@ namespace Devart.ObjectSearch.Results {
     using Devart.SytaTor.UI;
     using System.ComponentModel;
     using DisplayNaming;
+    using SearchResultItems;
     /// <summary>
     /// Search result item for a live search; the mode given at construction decides the FoundIn
     /// text and is passed to Edit and NavigateToSource.

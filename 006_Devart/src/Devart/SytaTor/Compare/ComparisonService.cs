@@ -1,0 +1,68 @@
+using System;
+using System.Globalization;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare
+{
+  /// <summary>
+  /// Writes the scripts that make a target schema object like a source one.
+  /// </summary>
+  public interface IComparisonService
+  {
+    IIocContainer Container { get; }
+    /// <summary>The script that makes the target like the source; with no target, the script that creates the source.</summary>
+    string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool includeHeader, bool useTransaction, bool separateBatches);
+  }
+
+  /// <summary>Named options of the scripts a comparison writes.</summary>
+  public interface ISchemaComparisonOptions
+  {
+    bool IsOptionSupported(string name);
+    void SetValue(string name, object value);
+  }
+
+  /// <summary>Sets the options of a provider's scripts.</summary>
+  public interface IDbObjectScriptGenerationHelper
+  {
+    void TuneSynchronizationOptions(ISchemaComparisonOptions options);
+  }
+
+  /// <summary>
+  /// The plainest comparison: the creation script of an object is its script from the catalog,
+  /// which has no header, transaction or batches to shape; altering one object into another isn't
+  /// done (NotSupportedException).
+  /// </summary>
+  internal sealed class ComparisonService : IComparisonService
+  {
+    public IIocContainer Container => ServiceManager.Container;
+
+    public string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool includeHeader, bool useTransaction, bool separateBatches)
+    {
+      if (target != null)
+        throw new NotSupportedException();
+      return source.GetDdlText(options);
+    }
+  }
+
+  /// <summary>The options of the catalog scripts: they have none.</summary>
+  internal sealed class SchemaComparisonOptions : ISchemaComparisonOptions
+  {
+    public bool IsOptionSupported(string name)
+    {
+      return false;
+    }
+
+    public void SetValue(string name, object value)
+    {
+      throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, "The option '{0}' is not supported.", name), "name");
+    }
+  }
+
+  /// <summary>The catalog scripts have no options to tune.</summary>
+  internal sealed class DbObjectScriptGenerationHelper : IDbObjectScriptGenerationHelper
+  {
+    public void TuneSynchronizationOptions(ISchemaComparisonOptions options)
+    {
+    }
+  }
+}

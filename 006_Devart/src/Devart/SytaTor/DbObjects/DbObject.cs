@@ -1,0 +1,244 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Text;
+
+namespace Devart.SytaTor.DbObjects
+{
+  /// <summary>
+  /// A table; the objects of a table (columns, indexes, constraints, triggers) are scripted with it.
+  /// </summary>
+  public interface IDbTable : IDbObject
+  {
+  }
+
+  /// <summary>
+  /// An object of a SQL Server database, named by its database, its schema and owner (when it has
+  /// them) and its name. Describing it reads its script from the catalog; an object the catalog
+  /// doesn't list has no script.
+  /// </summary>
+  public class DbObject : IDbObject
+  {
+    private static readonly Dictionary<string, string> DropKinds = new Dictionary<string, string>
+    {
+      { "Table", "TABLE" }, { "View", "VIEW" }, { "Procedure", "PROCEDURE" }, { "Function", "FUNCTION" }, { "Trigger", "TRIGGER" },
+      { "Synonym", "SYNONYM" }, { "Sequence", "SEQUENCE" }, { "Rule", "RULE" }, { "Default", "DEFAULT" }, { "Queue", "QUEUE" },
+      { "Schema", "SCHEMA" }, { "User", "USER" }, { "DatabaseRole", "ROLE" }, { "ApplicationRole", "APPLICATION ROLE" },
+      { "UserDataType", "TYPE" }, { "UserTableType", "TYPE" }, { "ClrType", "TYPE" }, { "XmlSchemaCollection", "XML SCHEMA COLLECTION" },
+      { "Assembly", "ASSEMBLY" }
+    };
+    /// <summary>The types sys.objects lists; the catalog tells whether such an object exists.</summary>
+    private static readonly HashSet<string> SchemaObjectTypes = new HashSet<string>
+    {
+      "Table", "View", "Procedure", "Function", "Trigger", "Synonym", "Sequence", "Rule", "Default", "Queue",
+      "PrimaryKey", "UniqueKey", "ForeignKey", "Check"
+    };
+    private readonly List<string> parts;
+    private readonly DbObject owner;
+    private string ddl;
+    private bool described;
+
+    protected DbObject(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
+    {
+      ConnectionSupport = connectionSupport;
+      Type = type;
+      this.parts = parts;
+      this.owner = owner;
+    }
+
+    /// <summary>The object; parts are its database, schema and owner (when it has them) and its name.</summary>
+    internal static DbObject Create(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
+    {
+      return type == "Table" ? new DbTable(connectionSupport, type, parts, owner) : new DbObject(connectionSupport, type, parts, owner);
+    }
+
+    public IDataConnectionSupport ConnectionSupport { get; private set; }
+    public string Type { get; private set; }
+    public string Name => parts[parts.Count - 1];
+    public string Database => parts[0];
+    public IDbObject OwnerObject => owner;
+    public string FullName => string.Join(".", parts.Select(Quote));
+    /// <summary>True when the catalog lists the object; known once it is described.</summary>
+    internal bool Exists => ddl != null;
+
+    private string Schema => owner != null ? owner.Schema : parts.Count >= 3 ? parts[1] : null;
+
+    /// <summary>The name within its database, e.g. [dbo].[Orders].</summary>
+    protected string LocalName => Schema == null ? Quote(Name) : Quote(Schema) + "." + Quote(Name);
+
+    public object GetObjectId()
+    {
+      return Type + ":" + FullName;
+    }
+
+    public string GetPath()
+    {
+      return string.Join("/", new[] { Database, Type }.Concat(parts.Skip(1)));
+    }
+
+    public void Describe(bool refresh, object context)
+    {
+      if (refresh || !described)
+        ddl = Query(ReadDdl);
+      described = true;
+    }
+
+    public string GetDdlText(object options)
+    {
+      Describe(false, null);
+      return ddl ?? string.Empty;
+    }
+
+    /// <summary>Drops the object on the server. The objects of a table are dropped with their table.</summary>
+    internal void Drop()
+    {
+      string kind;
+      if (owner != null || !DropKinds.TryGetValue(Type, out kind))
+        throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, DbErrorsRes.CannotDropObject, FullName));
+      Query(connection => Rows(connection, "DROP " + kind + " " + LocalName));
+      described = false;
+    }
+
+    /// <summary>The script of the object, or null when the catalog doesn't list it.</summary>
+    protected virtual string ReadDdl(IDbConnection connection)
+    {
+      switch (Type)
+      {
+        case "Schema":
+          return Rows(connection, "SELECT p.name FROM sys.schemas s LEFT JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = @p0", Name)
+            .Select(r => "CREATE SCHEMA " + Quote(Name) + (r[0] is string ? " AUTHORIZATION " + Quote((string)r[0]) : string.Empty)).FirstOrDefault();
+        case "User":
+          return Rows(connection, "SELECT default_schema_name FROM sys.database_principals WHERE name = @p0 AND type IN ('U', 'S', 'G', 'C', 'K')", Name)
+            .Select(r => "CREATE USER " + Quote(Name) + (r[0] is string ? " WITH DEFAULT_SCHEMA = " + Quote((string)r[0]) : string.Empty)).FirstOrDefault();
+        case "DatabaseRole":
+          return Rows(connection, "SELECT name FROM sys.database_principals WHERE name = @p0 AND type = 'R'", Name)
+            .Select(r => "CREATE ROLE " + Quote(Name)).FirstOrDefault();
+        case "Synonym":
+          return Rows(connection, "SELECT base_object_name FROM sys.synonyms WHERE object_id = OBJECT_ID(@p0)", LocalName)
+            .Select(r => "CREATE SYNONYM " + LocalName + " FOR " + r[0]).FirstOrDefault();
+      }
+      if (Type == "Trigger" && Schema == null)
+        return Rows(connection, "SELECT m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.name = @p0 AND t.parent_class = 0", Name)
+          .Select(r => r[0] as string ?? string.Empty).FirstOrDefault();
+      if (owner != null && Type != "Trigger")
+        return owner.ReadDdl(connection);
+      if (!SchemaObjectTypes.Contains(Type))
+        return string.Empty;
+      return Rows(connection, "SELECT m.definition FROM sys.objects o LEFT JOIN sys.sql_modules m ON m.object_id = o.object_id WHERE o.object_id = OBJECT_ID(@p0)", LocalName)
+        .Select(r => r[0] as string ?? string.Empty).FirstOrDefault();
+    }
+
+    /// <summary>Runs the reading on the connection, in the object's database.</summary>
+    private T Query<T>(Func<IDbConnection, T> read)
+    {
+      ConnectionSupport.Open();
+      IDbConnection connection = ConnectionSupport.LockIDbConnection(Database);
+      try
+      {
+        return read(connection);
+      }
+      finally
+      {
+        ConnectionSupport.UnlockIDbConnection(connection);
+      }
+    }
+
+    /// <summary>The rows of a query whose values are @p0, @p1 ...</summary>
+    protected static List<object[]> Rows(IDbConnection connection, string sql, params object[] values)
+    {
+      var rows = new List<object[]>();
+      using (IDbCommand command = connection.CreateCommand())
+      {
+        command.CommandText = sql;
+        for (int i = 0; i < values.Length; i++)
+        {
+          IDbDataParameter parameter = command.CreateParameter();
+          parameter.ParameterName = "@p" + i;
+          parameter.Value = values[i];
+          command.Parameters.Add(parameter);
+        }
+        using (IDataReader reader = command.ExecuteReader())
+          while (reader.Read())
+          {
+            var row = new object[reader.FieldCount];
+            reader.GetValues(row);
+            rows.Add(row);
+          }
+      }
+      return rows;
+    }
+
+    protected static string Quote(string name)
+    {
+      return "[" + name.Replace("]", "]]") + "]";
+    }
+  }
+
+  /// <summary>
+  /// A table, scripted from the catalog: its columns, keys, indexes and triggers.
+  /// </summary>
+  internal sealed class DbTable : DbObject, IDbTable
+  {
+    public DbTable(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
+      : base(connectionSupport, type, parts, owner)
+    {
+    }
+
+    protected override string ReadDdl(IDbConnection connection)
+    {
+      List<object[]> columns = Rows(connection, @"SELECT c.name, t.name, c.max_length, c.precision, c.scale, c.is_nullable, c.is_identity
+FROM sys.columns c
+JOIN sys.types t ON t.user_type_id = c.user_type_id
+WHERE c.object_id = OBJECT_ID(@p0)
+ORDER BY c.column_id", LocalName);
+      if (columns.Count == 0)
+        return null;
+      List<string> lines = columns.Select(r => "  " + Quote((string)r[0]) + " " + TypeText((string)r[1], Convert.ToInt32(r[2]), Convert.ToInt32(r[3]), Convert.ToInt32(r[4]))
+        + (Convert.ToBoolean(r[6]) ? " IDENTITY" : string.Empty) + (Convert.ToBoolean(r[5]) ? " NULL" : " NOT NULL")).ToList();
+      var after = new StringBuilder();
+      List<object[]> indexColumns = Rows(connection, @"SELECT i.name, i.type_desc, i.is_unique, i.is_primary_key, i.is_unique_constraint, c.name, ic.is_descending_key, ic.is_included_column
+FROM sys.indexes i
+JOIN sys.index_columns ic ON ic.object_id = i.object_id AND ic.index_id = i.index_id
+JOIN sys.columns c ON c.object_id = ic.object_id AND c.column_id = ic.column_id
+WHERE i.object_id = OBJECT_ID(@p0)
+ORDER BY i.index_id, ic.index_column_id", LocalName);
+      foreach (IGrouping<string, object[]> index in indexColumns.GroupBy(r => (string)r[0]))
+      {
+        object[] first = index.First();
+        string keys = string.Join(", ", index.Where(r => !Convert.ToBoolean(r[7])).Select(r => Quote((string)r[5]) + (Convert.ToBoolean(r[6]) ? " DESC" : string.Empty)));
+        string included = string.Join(", ", index.Where(r => Convert.ToBoolean(r[7])).Select(r => Quote((string)r[5])));
+        if (Convert.ToBoolean(first[3]) || Convert.ToBoolean(first[4]))
+          lines.Add("  CONSTRAINT " + Quote(index.Key) + (Convert.ToBoolean(first[3]) ? " PRIMARY KEY " : " UNIQUE ") + first[1] + " (" + keys + ")");
+        else
+          after.Append("CREATE " + (Convert.ToBoolean(first[2]) ? "UNIQUE " : string.Empty) + first[1] + " INDEX " + Quote(index.Key) + " ON " + LocalName
+            + " (" + keys + ")" + (included.Length > 0 ? " INCLUDE (" + included + ")" : string.Empty) + Environment.NewLine + "GO" + Environment.NewLine);
+      }
+      foreach (object[] trigger in Rows(connection, "SELECT m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.parent_id = OBJECT_ID(@p0)", LocalName))
+        after.Append(trigger[0]).Append(Environment.NewLine + "GO" + Environment.NewLine);
+      return "CREATE TABLE " + LocalName + " (" + Environment.NewLine + string.Join("," + Environment.NewLine, lines) + Environment.NewLine + ")"
+        + Environment.NewLine + "GO" + Environment.NewLine + after;
+    }
+
+    private static string TypeText(string type, int length, int precision, int scale)
+    {
+      switch (type)
+      {
+        case "char":
+        case "varchar":
+        case "binary":
+        case "varbinary":
+          return type + "(" + (length < 0 ? "MAX" : length.ToString(CultureInfo.InvariantCulture)) + ")";
+        case "nchar":
+        case "nvarchar":
+          return type + "(" + (length < 0 ? "MAX" : (length / 2).ToString(CultureInfo.InvariantCulture)) + ")";
+        case "decimal":
+        case "numeric":
+          return type + "(" + precision + ", " + scale + ")";
+        default:
+          return type;
+      }
+    }
+  }
+}

@@ -1,0 +1,137 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+  /// <summary>
+  /// Opens database objects and their data in documents. An object's editor is the shell's SQL
+  /// document with its script; data is shown in a "Data" view added to a SQL document.
+  /// </summary>
+  internal static class DocumentUtils
+  {
+    private static readonly Dictionary<string, IDbObject> objects = new Dictionary<string, IDbObject>(StringComparer.OrdinalIgnoreCase);
+
+    /// <summary>The moniker of the object's document; the object editor factory opens the object it names.</summary>
+    public static string GenerateObjectMoniker(IDbObject dbObject)
+    {
+      string moniker = dbObject.FullName + ".sql";
+      lock (objects)
+        objects[moniker] = dbObject;
+      return moniker;
+    }
+
+    /// <summary>The object a moniker was made for, or null.</summary>
+    internal static IDbObject FindObject(string moniker)
+    {
+      IDbObject dbObject;
+      lock (objects)
+        return objects.TryGetValue(moniker, out dbObject) ? dbObject : null;
+    }
+
+    public static void EditObject(IWin32Window owner, IDbObject dbObject, bool readOnly)
+    {
+      IDocumentWindow window = ServiceManager.UIShell.OpenEditor(GenerateObjectMoniker(dbObject), "Code",
+        dbObject.ConnectionSupport.Factory.ObjectEditorFactoryId, null, null, null, true);
+      var editor = window == null ? null : window.Document.Views["Code"].Control as TextBoxBase;
+      if (editor != null)
+        editor.ReadOnly = readOnly;
+    }
+
+    /// <summary>
+    /// Runs the query of the object's data and shows its rows in the "Data" view of the SQL document
+    /// named documentName (made when there's none; name gets the name used), scrolled to firstRecord.
+    /// </summary>
+    public static ISqlDocument RetrieveData(IDbObject dbObject, IWin32Window owner, string documentName, string sql, int firstRecord,
+      bool readOnly, ref string name, bool newDocument, bool activate)
+    {
+      var table = new DataTable();
+      QueryHelper.ExecuteReader(dbObject.ConnectionSupport, sql, reader =>
+      {
+        for (int i = 0; i < reader.FieldCount; i++)
+          table.Columns.Add(reader.GetName(i), reader.GetFieldType(i));
+        while (reader.Read())
+        {
+          var values = new object[reader.FieldCount];
+          reader.GetValues(values);
+          table.Rows.Add(values);
+        }
+      });
+      ISqlDocument document = newDocument ? null : ServiceManager.Documents.FindDocument(documentName) as ISqlDocument;
+      if (document == null)
+        document = ServiceManager.Documents.NewSqlDocument(documentName, sql);
+      document.Text = sql;
+      document.Views["Data"] = new DataDocumentView(table, firstRecord, readOnly);
+      name = document.Moniker;
+      if (activate && document.Window != null)
+        document.Window.Activate();
+      return document;
+    }
+  }
+
+  /// <summary>
+  /// Opens the objects whose monikers DocumentUtils made: a SQL document with the object's script.
+  /// </summary>
+  [Guid("09C4ABD5-AE76-4280-A5CB-96E686296D2F")]
+  internal sealed class ObjectEditorFactory : IEditorFactory, IDbObjectFactory
+  {
+    internal static readonly ObjectEditorFactory Instance = new ObjectEditorFactory();
+
+    public Guid ObjectEditorFactoryId => GetType().GUID;
+
+    public IDocument CreateDocument(string moniker)
+    {
+      IDbObject dbObject = DocumentUtils.FindObject(moniker);
+      return dbObject == null ? null : ServiceManager.Documents.NewSqlDocument(moniker, dbObject.GetDdlText(null));
+    }
+  }
+
+  /// <summary>
+  /// The rows of a query in a grid.
+  /// </summary>
+  internal sealed class DataDocumentView : IDocumentView, IDataView
+  {
+    private readonly DataGridView grid = new DataGridView { AllowUserToAddRows = false, AllowUserToDeleteRows = false };
+
+    public DataDocumentView(DataTable table, int firstRecord, bool readOnly)
+    {
+      grid.ReadOnly = readOnly;
+      grid.DataSource = table;
+      grid.HandleCreated += (s, e) =>
+      {
+        if (firstRecord < grid.Rows.Count)
+          grid.FirstDisplayedScrollingRowIndex = firstRecord;
+      };
+    }
+
+    public string Name => "Data";
+    public Control Control => grid;
+
+    /// <summary>The rows are read before the view is made.</summary>
+    public bool IsRefreshing => false;
+
+    public void NavigateTo(string columnName, int row)
+    {
+      if (row >= grid.Rows.Count || grid.Columns.Count == 0)
+        return;
+      DataGridViewColumn column = string.IsNullOrEmpty(columnName) ? null : grid.Columns[columnName];
+      int columnIndex = column != null ? column.Index : grid.CurrentCell != null ? grid.CurrentCell.ColumnIndex : 0;
+      grid.CurrentCell = grid.Rows[row].Cells[columnIndex];
+    }
+  }
+
+  /// <summary>
+  /// What the objects' popup menus can do.
+  /// </summary>
+  internal static class PopupProviderUtils
+  {
+    /// <summary>True when the database explorer of the object's connection has a window to find it in.</summary>
+    public static bool CanNavigateToObject(IDbObject dbObject)
+    {
+      return dbObject != null && ServiceManager.GetContainer(dbObject.ConnectionSupport.Provider).Resolve<IExplorerService>().Window != null;
+    }
+  }
+}
