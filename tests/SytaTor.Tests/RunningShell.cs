@@ -40,9 +40,9 @@ namespace SytaTor.Tests
 						ConfigFolder = ConfigFolder,
 						CommandLine = commandLine ?? new string[0]
 					};
-					Application.Idle += (s, e) => { if (ServiceManager.MainWindow != null && ServiceManager.MainWindow.Visible) started.Set(); };
 					using (var shell = new ShellApp.SytaTorApplication(parameters))
 					{
+						shell.IdeStarted += (s, e) => started.Set();
 						shell.Start();
 						ExitCode = shell.ExitCode;
 					}

@@ -55,6 +55,9 @@ namespace Devart.Shell.Studio
 
 		public event EventHandler IdeClosing;
 
+		/// <summary>Raised once the main window is shown and the start's layout applied.</summary>
+		public event EventHandler IdeStarted;
+
 		public IProductInfo ProductInfo
 		{
 			get { return parameters.ProductInfo; }
@@ -254,6 +257,9 @@ namespace Devart.Shell.Studio
 			ApplyDefaultLayout();
 			if (Equals(ServiceManager.Options.GetValue("Shell", "StartupAction"), StartupAction.ShowStartPage))
 				ShowStartPage();
+			EventHandler started = IdeStarted;
+			if (started != null)
+				started(this, EventArgs.Empty);
 		}
 
 		private void ShowStartPage()
