@@ -171,9 +171,9 @@ namespace Devart.Shell
 			if (helper == null)
 				return;
 			var menu = new ContextMenuStrip();
-			foreach (string[] handled in helper.Handled)
+			foreach (var handled in helper.Handled)
 			{
-				ICommand command = commands.GetOrAdd(handled[0], handled[1]);
+				ICommand command = commands.GetOrAdd(handled.Name, handled.Group);
 				target.UpdateCommand(command, instance);
 				if (command.Visible)
 					menu.Items.Add(new ToolStripMenuItem(command.Text, null, (s, e) => target.InvokeCommand(command, instance)) { Name = command.Name, Enabled = command.Enabled });

@@ -98,12 +98,7 @@ namespace Devart.Shell
 	/// </summary>
 	public class CommandTargetHelper : ICommandTarget
 	{
-		private readonly Dictionary<string, CommandHandler[]> handlers = new Dictionary<string, CommandHandler[]>();
-
-		private static string Key(string name, string group)
-		{
-			return group + "\n" + name;
-		}
+		private readonly Dictionary<(string Group, string Name), CommandHandler[]> handlers = new Dictionary<(string Group, string Name), CommandHandler[]>();
 
 		public virtual string ShortcutContext
 		{
@@ -112,24 +107,19 @@ namespace Devart.Shell
 
 		public virtual void RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
 		{
-			handlers[Key(commandName, commandGroup)] = new[] { invoke, update };
+			handlers[(commandGroup, commandName)] = new[] { invoke, update };
 		}
 
 		/// <summary>The name and group of each command handled here.</summary>
-		internal IEnumerable<string[]> Handled
+		internal IEnumerable<(string Group, string Name)> Handled
 		{
-			get { return handlers.Keys.Select(k => k.Split('\n')).Select(p => new[] { p[1], p[0] }); }
-		}
-
-		internal bool Handles(ICommand command)
-		{
-			return handlers.ContainsKey(Key(command.Name, command.Group));
+			get { return handlers.Keys; }
 		}
 
 		public CommandStatus InvokeCommand(ICommand command, object instance)
 		{
 			CommandHandler[] pair;
-			if (!handlers.TryGetValue(Key(command.Name, command.Group), out pair) || pair[0] == null)
+			if (!handlers.TryGetValue((command.Group, command.Name), out pair) || pair[0] == null)
 				return CommandStatus.Unsupported;
 			CommandStatus status = CommandStatus.Handled;
 			pair[0](command, ref status, instance);
@@ -139,7 +129,7 @@ namespace Devart.Shell
 		public CommandStatus UpdateCommand(ICommand command, object instance)
 		{
 			CommandHandler[] pair;
-			if (!handlers.TryGetValue(Key(command.Name, command.Group), out pair))
+			if (!handlers.TryGetValue((command.Group, command.Name), out pair))
 				return CommandStatus.Unsupported;
 			// A registered command is enabled unless its update handler says otherwise; a command
 			// registered without an invoke handler (a submenu) is shown but does nothing.
@@ -157,7 +147,7 @@ namespace Devart.Shell
 	/// </summary>
 	internal sealed class CommandService : ICommandService, Integration.Interfaces.ICommandsIntegration
 	{
-		private readonly Dictionary<string, Command> commands = new Dictionary<string, Command>();
+		private readonly Dictionary<(string Group, string Name), Command> commands = new Dictionary<(string Group, string Name), Command>();
 		private readonly Dictionary<string, Guid> groups = new Dictionary<string, Guid>();
 		private readonly Func<IEnumerable<ICommandTarget>> targets;
 		private readonly Func<Guid, ICommandTarget> groupOwner;
@@ -188,15 +178,15 @@ namespace Devart.Shell
 		internal Command GetOrAdd(string name, string group)
 		{
 			Command command;
-			if (!commands.TryGetValue(group + "\n" + name, out command))
-				commands.Add(group + "\n" + name, command = new Command(name, group));
+			if (!commands.TryGetValue((group, name), out command))
+				commands.Add((group, name), command = new Command(name, group));
 			return command;
 		}
 
 		public ICommand FindCommand(string group, string name)
 		{
 			Command command;
-			return commands.TryGetValue(group + "\n" + name, out command) && command.Defined ? command : null;
+			return commands.TryGetValue((group, name), out command) && command.Defined ? command : null;
 		}
 
 		private IEnumerable<ICommandTarget> Route(ICommand command)

@@ -40,7 +40,7 @@ namespace Devart.Shell
 	internal sealed class ShortcutService : IShortcutService
 	{
 		private readonly Dictionary<string, Type> schemes;
-		private readonly Dictionary<string, Keys> shortcuts = new Dictionary<string, Keys>();
+		private readonly Dictionary<(string Group, string Name), Keys> shortcuts = new Dictionary<(string Group, string Name), Keys>();
 
 		public ShortcutService(Assembly assembly)
 		{
@@ -61,7 +61,7 @@ namespace Devart.Shell
 		public Keys GetShortcut(string group, string name)
 		{
 			Keys keys;
-			return shortcuts.TryGetValue(group + "\n" + name, out keys) ? keys : Keys.None;
+			return shortcuts.TryGetValue((group, name), out keys) ? keys : Keys.None;
 		}
 
 		public void ApplyScheme(string name)
@@ -77,7 +77,7 @@ namespace Devart.Shell
 				var converter = new KeysConverter();
 				shortcuts.Clear();
 				foreach (XElement shortcut in XDocument.Load(stream).Root.Elements("Shortcut"))
-					shortcuts[(string)shortcut.Attribute("Group") + "\n" + (string)shortcut.Attribute("Command")] = (Keys)converter.ConvertFromInvariantString((string)shortcut.Attribute("Keys"));
+					shortcuts[((string)shortcut.Attribute("Group"), (string)shortcut.Attribute("Command"))] = (Keys)converter.ConvertFromInvariantString((string)shortcut.Attribute("Keys"));
 			}
 			CurrentScheme = schemes.Keys.First(k => string.Equals(k, name, StringComparison.OrdinalIgnoreCase));
 			EventHandler handler = Changed;

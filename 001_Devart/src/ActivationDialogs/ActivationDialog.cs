@@ -12,7 +12,7 @@ namespace ActivationDialogs
 	{
 		private readonly TextBox tbKey = new TextBox { Name = "tbKey", Location = new Point(12, 32), Width = 360 };
 
-		public ActivationDialog(IProductInfo product)
+		public ActivationDialog()
 		{
 			Text = TrialRes.ActivationDialogCaption;
 			ClientSize = new Size(384, 100);
@@ -24,17 +24,14 @@ namespace ActivationDialogs
 			Controls.AddRange(new Control[] { new Label { Text = TrialRes.ActivationDialogKey, Location = new Point(12, 12), AutoSize = true }, tbKey, btnActivate, btnCancel });
 			AcceptButton = btnActivate;
 			CancelButton = btnCancel;
-			Product = product;
 		}
-
-		public IProductInfo Product { get; private set; }
 
 		/// <summary>
 		/// Shows the dialog and returns the key entered and how it was closed.
 		/// </summary>
 		public static ActivationResult Ask(IProductInfo product)
 		{
-			using (var dialog = new ActivationDialog(product))
+			using (var dialog = new ActivationDialog())
 			{
 				DialogResult result = dialog.ShowDialog(ServiceManager.Windows.DialogOwner);
 				return new ActivationResult { Product = product, ActivationKey = dialog.tbKey.Text.Trim(), DialogResult = result };
