@@ -1178,7 +1178,7 @@ namespace ActivityUi
             if (e.Column == this.colCommitType || e.Column == this.colGetLatestType || e.Column == this.colConflictType)
             {
                 ComparisonObjectComparer comparer = new ComparisonObjectComparer(null, e.SortOrder == ColumnSortOrder.Descending);
-                int num = comparer.Compare(((ComparisonItems.IComparisonItem)e.RowObject1).GetComparisonObject(), ((ComparisonItems.IComparisonItem)e.RowObject2).GetComparisonObject());
+                int num = comparer.Compare(((ComparisonItems.IComparisonItem)e.RowObject1).Item, ((ComparisonItems.IComparisonItem)e.RowObject2).Item);
                 e.Result = num;
                 e.Handled = true;
             }

@@ -34,9 +34,9 @@ namespace CleanupTasks
         {
         }
 
-        protected override SourceControlAction Kind()
+        protected override SourceControlAction Kind
         {
-            return SourceControlAction.CleanDf;
+            get { return SourceControlAction.CleanDf; }
         }
 
         protected override void BuildTasks(List<ISourceControlTask> tasks)
@@ -47,13 +47,13 @@ namespace CleanupTasks
             {
                 compareTask = new ComparisonInfo(
                     SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.DatabaseFolder,
-                    (ISourceControlTask) CurrentItem());
+                    (ISourceControlTask) CurrentItem);
                 synchronizeTask = new ComparisonInfo(
                     SourceControlOperation.Synchronize, SourceObjectKind.Database, SourceObjectKind.DatabaseFolder,
-                    (ISourceControlTask) CurrentItem());
+                    (ISourceControlTask) CurrentItem);
                 refreshTask = new ComparisonInfo(
                     SourceControlOperation.RefreshRepository, SourceObjectKind.DatabaseFolder, SourceObjectKind.None,
-                    (ISourceControlTask) CurrentItem());
+                    (ISourceControlTask) CurrentItem);
                 tasks.Add(compareTask);
                 tasks.Add(synchronizeTask);
                 tasks.Add(refreshTask);
@@ -68,23 +68,23 @@ namespace CleanupTasks
             {
                 IComparisonResult comparisonResult = OperationRunner.Compare(
                     new List<IDbObject>(0), ExtractDeletedObjects(),
-                    Model().OperationHost, e.GetCancellationToken(), compareTask);
+                    Model.OperationHost, e.GetCancellationToken(), compareTask);
                 // Synchronize runs before the refresh so the repository view reflects the removed
                 // files.
                 OperationRunner.Synchronize(
                     comparisonResult, SourceObjectKind.DatabaseFolder,
-                    Model().OperationHost, e.GetCancellationToken(), synchronizeTask);
+                    Model.OperationHost, e.GetCancellationToken(), synchronizeTask);
                 OperationRunner.RefreshRepository(
                     SourceObjectKind.DatabaseFolder,
-                    Model().OperationHost, e.GetCancellationToken(), refreshTask);
+                    Model.OperationHost, e.GetCancellationToken(), refreshTask);
             }
         }
 
         private bool HasDeletedItems()
         {
-            for (int i = 0; i < Context().GetResultItems().Count; i++)
+            for (int i = 0; i < Context.GetResultItems().Count; i++)
             {
-                ComparisonItem obj = Context().GetResultItems()[i];
+                ComparisonItem obj = Context.GetResultItems()[i];
                 if (obj.IsDeleted())
                     return true;
             }
@@ -95,16 +95,16 @@ namespace CleanupTasks
         {
             IList<IDbObject> deletedObjects = new List<IDbObject>();
 
-            for (int i = 0; i < Context().GetResultItems().Count; i++)
+            for (int i = 0; i < Context.GetResultItems().Count; i++)
             {
-                ComparisonItem obj = Context().GetResultItems()[i];
+                ComparisonItem obj = Context.GetResultItems()[i];
                 if (obj.IsDeleted())
                 {
                     deletedObjects.Add(obj.GetDbObject());
 
                     // The index steps back after RemoveAt so the item that shifted into this slot
                     // is checked too; for example, deleted items at 2 and 3 are both removed.
-                    Context().GetResultItems().RemoveAt(i--);
+                    Context.GetResultItems().RemoveAt(i--);
                 }
             }
             return deletedObjects;

@@ -39,9 +39,9 @@ namespace CommitTasks
         {
         }
 
-        protected override SourceControlAction Kind()
+        protected override SourceControlAction Kind
         {
-            return SourceControlAction.Commit;
+            get { return SourceControlAction.Commit; }
         }
 
         /// <summary>
@@ -52,19 +52,19 @@ namespace CommitTasks
         {
             compareTask = new ComparisonInfo(
                 SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.SourceFolder,
-                (ISourceControlTask) CurrentItem());
+                (ISourceControlTask) CurrentItem);
             synchronizeTask = new ComparisonInfo(
                 SourceControlOperation.Synchronize, SourceObjectKind.Database, SourceObjectKind.SourceFolder,
-                (ISourceControlTask) CurrentItem());
+                (ISourceControlTask) CurrentItem);
             checkinTask = new ComparisonInfo(
                 SourceControlOperation.Checkin, SourceObjectKind.SourceFolder, SourceObjectKind.None,
-                (ISourceControlTask) CurrentItem());
+                (ISourceControlTask) CurrentItem);
             otherOperationsTask = new ComparisonInfo(
                 SourceControlOperation.OtherOperations, SourceObjectKind.SourceFolder, SourceObjectKind.None,
-                (ISourceControlTask) CurrentItem());
+                (ISourceControlTask) CurrentItem);
             refreshTask = new ComparisonInfo(
                 SourceControlOperation.RefreshRepository, SourceObjectKind.SourceFolder, SourceObjectKind.None,
-                (ISourceControlTask) CurrentItem());
+                (ISourceControlTask) CurrentItem);
             tasks.Add(compareTask);
             tasks.Add(synchronizeTask);
             tasks.Add(checkinTask);
@@ -75,29 +75,29 @@ namespace CommitTasks
         protected override void Execute(CancellableOperation e)
         {
             IComparisonResult comparisonResult = OperationRunner.Compare(
-                Model().GetDatabaseObjects(), Model().CheckedObjects,
-                Model().OperationHost, e.GetCancellationToken(), compareTask);
+                Model.SourceObjects, Model.CheckedObjects,
+                Model.OperationHost, e.GetCancellationToken(), compareTask);
             
             IComparisonResult filteredComparisonResult = comparisonResult;
             // A batch with no object list of its own falls back to every source item in the
             // context.
             IEnumerable<ComparisonItem> filterDbObjects = ((NamedObjectBatch)e).GetObjects() ??
-                                                              Context().GetSourceItems();
+                                                              Context.GetSourceItems();
             // The filtered result and comparisonResult are the same object, so the filter applies
             // to the result that is synchronized next.
             ComparisonHelpers.FilterComparisonResult(filteredComparisonResult, filterDbObjects);
             
             IList<IRevisionItem> scriptResult = OperationRunner.Synchronize(
-                comparisonResult, SourceObjectKind.SourceFolder, Model().OperationHost,
+                comparisonResult, SourceObjectKind.SourceFolder, Model.OperationHost,
                 e.GetCancellationToken(), synchronizeTask);
 
             // Only a version control failure during check-in triggers the revert; other exceptions
             // propagate without undoing the synchronized files.
             try
             {
-                OperationRunner.Checkin(
+                OperationRunner.CheckIn(
                     scriptResult, ((NamedObjectBatch)e).GetBatchName(),
-                    Model().OperationHost, e.GetCancellationToken(), checkinTask);
+                    Model.OperationHost, e.GetCancellationToken(), checkinTask);
             }
             catch (VersionControlException)
             {
@@ -105,16 +105,16 @@ namespace CommitTasks
                 // keep changes that were never checked in, then rethrows so the caller still sees
                 // the failure.
                 OperationRunner.Revert(
-                    scriptResult, Model().OperationHost, e.GetCancellationToken(), otherOperationsTask);
+                    scriptResult, Model.OperationHost, e.GetCancellationToken(), otherOperationsTask);
                 throw;
             }
 
             // Runs only after a successful check-in; a failed check-in leaves through the rethrow
             // above and skips this step and the refresh.
             OperationRunner.RunPlaceholder(
-                Model().OperationHost, e.GetCancellationToken(), otherOperationsTask);
+                Model.OperationHost, e.GetCancellationToken(), otherOperationsTask);
             OperationRunner.RefreshRepository(
-                SourceObjectKind.SourceFolder, Model().OperationHost, e.GetCancellationToken(), refreshTask);
+                SourceObjectKind.SourceFolder, Model.OperationHost, e.GetCancellationToken(), refreshTask);
         }
     }
 }

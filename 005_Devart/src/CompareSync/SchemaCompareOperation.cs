@@ -40,26 +40,26 @@ namespace CompareSync {
         SourceControlOperation.Compare,
         SourceObjectKind.Database,
         SourceObjectKind.SourceFolder,
-        CurrentItem()
+        CurrentItem
       );
       refreshDestination = new ComparisonInfo(
         SourceControlOperation.RefreshRepository,
         SourceObjectKind.DatabaseFolder,
         SourceObjectKind.None,
-        CurrentItem()
+        CurrentItem
       );
       compareTestSourceDestination = new ComparisonInfo(
         SourceControlOperation.Compare,
         SourceObjectKind.Database,
         SourceObjectKind.DatabaseFolder,
-        CurrentItem()
+        CurrentItem
       );
 
       synchronizeState = new ComparisonInfo(
         SourceControlOperation.Synchronize,
         SourceObjectKind.Database,
         SourceObjectKind.DatabaseFolder,
-        CurrentItem()
+        CurrentItem
       );
 
       tasks.Add(refreshSource);
@@ -71,30 +71,30 @@ namespace CompareSync {
     protected override void Execute(
       CancellableOperation actionParams) {
 
-      IComparisonResult comparisonResult = OperationRunner.Compare(Model().SourceObjects,
-        Model().CheckedObjects, Model().OperationHost, actionParams.GetCancellationToken(), refreshSource);
+      IComparisonResult comparisonResult = OperationRunner.Compare(Model.SourceObjects,
+        Model.CheckedObjects, Model.OperationHost, actionParams.GetCancellationToken(), refreshSource);
       // Only objects found equal in the first comparison go on, so the folder receives only what
       // already matches the source folder.
-      IComparisonResult sourceRepositoryComparisonResult = OperationRunner.Compare(HandleComparisonResult(comparisonResult), Model().TargetObjects,
-        Model().OperationHost, actionParams.GetCancellationToken(), compareTestSourceDestination);
+      IComparisonResult sourceRepositoryComparisonResult = OperationRunner.Compare(HandleComparisonResult(comparisonResult), Model.TargetObjects,
+        Model.OperationHost, actionParams.GetCancellationToken(), compareTestSourceDestination);
       IEnumerable<ComparisonItem> dbObjects = null;
       // Named batches fall back to the source items and plain batch jobs to the target items; any
       // other kind leaves the filter with null.
       NamedObjectBatch synchronizeParams = actionParams as NamedObjectBatch;
       if (synchronizeParams != null) {
-        dbObjects = synchronizeParams.GetObjects() ?? Context().GetSourceItems();
+        dbObjects = synchronizeParams.GetObjects() ?? Context.GetSourceItems();
       }
       else {
         ObjectBatchJob refreshActionParams = actionParams as ObjectBatchJob;
         if (refreshActionParams != null) {
-          dbObjects = refreshActionParams.GetObjects() ??  Context().GetTargetItems();
+          dbObjects = refreshActionParams.GetObjects() ??  Context.GetTargetItems();
         }
       }
 
       ComparisonHelpers.FilterComparisonResult(sourceRepositoryComparisonResult, dbObjects);
-      OperationRunner.Synchronize(sourceRepositoryComparisonResult, SourceObjectKind.DatabaseFolder, Model().OperationHost, actionParams.GetCancellationToken(), synchronizeState);
+      OperationRunner.Synchronize(sourceRepositoryComparisonResult, SourceObjectKind.DatabaseFolder, Model.OperationHost, actionParams.GetCancellationToken(), synchronizeState);
       // The folder is refreshed after synchronizing so its state reflects the written files.
-      OperationRunner.RefreshRepository(SourceObjectKind.DatabaseFolder, Model().OperationHost, actionParams.GetCancellationToken(), refreshDestination);
+      OperationRunner.RefreshRepository(SourceObjectKind.DatabaseFolder, Model.OperationHost, actionParams.GetCancellationToken(), refreshDestination);
     }
 
     /// <summary>

@@ -39,7 +39,7 @@ namespace DependencyComparison {
                 Context.SetIncomingDependencies(BuildFolderDependencies(Model.Container.Resolve<IDependencyBuilder>("Folder"), Model.CheckedObjects));
                 break;
             case SourceObjectKind.Database:
-                Context.SetOutgoingDependencies(BuildDatabaseDependencies(Model.Container.Resolve<IDependencyBuilder>("Database"), Model.DatabaseObjects));
+                Context.SetOutgoingDependencies(BuildDatabaseDependencies(Model.Container.Resolve<IDependencyBuilder>("Database"), Model.SourceObjects));
                 break;
             default:
                 throw new ArgumentException();

@@ -54,9 +54,9 @@ namespace DependencyTasks
             operation = e;
         }
 
-        protected override SourceControlAction Kind()
+        protected override SourceControlAction Kind
         {
-            return SourceControlAction.GetDependencies;
+            get { return SourceControlAction.GetDependencies; }
         }
 
         protected override void BuildTasks(List<ISourceControlTask> tasks)
@@ -67,25 +67,25 @@ namespace DependencyTasks
 
             // Outgoing dependencies already held in the context are reused; the database
             // dependency graph is built only when none is stored.
-            if (Context().GetOutgoingDependencies() == null)
+            if (Context.GetOutgoingDependencies() == null)
             {
                 databaseDependenciesTask = new ComparisonInfo(
                     SourceControlOperation.BuildDependencies, SourceObjectKind.Database, SourceObjectKind.None,
-                    (ISourceControlTask) CurrentItem());
+                    (ISourceControlTask) CurrentItem);
                 tasks.Add(databaseDependenciesTask);
             }
 
             // Likewise, the source folder graph is built only when no incoming dependencies are
             // stored.
-            if (Context().GetIncomingDependencies() == null)
+            if (Context.GetIncomingDependencies() == null)
             {
                 folderDependenciesTask = new ComparisonInfo(
                     SourceControlOperation.BuildDependencies, SourceObjectKind.SourceFolder, SourceObjectKind.None,
-                    (ISourceControlTask) CurrentItem());
+                    (ISourceControlTask) CurrentItem);
                 tasks.Add(folderDependenciesTask);
             }
 
-            if (Context().Options.IncludeDependencies)
+            if (Context.Options.IncludeDependencies)
             {
             	// The direction decides which side is the source: the database for a commit, the
             	// source folder for a get-latest.
@@ -94,20 +94,20 @@ namespace DependencyTasks
                 	case SourceControlAction.Commit:
                                        compareTask = new ComparisonInfo(
                                                 	SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.SourceFolder,
-                                                		(ISourceControlTask) CurrentItem());
+                                                		(ISourceControlTask) CurrentItem);
                                             additionalDependenciesTask = new ComparisonInfo(
                                             	SourceControlOperation.GetAdditionalDependencies, SourceObjectKind.Database, 
-                                                SourceObjectKind.SourceFolder, (ISourceControlTask) CurrentItem());
+                                                SourceObjectKind.SourceFolder, (ISourceControlTask) CurrentItem);
                     		break;
                 	case SourceControlAction.GetLatest:
                                         compareTask = new ComparisonInfo(
                                                 SourceControlOperation.Compare, SourceObjectKind.SourceFolder, 
                                                 SourceObjectKind.Database, 
-                                                (ISourceControlTask) CurrentItem());
+                                                (ISourceControlTask) CurrentItem);
                                         additionalDependenciesTask = new ComparisonInfo(
                                             SourceControlOperation.GetAdditionalDependencies, SourceObjectKind.SourceFolder, 
                                             SourceObjectKind.Database,
-                                       	(ISourceControlTask) CurrentItem());
+                                       	(ISourceControlTask) CurrentItem);
                     		break;
                 	default: 
                     		// Reached with IncludeDependencies on and an operation other than
@@ -139,7 +139,7 @@ namespace DependencyTasks
                           ()
                               =>
                           OperationRunner.BuildDependencies(
-                              SourceObjectKind.Database, Model().OperationHost,
+                              SourceObjectKind.Database, Model.OperationHost,
                               getDependentObjectsParams.GetCancellationToken(), databaseDependenciesTask)))
                 	);
             }
@@ -151,7 +151,7 @@ namespace DependencyTasks
                             =>
                         OperationRunner.BuildDependencies(
                             SourceObjectKind.SourceFolder,
-                            Model().OperationHost, getDependentObjectsParams.GetCancellationToken(), folderDependenciesTask))));
+                            Model.OperationHost, getDependentObjectsParams.GetCancellationToken(), folderDependenciesTask))));
             }
 
             if (compareTask != null)
@@ -166,16 +166,16 @@ namespace DependencyTasks
                                     if (GetOperation() == SourceControlAction.GetLatest)
                                     {
                                         comparisonResult = OperationRunner.Compare(
-                                            Model().CheckedObjects,
-                                            Model().GetDatabaseObjects(),
-                                            Model().OperationHost, e.GetCancellationToken(), compareTask);
+                                            Model.CheckedObjects,
+                                            Model.SourceObjects,
+                                            Model.OperationHost, e.GetCancellationToken(), compareTask);
                                     }
                                     else
                                     {
                                         comparisonResult = OperationRunner.Compare(
-                                            Model().GetDatabaseObjects(),
-                                            Model().CheckedObjects,
-                                            Model().OperationHost, e.GetCancellationToken(), compareTask);
+                                            Model.SourceObjects,
+                                            Model.CheckedObjects,
+                                            Model.OperationHost, e.GetCancellationToken(), compareTask);
                                     }
                                 })));
             }
@@ -192,8 +192,8 @@ namespace DependencyTasks
                 ICollection<ISchemaComparisonObject> additionalDependencies =
                     OperationRunner.GetAdditionalDependencies(
                         comparisonResult, getDependentObjectsParams.GetObjects(),
-                        additionalDependenciesTask.ParentKind(),
-                        Model().OperationHost, getDependentObjectsParams.GetCancellationToken(), additionalDependenciesTask);
+                        additionalDependenciesTask.ParentKind,
+                        Model.OperationHost, getDependentObjectsParams.GetCancellationToken(), additionalDependenciesTask);
                 // Results are appended to the batch, so entries already in Result are kept.
                 foreach (ISchemaComparisonObject sco in additionalDependencies)
                 {

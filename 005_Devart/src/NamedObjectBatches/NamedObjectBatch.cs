@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 using ObjectBatches;
 
 namespace NamedObjectBatches

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using CancellableOperations;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 
 namespace ObjectBatches
 {

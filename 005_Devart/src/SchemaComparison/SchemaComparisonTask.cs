@@ -38,13 +38,13 @@ namespace SchemaComparison
             System.Threading.CancellationToken cancellationToken)
         {
             // The instance resolved in the constructor is replaced here without being disposed,
-            // and the options come from Context() rather than the constructor's link model.
-            schemaComparison = Model().Container
+            // and the options come from Context rather than the constructor's link model.
+            schemaComparison = Model.Container
                                       .Resolve<Devart.SytaTor.Compare.IComparisonService>()
                                       .Container
                                       .Resolve
                                       <Devart.SytaTor.Compare.ISchemaComparison>();
-            schemaComparison.Options = Context().Options
+            schemaComparison.Options = Context.Options
                                                 .SchemaComparisonOptions;
             schemaComparison.SuppressStatusUi = true;
             // Set on the same Options object taken from the context, so this change is visible to

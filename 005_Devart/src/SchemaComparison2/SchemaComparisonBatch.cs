@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Devart.SytaTor.Compare;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 using ObjectBatches;
 
 namespace SchemaComparison2

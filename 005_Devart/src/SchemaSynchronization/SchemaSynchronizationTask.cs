@@ -72,18 +72,18 @@ namespace SchemaSynchronization
         /// </summary>
         private void InitializeSchemaSynchronization()
         {
-            schemaSynchronization = Model().Container
+            schemaSynchronization = Model.Container
                                            .Resolve<IComparisonService>().Container
                                            .Resolve
                                            <ISchemaSynchronization>();
             IDbObjectsMetadataProvider metadataProvider =
                 ComparisonHelpers
-                    .CreateDbObjectsMetadataProvider(Model().Container, Context());
+                    .CreateDbObjectsMetadataProvider(Model.Container, Context);
 
             // The second metadata provider depends on the comparison source, and
             // GetMetadataProvider throws for any kind other than the three it handles.
             schemaSynchronization.Initialize(
-                ComparisonResult, Context().Options.SchemaComparisonOptions,
+                ComparisonResult, Context.Options.SchemaComparisonOptions,
                 metadataProvider, GetMetadataProvider(GetComparisonSource()));
 
             switch (GetComparisonSource())
@@ -93,9 +93,9 @@ namespace SchemaSynchronization
                     // Only a live database gets dependency lists. Folder sources leave both
                     // dependency properties as the resolved instance had them.
                     schemaSynchronization.SourceDependencies =
-                        Context().GetIncomingDependencies();
+                        Context.GetIncomingDependencies();
                     schemaSynchronization.TargetDependencies =
-                        Context().GetOutgoingDependencies();
+                        Context.GetOutgoingDependencies();
                     break;
                 case DataSourceTypes.SourceObjectKind.DatabaseFolder:
                 case DataSourceTypes.SourceObjectKind.SourceFolder:
@@ -137,24 +137,24 @@ namespace SchemaSynchronization
                 case DataSourceTypes.SourceObjectKind.Database:
                     return
                         ComparisonHelpers.CreateDatabaseMetadataProvider(
-                            Model().Container,
-                            Context().GetLinkInfo().GetConnectionSupport(),
-                            Context().GetLinkInfo().Database);
+                            Model.Container,
+                            Context.GetLinkInfo().GetConnectionSupport(),
+                            Context.GetLinkInfo().Database);
                 case DataSourceTypes.SourceObjectKind.SourceFolder:
                     return
                         ComparisonHelpers.CreateScriptFolderMetadataProvider(
-                            Model().Container,
-                            Context().GetLinkInfo().SourceFolderPath,
-                            Context().GetLinkInfo().GetConnectionSupport().ServerInformation,
-                            Context().GetLinkInfo().Database);
+                            Model.Container,
+                            Context.GetLinkInfo().SourceFolderPath,
+                            Context.GetLinkInfo().GetConnectionSupport().ServerInformation,
+                            Context.GetLinkInfo().Database);
                 // Same as SourceFolder, except the folder path comes from the context options
                 // rather than the link info.
                 case DataSourceTypes.SourceObjectKind.DatabaseFolder:
                     return
                         ComparisonHelpers.CreateScriptFolderMetadataProvider(
-                            Model().Container, Context().Options.DatabaseFolderPath,
-                            Context().GetLinkInfo().GetConnectionSupport().ServerInformation,
-                            Context().GetLinkInfo().Database);
+                            Model.Container, Context.Options.DatabaseFolderPath,
+                            Context.GetLinkInfo().GetConnectionSupport().ServerInformation,
+                            Context.GetLinkInfo().Database);
                 default:
                     throw new ArgumentException();
             }

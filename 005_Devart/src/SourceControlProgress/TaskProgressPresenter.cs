@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
-using ItemStates;
+using ItemStatuses;
 using ProgressUI;
 using SourceControl.Resources;
 using SourceControlServices;
@@ -87,7 +87,7 @@ namespace SourceControlProgress
           return;
         }
 
-        var haveChildren = tasks.Any(t => t.Parent().Parent() != null);
+        var haveChildren = tasks.Any(t => t.Parent.Parent != null);
 
         if (haveChildren)
           return;
@@ -130,10 +130,10 @@ namespace SourceControlProgress
       {
         // A task with no parent is the top-level operation; it has no row, and its Done or
         // Conflict result only switches an interactive window to OK mode.
-        if (taskInfo.Parent() == null)
+        if (taskInfo.Parent == null)
         {
-          if (this.GetIsInteractive() && (taskInfo.Result() == ItemStatus.Done ||
-            taskInfo.Result() == ItemStatus.Conflict))
+          if (this.GetIsInteractive() && (taskInfo.Result == ItemStatus.Done ||
+            taskInfo.Result == ItemStatus.Conflict))
           {
              this.view.SwitchToOkMode();
           }
@@ -144,29 +144,29 @@ namespace SourceControlProgress
         // A grandchild reports against its parent's row. For parent P with grandchild G, G's
         // progress updates P's row with the text "P|G".
         var task = taskInfo;
-        if (task.Parent().Parent() != null)
-          task = taskInfo.Parent();
+        if (task.Parent.Parent != null)
+          task = taskInfo.Parent;
         // The row lookup compares task references, so the task must be the same instance passed to
         // ExecuteTasks; a task with no row leaves item null.
         var item = this.GetItems().FirstOrDefault(i => i.GetTask() == task);
 
-        if (taskInfo.Result() == ItemStatus.Active)
+        if (taskInfo.Result == ItemStatus.Active)
         {
-          item.Status = taskInfo.Result();
+          item.Status = taskInfo.Result;
           item.Image = this.imgLoading;
           item.Description = ToFullDescription(taskInfo);
         }
-        else if (taskInfo.Result() == ItemStatus.Done && taskInfo.Parent().Parent() == null)
+        else if (taskInfo.Result == ItemStatus.Done && taskInfo.Parent.Parent == null)
         {
           item.Description = SourceControlTextResolver.GetTaskInfoText(task);
-          item.Status = taskInfo.Result();
+          item.Status = taskInfo.Result;
           item.Image = this.imgDone;
         }
-        else if (taskInfo.Result() == ItemStatus.Conflict)
+        else if (taskInfo.Result == ItemStatus.Conflict)
         {
-          item.Status = taskInfo.Result();
+          item.Status = taskInfo.Result;
           item.Image = this.imgConflict;
-          if (taskInfo.Parent() != null)
+          if (taskInfo.Parent != null)
           {
             item.Description = SourceControlTextResolver.GetTaskInfoText(task);
           }
@@ -184,9 +184,9 @@ namespace SourceControlProgress
     /// </summary>
     private string ToFullDescription(SourceControlTasks.ISourceControlTask task)
     {
-      if (task.Parent().Parent() != null)
+      if (task.Parent.Parent != null)
       {
-        return string.Format("{0}|{1}", SourceControlTextResolver.GetTaskInfoText(task.Parent()), SourceControlTextResolver.GetTaskInfoText(task));
+        return string.Format("{0}|{1}", SourceControlTextResolver.GetTaskInfoText(task.Parent), SourceControlTextResolver.GetTaskInfoText(task));
       }
       else
       {

@@ -47,25 +47,25 @@ namespace SourceControlSync {
         SourceControlOperation.RefreshRepository,
         SourceObjectKind.Database,
         SourceObjectKind.None,
-        CurrentItem()
+        CurrentItem
       );
       refreshSourceFolderState = new ComparisonInfo(
         SourceControlOperation.Checkout,
         SourceObjectKind.SourceFolder,
         SourceObjectKind.None,
-        CurrentItem()
+        CurrentItem
       );
       refreshDatabaseFolderState = new ComparisonInfo(
         SourceControlOperation.RefreshRepository, SourceObjectKind.SourceFolder,
         SourceObjectKind.None,
-        CurrentItem()
+        CurrentItem
       );
       refreshDatabaseFolderDoNoneState = null;
       repositoryFolderState = new ComparisonInfo(
         SourceControlOperation.ThreeWayCompare,
         SourceObjectKind.None,
         SourceObjectKind.None,
-        CurrentItem()
+        CurrentItem
       );
 
       databaseState = null;
@@ -78,29 +78,29 @@ namespace SourceControlSync {
 
       // The folder is checked again in Execute, so the task list built here only matches what runs
       // if the folder does not appear or vanish in between.
-      bool isRepositoryFolderExist = Directory.Exists(Context().Options.DatabaseFolderPath);
+      bool isRepositoryFolderExist = Directory.Exists(Context.Options.DatabaseFolderPath);
       // A missing folder gets a refresh plus a full schema sync into it, and no cleanup is queued
       // because there is nothing yet to clean.
       if (!isRepositoryFolderExist) {
         refreshDatabaseFolderDoNoneState = new ComparisonInfo(
           SourceControlOperation.RefreshRepository, SourceObjectKind.DatabaseFolder,
           SourceObjectKind.None,
-          CurrentItem()
+          CurrentItem
         );
 
         tasks.Add(refreshDatabaseFolderDoNoneState);
-        databaseState = new ComparisonInfo(SourceControlAction.UpdateDf, SourceObjectKind.DatabaseFolder, SourceObjectKind.None, CurrentItem());
+        databaseState = new ComparisonInfo(SourceControlAction.UpdateDf, SourceObjectKind.DatabaseFolder, SourceObjectKind.None, CurrentItem);
 
         tasks.Add(databaseState);
       }
       else {
         // With an existing folder, the database folder is refreshed only when no target repository
         // is set.
-        if (Model().TargetRepository == null) {
+        if (Model.TargetRepository == null) {
           refreshDatabaseFolderDoNoneState = new ComparisonInfo(
             SourceControlOperation.RefreshRepository, SourceObjectKind.DatabaseFolder, 
             SourceObjectKind.None,
-            CurrentItem()
+            CurrentItem
           );
           tasks.Add(refreshDatabaseFolderDoNoneState);
         }
@@ -113,7 +113,7 @@ namespace SourceControlSync {
           SourceControlAction.CleanDf,
           SourceObjectKind.DatabaseFolder,
           SourceObjectKind.None,
-          CurrentItem()
+          CurrentItem
         );
         tasks.Add(cleanDfState);
       }
@@ -125,18 +125,18 @@ namespace SourceControlSync {
       Task sourceTask = null;
 
       // Item lists from an earlier run are cleared so this run's results do not mix with them.
-      Context().GetSourceItems().Clear();
-      Context().GetTargetItems().Clear();
-      Context().GetResultItems().Clear();
+      Context.GetSourceItems().Clear();
+      Context.GetTargetItems().Clear();
+      Context.GetResultItems().Clear();
 
       // The database refresh and the source checkout/refresh touch different sources, so they run
       // in parallel.
-      databaseTask = new Task(() => OperationRunner.RefreshRepository(SourceObjectKind.Database, Model().OperationHost, actionParams.GetCancellationToken(), refreshDatabaseState), actionParams.GetCancellationToken());
+      databaseTask = new Task(() => OperationRunner.RefreshRepository(SourceObjectKind.Database, Model.OperationHost, actionParams.GetCancellationToken(), refreshDatabaseState), actionParams.GetCancellationToken());
       sourceTask = new Task(() => {
         // Checkout comes before the source folder refresh so the refresh sees the checked-out
         // files.
-        OperationRunner.Checkout(Model().OperationHost, actionParams.GetCancellationToken(), refreshSourceFolderState);
-        OperationRunner.RefreshRepository(SourceObjectKind.SourceFolder, Model().OperationHost, actionParams.GetCancellationToken(), refreshDatabaseFolderState);
+        OperationRunner.CheckOut(Model.OperationHost, actionParams.GetCancellationToken(), refreshSourceFolderState);
+        OperationRunner.RefreshRepository(SourceObjectKind.SourceFolder, Model.OperationHost, actionParams.GetCancellationToken(), refreshDatabaseFolderState);
       }, actionParams.GetCancellationToken());
       // Cancellation is checked before starting, as a task created with an already cancelled token
       // would fail on Start.
@@ -148,17 +148,17 @@ namespace SourceControlSync {
       Task.WaitAll(databaseTask, sourceTask);
       actionParams.GetCancellationToken().ThrowIfCancellationRequested();
 
-      bool isRepositoryFolderExist = Directory.Exists(Context().Options.DatabaseFolderPath);
+      bool isRepositoryFolderExist = Directory.Exists(Context.Options.DatabaseFolderPath);
       if (!isRepositoryFolderExist) {
         // The folder must exist before it is refreshed and synchronized into.
-        Directory.CreateDirectory(Context().Options.DatabaseFolderPath);
-        OperationRunner.RefreshRepository(SourceObjectKind.DatabaseFolder, Model().OperationHost, actionParams.GetCancellationToken(), refreshDatabaseFolderDoNoneState);
+        Directory.CreateDirectory(Context.Options.DatabaseFolderPath);
+        OperationRunner.RefreshRepository(SourceObjectKind.DatabaseFolder, Model.OperationHost, actionParams.GetCancellationToken(), refreshDatabaseFolderDoNoneState);
         // The database state from BuildTasks is passed in, so the sync reports under the task
         // queued for this run.
         schemaCompareOperation.Run(actionParams, databaseState);
       }
-      else if (Model().TargetRepository == null) {
-        OperationRunner.RefreshRepository(SourceObjectKind.DatabaseFolder, Model().OperationHost, actionParams.GetCancellationToken(), refreshDatabaseFolderDoNoneState);
+      else if (Model.TargetRepository == null) {
+        OperationRunner.RefreshRepository(SourceObjectKind.DatabaseFolder, Model.OperationHost, actionParams.GetCancellationToken(), refreshDatabaseFolderDoNoneState);
       }
 
       GetThreeWayComparisonResult(actionParams.GetCancellationToken(), repositoryFolderState);
@@ -173,12 +173,12 @@ namespace SourceControlSync {
     private void GetThreeWayComparisonResult(CancellationToken cancellationToken, ISourceControlTask refreshFolderState) {
       // The comparer is borrowed from the host and must be handed back even when comparison throws
       // or is cancelled.
-      ThreeWayCompareCommand localDatabaseComparer = (ThreeWayCompareCommand) Model().OperationHost.GetComparisonTask(SourceControlOperation.ThreeWayCompare);
+      ThreeWayCompareCommand localDatabaseComparer = (ThreeWayCompareCommand) Model.OperationHost.Acquire(SourceControlOperation.ThreeWayCompare);
       try {
         localDatabaseComparer.Execute(cancellationToken, refreshFolderState);
       }
       finally {
-        Model().OperationHost.ReleaseComparisonTask(localDatabaseComparer);
+        Model.OperationHost.Release(localDatabaseComparer);
       }     
     }
   }

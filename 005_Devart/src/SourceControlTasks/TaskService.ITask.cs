@@ -4,6 +4,7 @@ namespace SourceControlTasks
   using OperationKinds;
   using AlgorithmKinds;
   using DataSourceTypes;
+  using ItemStatuses;
 
   /// <summary>
   /// Defines methods for source control task.

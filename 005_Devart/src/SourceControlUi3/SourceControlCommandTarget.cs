@@ -197,7 +197,7 @@ namespace SourceControlUi3
 			}
 			// This query is deferred. It is evaluated again in DoWork, after ShowDependentWindow
 			// may have ticked dependent items, so those items are committed too.
-			var commitItems = from item in this.commitItems where item.Checked select item.GetSourceControlItem();
+			var commitItems = from item in this.commitItems where item.Checked select item.Item;
 			if (!commitItems.Any())
 			{
 				ServiceManager.Messages.ShowWarning(ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForCommit);
@@ -286,7 +286,7 @@ namespace SourceControlUi3
 			if (info != null)
 				info.ValidateLaysense(10);
 
-			var getLatestItems = from item in this.getLatestItems where item.Checked select item.GetSourceControlItem();
+			var getLatestItems = from item in this.getLatestItems where item.Checked select item.Item;
 			if (!getLatestItems.Any())
 			{
 				ServiceManager.Messages.ShowWarning(ServiceManager.MainWindow, SourceControlSR.NoObjectsMarkedForGetLatest);
@@ -475,7 +475,7 @@ namespace SourceControlUi3
 			string name2;
 			bool showDifferences;
 
-			if (!RetriveDdlText(item.GetSourceControlItem(), out ddlText1, out ddlText2, out name1, out name2, out showDifferences))
+			if (!RetriveDdlText(item.Item, out ddlText1, out ddlText2, out name1, out name2, out showDifferences))
 			{
 				ddlText1 = ddlText2 = string.Empty;
 			}
@@ -487,7 +487,7 @@ namespace SourceControlUi3
 			int equalityImage = -1;
 
 			// Only the four listed states set an image. Any other state keeps -1.
-			switch (item.GetSourceControlItem().GetComparisonState())
+			switch (item.Item.GetComparisonState())
 			{
 				case ComparisonState.OnlyInTarget:
 					equalityImage = 2126;
@@ -508,7 +508,7 @@ namespace SourceControlUi3
 
 			// For conflicts the two sides get fixed images instead of per-type icons. The caption
 			// is set only when that side's object exists, otherwise it stays "does not exist".
-			if (item.GetSourceControlItem().GetWriteableObject() != null)
+			if (item.Item.GetWriteableObject() != null)
 			{
 				if (item.ChangeType == SourceControlSR.ChangeTypeConflictDisplayText)
 				{
@@ -516,12 +516,12 @@ namespace SourceControlUi3
 				}
 				else
 				{
-					sourceImage = ServiceManager.Images.GetImage(SytaTorUtils.GetImageByType(item.GetSourceControlItem().GetWriteableObject().ObjectType));
+					sourceImage = ServiceManager.Images.GetImage(SytaTorUtils.GetImageByType(item.Item.GetWriteableObject().ObjectType));
 				}
 				sourceCaption = name1;
 			}
 
-			if (item.GetSourceControlItem().GetReadOnlyObject() != null)
+			if (item.Item.GetReadOnlyObject() != null)
 			{
 				if (item.ChangeType == SourceControlSR.ChangeTypeConflictDisplayText)
 				{
@@ -529,7 +529,7 @@ namespace SourceControlUi3
 				}
 				else
 				{
-					targetImage = ServiceManager.Images.GetImage(SytaTorUtils.GetImageByType(item.GetSourceControlItem().GetReadOnlyObject().ObjectType));
+					targetImage = ServiceManager.Images.GetImage(SytaTorUtils.GetImageByType(item.Item.GetReadOnlyObject().ObjectType));
 				}
 				targetCaption = name2;
 			}
@@ -590,7 +590,7 @@ namespace SourceControlUi3
 		{
 			var conflictItems = this.conflictItems
 				.Where(item => item.Checked)
-				.Select(item => item.GetSourceControlItem());
+				.Select(item => item.Item);
 
 			if (!conflictItems.Any())
 			{
@@ -610,7 +610,7 @@ namespace SourceControlUi3
 		{
 			var conflictItems = this.conflictItems
 				.Where(item => item.Checked)
-				.Select(item => item.GetSourceControlItem());
+				.Select(item => item.Item);
 
 			if (!conflictItems.Any())
 			{
@@ -629,7 +629,7 @@ namespace SourceControlUi3
 		internal void ShowHistory(List<IComparisonItem> items)
 		{
 			IDatabaseToVersionControlLink controller = this.Controller.GetLinkContext().GetLink();
-			var dbObjects = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(controller,items.Select(item => item.GetSourceControlItem().GetWriteableObject() ?? item.GetSourceControlItem().GetReadOnlyObject()).ToList());
+			var dbObjects = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(controller,items.Select(item => item.Item.GetWriteableObject() ?? item.Item.GetReadOnlyObject()).ToList());
 
 			ServiceManager.Commands.InvokeCommand("ChangesHistory", "SourceControl", dbObjects);
 		}
@@ -881,7 +881,7 @@ namespace SourceControlUi3
 			{
 				// Each unticked item is matched by its writable object, or by its read-only object
 				// when that is null.
-				AddItemToListIfThereIsInCollection(uncheckedItem, dependentItems, uncheckedItem.GetSourceControlItem().GetWriteableObject() ?? uncheckedItem.GetSourceControlItem().GetReadOnlyObject(), dependentComparisonObjects);
+				AddItemToListIfThereIsInCollection(uncheckedItem, dependentItems, uncheckedItem.Item.GetWriteableObject() ?? uncheckedItem.Item.GetReadOnlyObject(), dependentComparisonObjects);
 			}
 
 			if (dependentItems.Count <= 0)

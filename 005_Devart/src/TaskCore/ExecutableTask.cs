@@ -123,7 +123,7 @@ namespace TaskCore {
         /// <param name="e">Occurred exception</param>
         protected void ReportStage(ItemStatus type, Exception e = null)
         {
-            ITaskHandler cmc = Model.VersionControlMessageController;
+            ITaskHandler cmc = Model.UserInterface;
             // Unlike TaskRunner, this does not check CurrentItem for null. It is set in Execute
             // before any report.
             if (cmc != null)

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 using System.Drawing;
-using ItemStates;
+using ItemStatuses;
 
 namespace TaskModels
 {

@@ -81,7 +81,7 @@ namespace App.CheckIn
 		protected override void ExecuteCore(CancellationToken token)
 		{
 			IVersionControlClientManager clientManager = ServiceManager.Container.Resolve<IVersionControlClientManager>();
-			IVersionControlClient client = clientManager.GetClient(Context().GetLinkInfo().RepositoryInfo);
+			IVersionControlClient client = clientManager.GetClient(Context.GetLinkInfo().RepositoryInfo);
 			try
 			{
 				// Checks for cancellation before a client operation starts, so a task cancelled

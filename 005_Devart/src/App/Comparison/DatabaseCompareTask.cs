@@ -57,19 +57,19 @@ namespace App.Comparison
 			_onGetLatestSuccess =
 				new ComparisonInfo(
 					SourceControlOperation.Compare,
-					SourceObjectKind.SourceFolder, SourceObjectKind.Database, CurrentItem());
+					SourceObjectKind.SourceFolder, SourceObjectKind.Database, CurrentItem);
 			_onSynchronizeSuccess =
 				new ComparisonInfo(
 					SourceControlOperation.Synchronize,
-					SourceObjectKind.SourceFolder, SourceObjectKind.Database, CurrentItem());
+					SourceObjectKind.SourceFolder, SourceObjectKind.Database, CurrentItem);
 			_onRefreshRepositorySuccess =
 				new ComparisonInfo(
 					SourceControlOperation.RefreshRepository,
-					SourceObjectKind.Database, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.Database, SourceObjectKind.None, CurrentItem);
 			_onRefreshDfSuccess =
 				new ComparisonInfo(
 					SourceControlAction.UpdateDf,
-					SourceObjectKind.DatabaseFolder, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.DatabaseFolder, SourceObjectKind.None, CurrentItem);
 
 			tasks.Add(_onGetLatestSuccess);
 			tasks.Add(_onSynchronizeSuccess);
@@ -82,22 +82,22 @@ namespace App.Comparison
 		{
 			IComparisonResult compare =
 				OperationRunner.Compare(
-					Model().CheckedObjects,
-					Model().RepositoryObjects,
-					Model().OperationHost,
+					Model.CheckedObjects,
+					Model.SourceObjects,
+					Model.OperationHost,
 					actionParams.GetCancellationToken(), _onGetLatestSuccess);
 
 			// Objects carried by the batch job take priority; when it carries none (null), the
 			// context's target items decide what gets synchronized.
 			IEnumerable<ComparisonItem> filteringMap =
-				((ObjectBatchJob)actionParams).GetObjects() ?? Context().GetTargetItems();
+				((ObjectBatchJob)actionParams).GetObjects() ?? Context.GetTargetItems();
 			// Filtering must happen before Synchronize, otherwise every difference found by the
 			// compare would be applied to the database.
 			ComparisonHelpers.FilterComparisonResult(compare, filteringMap);
 
 			OperationRunner.Synchronize(
 				compare, SourceObjectKind.Database,
-				Model().OperationHost,
+				Model.OperationHost,
 				actionParams.GetCancellationToken(),
 				_onSynchronizeSuccess);
 
@@ -105,7 +105,7 @@ namespace App.Comparison
 			// written.
 			OperationRunner.RefreshRepository(
 				SourceObjectKind.Database,
-				Model().OperationHost,
+				Model.OperationHost,
 				actionParams.GetCancellationToken(),
 				_onRefreshRepositorySuccess);
 

@@ -72,10 +72,10 @@ namespace App.LoadObjects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ExecuteCore(CancellationToken token)
 		{
-			IServerInformation serverInformation = Context().GetLinkInfo().GetDataConnectionSupport().ServerInformation;
+			IServerInformation serverInformation = Context.GetLinkInfo().GetDataConnectionSupport().ServerInformation;
 			// The error tracker is bound to this run's error provider and token and then cleared,
 			// so errors from an earlier run do not cancel this one.
-			serverError.SetErrorContext(Model().ErrorProvider);
+			serverError.SetErrorContext(Model.ErrorProvider);
 			serverError.SetToken(token);
 			serverError.ResetErrors();
 			// Each scope fills its own repository and model slot. A repository is created only on
@@ -83,42 +83,42 @@ namespace App.LoadObjects
 			if (LoadScope() == SourceObjectKind.Database)
 			{
 				dataComparer.CancellationToken = token;
-				if (Model().SourceRepository == null)
+				if (Model.SourceRepository == null)
 				{
-					Model().SourceRepository = CreateServerRepository();
+					Model.SourceRepository = CreateServerRepository();
 				}
-				Model().SourceRepository.Fill();
+				Model.SourceRepository.Fill();
 				token.ThrowIfCancellationRequested();
-				Model().SourceObjects = ComparisonHelpers.GetDbObjects(Model().SourceRepository, Model().Container, serverInformation, null);
+				Model.SourceObjects = ComparisonHelpers.GetDbObjects(Model.SourceRepository, Model.Container, serverInformation, null);
 				// Clears the stored outgoing dependencies after the database objects are reloaded.
-				Context().SetOutgoingDependencies(null);
+				Context.SetOutgoingDependencies(null);
 			}
 			else
 				if (LoadScope() == SourceObjectKind.DatabaseFolder)
 				{
 					updateDataObjectsVerObj.CancellationToken = token;
-					if (Model().TargetRepository == null)
+					if (Model.TargetRepository == null)
 					{
-						Model().TargetRepository = CreateFolderRepository(LoadScope());
+						Model.TargetRepository = CreateFolderRepository(LoadScope());
 					}
-					Model().TargetRepository.Fill();
+					Model.TargetRepository.Fill();
 					token.ThrowIfCancellationRequested();
-					Model().TargetObjects = ComparisonHelpers.GetDbObjects(Model().TargetRepository, Model().Container, serverInformation, Context().GetLinkInfo().Database);
+					Model.TargetObjects = ComparisonHelpers.GetDbObjects(Model.TargetRepository, Model.Container, serverInformation, Context.GetLinkInfo().Database);
 				}
 				else
 					if (LoadScope() == SourceObjectKind.SourceFolder)
 					{
 						mergeChangesVerObj.CancellationToken = token;
-						if (Model().ReferenceRepository == null)
+						if (Model.ReferenceRepository == null)
 						{
-							Model().ReferenceRepository = CreateFolderRepository(LoadScope());
+							Model.ReferenceRepository = CreateFolderRepository(LoadScope());
 						}
-						Model().ReferenceRepository.Fill();
+						Model.ReferenceRepository.Fill();
 						token.ThrowIfCancellationRequested();
-						Model().CheckedObjects = ComparisonHelpers.GetDbObjects(Model().ReferenceRepository, Model().Container, serverInformation, Context().GetLinkInfo().Database);
+						Model.CheckedObjects = ComparisonHelpers.GetDbObjects(Model.ReferenceRepository, Model.Container, serverInformation, Context.GetLinkInfo().Database);
 						// Clears the stored incoming dependencies after the source-folder objects
 						// are reloaded.
-						Context().SetIncomingDependencies(null);
+						Context.SetIncomingDependencies(null);
 					}
 					else
 					{
@@ -135,7 +135,7 @@ namespace App.LoadObjects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private IDbObjectRepository CreateServerRepository()
 		{
-			IDbObjectSourceConnection objectSourceConnection = Model().Container.Resolve<IDbObjectSourceConnection>("ServerSource", Context().GetLinkInfo().GetDataConnectionSupport(), Context().GetLinkInfo().Database);
+			IDbObjectSourceConnection objectSourceConnection = Model.Container.Resolve<IDbObjectSourceConnection>("ServerSource", Context.GetLinkInfo().GetDataConnectionSupport(), Context.GetLinkInfo().Database);
 			RepositoryOptions reposOpts = new RepositoryOptions(objectSourceConnection);
 			// Turns on dependency detection so that the loaded objects carry their dependencies
 			// for later comparison.
@@ -143,19 +143,19 @@ namespace App.LoadObjects
 			reposOpts.ErrorTarget = serverError;
 			reposOpts.MapperID = "SourceControlServerMapper";
 			reposOpts.ProgressTarget = dataComparer;
-			return Model().Container.Resolve<IDbObjectRepository>(reposOpts);
+			return Model.Container.Resolve<IDbObjectRepository>(reposOpts);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private IDbObjectRepository CreateFolderRepository(SourceObjectKind kind)
 		{
-			string database = Context().GetLinkInfo().Database;
+			string database = Context.GetLinkInfo().Database;
 			// The DatabaseFolder scope reads from the folder set in the options, and any other
 			// kind reads from the linked source folder. Each kind also gets its own progress
 			// reporter.
-			string folderPath = kind == SourceObjectKind.DatabaseFolder ? Context().Options.DatabaseFolderPath : Context().GetLinkInfo().SourceFolderPath;
+			string folderPath = kind == SourceObjectKind.DatabaseFolder ? Context.Options.DatabaseFolderPath : Context.GetLinkInfo().SourceFolderPath;
 			ProgressReporter progressTarget = kind == SourceObjectKind.DatabaseFolder ? updateDataObjectsVerObj : mergeChangesVerObj;
-			IDbObjectSourceConnection objectSourceConnection = Model().Container.Resolve<IDbObjectSourceConnection>("FolderSource", new DirectoryInfo(folderPath));
+			IDbObjectSourceConnection objectSourceConnection = Model.Container.Resolve<IDbObjectSourceConnection>("FolderSource", new DirectoryInfo(folderPath));
 			// Default owners must be set on the connection before the repository is resolved from
 			// these options.
 			InitializeDefaultOwners(objectSourceConnection, folderPath, database);
@@ -164,13 +164,13 @@ namespace App.LoadObjects
 			reposOpts.ErrorTarget = serverError;
 			reposOpts.MapperID = "FolderMapper";
 			reposOpts.ProgressTarget = progressTarget;
-			return Model().Container.Resolve<IDbObjectRepository>(reposOpts);
+			return Model.Container.Resolve<IDbObjectRepository>(reposOpts);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeDefaultOwners(IDbObjectSourceConnection connection, string folderPath, string database)
 		{
-			IDataConnectionSupport dataConnectionSupport = Context().GetLinkInfo().GetDataConnectionSupport();
+			IDataConnectionSupport dataConnectionSupport = Context.GetLinkInfo().GetDataConnectionSupport();
 			connection.DefaultOwners.Add(DbObjectType.Database, database);
 			// A default schema owner is added only when the server reports a DefaultSchema
 			// property.

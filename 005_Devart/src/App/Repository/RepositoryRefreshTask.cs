@@ -47,19 +47,19 @@ namespace App.Repository
 			_onRefreshRepositorySuccess =
 				new ComparisonInfo(
 					SourceControlOperation.RefreshRepository,
-					SourceObjectKind.Database, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.Database, SourceObjectKind.None, CurrentItem);
 			_onRefreshSourceFolderSuccess =
 				new ComparisonInfo(
 					SourceControlOperation.Checkout,
-					SourceObjectKind.SourceFolder, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.SourceFolder, SourceObjectKind.None, CurrentItem);
 			_onRefreshDfSuccess =
 				new ComparisonInfo(
 					SourceControlOperation.RefreshRepository,
-					SourceObjectKind.SourceFolder, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.SourceFolder, SourceObjectKind.None, CurrentItem);
 			_onCompareTaskSuccess =
 				new ComparisonInfo(
 					SourceControlOperation.OneWayCompare,
-					SourceObjectKind.None, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.None, SourceObjectKind.None, CurrentItem);
 
 			// Registration order only affects how steps are listed; the two refresh branches
 			// actually run concurrently.
@@ -74,15 +74,15 @@ namespace App.Repository
 		{
 			// The lists are emptied first because the compare at the end only adds to them, so
 			// stale items would otherwise remain.
-			Context().GetSourceItems().Clear();
-			Context().GetTargetItems().Clear();
-			Context().GetResultItems().Clear();
+			Context.GetSourceItems().Clear();
+			Context.GetTargetItems().Clear();
+			Context.GetResultItems().Clear();
 
 			Task taskRepository =
 				new Task(() =>
 				{
 					OperationRunner.RefreshRepository(
-						SourceObjectKind.Database, Model().OperationHost,
+						SourceObjectKind.Database, Model.OperationHost,
 						actionParams.GetCancellationToken(), _onRefreshRepositorySuccess);
 				}, actionParams.GetCancellationToken());
 			Task taskSourceFolder =
@@ -90,11 +90,11 @@ namespace App.Repository
 					{
 						// Checkout must finish before the folder refresh, so both stay sequential
 						// inside one task.
-						OperationRunner.Checkout(
-							Model().OperationHost,
+						OperationRunner.CheckOut(
+							Model.OperationHost,
 							actionParams.GetCancellationToken(), _onRefreshSourceFolderSuccess);
 						OperationRunner.RefreshRepository(
-							SourceObjectKind.SourceFolder, Model().OperationHost,
+							SourceObjectKind.SourceFolder, Model.OperationHost,
 							actionParams.GetCancellationToken(), _onRefreshDfSuccess);
 					}, actionParams.GetCancellationToken());
 
@@ -120,7 +120,7 @@ namespace App.Repository
 			// The host returns the task registered for OneWayCompare; the cast assumes it is a
 			// ComparisonReaderTask.
 			ComparisonReaderTask compareSccAction =
-				(ComparisonReaderTask)Model().OperationHost.AcquireTask
+				(ComparisonReaderTask)Model.OperationHost.Acquire
 					(SourceControlOperation.OneWayCompare);
 			try
 			{
@@ -130,7 +130,7 @@ namespace App.Repository
 			{
 				// Released in finally so the host gets the task back even if the compare fails or
 				// is cancelled.
-				Model().OperationHost.ReleaseTask(compareSccAction);
+				Model.OperationHost.Release(compareSccAction);
 			}
 		}
 	}

@@ -63,7 +63,7 @@ namespace App.Revert
 		protected override void ExecuteCore(CancellationToken token)
 		{
 			IVersionControlClientManager clientManager = ServiceManager.Container.Resolve<IVersionControlClientManager>();
-			IVersionControlClient client = clientManager.GetClient(Context().GetLinkInfo().RepositoryInfo);
+			IVersionControlClient client = clientManager.GetClient(Context.GetLinkInfo().RepositoryInfo);
 			try
 			{
 				// Only items of type Added are handled here. They have no earlier version to go
@@ -76,7 +76,7 @@ namespace App.Revert
 						{
 							// Translates the repository path of the item into a local file path
 							// under the linked source folder.
-							IVersionControlPath path = VersionControlFactory.CreatePath(Context().GetLinkInfo().RepositoryInfo, Context().GetLinkInfo().SourceFolderPath);
+							IVersionControlPath path = VersionControlFactory.CreatePath(Context.GetLinkInfo().RepositoryInfo, Context.GetLinkInfo().SourceFolderPath);
 							string translatedPath = path.TranslatePath(revisionItem.Path, RepositoryPathType.VersionControl);
 							if (File.Exists(translatedPath))
 							{

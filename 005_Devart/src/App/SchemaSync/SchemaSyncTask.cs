@@ -7,7 +7,7 @@ using Devart.SytaTor.Compare;
 using Devart.Shell;
 using DataSourceTypes;
 using SourceControl.Comparison;
-using SourceControl.ComparisonItems;
+using ComparisonItems;
 using SourceControl.LinkModels;
 using TaskCore;
 using VersionControl.Session;
@@ -170,10 +170,10 @@ namespace App.SchemaSync
 		{
 			// The left side is always built from the database objects already loaded into the
 			// model. The right side depends on Scope.
-			IDbObjectsMetadataProvider leftMetadataProvider = ComparisonHelpers.CreateDbObjectsMetadataProvider(Model().Container, Context());
+			IDbObjectsMetadataProvider leftMetadataProvider = ComparisonHelpers.CreateDbObjectsMetadataProvider(Model.Container, Context);
 			IMetadataProvider rightMetadataProvider = CreateMetadataProvider(Scope());
 
-			((IStorageSynchronization)schemaSynchronization).Initialize(ComparisonResult, (IOptionGroup)Context().Options.SchemaComparisonOptions, leftMetadataProvider, rightMetadataProvider);
+			((IStorageSynchronization)schemaSynchronization).Initialize(ComparisonResult, (IOptionGroup)Context.Options.SchemaComparisonOptions, leftMetadataProvider, rightMetadataProvider);
 
 			// The direction of dependencies follows the scope. For Database, the incoming
 			// dependencies are the source and the outgoing ones are the target. For SourceFolder,
@@ -181,12 +181,12 @@ namespace App.SchemaSync
 			switch (Scope())
 			{
 				case SourceObjectKind.Database:
-					schemaSynchronization.SourceDependencies = Context().GetIncomingDependencies();
-					schemaSynchronization.TargetDependencies = Context().GetOutgoingDependencies();
+					schemaSynchronization.SourceDependencies = Context.GetIncomingDependencies();
+					schemaSynchronization.TargetDependencies = Context.GetOutgoingDependencies();
 					break;
 				case SourceObjectKind.SourceFolder:
-					schemaSynchronization.SourceDependencies = Context().GetOutgoingDependencies();
-					schemaSynchronization.TargetDependencies = Context().GetIncomingDependencies();
+					schemaSynchronization.SourceDependencies = Context.GetOutgoingDependencies();
+					schemaSynchronization.TargetDependencies = Context.GetIncomingDependencies();
 					break;
 				// DatabaseFolder is not a valid scope for synchronization, and neither is any
 				// other value, so both throw.
@@ -202,14 +202,14 @@ namespace App.SchemaSync
 			switch (kind)
 			{
 				case SourceObjectKind.Database:
-					return ComparisonHelpers.CreateDatabaseMetadataProvider(Model().Container,
-						Context().GetLinkInfo().GetDataConnectionSupport(),
-						Context().GetLinkInfo().Database);
+					return ComparisonHelpers.CreateDatabaseMetadataProvider(Model.Container,
+						Context.GetLinkInfo().GetDataConnectionSupport(),
+						Context.GetLinkInfo().Database);
 				case SourceObjectKind.SourceFolder:
-					return ComparisonHelpers.CreateFolderMetadataProvider(Model().Container,
-						Context().GetLinkInfo().SourceFolderPath,
-						Context().GetLinkInfo().GetDataConnectionSupport().ServerInformation,
-						Context().GetLinkInfo().Database);
+					return ComparisonHelpers.CreateFolderMetadataProvider(Model.Container,
+						Context.GetLinkInfo().SourceFolderPath,
+						Context.GetLinkInfo().GetDataConnectionSupport().ServerInformation,
+						Context.GetLinkInfo().Database);
 				// Only Database and SourceFolder have a right-side metadata provider. Any other
 				// kind throws.
 				case SourceObjectKind.DatabaseFolder:

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using ComparisonItems;
-using ComparisonModel;
+using ComparisonInfos;
 using DataSourceTypes;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
@@ -38,19 +38,19 @@ namespace DatabaseCompare.Commands
         /// </summary>
         private void RunThreeWayCompare(CancellationToken cancellationToken)
         {
-            var extractDbDf = new ComparisonInfo(SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.DatabaseFolder, (ISourceControlTask)this.CurrentItem());
-            var extractSfDf = new ComparisonInfo(SourceControlOperation.Compare, SourceObjectKind.SourceFolder, SourceObjectKind.DatabaseFolder, (ISourceControlTask)this.CurrentItem());
-            var extractDbSfThirdArguments = new ComparisonInfo(SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.SourceFolder, (ISourceControlTask)this.CurrentItem());
+            var extractDbDf = new ComparisonInfo(SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.DatabaseFolder, (ISourceControlTask)this.CurrentItem);
+            var extractSfDf = new ComparisonInfo(SourceControlOperation.Compare, SourceObjectKind.SourceFolder, SourceObjectKind.DatabaseFolder, (ISourceControlTask)this.CurrentItem);
+            var extractDbSfThirdArguments = new ComparisonInfo(SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.SourceFolder, (ISourceControlTask)this.CurrentItem);
 
             IComparisonResult comparisonResultDbDf = null;
             IComparisonResult comparisonResultSfDf = null;
 
             // The two base comparisons are independent of each other, so they run in parallel;
             // each lambda writes only its own captured result variable.
-            Task dbDfExtractTask = new Task(() => comparisonResultDbDf = OperationRunner.Compare(this.Model().DatabaseObjects, this.Model().TargetObjects,
-                    this.Model().OperationHost, cancellationToken, extractDbDf), cancellationToken);
-            Task sfDfExtractTask = new Task(() => comparisonResultSfDf = OperationRunner.Compare(this.Model().CheckedObjects, this.Model().TargetObjects,
-                    this.Model().OperationHost, cancellationToken, extractSfDf), cancellationToken);
+            Task dbDfExtractTask = new Task(() => comparisonResultDbDf = OperationRunner.Compare(this.Model.SourceObjects, this.Model.TargetObjects,
+                    this.Model.OperationHost, cancellationToken, extractDbDf), cancellationToken);
+            Task sfDfExtractTask = new Task(() => comparisonResultSfDf = OperationRunner.Compare(this.Model.CheckedObjects, this.Model.TargetObjects,
+                    this.Model.OperationHost, cancellationToken, extractSfDf), cancellationToken);
 
             // Checked before Start so that a cancelled request never launches the tasks; a task
             // created with an already-cancelled token would not run its body anyway.
@@ -79,7 +79,7 @@ namespace DatabaseCompare.Commands
             {
                 // Compares the database side of each shared object directly against its
                 // source-folder side.
-                threeWayResult = OperationRunner.Compare(dbObjectsA, dbObjectsB, this.Model().OperationHost, cancellationToken, extractDbSfThirdArguments);
+                threeWayResult = OperationRunner.Compare(dbObjectsA, dbObjectsB, this.Model.OperationHost, cancellationToken, extractDbSfThirdArguments);
             }
 
             PrepareObjectComparisonResult(comparisonResultDbDf, comparisonResultSfDf, threeWayResult, cancellationToken);
@@ -103,7 +103,7 @@ namespace DatabaseCompare.Commands
                 // Database-only additions go to the source items first; only when that does not
                 // apply is the Sf side tried for the target items, and only after both fail is the
                 // object classified three-way.
-                if (!ProceedAddRemove(objectInDsDf, objectInSfDf, Context().GetSourceItems()) && !ProceedAddRemove(objectInSfDf, objectInDsDf, Context().GetTargetItems()))
+                if (!ProceedAddRemove(objectInDsDf, objectInSfDf, Context.GetSourceItems()) && !ProceedAddRemove(objectInSfDf, objectInDsDf, Context.GetTargetItems()))
                 {
                     ProccedObjectCompareResult(objectInDsDf, objectInSfDf, threeWayResult);
                 }
@@ -119,7 +119,7 @@ namespace DatabaseCompare.Commands
             {
                 cancellationToken.ThrowIfCancellationRequested();
                 IComparisonObject objectInSfDf = comparisonResultSfDf.ComparisonObjects[i];
-                ProceedAddRemove(objectInSfDf, null, Context().GetTargetItems());
+                ProceedAddRemove(objectInSfDf, null, Context.GetTargetItems());
                 comparisonResultSfDf.ComparisonObjects.RemoveAt(i);
             }
         }
@@ -179,15 +179,15 @@ namespace DatabaseCompare.Commands
                 // appearing in the three-way result.
                 if (objectInTw.State == ComparisonState.Different)
                 {
-                    Context().GetResultItems().Add(new ComparisonItem(objectInTw));
+                    Context.GetResultItems().Add(new ComparisonItem(objectInTw));
                 }
             } else if (objectInDs.State == ComparisonState.Different && objectInSf.State == ComparisonState.Equal ||
                     objectInDs.State == ComparisonState.Equal && objectInSf.State == ComparisonState.Different)
             {
-                Context().GetResultItems().Add(new ComparisonItem(objectInTw));
+                Context.GetResultItems().Add(new ComparisonItem(objectInTw));
             } else if (objectInDs.State == ComparisonState.Equal && objectInSf.State == ComparisonState.Equal)
             {
-                Context().GetResultItems().Add(new ComparisonItem(objectInDs, true));
+                Context.GetResultItems().Add(new ComparisonItem(objectInDs, true));
             }
 
             return false;

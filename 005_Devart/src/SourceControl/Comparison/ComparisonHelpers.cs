@@ -8,9 +8,10 @@ using Devart.Shell;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.DbObjectModels;
 using Devart.Shell.Utils;
 using Devart.SytaTor.Interfaces;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 using SourceControl.LinkModels;
 
 namespace SourceControl.Comparison {

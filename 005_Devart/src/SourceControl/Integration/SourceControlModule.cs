@@ -6,15 +6,15 @@ using App.Comparison.Tasks;
 using CancellableOperations;
 using CompareSync;
 using ComparisonItems;
-using ComparisonModel;
+using ComparisonInfos;
 using DatabaseCompare.Commands;
 using DataSourceTypes;
 using Devart.Shell;
-using EmptyTasks;
-using LoadTasks;
+using App.Uninitialized;
+using App.LoadObjects;
 using OperationKinds;
 using OperationsBase;
-using RevertTasks;
+using App.Revert;
 using SchemaComparison;
 using SchemaSynchronization;
 using SourceControl.LinkModels;
@@ -40,14 +40,14 @@ namespace SourceControl.Integration
         {
             // The last argument differs per operation (2 for compare and repository refresh, 1
             // otherwise); its meaning is defined by the host.
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.Compare, typeof (SchemaComparisonTask), 2);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.Synchronize, typeof(SchemaSynchronizationTask), 1);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.RefreshRepository, typeof(LoadObjectsTask), 2);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.Checkin, typeof(CheckInTask), 1);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.Revert, typeof(RevertTask), 1);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.Dummy, typeof(EmptyTask), 1);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.Checkout, typeof(CheckOutOperation), 1);
-            this.Session().OperationHost.RegisterTask(SourceControlOperation.ThreeWayCompare, typeof(ThreeWayCompareCommand), 1);
+            this.Session().OperationHost.Register(SourceControlOperation.Compare, typeof (SchemaComparisonTask), 2);
+            this.Session().OperationHost.Register(SourceControlOperation.Synchronize, typeof(SchemaSynchronizationTask), 1);
+            this.Session().OperationHost.Register(SourceControlOperation.RefreshRepository, typeof(LoadObjectsTask), 2);
+            this.Session().OperationHost.Register(SourceControlOperation.Checkin, typeof(CheckInTask), 1);
+            this.Session().OperationHost.Register(SourceControlOperation.Revert, typeof(RevertTask), 1);
+            this.Session().OperationHost.Register(SourceControlOperation.Dummy, typeof(EmptyTask), 1);
+            this.Session().OperationHost.Register(SourceControlOperation.Checkout, typeof(CheckOutOperation), 1);
+            this.Session().OperationHost.Register(SourceControlOperation.ThreeWayCompare, typeof(ThreeWayCompareCommand), 1);
 
             // Created first because the refresh, commit and get-latest tasks below all take this
             // single compare operation instance.

@@ -22,7 +22,7 @@ namespace SourceControl.Operations
         protected override void ExecuteCore(CancellationToken token)
         {
 			var vsr = ServiceManager.Container.Resolve<IVersionControlClientManager>();
-            IVersionControlClient client = vsr.GetClient(Context().GetLinkInfo().RepositoryInfo);
+            IVersionControlClient client = vsr.GetClient(Context.GetLinkInfo().RepositoryInfo);
             try {
                 // Cancellation is checked before the checkout starts, so a cancelled token never
                 // starts the checkout.

@@ -31,10 +31,10 @@ namespace SourceControl.Resources
         {
             // Only RefreshRepository chooses its text by object kind; Compare and Synchronize
             // insert both the object and parent kinds.
-            switch (taskInfo.TaskType())
+            switch (taskInfo.Operation)
             {
                 case SourceControlOperation.RefreshRepository:
-                    switch (taskInfo.ObjectKind())
+                    switch (taskInfo.ObjectKind)
                     {
                         case SourceObjectKind.Database:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshDatabaseRepository;
@@ -43,28 +43,28 @@ namespace SourceControl.Resources
                         case SourceObjectKind.SourceFolder:
                             return Devart.SytaTor.SourceControlSR.TaskInfoRefreshSourceFolderRepository;
                         default:
-                            throw new ArgumentException(taskInfo.ObjectKind().ToString());
+                            throw new ArgumentException(taskInfo.ObjectKind.ToString());
                     }
                 case SourceControlOperation.Compare:
                     // The format string is expected to take two placeholders: object kind first,
                     // parent kind second.
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoCompare,
-                        GetDataSourceTypeText(taskInfo.ObjectKind()),
-                        GetDataSourceTypeText(taskInfo.ParentKind()));
+                        GetDataSourceTypeText(taskInfo.ObjectKind),
+                        GetDataSourceTypeText(taskInfo.ParentKind));
                 case SourceControlOperation.Synchronize:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoSynchronize,
-                        GetDataSourceTypeText(taskInfo.ObjectKind()),
-                        GetDataSourceTypeText(taskInfo.ParentKind()));
+                        GetDataSourceTypeText(taskInfo.ObjectKind),
+                        GetDataSourceTypeText(taskInfo.ParentKind));
                 case SourceControlOperation.Checkout:
                     return Devart.SytaTor.SourceControlSR.TaskInfoCheckout;
                 case SourceControlOperation.Checkin:
                     return Devart.SytaTor.SourceControlSR.TaskInfoCheckin;
                 case SourceControlOperation.BuildDependencies:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoBuildDependencies,
-                        GetDataSourceTypeText(taskInfo.ObjectKind()));
+                        GetDataSourceTypeText(taskInfo.ObjectKind));
                 case SourceControlOperation.GetAdditionalDependencies:
                     return string.Format(Devart.SytaTor.SourceControlSR.TaskInfoGetAdditionalDependencies,
-                        GetDataSourceTypeText(taskInfo.ObjectKind()));
+                        GetDataSourceTypeText(taskInfo.ObjectKind));
                 case SourceControlOperation.Revert:
                     return Devart.SytaTor.SourceControlSR.TaskInfoRevert;
                 case SourceControlOperation.OtherOperations:
@@ -75,9 +75,9 @@ namespace SourceControl.Resources
                     return Devart.SytaTor.SourceControlSR.TaskInfoThreeWayCompare;
                 // With no operation type, the text comes from the task's action.
                 case SourceControlOperation.None:
-                    return GetAlgorithmText(taskInfo.Action());
+                    return GetAlgorithmText(taskInfo.Action);
                 default:
-                    throw new ArgumentException(taskInfo.TaskType().ToString());
+                    throw new ArgumentException(taskInfo.Operation.ToString());
             }
         }
 

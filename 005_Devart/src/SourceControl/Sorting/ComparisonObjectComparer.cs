@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Devart.SytaTor;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 
 namespace SourceControl.Sorting
 {

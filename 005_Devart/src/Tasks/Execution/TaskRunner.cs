@@ -119,7 +119,7 @@ namespace Tasks.Execution {
         /// <param name="tasks">Tasks to execute</param>
         protected void ReportTasks(List<ISourceControlTask> tasks) {
             // With no handler attached, the built tasks are silently not reported.
-            ITaskHandler cmc = Model.VersionControlMessageController;
+            ITaskHandler cmc = Model.UserInterface;
             if (cmc != null) {
                 cmc.ExecuteTasks(Kind, tasks);
             }
@@ -131,7 +131,7 @@ namespace Tasks.Execution {
         /// <param name="type">Change type</param>
         /// <param name="e">Occurred exception</param>
         protected void ReportStage(ItemStatus type, Exception e = null) {
-            ITaskHandler cmc = Model.VersionControlMessageController;
+            ITaskHandler cmc = Model.UserInterface;
             // Both the handler and the current item are needed; the item's Status and Exception
             // are overwritten on each report.
             if (cmc != null && CurrentItem != null) {

@@ -9,16 +9,16 @@ using App.CheckIn;
 using DataSourceTypes;
 using DependencyComparison;
 using InstancePools;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 using OperationKinds;
-using PxrvoaxBIPGe5o0yUeN;
+using App.LoadObjects;
 using SchemaComparison;
 using SchemaSynchronization;
 using SourceControl.Operations;
 using SourceControlTasks;
-using t8NONSddc0lB2FmOl4D;
-using TWQDdfdsbJKv6F6GRnM;
-using yUmtvKxrt0FYBdOnfqG;
+using App.Revert;
+using App.Uninitialized;
+using App.SchemaSync;
 
 namespace VersionControl.Operations
 {

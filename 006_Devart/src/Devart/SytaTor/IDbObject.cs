@@ -8,6 +8,12 @@ namespace Devart.SytaTor
   public interface IDbObject
   {
     string Name { get; }
+    /// <summary>The type of the object: "Table", "Procedure", "Schema", "Database" ...</summary>
+    string ObjectType { get; }
+    /// <summary>The schema the object is in; null for an object outside schemas.</summary>
+    string SchemaName { get; }
+    /// <summary>True for the objects the server makes itself.</summary>
+    bool IsSystem { get; }
     /// <summary>The quoted name with its database, schema and owner, e.g. [Shop].[dbo].[Orders].</summary>
     string FullName { get; }
     /// <summary>The object that holds this one (the table of a column or trigger), or null.</summary>
@@ -21,6 +27,14 @@ namespace Devart.SytaTor
     void Describe(bool refresh, object context);
     /// <summary>The script that creates the object; empty when it has none.</summary>
     string GetDdlText(object options);
+    /// <summary>The script that creates the object, as the server of the information writes it.</summary>
+    string GetDdlText(object options, IServerInformation serverInformation);
+  }
+
+  /// <summary>A database of a server.</summary>
+  public interface IDatabase : IDbObject
+  {
+    string CollationName { get; }
   }
 
   /// <summary>Reads objects from the catalog.</summary>

@@ -33,13 +33,13 @@ namespace App.Comparison.Reading
 		{
 			ComparisonInfo commandActionComparer =
 				new ComparisonInfo(
-					SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.SourceFolder, CurrentItem());
+					SourceControlOperation.Compare, SourceObjectKind.Database, SourceObjectKind.SourceFolder, CurrentItem);
 
 			// The database is the source and the scripts folder the target, the reverse of the
 			// get-latest compare, so SourceOnly means the object exists only in the database.
 			IComparisonResult comparisonResultDbSf =
 				OperationRunner.Compare(
-					Model().RepositoryObjects, Model().CheckedObjects, Model().OperationHost, cancellationToken, commandActionComparer);
+					Model.SourceObjects, Model.CheckedObjects, Model.OperationHost, cancellationToken, commandActionComparer);
 
 			ReadResult(comparisonResultDbSf);
 			// Not reached if ReadResult throws, so the result is disposed only on success.
@@ -61,7 +61,7 @@ namespace App.Comparison.Reading
 						{
 							// Objects that differ or exist only in the database go to the source
 							// items.
-							Context().GetSourceItems().Add(new ComparisonItem(comparisonObject));
+							Context.GetSourceItems().Add(new ComparisonItem(comparisonObject));
 							break;
 						}
 					case ComparisonState.Source:
@@ -69,7 +69,7 @@ namespace App.Comparison.Reading
 					case ComparisonState.Updated:
 					case ComparisonState.TargetOnly:
 						{
-							Context().GetResultItems().Add(new ComparisonItem(comparisonObject));
+							Context.GetResultItems().Add(new ComparisonItem(comparisonObject));
 							break;
 						}
 				}

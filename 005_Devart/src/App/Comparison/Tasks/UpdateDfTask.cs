@@ -40,7 +40,7 @@ namespace App.Comparison.Tasks
 			_onRefreshDfSuccess =
 				new ComparisonInfo(
 					SourceControlAction.UpdateDf,
-					SourceObjectKind.None, SourceObjectKind.None, CurrentItem());
+					SourceObjectKind.None, SourceObjectKind.None, CurrentItem);
 			tasks.Add(_onRefreshDfSuccess);
 		}
 

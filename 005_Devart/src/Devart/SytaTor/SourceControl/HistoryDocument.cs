@@ -12,6 +12,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.Data.Interfaces;
 using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.Resources;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;

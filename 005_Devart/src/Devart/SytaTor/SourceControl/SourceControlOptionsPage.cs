@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using DevExpress.XtraEditors;
-using tssd0GIrk10iOc3ta9;
+using Devart.SytaTor.SourceControl;
 
 namespace Devart.SytaTor.SourceControl
 {

@@ -1,5 +1,5 @@
 using System;
-using System.Globalization;
+using System.Linq;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Compare
@@ -14,11 +14,10 @@ namespace Devart.SytaTor.Compare
     string GetAlterScript(IDbObject source, IDbObject target, ISchemaComparisonOptions options, bool includeHeader, bool useTransaction, bool separateBatches);
   }
 
-  /// <summary>Named options of the scripts a comparison writes.</summary>
-  public interface ISchemaComparisonOptions
+  /// <summary>Named options of the comparisons and of the scripts they write.</summary>
+  public interface ISchemaComparisonOptions : IOptionGroup
   {
     bool IsOptionSupported(string name);
-    void SetValue(string name, object value);
   }
 
   /// <summary>Sets the options of a provider's scripts.</summary>
@@ -44,17 +43,27 @@ namespace Devart.SytaTor.Compare
     }
   }
 
-  /// <summary>The options of the catalog scripts: they have none.</summary>
-  internal sealed class SchemaComparisonOptions : ISchemaComparisonOptions
+  /// <summary>
+  /// The options of the comparisons (what they ignore, what they compare) and of the
+  /// synchronizations; the catalog scripts have none of their own.
+  /// </summary>
+  internal sealed class SchemaComparisonOptions : OptionGroup, ISchemaComparisonOptions
   {
-    public bool IsOptionSupported(string name)
+    public SchemaComparisonOptions()
+      : base("SchemaComparison")
     {
-      return false;
+      AddOption("SynchronizeType", SynchronizeType.Schema);
+      AddOption("CanSqlExecutorAddError", true);
+      AddOption("IgnoreComments", false);
+      AddOption("IgnoreCase", false);
+      AddOption("QuoteObjectNames", true);
+      AddOption("BackupDatabase", false);
+      AddOption("IgnoreObjectTypeFilter", false);
     }
 
-    public void SetValue(string name, object value)
+    public bool IsOptionSupported(string name)
     {
-      throw new ArgumentException(string.Format(CultureInfo.CurrentCulture, "The option '{0}' is not supported.", name), "name");
+      return Names.Contains(name);
     }
   }
 

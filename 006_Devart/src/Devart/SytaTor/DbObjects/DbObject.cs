@@ -43,7 +43,7 @@ namespace Devart.SytaTor.DbObjects
     protected DbObject(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
     {
       ConnectionSupport = connectionSupport;
-      Type = type;
+      ObjectType = type;
       this.parts = parts;
       this.owner = owner;
     }
@@ -51,51 +51,67 @@ namespace Devart.SytaTor.DbObjects
     /// <summary>The object; parts are its database, schema and owner (when it has them) and its name.</summary>
     internal static DbObject Create(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
     {
-      return type == "Table" ? new DbTable(connectionSupport, type, parts, owner) : new DbObject(connectionSupport, type, parts, owner);
+      switch (type)
+      {
+        case "Table": return new DbTable(connectionSupport, type, parts, owner);
+        case "Database": return new DbDatabase(connectionSupport, type, parts, owner);
+        default: return new DbObject(connectionSupport, type, parts, owner);
+      }
     }
 
     public IDataConnectionSupport ConnectionSupport { get; private set; }
-    public string Type { get; private set; }
+    public string ObjectType { get; private set; }
     public string Name => parts[parts.Count - 1];
-    public string Database => parts[0];
+    /// <summary>The name of the database the object is in.</summary>
+    internal string DatabaseName => parts[0];
+    /// <summary>The database object the object is in, when its reader gives it.</summary>
+    public IDbObject Database { get; set; }
+    /// <summary>True for the objects the server makes itself (system schemas, principals and objects).</summary>
+    public bool IsSystem { get; internal set; }
     public IDbObject OwnerObject => owner;
     public string FullName => string.Join(".", parts.Select(Quote));
     /// <summary>True when the catalog lists the object; known once it is described.</summary>
     internal bool Exists => ddl != null;
 
     private string Schema => owner != null ? owner.Schema : parts.Count >= 3 ? parts[1] : null;
+    public string SchemaName => Schema;
 
     /// <summary>The name within its database, e.g. [dbo].[Orders].</summary>
     protected string LocalName => Schema == null ? Quote(Name) : Quote(Schema) + "." + Quote(Name);
 
     public object GetObjectId()
     {
-      return Type + ":" + FullName;
+      return ObjectType + ":" + FullName;
     }
 
     public string GetPath()
     {
-      return string.Join("/", new[] { Database, Type }.Concat(parts.Skip(1)));
+      return string.Join("/", new[] { DatabaseName, ObjectType }.Concat(parts.Skip(1)));
     }
 
-    public void Describe(bool refresh, object context)
+    public virtual void Describe(bool refresh, object context)
     {
       if (refresh || !described)
         ddl = Query(ReadDdl);
       described = true;
     }
 
-    public string GetDdlText(object options)
+    public virtual string GetDdlText(object options)
     {
       Describe(false, null);
       return ddl ?? string.Empty;
+    }
+
+    public string GetDdlText(object options, IServerInformation serverInformation)
+    {
+      return GetDdlText(options);
     }
 
     /// <summary>Drops the object on the server. The objects of a table are dropped with their table.</summary>
     internal void Drop()
     {
       string kind;
-      if (owner != null || !DropKinds.TryGetValue(Type, out kind))
+      if (owner != null || !DropKinds.TryGetValue(ObjectType, out kind))
         throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, DbErrorsRes.CannotDropObject, FullName));
       Query(connection => Rows(connection, "DROP " + kind + " " + LocalName));
       described = false;
@@ -104,7 +120,7 @@ namespace Devart.SytaTor.DbObjects
     /// <summary>The script of the object, or null when the catalog doesn't list it.</summary>
     protected virtual string ReadDdl(IDbConnection connection)
     {
-      switch (Type)
+      switch (ObjectType)
       {
         case "Schema":
           return Rows(connection, "SELECT p.name FROM sys.schemas s LEFT JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = @p0", Name)
@@ -119,22 +135,22 @@ namespace Devart.SytaTor.DbObjects
           return Rows(connection, "SELECT base_object_name FROM sys.synonyms WHERE object_id = OBJECT_ID(@p0)", LocalName)
             .Select(r => "CREATE SYNONYM " + LocalName + " FOR " + r[0]).FirstOrDefault();
       }
-      if (Type == "Trigger" && Schema == null)
+      if (ObjectType == "Trigger" && Schema == null)
         return Rows(connection, "SELECT m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.name = @p0 AND t.parent_class = 0", Name)
           .Select(r => r[0] as string ?? string.Empty).FirstOrDefault();
-      if (owner != null && Type != "Trigger")
+      if (owner != null && ObjectType != "Trigger")
         return owner.ReadDdl(connection);
-      if (!SchemaObjectTypes.Contains(Type))
+      if (!SchemaObjectTypes.Contains(ObjectType))
         return string.Empty;
       return Rows(connection, "SELECT m.definition FROM sys.objects o LEFT JOIN sys.sql_modules m ON m.object_id = o.object_id WHERE o.object_id = OBJECT_ID(@p0)", LocalName)
         .Select(r => r[0] as string ?? string.Empty).FirstOrDefault();
     }
 
     /// <summary>Runs the reading on the connection, in the object's database.</summary>
-    private T Query<T>(Func<IDbConnection, T> read)
+    protected T Query<T>(Func<IDbConnection, T> read)
     {
       ConnectionSupport.Open();
-      IDbConnection connection = ConnectionSupport.LockIDbConnection(Database);
+      IDbConnection connection = ConnectionSupport.LockIDbConnection(DatabaseName);
       try
       {
         return read(connection);
@@ -173,6 +189,27 @@ namespace Devart.SytaTor.DbObjects
     protected static string Quote(string name)
     {
       return "[" + name.Replace("]", "]]") + "]";
+    }
+  }
+
+  /// <summary>
+  /// A database; its collation is read from the server's catalog.
+  /// </summary>
+  internal sealed class DbDatabase : DbObject, IDatabase
+  {
+    public DbDatabase(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
+      : base(connectionSupport, type, parts, owner)
+    {
+    }
+
+    public string CollationName
+    {
+      get { return (string)Query(connection => Rows(connection, "SELECT collation_name FROM sys.databases WHERE name = @p0", Name).Select(r => r[0]).FirstOrDefault()); }
+    }
+
+    protected override string ReadDdl(IDbConnection connection)
+    {
+      return Rows(connection, "SELECT name FROM sys.databases WHERE name = @p0", Name).Select(r => "CREATE DATABASE " + Quote(Name)).FirstOrDefault();
     }
   }
 

@@ -1,0 +1,174 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Devart.Shell;
+
+namespace Devart.SytaTor.Compare
+{
+	public enum ComparisonState
+	{
+		Equal,
+		Different,
+		OnlyInSource,
+		OnlyInTarget,
+		DataDifferent,
+		Source,
+		Target,
+		Updated,
+		Left,
+		SourceOnly = OnlyInSource,
+		TargetOnly = OnlyInTarget
+	}
+
+	/// <summary>What the comparison's options compare: the schema, the data or both.</summary>
+	public enum SynchronizeType
+	{
+		Schema,
+		Data,
+		SchemaAndData
+	}
+
+	/// <summary>An object of one side matched with the object of the other side.</summary>
+	public interface IComparisonObject
+	{
+		IDbObject Source { get; }
+		IDbObject Target { get; }
+		ComparisonState State { get; }
+		/// <summary>True when a synchronization applies the object.</summary>
+		bool IncludeInScript { get; set; }
+	}
+
+	public interface ISchemaComparisonObject : IComparisonObject
+	{
+		/// <summary>True when the object is applied because a chosen one depends on it.</summary>
+		bool IncludedAsDependency { get; set; }
+	}
+
+	public interface IComparisonResult : IDisposable
+	{
+		IList<IComparisonObject> ComparisonObjects { get; }
+		int EqualCount { get; }
+	}
+
+	/// <summary>
+	/// Compares two sets of objects of the types it supports: objects match by type, schema and name
+	/// and are equal when their scripts are.
+	/// </summary>
+	public interface ISchemaComparison : IDisposable
+	{
+		ISchemaComparisonOptions Options { get; set; }
+		/// <summary>Held only: the comparison shows no status of its own.</summary>
+		bool SuppressStatusUi { get; set; }
+		string[] SupportedObjectTypes { get; }
+		IMetadataProvider SourceProvider { get; set; }
+		IMetadataProvider TargetProvider { get; set; }
+		/// <summary>Compares the objects of each type of the source with those of the target.</summary>
+		IComparisonResult Compare(IDictionary<string, IList<IDbObject>> source, IDictionary<string, IList<IDbObject>> target, CancellationToken cancellationToken);
+	}
+
+	/// <summary>A document that shows a comparison.</summary>
+	public interface IComparisonDocument : IDocument
+	{
+		ISchemaComparison Comparison { get; set; }
+		void StartComparison(bool showProgress);
+	}
+
+	internal sealed class ComparisonObject : ISchemaComparisonObject
+	{
+		public ComparisonObject(IDbObject source, IDbObject target, ComparisonState state)
+		{
+			Source = source;
+			Target = target;
+			State = state;
+			IncludeInScript = state != ComparisonState.Equal;
+		}
+
+		public IDbObject Source { get; private set; }
+		public IDbObject Target { get; private set; }
+		public ComparisonState State { get; private set; }
+		public bool IncludeInScript { get; set; }
+		public bool IncludedAsDependency { get; set; }
+	}
+
+	internal sealed class ComparisonResult : IComparisonResult
+	{
+		public ComparisonResult(IList<IComparisonObject> objects)
+		{
+			ComparisonObjects = objects;
+		}
+
+		public IList<IComparisonObject> ComparisonObjects { get; private set; }
+
+		public int EqualCount
+		{
+			get { return ComparisonObjects.Count(o => o.State == ComparisonState.Equal); }
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+
+	internal sealed class SchemaComparison : ISchemaComparison
+	{
+		internal static readonly string[] ObjectTypes =
+		{
+			"Schema", "User", "DatabaseRole", "ApplicationRole", "Table", "View", "Function", "Procedure", "Trigger", "Synonym", "Sequence"
+		};
+
+		public ISchemaComparisonOptions Options { get; set; }
+		public bool SuppressStatusUi { get; set; }
+		public IMetadataProvider SourceProvider { get; set; }
+		public IMetadataProvider TargetProvider { get; set; }
+
+		public string[] SupportedObjectTypes
+		{
+			get { return ObjectTypes; }
+		}
+
+		public IComparisonResult Compare(IDictionary<string, IList<IDbObject>> source, IDictionary<string, IList<IDbObject>> target, CancellationToken cancellationToken)
+		{
+			bool ignoreCase = Options != null && Equals(Options.GetValue("IgnoreCase"), true);
+			var objects = new List<IComparisonObject>();
+			foreach (string type in source.Keys.Union(target.Keys))
+			{
+				IList<IDbObject> sources = source.ContainsKey(type) ? source[type] : new List<IDbObject>();
+				var targets = (target.ContainsKey(type) ? target[type] : new List<IDbObject>()).ToList();
+				foreach (IDbObject sourceObject in sources)
+				{
+					cancellationToken.ThrowIfCancellationRequested();
+					IDbObject targetObject = targets.FirstOrDefault(t => SameName(sourceObject, t));
+					if (targetObject == null)
+					{
+						objects.Add(new ComparisonObject(sourceObject, null, ComparisonState.OnlyInSource));
+						continue;
+					}
+					targets.Remove(targetObject);
+					bool equal = string.Equals(Normalize(sourceObject.GetDdlText(Options)), Normalize(targetObject.GetDdlText(Options)),
+						ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+					objects.Add(new ComparisonObject(sourceObject, targetObject, equal ? ComparisonState.Equal : ComparisonState.Different));
+				}
+				objects.AddRange(targets.Select(t => new ComparisonObject(null, t, ComparisonState.OnlyInTarget)));
+			}
+			return new ComparisonResult(objects);
+		}
+
+		internal static bool SameName(IDbObject first, IDbObject second)
+		{
+			return first.ObjectType == second.ObjectType && string.Equals(first.Name, second.Name, StringComparison.OrdinalIgnoreCase)
+				&& string.Equals(first.SchemaName, second.SchemaName, StringComparison.OrdinalIgnoreCase);
+		}
+
+		/// <summary>A script with its line ends and runs of white space made one space, trimmed.</summary>
+		internal static string Normalize(string script)
+		{
+			return Regex.Replace(script ?? string.Empty, @"\s+", " ").Trim();
+		}
+
+		public void Dispose()
+		{
+		}
+	}
+}
