@@ -18,7 +18,7 @@ namespace SytaTor.Tests
 {
 	public class ObjectSearchTests
 	{
-		private const string Seed = @"CREATE DATABASE Shop;
+		internal const string Seed = @"CREATE DATABASE Shop;
 GO
 USE Shop;
 GO

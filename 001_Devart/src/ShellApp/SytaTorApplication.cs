@@ -1,5 +1,7 @@
 using System.Runtime.InteropServices;
 using Devart.SytaTor.Core.Trial;
+using Devart.SytaTor.SqlServer;
+using Devart.SytaTor.Wcf.SqlServer;
 using Devart.SytaTor.Shell;
 using Devart.Shell;
 using Devart.Shell.Integration.Interfaces;
@@ -14,6 +16,8 @@ namespace ShellApp
         public SytaTorApplication(StudioInitParameters initParameters)
             : base(initParameters)
         {
+            IdeStarted += (s, e) => SqlServerWcfService.Instance.Open(SqlServerSytaTorService.Url);
+            IdeClosing += (s, e) => SqlServerWcfService.Instance.Close();
         }
 
         public override void RegisterCommands(ICommandsIntegration commandsIntegration)

@@ -3,6 +3,7 @@ using System.Data;
 using Devart.Data.SqlServer;
 using System.Runtime.InteropServices;
 using Devart.SytaTor.Wcf;
+using Devart.Shell;
 
 namespace Devart.SytaTor.Wcf.SqlServer
 {
