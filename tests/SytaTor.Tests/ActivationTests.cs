@@ -56,6 +56,25 @@ namespace SytaTor.Tests
 			Assert.Contains(string.Format(ErrorsRes.CmdLineInvalidSwitch, "key"), output);
 		}
 
+		[Fact]
+		public void TheChecksOfGuardedJobsRefuseUnlessAValidatedLicenceIsInPlace()
+		{
+			foreach (bool licensed in new[] { false, true })
+				using (var shell = new RunningShell(licensed: licensed))
+				{
+					var product = (Devart.SytaTor.ILaysenseInfo)Devart.Shell.ServiceManager.Shell.ProductInfo;
+					Action[] checks = { Devart.SytaTor.TrialChecks.Check, () => product.ValidateLaysense(10) };
+					foreach (Action check in checks)
+					{
+						Exception failure = Record.Exception(check);
+						if (licensed)
+							Assert.Null(failure);
+						else
+							Assert.IsType<System.ComponentModel.LicenseException>(failure);
+					}
+				}
+		}
+
 		/// <summary>Runs the shell with a command line and returns what it printed.</summary>
 		private static string RunCommandLine(int expectedExitCode, params string[] commandLine)
 		{

@@ -21,8 +21,11 @@ namespace SytaTor.Tests
 		private readonly Thread thread;
 		private Exception failure;
 
-		public RunningShell(IProductInfo product = null, string[] commandLine = null)
+		/// <param name="licensed">Puts the test's own validated licence state in place first, for the
+		/// tests of the jobs that check the licence; Dispose takes it away.</param>
+		public RunningShell(IProductInfo product = null, string[] commandLine = null, bool licensed = false)
 		{
+			Licensing.ActivationLicenseProvider.SetTestLicenseState(licensed);
 			ConfigFolder = Path.Combine(Path.GetTempPath(), "sytator-tests", Guid.NewGuid().ToString("N"));
 			Directory.CreateDirectory(ConfigFolder);
 			var started = new ManualResetEventSlim();
@@ -132,6 +135,7 @@ namespace SytaTor.Tests
 				Ui(() => Form.Close());
 			thread.Join(TimeSpan.FromSeconds(30));
 			MessageService.Showing -= OnMessage;
+			Licensing.ActivationLicenseProvider.SetTestLicenseState(false);
 			if (failure != null)
 				throw new InvalidOperationException("The shell failed.", failure);
 		}

@@ -472,7 +472,7 @@ namespace Licensing
 							string e = policy.WelcomeText;
 							ActivationLicenseProvider.ShowMessage(e);
 						}
-						LicenseCore.LicenseSession.Shutdown();
+						LicenseCore.LicenseSession.ReportLicenseFailure();
 						if (policy.EnableCheck04)
 						{
 							try
@@ -498,7 +498,7 @@ namespace Licensing
 			internal void OnShutdownTimer(object state)
 			{
 				shutdownTimer.Dispose();
-				LicenseCore.LicenseSession.Shutdown();
+				LicenseCore.LicenseSession.ReportLicenseFailure();
 				try
 				{
 					TerminateProcess(GetCurrentProcess(), 1);
@@ -622,7 +622,7 @@ namespace Licensing
 							}
 							ActivationLicenseProvider.ShowMessage(text);
 						}
-						LicenseCore.LicenseSession.Shutdown();
+						LicenseCore.LicenseSession.ReportLicenseFailure();
 						if (!policy.EnableCheck04)
 						{
 							return;
@@ -778,7 +778,7 @@ namespace Licensing
 							}
 							ActivationLicenseProvider.ShowMessage(text);
 						}
-						LicenseCore.LicenseSession.Shutdown();
+						LicenseCore.LicenseSession.ReportLicenseFailure();
 						if (!policy.EnableCheck04)
 						{
 							return;

@@ -79,7 +79,7 @@ internal partial class ActivationLicenseProvider : LicenseProvider
 						}
 						ActivationLicenseProvider.ShowMessage(message);
 					}
-					LicenseCore.LicenseSession.Shutdown();
+					LicenseCore.LicenseSession.ReportLicenseFailure();
 					if (!policy.EnableCheck04)
 					{
 						return;

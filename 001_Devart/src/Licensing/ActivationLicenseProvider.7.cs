@@ -35,13 +35,13 @@ namespace Licensing
 				if (data != null && data.IsActive && data.ExpiryDate >= DateTime.Now && policy.VerifyLicenseBlob(Convert.FromBase64String(policy.Signature))
 					&& ValidateKeyMatch(policy.Level, policy, ref disk, ref mac, ref bios, ref device, ref composite, ref wmi))
 				{
-					return new TrialLicense(this, policy.PurchaseUrl);
+					return validatedLicense = new TrialLicense(this, policy.PurchaseUrl);
 				}
 				string sessionKey = "";
 				if (activate && (local ? TryActivateLocal(ActivationKey, LicenseKey, HeaderBytes, policy, policy, ref action, silent)
 					: TryActivateRemote(ActivationKey, LicenseKey, policy, policy, ref action, silent, closeSessions, out sessionKey, secure ? SecurityMode.Transport : SecurityMode.None, credential)))
 				{
-					return new TrialLicense(this, sessionKey);
+					return validatedLicense = new TrialLicense(this, sessionKey);
 				}
 			}
 			catch
@@ -56,6 +56,33 @@ namespace Licensing
 				throw instance == null ? new LicenseException(type) : new LicenseException(type, instance);
 			}
 			return null;
+		}
+
+		/// <summary>
+		/// The licence that a validation in this process passed with; null while none has.
+		/// </summary>
+		private static License validatedLicense;
+
+		/// <summary>
+		/// The check of a guarded job (TrialChecks, ILaysenseInfo): refuses as a failed validation
+		/// does, with a LicenseException, unless a validation in this process has passed.
+		/// </summary>
+		internal static void CheckValidated(Type type)
+		{
+			if (validatedLicense == null)
+			{
+				throw new LicenseException(type);
+			}
+		}
+
+		/// <summary>
+		/// For tests of guarded jobs only (nothing in the program calls it): puts in place, or
+		/// takes away, the state that a passing validation leaves. It makes no key and stores
+		/// nothing, and the start's own checks don't read it.
+		/// </summary>
+		internal static void SetTestLicenseState(bool validated)
+		{
+			validatedLicense = validated ? new TrialLicense(null, string.Empty) : null;
 		}
 
 		/// <summary>
@@ -174,7 +201,7 @@ namespace Licensing
 
 		/// <summary>
 		/// A licence granted by a key server. Its timer confirms it with the server each interval;
-		/// a refusal or no reply ends it as expired.
+		/// a reply that doesn't verify, or none, ends it as expired.
 		/// </summary>
 		internal class ActiveLicense
 		{
@@ -221,7 +248,8 @@ namespace Licensing
 
 			/// <summary>
 			/// Request layout as for a server session: the kind, the id, a nonce, the licence GUID,
-			/// then the key. True when the server answered without refusing.
+			/// then the key. True when the reply verifies as the server session's heartbeat reply
+			/// does: a signed blob whose echo starts with this call's nonce and the licence GUID.
 			/// </summary>
 			private bool Send(byte kind)
 			{
@@ -236,7 +264,16 @@ namespace Licensing
 					Array.Copy(licenseId.ToByteArray(), 0, request, 17, 16);
 					Array.Copy(key, 0, request, 33, key.Length);
 					byte[] reply = new RemoteKeyClient(endpoint).Exchange(request);
-					return reply != null && reply.Length > 0 && reply[0] != 1;
+					if (reply == null || reply.Length < 8 || !ActivationInfo.VerifyServerBlob(reply))
+					{
+						return false;
+					}
+					using (BinaryReader reader = new BinaryReader(new MemoryStream(reply)))
+					{
+						byte[] signed = reader.ReadBytes(reader.ReadInt32());
+						byte[] echo = reader.ReadBytes(reply.Length - 4 - signed.Length);
+						return BytesMatchAt(nonce, echo, 0, 0, 8) && BytesMatchAt(licenseId.ToByteArray(), echo, 0, 8, 16);
+					}
 				}
 				catch
 				{

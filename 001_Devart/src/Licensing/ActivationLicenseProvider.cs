@@ -173,7 +173,7 @@ namespace Licensing
 				ShowMessage(e);
 			}
 
-			LicenseCore.LicenseSession.Shutdown();
+			LicenseCore.LicenseSession.ReportLicenseFailure();
 			if (c.EnableCheck04)
 			{
 				try
@@ -213,7 +213,7 @@ namespace Licensing
 				ShowMessage(e);
 			}
 
-			LicenseCore.LicenseSession.Shutdown();
+			LicenseCore.LicenseSession.ReportLicenseFailure();
 			if (c.EnableCheck04)
 			{
 				try

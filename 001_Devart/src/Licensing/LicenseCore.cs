@@ -14,7 +14,7 @@ namespace Licensing
 			internal delegate void HostEventHandler();
 
 			/// <summary>
-			/// Raised by Shutdown, just before a failed check ends the process.
+			/// Raised by ReportLicenseFailure, just before a failed check ends the process.
 			/// </summary>
 			internal static event HostEventHandler HostClosing;
 
@@ -44,7 +44,7 @@ namespace Licensing
 				GetInstance().lBRfagh8L4 = false;
 			}
 
-			internal static void Shutdown()
+			internal static void ReportLicenseFailure()
 			{
 				HostClosing?.Invoke();
 			}

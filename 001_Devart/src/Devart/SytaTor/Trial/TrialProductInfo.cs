@@ -7,7 +7,7 @@ namespace Devart.SytaTor.Trial
 	/// Product information of a product that is activated by a licence; its texts come from the
 	/// ProductInfo resources that ship with the program.
 	/// </summary>
-	internal abstract class TrialProductInfo : ProductInfo
+	internal abstract class TrialProductInfo : ProductInfo, ILaysenseInfo
 	{
 		private static readonly ResourceManager Strings = new ResourceManager("Devart.SytaTor.Trial.ProductInfo", typeof(TrialProductInfo).Assembly);
 
@@ -19,6 +19,14 @@ namespace Devart.SytaTor.Trial
 		public override string GetString(string name)
 		{
 			return Strings.GetString(name);
+		}
+
+		/// <summary>
+		/// Throws a LicenseException unless the program holds a licence that passed validation.
+		/// </summary>
+		public void ValidateLaysense(int level)
+		{
+			Licensing.ActivationLicenseProvider.CheckValidated(GetType());
 		}
 	}
 }
