@@ -44,6 +44,13 @@ namespace DevExpress.Utils
 		public Trimming Trimming { get; set; }
 	}
 
+	/// <summary>Which settings of an appearance are used; held only, as every set one is used.</summary>
+	public class AppearanceOptions
+	{
+		public bool UseFont { get; set; }
+		public bool UseImage { get; set; }
+	}
+
 	/// <summary>Colours, font and text layout of a painted element.</summary>
 	public class AppearanceObject
 	{
@@ -53,6 +60,8 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+		public Image Image { get; set; }
+		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>
 		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds)

@@ -111,7 +111,10 @@ namespace DevExpress.XtraBars
 	{
 		public LinkPersistInfo(BarItem item) { Item = item; }
 
+		public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
+
 		public BarItem Item { get; private set; }
+		public bool BeginGroup { get; private set; }
 	}
 
 	public class LinkPersistInfoCollection
@@ -209,8 +212,15 @@ namespace DevExpress.XtraBars
 		internal readonly ToolStripButton Button = new ToolStripButton();
 
 		internal BarItemLink(Bar bar, BarItem item)
+			: this(bar, item, bar)
+		{
+		}
+
+		/// <summary>A link of the item on a bar or a popup menu (the linked object).</summary>
+		internal BarItemLink(Bar bar, BarItem item, object linkedObject)
 		{
 			this.bar = bar;
+			LinkedObject = linkedObject;
 			Item = item;
 			item.Links.Add(this);
 			item.Update(this);
@@ -219,13 +229,16 @@ namespace DevExpress.XtraBars
 
 		public BarItem Item { get; private set; }
 
+		/// <summary>The bar or popup menu the link is on.</summary>
+		public object LinkedObject { get; private set; }
+
 		public bool BeginGroup
 		{
 			get { return beginGroup; }
 			set
 			{
 				beginGroup = value;
-				bar.Sync();
+				bar?.Sync();
 			}
 		}
 	}
@@ -238,12 +251,14 @@ namespace DevExpress.XtraBars
 		private BarItemVisibility visibility;
 		private int imageIndex = -1;
 		private BarItemPaintStyle paintStyle;
+		private string caption;
 		internal readonly List<BarItemLink> Links = new List<BarItemLink>();
 
 		public event ItemClickEventHandler ItemClick;
 
 		public int Id { get; set; }
 		public string Name { get; set; }
+		public string Caption { get { return caption; } set { caption = value; UpdateLinks(); } }
 		public bool Enabled { get { return enabled; } set { enabled = value; UpdateLinks(); } }
 		public string Hint { get { return hint; } set { hint = value; UpdateLinks(); } }
 		public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; UpdateLinks(); } }
@@ -253,6 +268,7 @@ namespace DevExpress.XtraBars
 		internal void Update(BarItemLink link)
 		{
 			var button = link.Button;
+			button.Text = caption;
 			button.Enabled = enabled;
 			button.ToolTipText = hint;
 			button.Available = visibility != BarItemVisibility.Never;

@@ -25,7 +25,7 @@ namespace DevExpress.XtraGrid
 		public Padding Margin { get; set; }
 	}
 
-	public class GridControl : DataGridView
+	public partial class GridControl : DataGridView
 	{
 		public const int InvalidRowHandle = int.MinValue;
 		private object dataSource;
@@ -73,7 +73,7 @@ namespace DevExpress.XtraGrid
 namespace DevExpress.XtraGrid.Columns
 {
 	/// <summary>A column of a GridView, shown as a text column of its GridControl.</summary>
-	public class GridColumn : DataGridViewTextBoxColumn
+	public partial class GridColumn : DataGridViewTextBoxColumn
 	{
 		private bool visible = true;
 		internal GridView View;
@@ -134,18 +134,38 @@ namespace DevExpress.XtraGrid.Columns
 		}
 	}
 
-	public class GridColumnCollection : Collection<GridColumn>
+	/// <summary>The columns of a view, a CollectionBase of GridColumns.</summary>
+	public class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>
 	{
 		private readonly GridView view;
 
 		internal GridColumnCollection(GridView view) { this.view = view; }
 
+		public GridColumn this[int index] { get { return (GridColumn)List[index]; } }
+
 		public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
 
-		protected override void InsertItem(int index, GridColumn item)
+		public void Add(GridColumn column) { List.Add(column); }
+
+		public void AddRange(GridColumn[] columns) { foreach (GridColumn column in columns) Add(column); }
+
+		public bool Contains(GridColumn column) { return List.Contains(column); }
+
+		public int IndexOf(GridColumn column) { return List.IndexOf(column); }
+
+		public bool Remove(GridColumn column)
 		{
-			item.View = view;
-			base.InsertItem(index, item);
+			if (!List.Contains(column)) return false;
+			List.Remove(column);
+			return true;
+		}
+
+		IEnumerator<GridColumn> IEnumerable<GridColumn>.GetEnumerator() { return InnerList.Cast<GridColumn>().GetEnumerator(); }
+
+		protected override void OnInsert(int index, object value)
+		{
+			((GridColumn)value).View = view;
+			base.OnInsert(index, value);
 		}
 	}
 }
@@ -202,7 +222,7 @@ namespace DevExpress.XtraGrid.Views.Base
 	}
 
 	/// <summary>A view that presents the data of a GridControl.</summary>
-	public class BaseView : Component, ISupportInitialize
+	public partial class BaseView : Component, ISupportInitialize
 	{
 		private GridControl gridControl;
 
@@ -245,7 +265,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 	}
 
-	public class GridOptionsView : GridOptions
+	public partial class GridOptionsView : GridOptions
 	{
 		private bool showColumnHeaders = true, showIndicator = true, rowAutoHeight;
 
@@ -255,7 +275,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
 	}
 
-	public class GridOptionsBehavior : GridOptions
+	public partial class GridOptionsBehavior : GridOptions
 	{
 		private bool copyToClipboardWithColumnHeaders = true;
 
@@ -294,7 +314,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool UseTabKey { get { return useTabKey; } set { Set(ref useTabKey, value); } }
 	}
 
-	public class GridOptionsSelection : GridOptions
+	public partial class GridOptionsSelection : GridOptions
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 	}
@@ -303,7 +323,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 	/// Shows the rows of its GridControl's data source. A data row's handle is its index in the list;
 	/// a group row's handle is negative (-1 for the first group).
 	/// </summary>
-	public class GridView : BaseView
+	public partial class GridView : BaseView
 	{
 		private static readonly IList NoRows = new object[0];
 		private readonly Dictionary<int, DataGridViewRow> rows = new Dictionary<int, DataGridViewRow>();
@@ -345,7 +365,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Rows measured by GetBestWidth; 0 or less measures all.</summary>
 		public int BestFitMaxRowCount { get; set; } = -1;
 
-		public int FocusedRowHandle { get { return focusedRowHandle; } }
+		public int FocusedRowHandle { get { return focusedRowHandle; } set { FocusRow(value); } }
 
 		public object FocusedValue { get { return GridControl?.CurrentCell?.Value; } }
 
@@ -401,7 +421,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		internal void Rebuild()
 		{
 			var grid = GridControl;
-			if (grid == null) return;
+			if (grid == null || dataUpdates > 0) return;
 			object focused = GetRow(focusedRowHandle);
 			rebuilding = true;
 			try
@@ -467,6 +487,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
 			grid.Paint += OnPaint;
+			AttachEvents(grid);
 			ApplyOptions();
 		}
 
@@ -477,7 +498,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			object item = GetRow(handle);
 			if (item != null)
 				foreach (GridColumn column in Columns)
-					if (column.Property != null) row.Cells[column.Index].Value = column.Property.GetValue(item);
+					if (column.Property != null) row.Cells[column.Index].Value = column.DisplayValue(column.Property.GetValue(item));
 			grid.Rows.Add(row);
 			rows[handle] = row;
 			if (groupText != null) groupTexts[handle] = groupText;

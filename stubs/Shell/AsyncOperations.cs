@@ -79,3 +79,44 @@ namespace Devart.Shell.Common.AsyncOperation
 		}
 	}
 }
+
+namespace Devart.Shell.Common.AsyncOperation
+{
+	public class AsyncOperationEventArgs : EventArgs
+	{
+	}
+
+	public class AsyncExceptionEventArgs : EventArgs
+	{
+		public AsyncExceptionEventArgs(Exception exception)
+		{
+			Exception = exception;
+		}
+
+		public Exception Exception { get; private set; }
+	}
+
+	/// <summary>
+	/// An operation on a worker thread that reports, on the UI thread, Failed with the exception its
+	/// work ended with, then Done; HasCompleted is true from then on.
+	/// </summary>
+	public abstract class AsyncOperation : AsyncUIOperation
+	{
+		protected AsyncOperation(string operationName)
+		{
+			name = operationName;
+			Completed += (s, e) =>
+			{
+				if (e.Error != null)
+					Failed?.Invoke(this, new AsyncExceptionEventArgs(e.Error));
+				HasCompleted = true;
+				Done?.Invoke(this, new AsyncOperationEventArgs());
+			};
+		}
+
+		public bool HasCompleted { get; private set; }
+
+		public event EventHandler<AsyncExceptionEventArgs> Failed;
+		public event EventHandler<AsyncOperationEventArgs> Done;
+	}
+}

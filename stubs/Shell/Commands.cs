@@ -65,6 +65,12 @@ namespace Devart.Shell
 		ICommand FindCommand(string group, string name);
 		CommandStatus InvokeCommand(ICommand command, object instance);
 		CommandStatus UpdateCommand(ICommand command, object instance);
+		/// <summary>Runs the command of the group by its name.</summary>
+		CommandStatus InvokeCommand(string name, string group, object instance);
+		CommandStatus UpdateCommand(string name, string group, object instance);
+		/// <summary>Routes the command to the targets only, in their order.</summary>
+		CommandStatus InvokeCommand(ICommand command, object instance, ICommandTarget[] targets);
+		CommandStatus UpdateCommand(ICommand command, object instance, ICommandTarget[] targets);
 	}
 
 	internal sealed class Command : ICommand
@@ -207,6 +213,38 @@ namespace Devart.Shell
 					return status;
 			}
 			return CommandStatus.Unsupported;
+		}
+
+		public CommandStatus InvokeCommand(ICommand command, object instance, ICommandTarget[] targets)
+		{
+			foreach (ICommandTarget target in targets)
+			{
+				CommandStatus status = target.InvokeCommand(command, instance);
+				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
+					return status;
+			}
+			return CommandStatus.Unsupported;
+		}
+
+		public CommandStatus UpdateCommand(ICommand command, object instance, ICommandTarget[] targets)
+		{
+			foreach (ICommandTarget target in targets)
+			{
+				CommandStatus status = target.UpdateCommand(command, instance);
+				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
+					return status;
+			}
+			return CommandStatus.Unsupported;
+		}
+
+		public CommandStatus InvokeCommand(string name, string group, object instance)
+		{
+			return InvokeCommand(GetOrAdd(name, group), instance);
+		}
+
+		public CommandStatus UpdateCommand(string name, string group, object instance)
+		{
+			return UpdateCommand(GetOrAdd(name, group), instance);
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)

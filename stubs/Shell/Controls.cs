@@ -94,6 +94,9 @@ namespace Devart.Shell.Controls
 			get { return toolTip.GetToolTip(this); }
 			set { toolTip.SetToolTip(this, value); }
 		}
+
+		/// <summary>Held only: the button draws as WinForms draws it.</summary>
+		public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
 	}
 
 	/// <summary>A small button that asks its owner to collapse or expand a panel; it shows the state it is in.</summary>

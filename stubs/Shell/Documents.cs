@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Devart.Shell.Controls;
 
@@ -21,12 +22,20 @@ namespace Devart.Shell
 		string Moniker { get; }
 		IDictionary<string, IDocumentView> Views { get; }
 		IDocumentWindow Window { get; }
+		/// <summary>The caption of the document's window.</summary>
+		string Name { get; set; }
+		/// <summary>The factory that made the document.</summary>
+		Guid EditorFactoryId { get; set; }
+		/// <summary>Reads the document's data from its moniker.</summary>
+		void Load(string moniker);
 	}
 
 	public interface IDocumentWindow : IWindow
 	{
 		IDocument Document { get; }
 		IDocumentView ActiveView { get; set; }
+		/// <summary>Shows the document's caption and state again.</summary>
+		void OnDocumentStateChanged();
 	}
 
 	/// <summary>A document of SQL text.</summary>
@@ -49,12 +58,30 @@ namespace Devart.Shell
 		IDocument FindDocument(string moniker);
 		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
 		ISqlDocument NewSqlDocument(string moniker, string text);
+		/// <summary>Makes a document of the moniker with the factory registered under the id; its window is not made.</summary>
+		IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding);
+		void RegisterDocumentFactory(Guid id, IDocumentFactory factory);
+		/// <summary>True when the moniker names a file.</summary>
+		bool IsFileDocument(string moniker);
 	}
 
-	internal sealed class DocumentView : IDocumentView
+	/// <summary>A view of a document: a control, shown in the document's window.</summary>
+	public class DocumentView : IDocumentView
 	{
+		public DocumentView()
+		{
+		}
+
+		public DocumentView(string name, string caption, string context, string helpContext, int imageIndex)
+		{
+			Name = name;
+			Caption = caption;
+		}
+
 		public string Name { get; set; }
+		public string Caption { get; set; }
 		public Control Control { get; set; }
+		public bool Visible { get; set; }
 	}
 
 	/// <summary>The shell's plain SQL document: one "Code" view, a text editor.</summary>
@@ -72,6 +99,12 @@ namespace Devart.Shell
 		public string Moniker { get; private set; }
 		public IDictionary<string, IDocumentView> Views { get; private set; }
 		public IDocumentWindow Window { get; internal set; }
+		public string Name { get; set; }
+		public Guid EditorFactoryId { get; set; }
+
+		public void Load(string moniker)
+		{
+		}
 
 		/// <summary>The plain SQL document runs no query of its own.</summary>
 		public IAsyncSqlOperation AsyncSqlOperation
@@ -97,7 +130,7 @@ namespace Devart.Shell
 			this.owner = owner;
 			Document = document;
 			Id = Guid.NewGuid();
-			Caption = document.Moniker;
+			Caption = document.Name ?? document.Moniker;
 			Window = this;
 			ActiveView = document.Views.Values.First();
 		}
@@ -124,6 +157,13 @@ namespace Devart.Shell
 		public new void Show()
 		{
 			owner.Host.ShowWindow(this, false);
+		}
+
+		public void OnDocumentStateChanged()
+		{
+			Caption = Document.Name ?? Document.Moniker;
+			if (Parent != null)
+				Parent.Text = Caption;
 		}
 
 		public void ShowNoActivate()
@@ -154,10 +194,33 @@ namespace Devart.Shell
 		private readonly WindowService windows;
 		private int count;
 
+		private readonly Dictionary<Guid, IDocumentFactory> factories = new Dictionary<Guid, IDocumentFactory>();
+
 		public DocumentService(WindowService windows)
 		{
 			this.windows = windows;
 			windows.Documents = this;
+		}
+
+		public IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding)
+		{
+			IDocumentFactory factory;
+			if (!factories.TryGetValue(factoryId, out factory))
+				throw new InvalidOperationException(string.Format("No document factory is registered as '{0}'.", factoryId));
+			string target = moniker;
+			IDocument document = factory.CreateDocument(moniker, ref target, false, encoding, null, null, factory.CreateDocData());
+			documents.Add(document);
+			return document;
+		}
+
+		public void RegisterDocumentFactory(Guid id, IDocumentFactory factory)
+		{
+			factories[id] = factory;
+		}
+
+		public bool IsFileDocument(string moniker)
+		{
+			return System.IO.Path.IsPathRooted(moniker) && System.IO.File.Exists(moniker);
 		}
 
 		public IEnumerable<IDocument> Documents

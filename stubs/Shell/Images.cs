@@ -8,14 +8,29 @@ namespace Devart.Shell
 {
 	public enum SkinColors
 	{
-		Default
+		Default,
+		TSC_ToolBarBackground,
+		TSC_ToolBarText,
+		TSC_DocumentBackground,
+		TSC_DocumentText,
+		BorderLineColor,
+		TextControlBackColor,
+		TextControlForeColor,
+		ContentAreaBackColor,
+		TaskAreaBackColor,
+		ToolstripPanelColor
 	}
 
-	public interface IImageService
+	/// <summary>Images by id, in an image list.</summary>
+	public interface IImageRepository
 	{
 		ImageList ImageList { get; }
 		/// <summary>The index in ImageList of the image with the id.</summary>
 		int GetImageIndex(int imageId);
+	}
+
+	public interface IImageService : IImageRepository
+	{
 		Image GetImage(int imageId);
 		/// <summary>The XAML drawing of the image with the id.</summary>
 		string GetXaml(int imageId, SkinColors colors);

@@ -14,6 +14,9 @@ namespace Devart.Shell
 		void ShowError(IWin32Window owner, string text);
 		void ShowError(IWin32Window owner, Exception exception);
 		bool AskQuestion(IWin32Window owner, string text);
+		bool AskQuestionFormatted(IWin32Window owner, string text);
+		/// <summary>Asks with the buttons; the index of the button pressed (the escape button's when the box is closed).</summary>
+		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int escapeButton, MessageBoxIcon icon);
 	}
 
 	/// <summary>A message about to be shown; a listener may answer it instead of the user.</summary>
@@ -72,6 +75,17 @@ namespace Devart.Shell
 		public bool AskQuestion(IWin32Window owner, string text)
 		{
 			return Show(owner, text, MessageBoxIcon.Question, MessageBoxButtons.YesNo);
+		}
+
+		public bool AskQuestionFormatted(IWin32Window owner, string text)
+		{
+			return AskQuestion(owner, text);
+		}
+
+		/// <summary>A box of two buttons: the first as OK, the second as Cancel; a yes answer of a listener is the default button.</summary>
+		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int escapeButton, MessageBoxIcon icon)
+		{
+			return Show(owner, text, icon, MessageBoxButtons.OKCancel) ? defaultButton : escapeButton;
 		}
 	}
 }

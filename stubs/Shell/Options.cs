@@ -12,6 +12,7 @@ namespace Devart.Shell
 		IEnumerable<string> Names { get; }
 		object GetValue(string name);
 		void SetValue(string name, object value);
+		object GetDefaultValue(string name);
 		void SetDefaults();
 	}
 
@@ -27,15 +28,31 @@ namespace Devart.Shell
 		IOptionPage CreateOptionPage(string id);
 	}
 
-	/// <summary>Named options with default values.</summary>
+	/// <summary>
+	/// Named options with default values: those added by name, or (for a group made without an id)
+	/// the group's [Persistent] properties, whose defaults are their [DefaultValue] or the values
+	/// they start with.
+	/// </summary>
 	public class OptionGroup : IOptionGroup
 	{
 		private readonly Dictionary<string, object> defaults = new Dictionary<string, object>();
 		private readonly Dictionary<string, object> values = new Dictionary<string, object>();
+		private readonly Dictionary<string, System.Reflection.PropertyInfo> properties;
 
 		public OptionGroup(string id)
 		{
 			Id = id;
+		}
+
+		protected OptionGroup()
+		{
+			Id = GetType().Name;
+			properties = GetType().GetProperties().Where(p => p.IsDefined(typeof(PersistentAttribute), true)).ToDictionary(p => p.Name);
+			foreach (var property in properties.Values)
+			{
+				var value = (System.ComponentModel.DefaultValueAttribute)Attribute.GetCustomAttribute(property, typeof(System.ComponentModel.DefaultValueAttribute));
+				defaults[property.Name] = value != null ? value.Value : property.GetValue(this, null);
+			}
 		}
 
 		public string Id { get; private set; }
@@ -43,6 +60,12 @@ namespace Devart.Shell
 		public IEnumerable<string> Names
 		{
 			get { return defaults.Keys; }
+		}
+
+		public object GetDefaultValue(string name)
+		{
+			object value;
+			return defaults.TryGetValue(name, out value) ? value : null;
 		}
 
 		protected void AddOption(string name, object defaultValue)
@@ -60,6 +83,8 @@ namespace Devart.Shell
 
 		public object GetValue(string name)
 		{
+			if (properties != null)
+				return properties.ContainsKey(name) ? properties[name].GetValue(this, null) : null;
 			object value;
 			return values.TryGetValue(name, out value) ? value : null;
 		}
@@ -68,13 +93,19 @@ namespace Devart.Shell
 		{
 			if (!defaults.ContainsKey(name))
 				throw new ArgumentException(string.Format("The option '{0}' does not exist in the group '{1}'.", name, Id), "name");
-			values[name] = value;
+			if (properties != null)
+				properties[name].SetValue(this, value, null);
+			else
+				values[name] = value;
 		}
 
 		public virtual void SetDefaults()
 		{
 			foreach (var pair in defaults)
-				values[pair.Key] = pair.Value;
+				if (properties != null)
+					properties[pair.Key].SetValue(this, pair.Value, null);
+				else
+					values[pair.Key] = pair.Value;
 		}
 	}
 
@@ -83,6 +114,9 @@ namespace Devart.Shell
 		IOptionGroup GetOptionGroup(string id);
 		object GetValue(string group, string name);
 		IEnumerable<IOptionGroup> Groups { get; }
+		/// <summary>The group, whose values FinishEditGroup keeps or puts back.</summary>
+		IOptionGroup StartEditGroup(string id);
+		void FinishEditGroup(string id, bool apply);
 	}
 
 	/// <summary>The groups the shell holds, and those that option providers create on request.</summary>
@@ -90,6 +124,7 @@ namespace Devart.Shell
 	{
 		private readonly Dictionary<string, IOptionGroup> groups = new Dictionary<string, IOptionGroup>(StringComparer.OrdinalIgnoreCase);
 		private readonly Func<IEnumerable<IOptionProvider>> providers;
+		private readonly Dictionary<string, Dictionary<string, object>> edited = new Dictionary<string, Dictionary<string, object>>(StringComparer.OrdinalIgnoreCase);
 
 		public OptionService(Func<IEnumerable<IOptionProvider>> providers)
 		{
@@ -111,11 +146,45 @@ namespace Devart.Shell
 			IOptionGroup group;
 			if (!groups.TryGetValue(id, out group))
 			{
-				group = providers().Select(p => p.CreateOptionGroup(id)).FirstOrDefault(g => g != null);
+				group = providers().Select(p => Create(p, id)).FirstOrDefault(g => g != null);
 				if (group != null)
+				{
+					group.SetDefaults();
 					groups[id] = group;
+				}
 			}
 			return group;
+		}
+
+		/// <summary>The provider's group of the id; a provider refuses an id it doesn't serve with ArgumentException.</summary>
+		private static IOptionGroup Create(IOptionProvider provider, string id)
+		{
+			try
+			{
+				return provider.CreateOptionGroup(id);
+			}
+			catch (ArgumentException)
+			{
+				return null;
+			}
+		}
+
+		public IOptionGroup StartEditGroup(string id)
+		{
+			IOptionGroup group = GetOptionGroup(id);
+			edited[id] = group.Names.ToDictionary(n => n, n => group.GetValue(n));
+			return group;
+		}
+
+		public void FinishEditGroup(string id, bool apply)
+		{
+			Dictionary<string, object> saved;
+			if (!edited.TryGetValue(id, out saved))
+				return;
+			edited.Remove(id);
+			if (!apply)
+				foreach (var pair in saved)
+					GetOptionGroup(id).SetValue(pair.Key, pair.Value);
 		}
 
 		public object GetValue(string group, string name)

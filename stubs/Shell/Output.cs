@@ -15,6 +15,12 @@ namespace Devart.Shell
 		void StartGroup(string caption);
 		void EndGroup();
 		void SetScroll(bool scroll);
+		/// <summary>Writes a line to the pane (the shell has one, "General").</summary>
+		void OutputString(string pane, string text, bool activate);
+		void StartGroup(string pane, string caption, bool activate);
+		/// <summary>Writes the closing line of the group and ends it.</summary>
+		void EndGroup(string pane, string message, bool activate);
+		void SetScroll(string pane, bool scroll);
 	}
 
 	internal sealed class OutputControl : ToolWindowControl
@@ -73,6 +79,29 @@ namespace Devart.Shell
 		public void SetScroll(bool scroll)
 		{
 			this.scroll = scroll;
+		}
+
+		public void OutputString(string pane, string text, bool activate)
+		{
+			OutputString(text + Environment.NewLine);
+			if (activate)
+				Window.Activate();
+		}
+
+		public void StartGroup(string pane, string caption, bool activate)
+		{
+			StartGroup(caption);
+		}
+
+		public void EndGroup(string pane, string message, bool activate)
+		{
+			OutputString(message + Environment.NewLine);
+			EndGroup();
+		}
+
+		public void SetScroll(string pane, bool scroll)
+		{
+			SetScroll(scroll);
 		}
 	}
 }

@@ -36,6 +36,17 @@ namespace Devart.Shell
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static IVisualStyleService VisualStyle { get; internal set; }
+
+		/// <summary>Reports the exception on the shell's thread: a message exception as its message, any other as an error.</summary>
+		public static void HandleExceptionThreadSafe(object sender, Exception exception)
+		{
+			Action show = () => Messages.ShowError(MainWindow, exception.Message);
+			if (SyncInvoke != null && SyncInvoke.InvokeRequired)
+				SyncInvoke.BeginInvoke(show, null);
+			else
+				show();
+		}
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
@@ -81,6 +92,7 @@ namespace Devart.Shell
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
+			VisualStyle = null;
 		}
 	}
 }

@@ -24,6 +24,8 @@ namespace Devart.Shell
 		string ConfigFolder { get; }
 		CultureInfo LocaleInfo { get; }
 		string GetRegistryRoot();
+		/// <summary>The key of the product's settings under the hive.</summary>
+		string GetRegistryRoot(Microsoft.Win32.RegistryHive hive);
 		event EventHandler IdeClosing;
 	}
 

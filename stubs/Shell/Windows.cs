@@ -143,6 +143,9 @@ namespace Devart.Shell
 				var sql = document as SqlDocument;
 				if (sql != null)
 					sql.Window = window;
+				var shown = document as Document;
+				if (shown != null)
+					shown.Window = window;
 			}
 			return document.Window;
 		}
@@ -152,6 +155,15 @@ namespace Devart.Shell
 			var sql = document as SqlDocument;
 			if (sql != null)
 				sql.Window = null;
+			var shown = document as Document;
+			if (shown != null)
+			{
+				SaveOptions options = SaveOptions.None;
+				shown.OnClosing(ref options);
+				shown.OnClose();
+				shown.Window = null;
+				shown.Dispose();
+			}
 			Documents.Remove(document);
 		}
 
@@ -232,6 +244,26 @@ namespace Devart.Shell.Controls
 		public virtual string ShortcutContext
 		{
 			get { return string.Empty; }
+		}
+
+		/// <summary>The help topic of the window.</summary>
+		public string HelpKeyword { get; set; }
+
+		/// <summary>Runs a command the window handles; the base handles none.</summary>
+		public virtual CommandStatus InvokeCommand(ICommand command, object parameter)
+		{
+			return CommandStatus.Unsupported;
+		}
+
+		public virtual CommandStatus UpdateCommand(ICommand command, object parameter)
+		{
+			return CommandStatus.Unsupported;
+		}
+
+		/// <summary>Takes the colours of the style.</summary>
+		protected virtual void OnDefaultStyleChanged(IVisualStyleService visualStyleService)
+		{
+			BackColor = visualStyleService.GetColor(SkinColors.TSC_DocumentBackground);
 		}
 	}
 }

@@ -137,10 +137,10 @@ namespace ActivityUi
             scrollableControl.AlwaysScrollActiveControlIntoView = false;
             // Under VSS, the comment box and the history item are hidden.
             edComment.Visible =
-                !(documentController.GetLinkContext().GetProvider().RepositoryInfo.VersionControl == VersionControlType.VSS);
+                !(documentController.GetLinkContext().GetLinkInfo().RepositoryInfo.VersionControl == VersionControlType.VSS);
 
             barButtonItemHistory.Visibility =
-                documentController.GetLinkContext().GetProvider().RepositoryInfo.VersionControl == VersionControlType.VSS
+                documentController.GetLinkContext().GetLinkInfo().RepositoryInfo.VersionControl == VersionControlType.VSS
                 ? BarItemVisibility.Never : BarItemVisibility.Always;
 
             btnCollapseConflict.Tag = gridConflict;
@@ -1119,7 +1119,7 @@ namespace ActivityUi
 
         private void barButtonItemSettings_ItemClick(object sender, ItemClickEventArgs e)
         {
-            this.presenter.ShowSettings();
+            this.presenter.DoEditSettings();
         }
 
         /// <summary>

@@ -49,7 +49,7 @@ namespace DependencyComparison {
         private IDictionary<IDbObject, IList<DependencyInfo>> BuildDatabaseDependencies(IDependencyBuilder dependencyBuilder, IList<IDbObject> dbObjects)
         {
             // The connection is opened here and is not closed or disposed in this method.
-            IDataConnectionSupport connection = Context.GetLinkInfo().CreateConnection();
+            IDataConnectionSupport connection = Context.GetLinkInfo().FindConnectionSupport();
             Guard.ArgumentNotNull(connection, "connection");
             connection.Open();
             // Only the linked database name is passed as the database list.
@@ -67,7 +67,7 @@ namespace DependencyComparison {
 
         private IDictionary<IDbObject, IList<DependencyInfo>> BuildFolderDependencies(IDependencyBuilder dependencyBuilder, IList<IDbObject> dbObjects)
         {
-            IDataConnectionSupport connection = Context.GetLinkInfo().CreateConnection();
+            IDataConnectionSupport connection = Context.GetLinkInfo().FindConnectionSupport();
             Guard.ArgumentNotNull(connection, "connection");
             connection.Open();
             // The builder gets no connection, only the server information from an opened

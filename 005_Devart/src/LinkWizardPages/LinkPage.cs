@@ -14,7 +14,7 @@ using Devart.Shell.Mvvm;
 using Devart.Shell.Wizards;
 using Devart.Shell;
 using SourceControl.LinkWizard;
-using Properties = Devart.SytaTor.SourceControl.Properties;
+using SourceControlProperties = Devart.SytaTor.SourceControl.Properties;
 
 namespace LinkWizardPages {
     /// <summary>
@@ -130,16 +130,16 @@ namespace LinkWizardPages {
         }
 
         private void InitializeImages() {
-            pbSource.Image = Properties.Resources.Database;
-            pbLink.Image = Properties.Resources.Link;
-            pbTarget.Image = Properties.Resources.VersionControl;
+            pbSource.Image = SourceControlProperties.Resources.Database;
+            pbLink.Image = SourceControlProperties.Resources.Link;
+            pbTarget.Image = SourceControlProperties.Resources.VersionControl;
             // Each picture box is narrowed to its image width, so the auto-sized middle columns of
             // the link panel fit the icons exactly.
             foreach (PictureBox pb in new PictureBox[] {pbSource, pbLink, pbTarget}) {
                 pb.Width = pb.Image.Width;
             }
-            pbDedicated.Image = Properties.Resources.Dedicated;
-            pbShared.Image = Properties.Resources.Shared;
+            pbDedicated.Image = SourceControlProperties.Resources.Dedicated;
+            pbShared.Image = SourceControlProperties.Resources.Shared;
         }
 
         /// <summary>
@@ -602,9 +602,9 @@ namespace LinkWizardPages {
         /// </summary>
         private void ChangeLinkType(object sender, EventArgs e) {
             if (rbDedicated.Checked) {
-                pbSource.Image = Properties.Resources.DatabaseDedicated;
+                pbSource.Image = SourceControlProperties.Resources.DatabaseDedicated;
             } else if (rbShared.Checked) {
-                pbSource.Image = Properties.Resources.DatabaseShared;
+                pbSource.Image = SourceControlProperties.Resources.DatabaseShared;
             }
         }
 

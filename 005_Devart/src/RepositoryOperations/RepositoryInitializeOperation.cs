@@ -2,6 +2,7 @@ using System;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.AsyncOperation;
 using VersionControlErrors;
 
 namespace RepositoryOperations {

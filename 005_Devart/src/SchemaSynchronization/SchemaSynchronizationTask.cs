@@ -138,14 +138,14 @@ namespace SchemaSynchronization
                     return
                         ComparisonHelpers.CreateDatabaseMetadataProvider(
                             Model.Container,
-                            Context.GetLinkInfo().GetConnectionSupport(),
+                            Context.GetLinkInfo().FindConnectionSupport(),
                             Context.GetLinkInfo().Database);
                 case DataSourceTypes.SourceObjectKind.SourceFolder:
                     return
                         ComparisonHelpers.CreateScriptFolderMetadataProvider(
                             Model.Container,
                             Context.GetLinkInfo().SourceFolderPath,
-                            Context.GetLinkInfo().GetConnectionSupport().ServerInformation,
+                            Context.GetLinkInfo().FindConnectionSupport().ServerInformation,
                             Context.GetLinkInfo().Database);
                 // Same as SourceFolder, except the folder path comes from the context options
                 // rather than the link info.
@@ -153,7 +153,7 @@ namespace SchemaSynchronization
                     return
                         ComparisonHelpers.CreateScriptFolderMetadataProvider(
                             Model.Container, Context.Options.DatabaseFolderPath,
-                            Context.GetLinkInfo().GetConnectionSupport().ServerInformation,
+                            Context.GetLinkInfo().FindConnectionSupport().ServerInformation,
                             Context.GetLinkInfo().Database);
                 default:
                     throw new ArgumentException();

@@ -9,6 +9,7 @@ using ProgressUI;
 using SourceControl.Resources;
 using SourceControlServices;
 using TaskModels;
+using OperationsBase;
 
 namespace SourceControlProgress
 {

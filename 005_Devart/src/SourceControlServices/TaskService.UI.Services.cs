@@ -3,6 +3,7 @@ namespace SourceControlServices
     using System.Collections.Generic;
     using Devart.SytaTor.Compare;
     using TaskHandling;
+    using ComparisonItems;
     using AlgorithmKinds;
     using OperationKinds;
     using SourceControlTasks;

@@ -8,9 +8,9 @@ using Devart.SytaTor;
 using Devart.SytaTor.SourceControl;
 using Devart.Shell;
 using Devart.Shell.Utils;
-using DSApltbNVmnFKR6dD2;
-using jYMJlVdzxqLa2gtTOYH;
-using qgkVRuxMsRthP3jNkLV;
+using SytaTorDocumentView;
+using SourceControlSettings;
+using OperationsBase;
 using SourceControl.LinkModels;
 using SourceControlUi2;
 
@@ -64,7 +64,7 @@ namespace SourceControlUi
 
     private ActivityView ActivityView
     {
-      get { return (ActivityView)fCodeView.GetControl(typeof(ActivityView)); }
+      get { return (ActivityView)fCodeView.GetViewControl(typeof(ActivityView)); }
     }
 
     public string ShortcutContext
@@ -82,8 +82,8 @@ namespace SourceControlUi
     {
       // Closes the link's source control session before the base closing logic runs; skipped when
       // no controller has been set yet, as before any link is attached.
-      if (fCodeView != null && fCodeView.GetController() != null)
-        fCodeView.GetController().SourceControl.Close();
+      if (fCodeView != null && fCodeView.GetDocumentSource() != null)
+        fCodeView.GetDocumentSource().SourceControl.Close();
       base.OnClosing(ref e);
     }
 
@@ -100,7 +100,7 @@ namespace SourceControlUi
       fModel.SetLinkInfo(link);
       fModel.Options = ((SourceControlOptions)ServiceManager.Container.Resolve<ISourceControlService>()).GetOptions(aLink);
 
-      fCodeView.SetController(new SourceControlDocumentController(this, fCodeView));
+      fCodeView.SetDocumentSource(new SourceControlDocumentController(this, fCodeView));
 
       // Assumes the link always has connection support; a null result here would throw.
       IDataConnection connection = link.FindConnectionSupport().DataConnection;
@@ -124,9 +124,9 @@ namespace SourceControlUi
 
     protected override void Dispose(bool disposing)
     {
-      if (disposing && fCodeView != null && fCodeView.GetController() != null)
+      if (disposing && fCodeView != null && fCodeView.GetDocumentSource() != null)
       {
-        fCodeView.GetController().ReleaseSourceControl();
+        fCodeView.GetDocumentSource().ReleaseSourceControl();
       }
 
       base.Dispose(disposing);
@@ -190,7 +190,7 @@ namespace SourceControlUi
           return CommandStatus.Unsupported;
       }
 
-      var target = fCodeView.GetCurrentControl() as ICommandTarget;
+      var target = fCodeView.GetCurrentContent() as ICommandTarget;
       if (target != null)
         return target.UpdateCommand(command, args);
       return CommandStatus.Unsupported;
@@ -205,11 +205,11 @@ namespace SourceControlUi
         case "GetLatestChanges":
           // Switches to the activity view first so the forwarding below reaches it rather than
           // whichever control was current.
-          fCodeView.ActivateControl(ActivityView);
+          fCodeView.ShowContent(ActivityView);
           break;
       }
 
-      var target = fCodeView.GetCurrentControl() as ICommandTarget;
+      var target = fCodeView.GetCurrentContent() as ICommandTarget;
       if (target != null)
         return target.InvokeCommand(command, args);
       return CommandStatus.Unsupported;

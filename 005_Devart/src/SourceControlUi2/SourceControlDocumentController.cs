@@ -11,6 +11,9 @@ using Devart.SytaTor.UI;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
+using OperationsBase;
+using SourceControlSettings;
+using SytaTorDocumentView;
 namespace SourceControlUi2
 {
     /// <summary>
@@ -43,10 +46,10 @@ namespace SourceControlUi2
             // The presenter must exist before it is handed to the operations object on the next
             // line.
             progressPresenter = new SourceControlProgress.TaskProgressPresenter(activity.ProgressControl, m_sc);
-            m_sc.pU6fC8sXY3(progressPresenter);
-            m_sc.PgDAjmeUvQ(view);
-            InitializeTopPanel(activity.IWaQNoJKRS(), GetLinkContext().GetLinkInfo());
-            activity.o2dQjOtEBB(Devart.SytaTor.SourceControlSR.ActivityViewCaption, 4310, typeof(ActivityUi.ActivityView));
+            m_sc.SetTaskHandler(progressPresenter);
+            m_sc.SetErrorProvider(view);
+            InitializeTopPanel(activity.GetTopPanel(), GetLinkContext().GetLinkInfo());
+            activity.RegisterView(Devart.SytaTor.SourceControlSR.ActivityViewCaption, 4310, typeof(ActivityUi.ActivityView));
             // The flag is set before the delayed refresh starts, so the view begins in the busy
             // state.
             SetInProgress(true);
@@ -95,8 +98,8 @@ namespace SourceControlUi2
             // disposal.
             if (SourceControl != null)
             {
-                SourceControl.pU6fC8sXY3(null);
-                SourceControl.PgDAjmeUvQ(null);
+                SourceControl.SetTaskHandler(null);
+                SourceControl.SetErrorProvider(null);
                 SourceControl.Dispose();
             }
         }
@@ -114,7 +117,7 @@ namespace SourceControlUi2
                 f.Options = GetLinkContext().Options;
                 f.ShowDialog();
             }
-            ((SourceControlOptions)ServiceManager.Container.Resolve<ISourceControlService>()).RnxuQFYmjc(GetLinkContext().GetLinkInfo().Id, GetLinkContext().Options);
+            ((SourceControlOptions)ServiceManager.Container.Resolve<ISourceControlService>()).SaveOptions(GetLinkContext().GetLinkInfo().Id, GetLinkContext().Options);
         }
         internal void StartOperation(bool start)
         {
@@ -122,12 +125,12 @@ namespace SourceControlUi2
             // The start flag marks the operation as interactive, and FinishOperation reads that to
             // decide whether to refresh.
             progressPresenter.SetIsInteractive(start);
-            GetDocumentHost().JqZQBpra7A(start);
+            GetDocumentHost().BeginAutoRefresh(start);
         }
         internal void FinishOperation()
         {
             SetInProgress(false);
-            GetDocumentHost().HcoQH4KpvG();
+            GetDocumentHost().EndProgress();
 
 			// The view refreshes only after an interactive operation whose tasks have all
 			// completed.
@@ -139,7 +142,7 @@ namespace SourceControlUi2
 
         internal void RefreshView()
         {
-            GetDocumentHost().W6QQ4yC8Nc();
+            GetDocumentHost().RefreshContent();
         }
         /// <summary>
         /// Fills the header: source shows connection and database, target shows repository type and

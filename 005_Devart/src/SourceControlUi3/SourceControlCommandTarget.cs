@@ -187,7 +187,7 @@ namespace SourceControlUi3
 			if (info != null)
 				info.ValidateLaysense(10);
 
-			if(VersionControlUtils.IsCommentSupported(this.Controller.GetLinkContext().GetLink().RepositoryInfo)
+			if(VersionControlUtils.IsCommentSupported(this.Controller.GetLinkContext().GetLinkInfo().RepositoryInfo)
 				&& string.IsNullOrEmpty(fm.GetCommentText()))
 			{
 				fm.FocusComment();
@@ -360,7 +360,7 @@ namespace SourceControlUi3
 					// Each item's writable object is preferred and the read-only one is used when
 					// it is absent, so objects new in the repository still get their nodes
 					// refreshed.
-					manager.RefreshNodes(Controller.GetLinkContext().GetLink().FindConnectionSupport(), getLatestItems.Select(item => item.GetWriteableObject() ?? item.GetReadOnlyObject()));
+					manager.RefreshNodes(Controller.GetLinkContext().GetLinkInfo().FindConnectionSupport(), getLatestItems.Select(item => item.GetWriteableObject() ?? item.GetReadOnlyObject()));
 				}
 
 				if (!e.Cancelled && e.Error != null)
@@ -628,7 +628,7 @@ namespace SourceControlUi3
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void ShowHistory(List<IComparisonItem> items)
 		{
-			IDatabaseToVersionControlLink controller = this.Controller.GetLinkContext().GetLink();
+			IDatabaseToVersionControlLink controller = this.Controller.GetLinkContext().GetLinkInfo();
 			var dbObjects = new KeyValuePair<IDatabaseToVersionControlLink, List<IDbObject>>(controller,items.Select(item => item.Item.GetWriteableObject() ?? item.Item.GetReadOnlyObject()).ToList());
 
 			ServiceManager.Commands.InvokeCommand("ChangesHistory", "SourceControl", dbObjects);
@@ -652,14 +652,14 @@ namespace SourceControlUi3
 		{
 			// Sorting uses the object types of the link's provider. This can differ from the
 			// cached SupportedObjectTypes, which resolves through this target's container.
-			IComparisonService service = ServiceManager.GetContainer(Controller.GetLinkContext().GetLink().Provider).Resolve<IComparisonService>();
+			IComparisonService service = ServiceManager.GetContainer(Controller.GetLinkContext().GetLinkInfo().Provider).Resolve<IComparisonService>();
 			ISchemaComparison comparison = service.Container.Resolve<ISchemaComparison>();
 			List<string> supportedObjectTypes = new List<string>(comparison.SupportedObjectTypes);
 			ComparisonObjectComparer comparer = new ComparisonObjectComparer(supportedObjectTypes, false);
 
-			List<ComparisonItem> uncommitted = new List<ComparisonItem>(Controller.GetLinkContext().GetUncommittedItems());
-			List<ComparisonItem> outdated = new List<ComparisonItem>(Controller.GetLinkContext().GetOutdatedItems());
-			List<ComparisonItem> conflicted = new List<ComparisonItem>(Controller.GetLinkContext().GetConflictedItems());
+			List<ComparisonItem> uncommitted = new List<ComparisonItem>(Controller.GetLinkContext().GetSourceItems());
+			List<ComparisonItem> outdated = new List<ComparisonItem>(Controller.GetLinkContext().GetTargetItems());
+			List<ComparisonItem> conflicted = new List<ComparisonItem>(Controller.GetLinkContext().GetResultItems());
 
 			uncommitted.Sort(comparer);
 			outdated.Sort(comparer);
@@ -799,7 +799,7 @@ namespace SourceControlUi3
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private string GetDdl(ComparisonItem item, bool writable)
 		{
-			IServerInformation info = this.Controller.GetLinkContext().GetLink().FindConnectionSupport().ServerInformation;
+			IServerInformation info = this.Controller.GetLinkContext().GetLinkInfo().FindConnectionSupport().ServerInformation;
 			IOptionGroup options = this.Controller.GetLinkContext().Options.SchemaComparisonOptions;
 
 			if (!writable)
@@ -978,8 +978,8 @@ namespace SourceControlUi3
 			string message = string.Format(
 				CultureInfo.CurrentCulture,
 				SourceControlSR.SourceControlOutput,
-				this.Controller.GetLinkContext().GetLink().Database,
-				this.Controller.GetLinkContext().GetLink().ConnectionName,
+				this.Controller.GetLinkContext().GetLinkInfo().Database,
+				this.Controller.GetLinkContext().GetLinkInfo().ConnectionName,
 				SourceControlTextResolver.GetAlgorithmText(action),
 				state);
 

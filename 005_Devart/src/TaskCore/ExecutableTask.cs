@@ -2,7 +2,7 @@ namespace TaskCore {
     using System;
     using System.Threading;
     using Devart.Shell.Utils;
-    using ComparisonItems;
+    using ComparisonInfos;
     using ItemStatuses;
     using SourceControl.LinkModels;
     using SourceControl.Resources;

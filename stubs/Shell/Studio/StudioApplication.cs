@@ -83,6 +83,11 @@ namespace Devart.Shell.Studio
 			return @"Software\" + (parameters.ApplicationName ?? "Studio");
 		}
 
+		public string GetRegistryRoot(Microsoft.Win32.RegistryHive hive)
+		{
+			return GetRegistryRoot() + @"\";
+		}
+
 		/// <summary>Where the shell's own handlers are registered.</summary>
 		protected ICommandTarget CommandTarget
 		{
@@ -168,6 +173,9 @@ namespace Devart.Shell.Studio
 			ServiceManager.Shell = this;
 			ServiceManager.Modules = this;
 			ServiceManager.Messages = new MessageService(parameters.ApplicationName);
+			ServiceManager.VisualStyle = new VisualStyleService();
+			ServiceManager.AddService<IVisualStyleService>(ServiceManager.VisualStyle);
+			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 			Assembly assembly = GetType().Assembly;
 
 			var features = new FeaturesContainer();
@@ -195,6 +203,7 @@ namespace Devart.Shell.Studio
 			options.Add(shellOptions == null ? new StudioShellOptionGroup() : (IOptionGroup)Activator.CreateInstance(shellOptions, true));
 			ServiceManager.Options = options;
 			ServiceManager.Images = new ImageService();
+			ServiceManager.AddService<IImageRepository>(ServiceManager.Images);
 			ServiceManager.Output = new OutputService(windows);
 			ServiceManager.ErrorList = new ErrorListService(windows);
 			ServiceManager.Documents = new DocumentService(windows);

@@ -72,7 +72,7 @@ namespace App.LoadObjects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		protected override void ExecuteCore(CancellationToken token)
 		{
-			IServerInformation serverInformation = Context.GetLinkInfo().GetDataConnectionSupport().ServerInformation;
+			IServerInformation serverInformation = Context.GetLinkInfo().FindConnectionSupport().ServerInformation;
 			// The error tracker is bound to this run's error provider and token and then cleared,
 			// so errors from an earlier run do not cancel this one.
 			serverError.SetErrorContext(Model.ErrorProvider);
@@ -135,7 +135,7 @@ namespace App.LoadObjects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private IDbObjectRepository CreateServerRepository()
 		{
-			IDbObjectSourceConnection objectSourceConnection = Model.Container.Resolve<IDbObjectSourceConnection>("ServerSource", Context.GetLinkInfo().GetDataConnectionSupport(), Context.GetLinkInfo().Database);
+			IDbObjectSourceConnection objectSourceConnection = Model.Container.Resolve<IDbObjectSourceConnection>("ServerSource", Context.GetLinkInfo().FindConnectionSupport(), Context.GetLinkInfo().Database);
 			RepositoryOptions reposOpts = new RepositoryOptions(objectSourceConnection);
 			// Turns on dependency detection so that the loaded objects carry their dependencies
 			// for later comparison.
@@ -170,7 +170,7 @@ namespace App.LoadObjects
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private void InitializeDefaultOwners(IDbObjectSourceConnection connection, string folderPath, string database)
 		{
-			IDataConnectionSupport dataConnectionSupport = Context.GetLinkInfo().GetDataConnectionSupport();
+			IDataConnectionSupport dataConnectionSupport = Context.GetLinkInfo().FindConnectionSupport();
 			connection.DefaultOwners.Add(DbObjectType.Database, database);
 			// A default schema owner is added only when the server reports a DefaultSchema
 			// property.

@@ -149,7 +149,7 @@ namespace App.SchemaSync
 			{
 				// Every comparison object is marked, not only the selected ones, so a flag left
 				// over from an earlier run is cleared when the object is no longer selected.
-				item.IncludeInScript = ComparisonHelpers.IndexOf(item, selectedItemsSnapshot) >= 0;
+				item.IncludeInScript = ComparisonHelpers.FindMatchIndex(item, selectedItemsSnapshot) >= 0;
 			}
 			
 			token.ThrowIfCancellationRequested();
@@ -203,12 +203,12 @@ namespace App.SchemaSync
 			{
 				case SourceObjectKind.Database:
 					return ComparisonHelpers.CreateDatabaseMetadataProvider(Model.Container,
-						Context.GetLinkInfo().GetDataConnectionSupport(),
+						Context.GetLinkInfo().FindConnectionSupport(),
 						Context.GetLinkInfo().Database);
 				case SourceObjectKind.SourceFolder:
-					return ComparisonHelpers.CreateFolderMetadataProvider(Model.Container,
+					return ComparisonHelpers.CreateScriptFolderMetadataProvider(Model.Container,
 						Context.GetLinkInfo().SourceFolderPath,
-						Context.GetLinkInfo().GetDataConnectionSupport().ServerInformation,
+						Context.GetLinkInfo().FindConnectionSupport().ServerInformation,
 						Context.GetLinkInfo().Database);
 				// Only Database and SourceFolder have a right-side metadata provider. Any other
 				// kind throws.

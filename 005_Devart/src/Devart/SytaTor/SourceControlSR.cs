@@ -87,5 +87,7 @@ namespace Devart.SytaTor
 		public static string TopPanelToolTipVcType { get { return ResourceManager.GetString("TopPanelToolTipVcType"); } }
 		public static string UnusedLinkFound { get { return ResourceManager.GetString("UnusedLinkFound"); } }
 		public static string WarningOperationCanCauseLossOfData { get { return ResourceManager.GetString("WarningOperationCanCauseLossOfData"); } }
+		public static string DependentObjectsCaption { get { return ResourceManager.GetString("DependentObjectsCaption"); } }
+		public static string DependentObjectsText { get { return ResourceManager.GetString("DependentObjectsText"); } }
 	}
 }

@@ -10,7 +10,6 @@ using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjectModels;
 using Devart.Shell.Utils;
-using Devart.SytaTor.Interfaces;
 using ComparisonItems;
 using SourceControl.LinkModels;
 
@@ -144,7 +143,7 @@ namespace SourceControl.Comparison {
 			metadataProvider.Objects = new Dictionary<string, IList<IDbObject>>();
 			// GetLinkInfo is called twice, and both calls must refer to the same link for server
 			// information and database to agree.
-			metadataProvider.SetServerInformation(linkModel.GetLinkInfo().GetDataConnection().ServerInformation);
+			metadataProvider.SetServerInformation(linkModel.GetLinkInfo().FindConnectionSupport().ServerInformation);
 			metadataProvider.SchemaName = linkModel.GetLinkInfo().Database;
 			return metadataProvider;	
 		}

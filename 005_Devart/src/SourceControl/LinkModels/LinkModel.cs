@@ -5,6 +5,7 @@ namespace SourceControl.LinkModels
     using Devart.SytaTor.SourceControl;
 
     using DatabaseLinks;
+    using ComparisonItems;
 
     /// <summary>
     /// Holds the link, options, comparison item lists and dependency maps for one link.

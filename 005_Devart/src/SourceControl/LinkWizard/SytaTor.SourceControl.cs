@@ -10,6 +10,7 @@ namespace SourceControl.LinkWizard
 	using Devart.SytaTor.Wizards;
 	using Devart.Shell;
 	using Devart.Shell.Utils;
+	using Devart.Shell.Common.AsyncOperation;
 	using Devart.Shell.Wizards;
 
     using DatabaseLinks;

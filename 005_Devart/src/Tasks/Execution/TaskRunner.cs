@@ -4,7 +4,7 @@ namespace Tasks.Execution {
     using Devart.Shell.Utils;
     using AlgorithmKinds;
     using CancellableOperations;
-    using ComparisonItems;
+    using ComparisonInfos;
     using ItemStatuses;
     using SourceControl.LinkModels;
     using SourceControl.Resources;

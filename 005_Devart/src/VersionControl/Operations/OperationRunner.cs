@@ -179,7 +179,7 @@ namespace VersionControl.Operations
 				getObjectsWithDependenciesTask.ComparisonResult = comparisonResult;
 				// The checked items must be set before Execute, together with the result and
 				// scope.
-				getObjectsWithDependenciesTask.rOyDLjESEC(checkedObjects);
+				getObjectsWithDependenciesTask.SelectedItems(checkedObjects);
 				getObjectsWithDependenciesTask.Scope(direction);
 				getObjectsWithDependenciesTask.Execute(cancellationToken, progress);
 				// Read before release, while the task still holds its state.

@@ -15,6 +15,16 @@ namespace Devart.SytaTor
   {
     private static readonly Dictionary<string, IDbObject> objects = new Dictionary<string, IDbObject>(StringComparer.OrdinalIgnoreCase);
 
+    /// <summary>The path of a new document's file: the name and extension in the folder (the user's documents when null), numbered to be unique when asked.</summary>
+    public static string GetDefaultFileName(string folder, string name, string extension, bool unique)
+    {
+      folder = folder ?? Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
+      string path = System.IO.Path.Combine(folder, name + extension);
+      for (int i = 1; unique && System.IO.File.Exists(path); i++)
+        path = System.IO.Path.Combine(folder, name + " (" + i + ")" + extension);
+      return path;
+    }
+
     /// <summary>The moniker of the object's document; the object editor factory opens the object it names.</summary>
     public static string GenerateObjectMoniker(IDbObject dbObject)
     {
@@ -126,7 +136,7 @@ namespace Devart.SytaTor
   /// <summary>
   /// What the objects' popup menus can do.
   /// </summary>
-  internal static class PopupProviderUtils
+  internal static partial class PopupProviderUtils
   {
     /// <summary>True when the database explorer of the object's connection has a window to find it in.</summary>
     public static bool CanNavigateToObject(IDbObject dbObject)

@@ -12,7 +12,15 @@ namespace Devart.SytaTor
     /// <summary>The name of an object: quoted as an identifier.</summary>
     ObjectName = 1,
     TableQualifier = 2,
-    Level2Qualifier = 4
+    Level2Qualifier = 4,
+    /// <summary>The name trimmed of white space.</summary>
+    Normalize = 8,
+    /// <summary>The name without its quotes ([name] or "name").</summary>
+    Unquote = 16,
+    /// <summary>Names compared ignoring case.</summary>
+    IgnoreCase = 32,
+    /// <summary>Quoted names compared by what they quote.</summary>
+    AllowQuotedId = 64
   }
 
   /// <summary>
@@ -22,6 +30,8 @@ namespace Devart.SytaTor
   {
     string Validate(string name, ValidateOptions options);
     string Build(params string[] names);
+    /// <summary>Compares two names as the options say: less than, equal to or greater than 0.</summary>
+    int Compare(string first, string second, ValidateOptions options);
   }
 
   /// <summary>
@@ -31,7 +41,30 @@ namespace Devart.SytaTor
   {
     public string Validate(string name, ValidateOptions options)
     {
+      if ((options & ValidateOptions.Normalize) != 0)
+        name = name.Trim();
+      if ((options & ValidateOptions.Unquote) != 0)
+        name = Unquote(name);
       return (options & ValidateOptions.ObjectName) != 0 ? "[" + name.Replace("]", "]]") + "]" : name;
+    }
+
+    public int Compare(string first, string second, ValidateOptions options)
+    {
+      if ((options & ValidateOptions.AllowQuotedId) != 0)
+      {
+        first = Unquote(first);
+        second = Unquote(second);
+      }
+      return string.Compare(first, second, (options & ValidateOptions.IgnoreCase) != 0 ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+    }
+
+    private static string Unquote(string name)
+    {
+      if (name.Length > 1 && name[0] == '[' && name[name.Length - 1] == ']')
+        return name.Substring(1, name.Length - 2).Replace("]]", "]");
+      if (name.Length > 1 && name[0] == '"' && name[name.Length - 1] == '"')
+        return name.Substring(1, name.Length - 2);
+      return name;
     }
 
     public string Build(params string[] names)

@@ -10,10 +10,8 @@ using System.Xml;
 using DatabaseLinks;
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
-using Devart.SytaTor.Data.Interfaces;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjectModels;
-using Devart.SytaTor.Resources;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
 using Devart.Shell.Controls;
@@ -22,6 +20,7 @@ using Devart.Shell.Utils;
 using DevExpress.Utils.Menu;
 using DevExpress.XtraGrid.Views.Grid;
 using SourceControl.Comparison;
+using SourceControl.Errors;
 
 namespace Devart.SytaTor.SourceControl
 {

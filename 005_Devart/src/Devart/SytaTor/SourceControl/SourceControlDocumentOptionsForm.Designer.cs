@@ -68,7 +68,7 @@ namespace Devart.SytaTor.SourceControl
 
         #endregion
 
-        private Shell.Controls.OptionsEditControl optionsEditControl;
+        private Devart.Shell.Controls.OptionsEditControl optionsEditControl;
         private DevExpress.XtraEditors.LabelControl lbCaption;
     }
 }

@@ -30,7 +30,7 @@ namespace Devart.SytaTor.SourceControl
             this.ShowIcon = true;
         }
 
-        public Shell.IOptionGroup Options
+        public Devart.Shell.IOptionGroup Options
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             set

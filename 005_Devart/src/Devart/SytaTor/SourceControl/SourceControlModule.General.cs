@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Devart.SytaTor.VersionControl;
-using Devart.SytaTor.VersionControl.Classes;
-using Devart.SytaTor.VersionControl.WizardSupport;
 using Devart.Shell;
 using Devart.Shell.Utils;
 using Devart.Shell.Wizards;

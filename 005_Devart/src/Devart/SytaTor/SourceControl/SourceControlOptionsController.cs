@@ -3,20 +3,14 @@ using System.Data;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
-using Devart.SytaTor.Documents;
-using Devart.SytaTor.Documents.Options;
-using Devart.SytaTor.Documents.Controls;
 using Devart.Shell;
 using Devart.Shell.Utils;
 using Devart.Shell.Controls;
 using DevExpress.XtraEditors.Repository;
 using System.Diagnostics;
-using Devart.SytaTor.Common.Utils;
 using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.VersionControl.UI;
-using Devart.SytaTor.SourceControl.Options;
 using DevExpress.XtraEditors.Controls;
-using Devart.Common;
 
 namespace Devart.SytaTor.SourceControl
 {

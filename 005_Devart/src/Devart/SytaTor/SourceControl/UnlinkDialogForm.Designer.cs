@@ -155,7 +155,7 @@ namespace Devart.SytaTor.SourceControl
         private System.Windows.Forms.TableLayoutPanel tlpMain;
         private Controls.SourceTargetPanelLarge pnSourceTarget;
         private DevExpress.XtraEditors.LabelControl lbQuestion;
-        private Shell.Controls.LineControl bottomLine;
+        private Devart.Shell.Controls.LineControl bottomLine;
         private System.Windows.Forms.TableLayoutPanel tlpButtons;
         private DevExpress.XtraEditors.SimpleButton btYes;
         private DevExpress.XtraEditors.SimpleButton btNo;

@@ -18,5 +18,10 @@ namespace Devart.SytaTor.VersionControl
 		public static string VersionControlTypeTfs { get { return ResourceManager.GetString("VersionControlTypeTfs"); } }
 		public static string VersionControlTypeVss { get { return ResourceManager.GetString("VersionControlTypeVss"); } }
 		public static string VersionControlTypeWorkingFolder { get { return ResourceManager.GetString("VersionControlTypeWorkingFolder"); } }
+		public static string NewRepositoryItem { get { return ResourceManager.GetString("NewRepositoryItem"); } }
+		public static string RevisionColumnId { get { return ResourceManager.GetString("RevisionColumnId"); } }
+		public static string RevisionColumnDate { get { return ResourceManager.GetString("RevisionColumnDate"); } }
+		public static string RevisionColumnUser { get { return ResourceManager.GetString("RevisionColumnUser"); } }
+		public static string RevisionColumnComment { get { return ResourceManager.GetString("RevisionColumnComment"); } }
 	}
 }

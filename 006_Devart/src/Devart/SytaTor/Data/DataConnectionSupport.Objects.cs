@@ -38,27 +38,6 @@ namespace Devart.SytaTor
 		Guid ObjectEditorFactoryId { get; }
 	}
 
-	/// <summary>The objects of a connection as a tree.</summary>
-	public interface IHierarchy
-	{
-		/// <summary>Drops the object, after asking the user when confirm is true; false when the user says no.</summary>
-		bool DeleteObject(IDbObject dbObject, bool confirm);
-		/// <summary>The node of the path, expanded down to it; null when the tree has no such node.</summary>
-		INode ExpandPath(string path, bool select, bool expand, bool load);
-		/// <summary>The window that shows the tree, if any.</summary>
-		IHierarchyWindow HierarchyWindow { get; }
-	}
-
-	public interface INode
-	{
-		IHierarchy ParentHierarchy { get; }
-	}
-
-	public interface IHierarchyWindow
-	{
-		void SelectNode(INode node, bool activate);
-	}
-
 	internal sealed partial class DataConnectionSupport
 	{
 		private static readonly Regex NamePart = new Regex(@"\[((?:[^\]]|\]\])*)\]|([^.]+)");
@@ -99,6 +78,12 @@ namespace Devart.SytaTor
 
 		public int GetNodeImageIndex(string objectType)
 		{
+			return ServiceManager.Images.GetImageIndex(GetImageId(objectType));
+		}
+
+		/// <summary>The id of the image of the object type in the shell's images.</summary>
+		internal int GetImageId(string objectType)
+		{
 			lock (types)
 			{
 				int index = types.IndexOf(objectType);
@@ -107,7 +92,7 @@ namespace Devart.SytaTor
 					types.Add(objectType);
 					index = types.Count - 1;
 				}
-				return ServiceManager.Images.GetImageIndex(FirstImageId + index);
+				return FirstImageId + index;
 			}
 		}
 	}
@@ -125,8 +110,13 @@ namespace Devart.SytaTor
 			return null;
 		}
 
-		public bool DeleteObject(IDbObject dbObject, bool confirm)
+		public void UpdateNodeStatus(INode node)
 		{
+		}
+
+		public bool DeleteObject(object value, bool confirm)
+		{
+			var dbObject = (IDbObject)value;
 			if (confirm && !ServiceManager.Messages.AskQuestion(null, string.Format(DbStringsRes.ConfirmDropObject, dbObject.FullName)))
 				return false;
 			((DbObject)dbObject).Drop();

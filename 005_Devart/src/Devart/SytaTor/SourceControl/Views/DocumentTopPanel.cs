@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.Utils;
-using Devart.SytaTor.Controls.SourceTargetPanelLarge;
+using Devart.SytaTor.Controls;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;

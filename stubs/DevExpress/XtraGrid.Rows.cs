@@ -1,0 +1,352 @@
+// Stand-in for the DevExpress WinForms suite: XtraGrid's row selection, focus movement, cell values,
+// data updates, the cell editors of columns (an image combo box column shows its items' texts),
+// the view's measurements and its events (cell value changes, key, focus, popup menu).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+
+namespace DevExpress.XtraGrid
+{
+	public enum ShowFilterPanelMode { Default, ShowAlways, Never }
+
+	public enum ScrollVisibility { Auto, Always, Never }
+
+	public enum WaitAnimationOptions { Default, Panel, Indicator }
+
+	public partial class GridControl
+	{
+		/// <summary>The view whose grid this is.</summary>
+		internal GridView GridView { get { return MainView as GridView; } }
+	}
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+	public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+
+	public class OptionsColumn
+	{
+		public bool AllowEdit { get; set; } = true;
+		public bool AllowSize { get; set; } = true;
+		public bool ShowCaption { get; set; } = true;
+		public bool FixedWidth { get; set; }
+	}
+
+	public partial class GridColumn
+	{
+		/// <summary>The editor of the column's cells; an image combo box shows the text of the value's item.</summary>
+		public RepositoryItem ColumnEdit { get; set; }
+		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+		public ColumnSortMode SortMode { get; set; }
+
+		public int MaxWidth { get; set; }
+
+		public int VisibleIndex
+		{
+			get { return DisplayIndex; }
+			set { if (DataGridView != null) DisplayIndex = value; }
+		}
+
+		public void BestFit()
+		{
+			Width = MaxWidth > 0 ? Math.Min(MaxWidth, GetBestWidth()) : GetBestWidth();
+		}
+
+		internal object DisplayValue(object value)
+		{
+			var combo = ColumnEdit as RepositoryItemImageComboBox;
+			return combo != null ? combo.GetDisplayText(value) : value;
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+	public delegate void CustomColumnSortEventHandler(object sender, CustomColumnSortEventArgs e);
+
+	public class CellValueChangedEventArgs : EventArgs
+	{
+		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
+		{
+			RowHandle = rowHandle;
+			Column = column;
+			Value = value;
+		}
+
+		public int RowHandle { get; private set; }
+		public GridColumn Column { get; private set; }
+		public object Value { get; private set; }
+	}
+
+	public class CustomColumnSortEventArgs : EventArgs
+	{
+		public GridColumn Column { get; set; }
+		public object RowObject1 { get; set; }
+		public object RowObject2 { get; set; }
+		public DevExpress.Data.ColumnSortOrder SortOrder { get; set; }
+		public int Result { get; set; }
+		public bool Handled { get; set; }
+	}
+
+	public partial class BaseView
+	{
+		/// <summary>The measurements of the view.</summary>
+		public virtual object GetViewInfo() { return null; }
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+	public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+
+	public class PopupMenuShowingEventArgs : EventArgs
+	{
+		public PopupMenuShowingEventArgs(DXPopupMenu menu) { Menu = menu; }
+
+		public DXPopupMenu Menu { get; private set; }
+	}
+
+	public partial class GridOptionsView
+	{
+		public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+		public WaitAnimationOptions WaitAnimationOptions { get; set; }
+	}
+
+	public partial class GridOptionsBehavior
+	{
+		public EditorShowMode EditorShowMode { get; set; }
+	}
+
+	public partial class GridOptionsSelection
+	{
+		public bool UseIndicatorForSelection { get; set; }
+		public bool MultiSelect { get; set; }
+	}
+
+	public partial class GridView
+	{
+		private int dataUpdates;
+		private bool attachedRows;
+
+		public event CellValueChangedEventHandler CellValueChanged;
+		public event EventHandler ColumnFilterChanged;
+		public event CustomColumnSortEventHandler CustomColumnSort;
+		public event KeyEventHandler KeyDown;
+		public event EventHandler GotFocus;
+		public event PopupMenuShowingEventHandler PopupMenuShowing;
+
+		/// <summary>Held only: the grid draws as the DataGridView does.</summary>
+		public bool AllowEditorNullInput { get; set; }
+		public bool AllowReorderingDuringCustomization { get; set; }
+		public bool AlwaysShowHint { get; set; }
+		public ushort BestFitMaxColumnsCount { get; set; }
+		public BorderStyles BorderStyle { get; set; }
+		public int ColumnPanelRowHeight { get; set; }
+		public string CustomizationHelpKeyword { get; set; }
+		public bool DoubleClickSupressesClick { get; set; }
+		public int GroupRowHeight { get; set; }
+		public bool KeepSelection { get; set; }
+		public int RowHeight { get; set; }
+		public bool UseGdiPlusPainter { get; set; }
+		public ScrollVisibility VertScrollVisibility { get; set; }
+		/// <summary>Held only: nothing filters the rows of this grid.</summary>
+		public string ActiveFilterString { get; set; }
+
+		public object DataSource { get { return GridControl == null ? null : GridControl.DataSource; } }
+
+		public int DataRowCount { get { return List.Count; } }
+
+		public int SelectedRowsCount { get { return GetSelectedRows().Length; } }
+
+		public GridViewInfo ViewInfo { get { return new GridViewInfo(this); } }
+
+		public override object GetViewInfo() { return ViewInfo; }
+
+		public GridColumn FocusedColumn
+		{
+			get { return GridControl == null || GridControl.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex] as GridColumn; }
+		}
+
+		public bool IsFirstRow { get { return FocusedRowHandle == DataHandles().FirstOrDefault(); } }
+
+		public bool IsLastVisibleRow { get { return FocusedRowHandle == DataHandles().LastOrDefault(); } }
+
+		/// <summary>The handles of the selected data rows, in the grid's order.</summary>
+		public int[] GetSelectedRows()
+		{
+			if (GridControl == null)
+				return new int[0];
+			return GridControl.Rows.Cast<DataGridViewRow>().Where(r => r.Selected && (int)r.Tag >= 0).OrderBy(r => r.Index).Select(r => (int)r.Tag).ToArray();
+		}
+
+		public void ClearSelection()
+		{
+			if (GridControl != null)
+				GridControl.ClearSelection();
+		}
+
+		/// <summary>The index in the list of the row; -1 for no data row.</summary>
+		public int GetDataSourceRowIndex(int rowHandle)
+		{
+			return rowHandle >= 0 && rowHandle < List.Count ? rowHandle : -1;
+		}
+
+		/// <summary>Focuses the row of the handle, as a click on it does.</summary>
+		public void FocusRow(int rowHandle)
+		{
+			DataGridViewRow row = RowOf(rowHandle);
+			var column = GridControl == null ? null : GridControl.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
+			if (row != null && column != null)
+				GridControl.CurrentCell = row.Cells[column.Index];
+		}
+
+		public void MoveFirst() { FocusRow(DataHandles().FirstOrDefault()); }
+
+		public void MoveLastVisible() { FocusRow(DataHandles().LastOrDefault()); }
+
+		public object GetFocusedRowCellValue(GridColumn column)
+		{
+			object row = GetRow(FocusedRowHandle);
+			return row == null || column.Property == null ? null : column.Property.GetValue(row);
+		}
+
+		public void SetFocusedRowCellValue(GridColumn column, object value)
+		{
+			SetRowCellValue(FocusedRowHandle, column, value);
+		}
+
+		/// <summary>Sets the value of the row's item, shows it and raises CellValueChanged.</summary>
+		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
+		{
+			object row = GetRow(rowHandle);
+			if (row == null || column.Property == null)
+				return;
+			column.Property.SetValue(row, value);
+			DataGridViewRow gridRow = RowOf(rowHandle);
+			if (gridRow != null)
+				gridRow.Cells[column.Index].Value = column.DisplayValue(value);
+			if (column.ColumnEdit != null)
+				column.ColumnEdit.RaiseEditValueChanged(this);
+			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
+		}
+
+		/// <summary>Ends the edit of the cell; the values are set as they change.</summary>
+		public void PostEditor()
+		{
+			if (GridControl != null && GridControl.IsCurrentCellInEditMode)
+				GridControl.EndEdit();
+		}
+
+		public void RefreshData() { Rebuild(); }
+
+		public void BeginDataUpdate() { dataUpdates++; }
+
+		public void EndDataUpdate()
+		{
+			if (dataUpdates > 0 && --dataUpdates == 0)
+				Rebuild();
+		}
+
+		public void LayoutChanged()
+		{
+			if (GridControl != null)
+				GridControl.Invalidate();
+		}
+
+		internal DataGridViewRow RowOf(int rowHandle)
+		{
+			return GridControl == null ? null : GridControl.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (int)r.Tag == rowHandle);
+		}
+
+		private IEnumerable<int> DataHandles()
+		{
+			return GridControl == null ? Enumerable.Empty<int>() : GridControl.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0);
+		}
+
+		/// <summary>Passes the grid's key, focus and right-click events on as the view's.</summary>
+		internal void AttachEvents(GridControl grid)
+		{
+			if (attachedRows)
+				return;
+			attachedRows = true;
+			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
+			grid.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
+			grid.MouseUp += (s, e) =>
+			{
+				if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
+					return;
+				var menu = new DXPopupMenu();
+				PopupMenuShowing(this, new PopupMenuShowingEventArgs(menu));
+				var strip = new ContextMenuStrip();
+				foreach (DXMenuItem item in menu.Items.Where(i => i.Visible))
+				{
+					DXMenuItem shown = item;
+					strip.Items.Add(item.Caption, item.Image, (o, a) => shown.PerformClick());
+				}
+				if (strip.Items.Count > 0)
+					strip.Show(grid, e.Location);
+			};
+		}
+
+		/// <summary>Raises CustomColumnSort for the two rows; 0 when nobody sorts them.</summary>
+		internal int CompareRows(GridColumn column, object first, object second, DevExpress.Data.ColumnSortOrder order)
+		{
+			var e = new CustomColumnSortEventArgs { Column = column, RowObject1 = first, RowObject2 = second, SortOrder = order };
+			CustomColumnSort?.Invoke(this, e);
+			return e.Handled ? e.Result : 0;
+		}
+
+		internal void RaiseColumnFilterChanged() { ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+	/// <summary>The place of a row in the grid.</summary>
+	public class GridRowInfo
+	{
+		public GridRowInfo(Rectangle bounds) { Bounds = bounds; }
+
+		public Rectangle Bounds { get; private set; }
+	}
+
+	/// <summary>The measurements of a grid view: its rows' places and the height that shows them all.</summary>
+	public class GridViewInfo
+	{
+		private readonly GridView view;
+
+		public GridViewInfo(GridView view) { this.view = view; }
+
+		/// <summary>The height of the headers and every row, within the bounds' height.</summary>
+		public int CalcRealViewHeight(Rectangle bounds)
+		{
+			GridControl grid = view.GridControl;
+			if (grid == null)
+				return 0;
+			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + grid.Rows.Cast<DataGridViewRow>().Sum(r => r.Height) + 2;
+			return Math.Min(height, bounds.Height);
+		}
+
+		public GridRowInfo GetGridRowInfo(int rowHandle)
+		{
+			DataGridViewRow row = view.RowOf(rowHandle);
+			if (row == null || view.GridControl.Rows.Count == 0)
+				return null;
+			Rectangle bounds = view.GridControl.GetRowDisplayRectangle(row.Index, false);
+			return bounds.IsEmpty ? null : new GridRowInfo(bounds);
+		}
+	}
+}
