@@ -131,6 +131,7 @@ namespace Devart.Shell.Controls
 		private readonly ComboBox combo = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
 		private readonly FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Right, AutoSize = true, WrapContents = false, Margin = new Padding(0) };
 		private ImageComboBoxItem activeItem;
+		private bool loading;
 
 		public ImageComboBoxWithActiveItem()
 		{
@@ -139,7 +140,6 @@ namespace Devart.Shell.Controls
 			Controls.Add(combo);
 			Controls.Add(buttons);
 			combo.SelectedIndexChanged += OnSelectedIndexChanged;
-			combo.TextChanged += (s, e) => OnTextChanged(e);
 		}
 
 		public RepositoryItemImageComboBox Properties { get; private set; }
@@ -188,11 +188,19 @@ namespace Devart.Shell.Controls
 		public void LoadItems()
 		{
 			object value = EditValue;
-			combo.Items.Clear();
-			combo.Items.AddRange(Properties.Items.Cast<object>().ToArray());
-			if (activeItem != null)
-				combo.Items.Add(activeItem);
-			EditValue = value;
+			loading = true;
+			try
+			{
+				combo.Items.Clear();
+				combo.Items.AddRange(Properties.Items.Cast<object>().ToArray());
+				if (activeItem != null)
+					combo.Items.Add(activeItem);
+				EditValue = value;
+			}
+			finally
+			{
+				loading = false;
+			}
 		}
 
 		/// <summary>Presses the editor's button of the kind.</summary>
@@ -218,6 +226,8 @@ namespace Devart.Shell.Controls
 
 		private void OnSelectedIndexChanged(object sender, EventArgs e)
 		{
+			if (loading)
+				return;
 			if (activeItem != null && combo.SelectedItem == activeItem)
 			{
 				if (ClearOnActiveItem)
@@ -226,6 +236,7 @@ namespace Devart.Shell.Controls
 				return;
 			}
 			EditValueChanged?.Invoke(this, EventArgs.Empty);
+			OnTextChanged(EventArgs.Empty);
 		}
 
 		public void BeginInit() { }

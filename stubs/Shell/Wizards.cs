@@ -426,12 +426,11 @@ namespace Devart.Shell.Wizards
 		{
 			if (current != null && current.Page != null)
 				current.Page.SaveState();
-			bool reload = page.Page != null;
-			if (!reload)
+			if (page.Page == null)
 				page.Page = (WizardPage)Activator.CreateInstance(page.Type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { this }, null);
 			current = page;
 			Form.ShowPage(page.Page, page.Caption, page.Description);
-			page.Page.LoadState(reload);
+			page.Page.LoadState();
 			UpdatePages();
 			UpdateButtons();
 		}
@@ -587,8 +586,8 @@ namespace Devart.Shell.Wizards
 			get { return CanContinue; }
 		}
 
-		/// <summary>Called when the page shows; reload is true when it has shown before.</summary>
-		protected virtual void LoadStateInternal(bool reload)
+		/// <summary>Called with true each time the page shows, to load its state into its controls.</summary>
+		protected virtual void LoadStateInternal(bool loadFlag)
 		{
 		}
 
@@ -604,12 +603,12 @@ namespace Devart.Shell.Wizards
 				wizard.UpdateButtons();
 		}
 
-		internal void LoadState(bool reload)
+		internal void LoadState()
 		{
 			IsLoading = true;
 			try
 			{
-				LoadStateInternal(reload);
+				LoadStateInternal(true);
 			}
 			finally
 			{

@@ -213,11 +213,12 @@ namespace Devart.SytaTor.VersionControl.ViewModels
 
 		private void LoadItems()
 		{
+			RepositoryViewModel selected = viewModel.RepositoryViewModel;
 			control.Properties.Items.Clear();
 			foreach (RepositoryViewModel repository in viewModel.Repositories)
 				control.Properties.Items.Add(new ImageComboBoxItem(repository.Name, repository, -1));
 			control.ActiveItem = new ImageComboBoxItem(VersionControlSR.NewRepositoryItem, null, -1);
-			control.EditValue = viewModel.RepositoryViewModel;
+			control.EditValue = selected;
 		}
 	}
 }
