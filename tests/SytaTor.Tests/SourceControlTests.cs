@@ -63,31 +63,34 @@ GO";
 			shell.Form.BeginInvoke(action);
 		}
 
-		/// <summary>Database > Link Database to Source Control: the Shop database to a new working-folder repository.</summary>
-		private static string Link(RunningShell shell, string repositoryFolder)
+		/// <summary>Database > Link Database to Source Control, with the Shop database and a new working-folder repository chosen.</summary>
+		private static WizardForm OpenLinkWizard(RunningShell shell, string repositoryName, string repositoryFolder)
 		{
 			Post(shell, () => shell.MenuItem("CRDatabaseMenu", "LinkDatabaseMenu").PerformClick());
 			WizardForm wizard = WaitForForm<WizardForm>(shell);
 			ImageComboBoxWithActiveItem selector = shell.WaitFor(() => Find<ImageComboBoxWithActiveItem>(wizard, "versionControlSelectorControl"));
 			shell.Ui(() => Find<DatabaseComboBox>(wizard).Text = "Shop");
-			Trace(shell, "db " + shell.Ui(() => { var w = (SourceControl.LinkWizard.LinkWizard2)typeof(WizardForm).GetField("wizard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(wizard); return w.ViewModel.Database + " bindings " + Find<DatabaseComboBox>(wizard).DataBindings.Count; }));
 			Post(shell, () => selector.PressButton(ButtonPredefines.Plus));
-			Trace(shell, "plus");
 			RepositoryEditorForm editor = WaitForForm<RepositoryEditorForm>(shell);
-			Trace(shell, "editor");
 			shell.Ui(() =>
 			{
-				Find<TextEdit>(editor, "edName").Text = "Repo";
+				Find<TextEdit>(editor, "edName").Text = repositoryName;
 				Find<TextEdit>(editor, "edRepositoryFolder").Text = repositoryFolder;
 				Find<SimpleButton>(editor, "btOk").PerformClick();
 			});
-			string message = shell.WaitFor(() => Application.OpenForms.OfType<RepositoryEditorForm>().Any() ? null : "closed");
-			Trace(shell, "closed " + shell.Ui(() => { var w = (SourceControl.LinkWizard.LinkWizard2)typeof(WizardForm).GetField("wizard", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)?.GetValue(wizard); return wizard.NextButton.Enabled + " " + wizard.NextButton.Visible + " vm:" + (w == null ? "?" : w.ViewModel.ConnectionName + "/" + w.ViewModel.Database + "/" + w.ViewModel.RepositoryViewModel + "/" + w.ViewModel.GetDbEngineType()); }));
+			shell.WaitFor(() => Application.OpenForms.OfType<RepositoryEditorForm>().Any() ? null : "closed");
+			return wizard;
+		}
+
+		/// <summary>Links the Shop database to a new repository in the folder; the wizard opens the link's document.</summary>
+		private static ActivityView Link(RunningShell shell, string repositoryFolder)
+		{
+			WizardForm wizard = OpenLinkWizard(shell, "Repo", repositoryFolder);
 			Post(shell, () => wizard.NextButton.PerformClick());
 			try { shell.WaitFor(() => wizard.IsDisposed || Find<Label>(wizard, "summary") != null && Find<Label>(wizard, "summary").Visible ? "done" : null); }
-			catch (TimeoutException) { Trace(shell, "page " + shell.Ui(() => Find<Label>(wizard, "title").Text + " / " + string.Join(",", Find<Panel>(wizard, "body").Controls.Cast<Control>().Select(c => c.GetType().Name + ":" + string.Join(";", Controls(c)))))); throw; }
+			catch (TimeoutException) { File.AppendAllText("/tmp/sc_trace.txt", string.Join("|", shell.Messages) + " page " + shell.Ui(() => wizard.IsDisposed ? "disposed" : Find<Label>(wizard, "title").Text + " " + wizard.NextButton.Enabled) + "\n"); throw; }
 			Post(shell, () => { if (!wizard.IsDisposed) ((Button)wizard.CancelButton).PerformClick(); });
-			return message;
+			return ActivityView(shell, "Source Control: Shop(Shop)");
 		}
 
 		private static ActivityView ActivityView(RunningShell shell, string moniker)
@@ -102,6 +105,12 @@ GO";
 		/// <summary>Waits until the Output pane tells that the count-th job of the action has ended; its line.</summary>
 		private static string WaitForJob(RunningShell shell, string action, int count = 1)
 		{
+			try { return WaitForJob2(shell, action, count); }
+			catch (TimeoutException) { File.AppendAllText("/tmp/sc_trace.txt", "OUTPUT: " + shell.Ui(() => ServiceManager.Output.Text) + " MESSAGES: " + string.Join("|", shell.Messages) + "\n"); throw; }
+		}
+
+		private static string WaitForJob2(RunningShell shell, string action, int count = 1)
+		{
 			return shell.WaitFor(() =>
 			{
 				string[] ends = ServiceManager.Output.Text.Split('\n').Where(l => l.Contains(": " + action + " ") && !l.Contains(" started")).ToArray();
@@ -115,15 +124,36 @@ GO";
 			return shell.Ui(() => list(view.GetPresenter()).Cast<ComparisonItemRow>().Select(r => r.Type + " " + r.Owner + "." + r.ObjectName + " " + r.ChangeType).OrderBy(r => r).ToList());
 		}
 
-		private static IEnumerable<string> Controls(Control c)
+		/// <summary>The script of an object of the Shop database, as the program reads it.</summary>
+		private static string Script(RunningShell shell, IDataConnection connection, string fullName, string type)
 		{
-			return new[] { c.Name + "=" + c.Text }.Concat(c.Controls.Cast<Control>().SelectMany(Controls));
+			return shell.Ui(() => connection.ConnectionSupport.CreateObjectByType(fullName, true, true, true, null, type).GetDdlText(null));
 		}
 
-		private static void Trace(RunningShell shell, string stage)
+		private static void Execute(RunningShell shell, IDataConnection connection, string sql)
 		{
-			lock (shell.Messages)
-				File.AppendAllText("/tmp/sc_trace.txt", stage + ": " + string.Join(" | ", shell.Messages) + Environment.NewLine);
+			shell.Ui(() =>
+			{
+				System.Data.IDbConnection database = connection.ConnectionSupport.LockIDbConnection("Shop");
+				try
+				{
+					using (System.Data.IDbCommand command = database.CreateCommand())
+					{
+						command.CommandText = sql;
+						command.ExecuteNonQuery();
+					}
+				}
+				finally
+				{
+					connection.ConnectionSupport.UnlockIDbConnection(database);
+				}
+			});
+		}
+
+		/// <summary>Clicks the Refresh button at the top of the view's document.</summary>
+		private static void ClickRefresh(RunningShell shell, ActivityView view)
+		{
+			shell.Ui(() => Find<TransparentButton>(view.Parent.Parent, "btnRefresh").PerformClick());
 		}
 
 		[Fact]
@@ -133,8 +163,7 @@ GO";
 			{
 				Connect(shell);
 				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				Link(shell, repository);
-				ActivityView view = ActivityView(shell, "Source Control: Shop(Shop)");
+				ActivityView view = Link(shell, repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 				Assert.Empty(Rows(shell, view, p => p.GetLatestItems()));
@@ -142,6 +171,71 @@ GO";
 				IDatabaseToVersionControlLink link = ServiceManager.Container.Resolve<ISourceControlService>().Links.Single();
 				Assert.Equal("Shop", link.Database);
 				Assert.True(Directory.Exists(Path.Combine(repository, ".revisions")));
+			}
+		}
+	
+		[Fact]
+		public void ARefreshSortsChangesOfTheRepositoryAsRemoteOfBothSidesAsConflictsAndOfTheDatabaseAsLocal()
+		{
+			using (var shell = new RunningShell())
+			{
+				IDataConnection connection = Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				Directory.CreateDirectory(repository);
+				File.WriteAllText(Path.Combine(repository, "Customers.sql"), Script(shell, connection, "[Shop].[dbo].[Customers]", "Table"));
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
+				ActivityView view = Link(shell, repository);
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
+				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
+
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
+				File.WriteAllText(Path.Combine(repository, "Customers.sql"), "CREATE TABLE dbo.Customers (CustomerId INT NOT NULL, Name NVARCHAR(100) NOT NULL, City NVARCHAR(60) NULL)");
+				Execute(shell, connection, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL");
+				Execute(shell, connection, "CREATE VIEW dbo.Names AS SELECT Name FROM dbo.Customers");
+				ClickRefresh(shell, view);
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
+
+				Assert.Equal(new[] { "View dbo.Names Add" }, Rows(shell, view, p => p.GetCommitItems()));
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Modify" }, Rows(shell, view, p => p.GetLatestItems()));
+				Assert.Equal(new[] { "Table dbo.Customers Conflict" }, Rows(shell, view, p => p.GetConflictItems()));
+				ITextCompareControl diff = shell.Ui(() => view.GetTextCompareHost().CompareControl);
+				Assert.Contains("Phone", shell.Ui(() => diff.SourceText));
+				Assert.Contains("City", shell.Ui(() => diff.TargetText));
+			}
+		}
+
+		[Fact]
+		public void LinkingALinkedDatabaseIsRefused()
+		{
+			using (var shell = new RunningShell())
+			{
+				Connect(shell);
+				Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
+				WizardForm wizard = OpenLinkWizard(shell, "Other", Path.Combine(shell.ConfigFolder, "other"));
+				Post(shell, () => wizard.NextButton.PerformClick());
+				Assert.Equal(SourceControlSR.DatabaseAlreadyLinked, shell.WaitForMessage());
+				shell.Ui(() => ((Button)wizard.CancelButton).PerformClick());
+				Assert.Single(shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.ToList()));
+			}
+		}
+
+		[Fact]
+		public void UnlinkRemovesTheLinkOfTheCurrentDatabase()
+		{
+			using (var shell = new RunningShell())
+			{
+				Connect(shell);
+				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
+				WaitForJob(shell, "Refresh");
+				shell.Ui(() => ServiceManager.Documents.FindDocument("Source Control: Shop(Shop)").Window.Close());
+				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "NewSourceControlDocument").PerformClick());
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
+
+				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "UnlinkDatabase").PerformClick());
+				UnlinkDialogForm dialog = WaitForForm<UnlinkDialogForm>(shell);
+				shell.Ui(() => Find<SimpleButton>(dialog, "btYes").PerformClick());
+				shell.WaitFor(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Any() ? null : "unlinked");
+				Assert.DoesNotContain("Link", File.ReadAllText(Path.Combine(shell.ConfigFolder, "SourceControl", "Links.xml")).Replace("Links", string.Empty));
 			}
 		}
 	}

@@ -125,6 +125,9 @@ namespace Devart.SytaTor.SourceControl
             var result = instance as IDatabaseToVersionControlLink;
             if (result != null)
                 return result;
+            // A command of the main menu has no object: it works on the current database.
+            if (instance == null)
+                return PopupProviderUtils.GetLinkToVersionControl((IDatabase)null);
             // A single object and an object list both resolve their link through
             // PopupProviderUtils; other types give null.
             if (instance is IDbObject)
