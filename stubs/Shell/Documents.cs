@@ -126,6 +126,11 @@ namespace Devart.Shell
 			owner.Host.ShowWindow(this, false);
 		}
 
+		public void ShowNoActivate()
+		{
+			Show();
+		}
+
 		public void Activate()
 		{
 			owner.Host.ShowWindow(this, true);

@@ -30,6 +30,7 @@ namespace Devart.Shell
 		public static IOptionService Options { get; internal set; }
 		public static IImageService Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
+		public static IErrorListService ErrorList { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
@@ -74,6 +75,7 @@ namespace Devart.Shell
 			Options = null;
 			Images = null;
 			Output = null;
+			ErrorList = null;
 			Documents = null;
 			UIShell = null;
 			Wait = null;

@@ -25,6 +25,8 @@ namespace Devart.Shell
 		IToolWindowControl Control { get; }
 		/// <summary>The control shown in the window.</summary>
 		Control HostedControl { get; }
+		/// <summary>Shows the window and leaves the active one active.</summary>
+		void ShowNoActivate();
 	}
 
 	/// <summary>The content of a tool window.</summary>
@@ -86,6 +88,11 @@ namespace Devart.Shell
 		public void Show()
 		{
 			owner.Host.ShowWindow(this, false);
+		}
+
+		public void ShowNoActivate()
+		{
+			Show();
 		}
 
 		public void Activate()
