@@ -37,6 +37,21 @@ namespace Devart.Shell
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
 
+		/// <summary>The shell's skin; this shell has none, so it is null and controls keep the system's colours.</summary>
+		public static IVisualStyleService VisualStyle { get; internal set; }
+
+		/// <summary>Shows an exception that a part did not expect, on the UI thread; a cancellation is not shown.</summary>
+		public static void HandleExceptionThreadSafe(object sender, Exception exception)
+		{
+			if (exception is OperationCanceledException)
+				return;
+			Action show = () => Messages.ShowError(Windows == null ? null : Windows.DialogOwner, exception);
+			if (SyncInvoke != null && SyncInvoke.InvokeRequired)
+				SyncInvoke.Invoke(show, null);
+			else
+				show();
+		}
+
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
 		{

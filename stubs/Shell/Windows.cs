@@ -143,6 +143,10 @@ namespace Devart.Shell
 				var sql = document as SqlDocument;
 				if (sql != null)
 					sql.Window = window;
+				var part = document as Document;
+				if (part != null)
+					part.Window = window;
+				Documents.Add(document);
 			}
 			return document.Window;
 		}
@@ -153,6 +157,13 @@ namespace Devart.Shell
 			if (sql != null)
 				sql.Window = null;
 			Documents.Remove(document);
+			var part = document as Document;
+			if (part != null)
+			{
+				part.OnClose();
+				part.Window = null;
+				part.Dispose();
+			}
 		}
 
 		public IWin32Window DialogOwner

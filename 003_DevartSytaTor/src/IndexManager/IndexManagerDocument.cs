@@ -5,12 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 
 using Devart.Shell;
-using Devart.Shell.Controls.Designers;
-using Devart.Shell.Utils;
-using Devart.Shell.Utils.Extensions;
-using Devart.Shell.Utils.Designers;
-using Devart.Shell.Utils.Services;
-using Devart.Shell.Utils.Imaging;
 
 namespace Devart.SytaTor.IndexManager
 {

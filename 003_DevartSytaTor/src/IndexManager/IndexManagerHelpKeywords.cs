@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Devart.Shell;
-using Devart.Shell.Utils;
+using Devart.Shell.Common;
 
 namespace Devart.SytaTor.IndexManager
 {

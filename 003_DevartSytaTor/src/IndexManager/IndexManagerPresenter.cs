@@ -10,6 +10,7 @@ using System.Threading.Tasks;
 
 using Devart.Shell;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor.SqlServer;
 
 namespace Devart.SytaTor.IndexManager

@@ -70,7 +70,6 @@ namespace Devart.SytaTor.IndexManager
     private Devart.Shell.Controls.WaitControl wcGrids;
     private DevExpress.XtraEditors.SimpleButton btCancelRefresh;
     private DevExpress.Utils.ToolTipController gridToolTipController;
-    private Devart.SytaTor.Controls.SourceTargetPanelLarge.SourceTargetPanelCategoryPainter categoryPainter;
     private Devart.SytaTor.Controls.ConnectionComboBox cbConnection;
     private Devart.SytaTor.Controls.DatabaseComboBox cbDatabase;
     private DevExpress.XtraTab.XtraTabControl tcMain;

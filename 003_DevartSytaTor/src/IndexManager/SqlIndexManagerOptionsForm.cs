@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
-using Devart.Shell.Utils.Extensions;
 using DevExpress.XtraEditors;
 using Devart.SytaTor.SqlServer;
 

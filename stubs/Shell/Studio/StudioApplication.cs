@@ -202,6 +202,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.Wait = new WaitService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
+			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
 			foreach (IModule module in modules.Values)

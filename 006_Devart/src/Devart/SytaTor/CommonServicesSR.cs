@@ -22,5 +22,11 @@ namespace Devart.SytaTor
 		public static string SqlSearchColumnObjectType { get { return ResourceManager.GetString("SqlSearchColumnObjectType"); } }
 		public static string SqlSearchColumnMatchesCount { get { return ResourceManager.GetString("SqlSearchColumnMatchesCount"); } }
 		public static string SqlSearchColumnFoundIn { get { return ResourceManager.GetString("SqlSearchColumnFoundIn"); } }
+		public static string PleaseWait { get { return ResourceManager.GetString("PleaseWait"); } }
+		public static string ScriptChangesCmdText { get { return ResourceManager.GetString("ScriptChangesCmdText"); } }
+		public static string ScriptChangesToQueryCmdText { get { return ResourceManager.GetString("ScriptChangesToQueryCmdText"); } }
+		public static string ScriptChangesToQueryCmdTooltip { get { return ResourceManager.GetString("ScriptChangesToQueryCmdTooltip"); } }
+		public static string ScriptChangesToClipboardCmdText { get { return ResourceManager.GetString("ScriptChangesToClipboardCmdText"); } }
+		public static string ScriptChangesToClipboardCmdTooltip { get { return ResourceManager.GetString("ScriptChangesToClipboardCmdTooltip"); } }
 	}
 }

@@ -1,0 +1,24 @@
+using Devart.Shell;
+
+namespace Devart.SytaTor
+{
+	/// <summary>
+	/// Opens SQL text in a new SQL document, for the database of a connection.
+	/// </summary>
+	public interface IOpenSqlDocumentProvider
+	{
+		ISqlDocument OpenSqlDocument(string text, IDataConnectionSupport connection, string database);
+	}
+
+	/// <summary>
+	/// The shell's plain SQL document holds only its text, so the connection and database are not
+	/// kept with it.
+	/// </summary>
+	internal sealed class OpenSqlDocumentProvider : IOpenSqlDocumentProvider
+	{
+		public ISqlDocument OpenSqlDocument(string text, IDataConnectionSupport connection, string database)
+		{
+			return ServiceManager.Documents.NewSqlDocument(null, text);
+		}
+	}
+}
