@@ -262,17 +262,23 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		protected override BaseHitInfo CalcHitInfoCore(Point point) { return CalcHitInfo(point); }
 
-		/// <summary>The text of a value: an image combo item's description (its value's name when it has none), then what CustomColumnDisplayText makes of it.</summary>
+		/// <summary>The text of a value: an image combo item's description (its value when it has none: the stand-in's images are blank), then what CustomColumnDisplayText makes of it.</summary>
 		internal string DisplayText(int rowHandle, GridColumn column, object value)
 		{
 			string text = Convert.ToString(value) ?? string.Empty;
-			var item = (column.ColumnEdit as RepositoryItemImageComboBox)?.Items.FirstOrDefault(i => Equals(i.Value, value));
-			if (item != null && !string.IsNullOrEmpty(item.Description)) text = item.Description;
+			var item = (column.ColumnEdit as RepositoryItemImageComboBox)?.Items.FirstOrDefault(i => SameValue(i.Value, value));
+			if (item != null) text = string.IsNullOrEmpty(item.Description) ? Convert.ToString(item.Value) : item.Description;
 			if (column.ColumnEdit is RepositoryItemCheckEdit) text = Equals(value, true) ? "[x]" : "[ ]";
 			if (CustomColumnDisplayText == null) return text;
 			var e = new CustomColumnDisplayTextEventArgs(column, rowHandle, value, text);
 			CustomColumnDisplayText(this, e);
 			return e.DisplayText;
+		}
+
+		/// <summary>An enum item matches the number a table column of the enum's type holds.</summary>
+		private static bool SameValue(object itemValue, object value)
+		{
+			return Equals(itemValue, value) || itemValue is Enum && value != null && !(value is Enum) && !(value is DBNull) && Convert.ToInt64(itemValue) == Convert.ToInt64(value);
 		}
 
 		private bool MatchesFindFilter(int rowHandle)

@@ -167,6 +167,7 @@ namespace Devart.Shell.Controls
 		public bool Active { get; set; }
 		public string Caption { get; set; }
 		public string Description { get; set; }
+		public AutoSizeMode AutoSizeMode { get; set; }
 
 		public bool DrawBorder
 		{

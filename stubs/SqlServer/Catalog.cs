@@ -41,6 +41,8 @@ namespace SqlServerStandIn
             "event_notifications(name SYSNAME, object_id INT, parent_class TINYINT, parent_id INT)",
             "assemblies(name SYSNAME, assembly_id INT)",
             "xml_schema_collections(name SYSNAME, xml_collection_id INT, schema_id INT)",
+            // Computed from the data each time a statement reads it (Storage.cs).
+            "dm_db_partition_stats(partition_id BIGINT, object_id INT, index_id INT, partition_number INT, in_row_data_page_count BIGINT, used_page_count BIGINT, reserved_page_count BIGINT, row_count BIGINT)",
         };
 
         static readonly string[] ServerViews = {
@@ -61,10 +63,12 @@ namespace SqlServerStandIn
             "server_event_session_actions(event_session_id INT, event_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_targets(event_session_id INT, target_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_fields(event_session_id INT, object_id INT, name SYSNAME, value SQL_VARIANT)",
+            // The fragmentation of each index partition is what a seed sets here; the stand-in has none of its own.
+            "dm_db_index_physical_stats(database_id INT, object_id INT, index_id INT, partition_number INT DEFAULT 1, alloc_unit_type_desc NVARCHAR(60) DEFAULT 'IN_ROW_DATA', avg_fragmentation_in_percent FLOAT)",
         };
 
         /// <summary>Table-valued catalog functions: how many leading columns their arguments filter.</summary>
-        public static readonly Dictionary<string, int> FunctionArgs = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { { "fn_builtin_permissions", 1 } };
+        public static readonly Dictionary<string, int> FunctionArgs = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { { "fn_builtin_permissions", 1 }, { "dm_db_index_physical_stats", 4 } };
 
         static readonly HashSet<string> ServerScoped = new HashSet<string>(ServerViews.Select(v => v.Substring(0, v.IndexOf('('))), StringComparer.OrdinalIgnoreCase);
 

@@ -440,7 +440,11 @@ namespace SqlServerStandIn
             }
             else if (action == "DISABLE")
                 Sql("UPDATE " + Sys(obj.Db, "indexes") + " SET is_disabled = 1 WHERE object_id = @p0" + where, obj.Id, name);
-            // REORGANIZE: the SQLite files have no fragmentation to remove.
+            // A rebuild or reorganize leaves the index unfragmented: the figures a seed set are cleared.
+            if (action == "REBUILD" || action == "REORGANIZE")
+                Sql("UPDATE " + Sys("master", "dm_db_index_physical_stats") + " SET avg_fragmentation_in_percent = 0 WHERE database_id = (SELECT database_id FROM "
+                    + Sys("master", "databases") + " WHERE name = @p2) AND object_id = @p0" + (all ? "" : " AND index_id = (SELECT index_id FROM " + Sys(obj.Db, "indexes") + " WHERE object_id = @p0 AND name = @p1)"),
+                    obj.Id, name, obj.Db);
         }
 
         void DropIndex(List<Token> t, int i, Frame f, bool ifExists)

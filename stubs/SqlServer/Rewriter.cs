@@ -168,6 +168,7 @@ namespace SqlServerStandIn
             {
                 var obj = s.Find(parts, db) ?? throw new SqlException("Invalid object name '" + string.Join(".", parts) + "'.", 208);
                 Dbs.Add(obj.Db);
+                if (obj.Type == "SYS") s.Compute(obj.Db, obj.Name);
                 var args = call ? Lexer.SplitCommas(t, i + 2, argsEnd).Select(a => a.Count == 1 && a[0].Is("DEFAULT") ? null : Sub(a)).ToList() : null;
                 if (obj.Type == "V" || obj.Type == "IF" && call)
                 {

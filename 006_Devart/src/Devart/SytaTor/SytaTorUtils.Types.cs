@@ -7,5 +7,11 @@ namespace Devart.SytaTor
 		{
 			return DbStringsRes.ResourceManager.GetString((plural ? "ObjectTypes_" : "ObjectType_") + objectType) ?? objectType;
 		}
+
+		/// <summary>The id of the image of an object type.</summary>
+		public static int GetImageByType(string objectType)
+		{
+			return DbObjectNodeImages.Instance.GetImageId(objectType);
+		}
 	}
 }

@@ -99,6 +99,12 @@ namespace Devart.SytaTor
 
 		public int GetNodeImageIndex(string objectType)
 		{
+			return ServiceManager.Images.GetImageIndex(GetImageId(objectType));
+		}
+
+		/// <summary>The id of the type's image.</summary>
+		public int GetImageId(string objectType)
+		{
 			lock (types)
 			{
 				int index = types.IndexOf(objectType);
@@ -107,7 +113,7 @@ namespace Devart.SytaTor
 					types.Add(objectType);
 					index = types.Count - 1;
 				}
-				return ServiceManager.Images.GetImageIndex(FirstImageId + index);
+				return FirstImageId + index;
 			}
 		}
 	}
