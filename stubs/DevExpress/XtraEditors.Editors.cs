@@ -80,6 +80,7 @@ namespace DevExpress.XtraEditors
 		public CheckEdit()
 		{
 			Properties = new RepositoryItemCheckEdit { Owner = this };
+			AutoCheck = false;
 		}
 
 		public RepositoryItemCheckEdit Properties { get; private set; }
@@ -92,6 +93,13 @@ namespace DevExpress.XtraEditors
 		{
 			get { return base.Text; }
 			set { base.Text = Properties != null && Properties.AllowHtmlDraw == DefaultBoolean.True && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value; }
+		}
+
+		/// <summary>Set through CheckState, so CheckStateChanged is raised (Mono's CheckBox raises only CheckedChanged here).</summary>
+		public new bool Checked
+		{
+			get { return base.Checked; }
+			set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
 		}
 
 		public Size CalcBestSize()
@@ -122,12 +130,17 @@ namespace DevExpress.XtraEditors
 				base.OnCheckedChanged(e);
 		}
 
+		/// <summary>A click moves to the next state (checked, then grayed when allowed, then unchecked) unless EditValueChanging cancels.</summary>
 		protected override void OnClick(EventArgs e)
 		{
-			var args = new ChangingEventArgs(CheckState, Checked ? CheckState.Unchecked : CheckState.Checked);
+			CheckState next = CheckState == CheckState.Unchecked ? CheckState.Checked
+				: CheckState == CheckState.Checked && ThreeState ? CheckState.Indeterminate : CheckState.Unchecked;
+			var args = new ChangingEventArgs(CheckState, next);
 			EditValueChanging?.Invoke(this, args);
-			if (!args.Cancel)
-				base.OnClick(e);
+			if (args.Cancel)
+				return;
+			CheckState = next;
+			base.OnClick(e);
 		}
 	}
 

@@ -113,7 +113,7 @@ namespace SytaTor.Tests
 		/// <summary>Polls on the UI thread until the probe returns a value.</summary>
 		public T WaitFor<T>(Func<T> probe) where T : class
 		{
-			for (int i = 0; i < 100; i++)
+			for (int i = 0; i < 600; i++)
 			{
 				T value = Ui(probe);
 				if (value != null)

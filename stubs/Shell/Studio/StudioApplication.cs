@@ -222,6 +222,10 @@ namespace Devart.Shell.Studio
 			{
 				ServiceManager.MainWindow = mainForm;
 				ServiceManager.SyncInvoke = mainForm;
+				// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process,
+				// so the shell posts to its own main window instead.
+				WindowsFormsSynchronizationContext.AutoInstall = false;
+				System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowSynchronizationContext(mainForm));
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
 				mainForm.FormClosing += (s, e) => { EventHandler h = IdeClosing; if (h != null) h(this, EventArgs.Empty); };
@@ -317,6 +321,32 @@ namespace Devart.Shell.Studio
 
 		protected virtual void Dispose(bool disposing)
 		{
+		}
+
+		/// <summary>Runs posted work on the UI thread of a window.</summary>
+		private sealed class WindowSynchronizationContext : System.Threading.SynchronizationContext
+		{
+			private readonly Control window;
+
+			public WindowSynchronizationContext(Control window)
+			{
+				this.window = window;
+			}
+
+			public override void Post(System.Threading.SendOrPostCallback d, object state)
+			{
+				window.BeginInvoke(d, state);
+			}
+
+			public override void Send(System.Threading.SendOrPostCallback d, object state)
+			{
+				window.Invoke(d, state);
+			}
+
+			public override System.Threading.SynchronizationContext CreateCopy()
+			{
+				return this;
+			}
 		}
 
 		/// <summary>The shell's target: registering a handler here defines the command.</summary>
