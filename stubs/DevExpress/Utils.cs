@@ -44,6 +44,11 @@ namespace DevExpress.Utils
 		public Trimming Trimming { get; set; }
 	}
 
+	public class AppearanceOptions
+	{
+		public bool UseBackColor { get; set; }
+	}
+
 	/// <summary>Colours, font and text layout of a painted element.</summary>
 	public class AppearanceObject
 	{
@@ -53,6 +58,8 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+		/// <summary>Held only: which settings the painter uses.</summary>
+		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>
 		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds)

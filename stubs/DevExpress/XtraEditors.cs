@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-	public enum LabelAutoSizeMode { Default, None, Horizontal }
+	public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
 	public enum ImageLocation { Default, MiddleCenter }
 
@@ -18,13 +18,24 @@ namespace DevExpress.XtraEditors
 		/// <summary>Held only: the text is shown as it is given.</summary>
 		public bool AllowHtmlString { get; set; }
 
+		/// <summary>Raised by a click on a label whose text has a link, &lt;href=target&gt;text&lt;/href&gt;.</summary>
+		public event DevExpress.Utils.HyperlinkClickEventHandler HyperlinkClick;
+
+		protected override void OnClick(System.EventArgs e)
+		{
+			base.OnClick(e);
+			var link = System.Text.RegularExpressions.Regex.Match(Text ?? string.Empty, "<href=([^>]*)>");
+			if (link.Success && HyperlinkClick != null)
+				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs(link.Groups[1].Value));
+		}
+
 		public LabelAutoSizeMode AutoSizeMode
 		{
 			get { return autoSizeMode; }
 			set
 			{
 				autoSizeMode = value;
-				AutoSize = value != LabelAutoSizeMode.None;
+				AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
 			}
 		}
 	}
@@ -32,7 +43,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum ButtonPredefines { Glyph }
+	public enum ButtonPredefines { Glyph, Combo }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

@@ -47,6 +47,8 @@ namespace Devart.Shell
 	{
 		IEnumerable<IDocument> Documents { get; }
 		IDocument FindDocument(string moniker);
+		/// <summary>The document of the selected tab, if it shows one.</summary>
+		IDocument ActiveDocument { get; }
 		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
 		ISqlDocument NewSqlDocument(string moniker, string text);
 	}
@@ -57,8 +59,11 @@ namespace Devart.Shell
 		public Control Control { get; set; }
 	}
 
-	/// <summary>The shell's plain SQL document: one "Code" view, a text editor.</summary>
-	internal sealed class SqlDocument : ISqlDocument
+	/// <summary>
+	/// The shell's plain SQL document: one "Code" view, a text editor. Its errors are placed by the
+	/// one-based start of a TextSpan; going to one puts the caret there.
+	/// </summary>
+	internal sealed class SqlDocument : ISqlDocument, IErrorProvider
 	{
 		private readonly TextEditor editor = new TextEditor();
 
@@ -83,6 +88,29 @@ namespace Devart.Shell
 		{
 			get { return editor.Text; }
 			set { editor.Text = value; }
+		}
+
+		public IError AddError(ErrorCategory category, string description, string moniker, object value)
+		{
+			var error = new Utils.Error(this, category, description, moniker, value);
+			ServiceManager.ErrorList.Add(error);
+			return error;
+		}
+
+		public bool CanNavigate(IError error)
+		{
+			return error.Value is TextSpan;
+		}
+
+		public void NavigateToError(IError error)
+		{
+			Window.Activate();
+			editor.CaretPosition = new System.Drawing.Point(error.Column - 1, error.Line - 1);
+			editor.Focus();
+		}
+
+		public void OnRemoveError(IError error)
+		{
 		}
 	}
 
@@ -158,6 +186,15 @@ namespace Devart.Shell
 		public IEnumerable<IDocument> Documents
 		{
 			get { return documents; }
+		}
+
+		public IDocument ActiveDocument
+		{
+			get
+			{
+				var window = windows.Host == null ? null : windows.Host.ActiveWindow as IDocumentWindow;
+				return window == null ? null : window.Document;
+			}
 		}
 
 		public IDocument FindDocument(string moniker)

@@ -12,6 +12,10 @@ namespace Devart.Shell
 		string Text { get; }
 		void OutputString(string text);
 		void OutputErrorString(string text);
+		/// <summary>Writes to a pane of the Output window, ending the line when newLine; this Output window has one pane.</summary>
+		void OutputString(string pane, string text, bool newLine);
+		/// <summary>Writes a line that tells of an error of the Error List and shows the window.</summary>
+		void OutputErrorString(string pane, string text, IError error);
 		void StartGroup(string caption);
 		void EndGroup();
 		void SetScroll(bool scroll);
@@ -58,6 +62,16 @@ namespace Devart.Shell
 		{
 			OutputString(text);
 			Window.Show();
+		}
+
+		public void OutputString(string pane, string text, bool newLine)
+		{
+			OutputString(newLine ? text + Environment.NewLine : text);
+		}
+
+		public void OutputErrorString(string pane, string text, IError error)
+		{
+			OutputErrorString(text + Environment.NewLine);
 		}
 
 		public void StartGroup(string caption)

@@ -15,6 +15,11 @@ namespace Devart.Shell.Integration.Interfaces
 
 namespace Devart.Shell
 {
+	/// <summary>Runs delegates on the shell's UI thread.</summary>
+	public interface ISynchronizeInvokeEx : ISynchronizeInvoke
+	{
+	}
+
 	public static class ServiceManager
 	{
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -34,7 +39,9 @@ namespace Devart.Shell
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
-		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
+		public static IErrorListService ErrorList { get; internal set; }
+		public static IHelpService Help { get; internal set; }
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
@@ -79,6 +86,8 @@ namespace Devart.Shell
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
+			ErrorList = null;
+			Help = null;
 		}
 	}
 }

@@ -25,6 +25,14 @@ namespace Devart.Shell
 		public int StartLine { get; private set; }
 		public int EndColumn { get; private set; }
 		public int EndLine { get; private set; }
+		public int Top { get { return StartLine; } }
+		public int Left { get { return StartColumn; } }
+
+		/// <summary>The span moved down by lines and right by columns.</summary>
+		public TextSpan Shift(int lines, int columns)
+		{
+			return new TextSpan(StartColumn + columns, StartLine + lines, EndColumn + columns, EndLine + lines);
+		}
 	}
 
 	public interface ITextEditor
@@ -32,6 +40,8 @@ namespace Devart.Shell
 		TextMarkerCollection Markers { get; }
 		/// <summary>X is the column, Y the line (0-based).</summary>
 		Point CaretPosition { get; set; }
+		/// <summary>Shows a dialog owned by the editor's window.</summary>
+		DialogResult ShowWinFormsDialog(Form dialog);
 	}
 
 	/// <summary>The markers of an editor; a search match is shown with a highlighted background.</summary>
@@ -82,6 +92,11 @@ namespace Devart.Shell
 				Select(Offset(value.X, value.Y), 0);
 				ScrollToCaret();
 			}
+		}
+
+		public DialogResult ShowWinFormsDialog(Form dialog)
+		{
+			return dialog.ShowDialog(FindForm());
 		}
 
 		internal int Offset(int column, int line)

@@ -34,6 +34,15 @@ namespace Devart.Shell
 		IToolWindow Window { get; set; }
 	}
 
+	public static class WindowExtensions
+	{
+		/// <summary>Shows the window without making it the active one.</summary>
+		public static void ShowNoActivate(this IWindow window)
+		{
+			window.Show();
+		}
+	}
+
 	/// <summary>Marks a tool window control that the shell creates by the window id.</summary>
 	[AttributeUsage(AttributeTargets.Class)]
 	public sealed class ToolWindowAttribute : Attribute
@@ -110,6 +119,8 @@ namespace Devart.Shell
 		void ShowWindow(IToolWindow window, bool activate);
 		void HideWindow(IToolWindow window);
 		IWin32Window Owner { get; }
+		/// <summary>The window of the selected tab.</summary>
+		IWindow ActiveWindow { get; }
 	}
 
 	internal sealed class WindowService : IWindowService

@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using Devart.Shell;
+using Devart.Shell.Common;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
 using Devart.SytaTor;

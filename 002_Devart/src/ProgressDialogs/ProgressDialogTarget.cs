@@ -4,6 +4,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using System.Threading;
 using System.Windows.Forms;
+using Devart.SytaTor;
 using Devart.SytaTor.CodeAnalysis;
 
 namespace ProgressDialogs

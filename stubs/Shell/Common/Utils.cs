@@ -1,5 +1,6 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Common.Utils and Devart.Shell.Common):
 // file name and search pattern helpers, and the help keyword tables.
+using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -46,6 +47,18 @@ namespace Devart.Shell.Common
 			lock (webKeywords)
 				foreach (var pair in keywords)
 					webKeywords[pair.Key] = pair.Value;
+		}
+
+		/// <summary>Adds keywords and the indexes of their topics in a help file; this shell has no help file, so they are not kept.</summary>
+		public static void AddKeywordTable(Hashtable keywords)
+		{
+		}
+
+		internal static string GetWebKeyword(string keyword)
+		{
+			string topic;
+			lock (webKeywords)
+				return keyword != null && webKeywords.TryGetValue(keyword, out topic) ? topic : null;
 		}
 	}
 }

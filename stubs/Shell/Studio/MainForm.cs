@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Devart.Shell.Studio
 {
-	internal sealed class MainForm : Form, IWindowHost
+	internal sealed class MainForm : Form, IWindowHost, ISynchronizeInvokeEx
 	{
 		private readonly CommandBarService bars;
 		private readonly CommandService commands;
@@ -37,6 +37,11 @@ namespace Devart.Shell.Studio
 		IWin32Window IWindowHost.Owner
 		{
 			get { return this; }
+		}
+
+		public IWindow ActiveWindow
+		{
+			get { return tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IWindow; }
 		}
 
 		/// <summary>The control of the active tab when it handles commands.</summary>

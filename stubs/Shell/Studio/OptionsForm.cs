@@ -1,7 +1,9 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Studio): the options dialog. A page
-// lists an option group's values, which can be edited or reset to the group's defaults; the
-// Keyboard page applies a shortcut scheme.
+// lists an option group's values, which can be edited or reset to the group's defaults; the pages
+// that modules offer ([OptionPage] on the module) are created by the module; the Keyboard page
+// applies a shortcut scheme.
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -16,6 +18,7 @@ namespace Devart.Shell.Studio
 		private readonly ListBox pages = new ListBox { Name = "pages", Dock = DockStyle.Left, Width = 160 };
 		private readonly DataGridView values = new DataGridView { Name = "values", Dock = DockStyle.Fill, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill };
 		private readonly Panel keyboard = new Panel { Name = "keyboard", Dock = DockStyle.Fill, Visible = false };
+		private readonly Panel page = new Panel { Name = "page", Dock = DockStyle.Fill, Visible = false };
 		private readonly ComboBox schemes = new ComboBox { Name = "schemes", DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(8, 8), Width = 240 };
 
 		public OptionsForm()
@@ -38,9 +41,10 @@ namespace Devart.Shell.Studio
 			var reset = new Button { Name = "reset", Text = "Reset" };
 			reset.Click += (s, e) => { if (Group != null) { Group.SetDefaults(); ShowGroup(); } };
 			buttons.Controls.AddRange(new Control[] { close, reset });
-			Controls.AddRange(new Control[] { values, keyboard, pages, buttons });
+			Controls.AddRange(new Control[] { values, keyboard, page, pages, buttons });
 			AcceptButton = close;
-			pages.Items.AddRange(ServiceManager.Options.Groups.Select(g => g.Id).Cast<object>().ToArray());
+			pages.Items.AddRange(ServiceManager.Options.Groups.Where(g => g.Names.Any()).Select(g => g.Id).Cast<object>().ToArray());
+			pages.Items.AddRange(ModulePages().ToArray());
 			pages.Items.Add(KeyboardPage);
 			pages.SelectedIndexChanged += (s, e) => ShowGroup();
 			pages.SelectedIndex = 0;
@@ -49,18 +53,39 @@ namespace Devart.Shell.Studio
 		/// <summary>The option group of the selected page; null on the Keyboard page.</summary>
 		public IOptionGroup Group
 		{
-			get { return ServiceManager.Options.GetOptionGroup((string)pages.SelectedItem ?? string.Empty); }
+			get { return ServiceManager.Options.GetOptionGroup(pages.SelectedItem as string ?? string.Empty); }
 		}
 
+		/// <summary>Selects the page of an option group, or a module's page, by id.</summary>
 		public void SelectPage(string id)
 		{
-			pages.SelectedItem = id;
+			pages.SelectedItem = (object)pages.Items.OfType<ModulePage>().FirstOrDefault(p => p.Id == id) ?? id;
+		}
+
+		private static IEnumerable<object> ModulePages()
+		{
+			foreach (Type type in AssemblyTypes.Of(ServiceManager.Shell.GetType().Assembly))
+				foreach (OptionPageAttribute attribute in type.GetCustomAttributes(typeof(OptionPageAttribute), false))
+				{
+					var provider = ServiceManager.Modules.LoadModule(type.GUID) as IOptionProvider;
+					if (provider != null)
+						yield return new ModulePage { Id = attribute.Id, Caption = WindowService.ResourceText(attribute.Resource, attribute.Name), Provider = provider };
+				}
 		}
 
 		private void ShowGroup()
 		{
 			IOptionGroup group = Group;
-			keyboard.Visible = group == null;
+			var modulePage = pages.SelectedItem as ModulePage;
+			page.Visible = modulePage != null;
+			page.Controls.Clear();
+			if (modulePage != null)
+			{
+				var control = (Control)modulePage.Provider.CreateOptionPage(modulePage.Id);
+				control.Dock = DockStyle.Fill;
+				page.Controls.Add(control);
+			}
+			keyboard.Visible = group == null && modulePage == null;
 			values.Visible = group != null;
 			values.Rows.Clear();
 			if (group != null)
@@ -74,6 +99,18 @@ namespace Devart.Shell.Studio
 			object old = Group.GetValue(name);
 			var text = (string)values.Rows[row].Cells[1].Value;
 			Group.SetValue(name, old == null ? text : TypeDescriptor.GetConverter(old.GetType()).ConvertFromString(text));
+		}
+
+		private sealed class ModulePage
+		{
+			public string Id;
+			public string Caption;
+			public IOptionProvider Provider;
+
+			public override string ToString()
+			{
+				return Caption;
+			}
 		}
 	}
 }

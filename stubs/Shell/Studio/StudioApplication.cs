@@ -195,6 +195,8 @@ namespace Devart.Shell.Studio
 			ServiceManager.Options = options;
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
+			ServiceManager.ErrorList = new ErrorListService(windows);
+			ServiceManager.Help = new HelpService();
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();

@@ -15,6 +15,15 @@ namespace Devart.SytaTor
   {
     private static readonly Dictionary<string, IDbObject> objects = new Dictionary<string, IDbObject>(StringComparer.OrdinalIgnoreCase);
 
+    /// <summary>The text editor that a view of the document shows, if any.</summary>
+    public static ITextEditor GetTextEditor(IDocument document)
+    {
+      foreach (IDocumentView view in document.Views.Values)
+        if (view.Control is ITextEditor)
+          return (ITextEditor)view.Control;
+      return null;
+    }
+
     /// <summary>The moniker of the object's document; the object editor factory opens the object it names.</summary>
     public static string GenerateObjectMoniker(IDbObject dbObject)
     {

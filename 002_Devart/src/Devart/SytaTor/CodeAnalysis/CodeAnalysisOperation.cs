@@ -9,6 +9,8 @@ using Devart.SytaTor.CodeAnalysis;
 using Devart.Shell;
 using Devart.Shell.Utils;
 using ParseTreeAnalysis;
+using AsyncOperation = Devart.Shell.Utils.AsyncOperation;
+using ParseTreeWalker = ParseTreeAnalysis.ParseTreeWalker;
 
 namespace Devart.SytaTor.CodeAnalysis
 {
@@ -72,7 +74,7 @@ namespace Devart.SytaTor.CodeAnalysis
 
         protected override void DoWork()
         {
-            var options = Shell.ServiceManager.Options;
+            var options = ServiceManager.Options;
             ProfileOptionGroup group = (ProfileOptionGroup)options.GetOptionGroup("CodeAnalysisProfiles");
             CodeAnalysisProfile activeProfile = (CodeAnalysisProfile)group.ActiveProfile;
 
@@ -157,6 +159,8 @@ namespace Devart.SytaTor.CodeAnalysis
             var builder = container.Resolve<ISyntaxTreeBuilder>();
             // Parse progress is halved into 0-50, for example 60% parsed shows as 30%.
             builder.Progress += (sender, e) => SetProgress(e.Progress / 2);
+            // Each syntax error is reported as a finding of its own.
+            builder.Error += (sender, e) => analysisContext.AddAnalysisUnit(new AnalysisUnit(e));
 
             return builder.BuildTree(queryText);            
         }
