@@ -58,7 +58,7 @@ expression
     ;
 
 functionCall
-    : identifier '(' (expression (',' expression)*)? ')'
+    : identifier '(' ('*' | expression (',' expression)*)? ')'
     ;
 
 constant
