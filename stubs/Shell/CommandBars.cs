@@ -152,11 +152,16 @@ namespace Devart.Shell
 		private void Add(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, string caption, int imageIndex, CommandBarItemFlags flags)
 		{
 			// A bar that nothing created yet is made a popup; a command that no module added yet
-			// is known by name and group until one adds it.
-			GetOrAdd(bar, CommandBarType.Popup).Controls.Add(new CommandBarControl
+			// is known by name and group until one adds it. A bar holds a command once: placing
+			// it there again keeps the first placement.
+			CommandBar commandBar = GetOrAdd(bar, CommandBarType.Popup);
+			Command command = commands.GetOrAdd(commandName, commandGroup);
+			if (commandBar.Controls.Any(c => c.Command == command))
+				return;
+			commandBar.Controls.Add(new CommandBarControl
 			{
 				Type = type,
-				Command = commands.GetOrAdd(commandName, commandGroup),
+				Command = command,
 				Order = order,
 				Caption = caption,
 				ImageIndex = imageIndex,

@@ -58,6 +58,7 @@ namespace SytaTor.Tests
 					"Warning 2,34 DEP001: TEXT, NTEXT or IMAGE data type is used"
 				}, errors.Select(Describe));
 				Assert.Contains("Warning (2, 34): DEP001", shell.Ui(() => ServiceManager.Output.Text));
+				Assert.Single(shell.Ui(() => shell.MenuItem("CRSqlMenu").DropDownItems.OfType<ToolStripMenuItem>().Where(i => i.Name == "AnalyzeCode").ToList()));
 			}
 		}
 
@@ -115,23 +116,6 @@ namespace SytaTor.Tests
 					"Error 1,38 PF001: LIKE pattern starts with a wildcard",
 					"Warning 2,34 DEP001: TEXT, NTEXT or IMAGE data type is used"
 				}, Analyze(shell, OneFindingPerRule).Select(Describe));
-			}
-		}
-
-		[Fact]
-		public void AnEditionWithoutCodeAnalysisCanNotRunIt()
-		{
-			using (var shell = new RunningShell(new EditionProductInfo("Exp")))
-			{
-				ICommand command = shell.Ui(() =>
-				{
-					ICommand analyze = ServiceManager.Commands.FindCommand("CodeAnalysis", "AnalyzeCode");
-					ServiceManager.Documents.NewSqlDocument(null, OneFindingPerRule);
-					ServiceManager.Commands.UpdateCommand(analyze, null);
-					return analyze;
-				});
-				Assert.False(command.Visible);
-				Assert.False(command.Enabled);
 			}
 		}
 

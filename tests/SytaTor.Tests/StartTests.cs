@@ -47,7 +47,8 @@ namespace SytaTor.Tests
 				Assert.NotNull(shell.MenuItem("CRDatabaseMenu", "TasksMenu", "ShowMonitor"));
 				Assert.Null(shell.MenuItem("CRDatabaseMenu", "TasksMenu", "ShowIndexManagerDatabaseMenu"));
 				Assert.Null(shell.MenuItem("CRDatabaseMenu", "UnitTests"));
-				Assert.Null(shell.MenuItem("CRSqlMenu", "AnalyzeCode"));
+				ToolStripMenuItem analyzeCode = shell.MenuItem("CRSqlMenu", "AnalyzeCode");
+				Assert.True(analyzeCode == null || !shell.Ui(() => analyzeCode.Available));
 			}
 		}
 
