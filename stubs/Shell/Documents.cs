@@ -92,14 +92,14 @@ namespace Devart.Shell
 
 		public IError AddError(ErrorCategory category, string description, string moniker, object value)
 		{
-			var error = new Utils.Error(this, category, description, moniker, value);
+			var error = new Utils.Error(this, category, description, moniker, value as TextSpan);
 			ServiceManager.ErrorList.Add(error);
 			return error;
 		}
 
 		public bool CanNavigate(IError error)
 		{
-			return error.Value is TextSpan;
+			return error.Line > 0;
 		}
 
 		public void NavigateToError(IError error)
@@ -152,6 +152,11 @@ namespace Devart.Shell
 		public new void Show()
 		{
 			owner.Host.ShowWindow(this, false);
+		}
+
+		public void ShowNoActivate()
+		{
+			Show();
 		}
 
 		public void Activate()

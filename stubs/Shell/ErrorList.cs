@@ -1,5 +1,6 @@
-// TEMPORARY (codeanalysis branch, until the shell branch's Error List lands on main): the Error
-// List pane of the shell stand-in.
+// Stand-in for the maker's IDE shell framework (Devart.Shell): the Error List pane. Documents that
+// report errors are error providers; the pane lists the errors in a grid, and a double-click (or
+// Enter) on a row hands the error back to its provider to navigate to it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -8,41 +9,86 @@ using Devart.Shell.Controls;
 
 namespace Devart.Shell
 {
-	public enum ErrorCategory { None, Error, Warning, Hint, SchemaError, DataError }
+	public enum ErrorCategory
+	{
+		Error,
+		Warning,
+		Hint,
+		None,
+		SchemaError,
+		DataError
+	}
 
 	public interface IError
 	{
+		/// <summary>Who reported the error, and navigates to it; may be null.</summary>
 		IErrorProvider Provider { get; }
 		ErrorCategory Category { get; }
-		string Description { get; }
+		string Text { get; }
+		/// <summary>The name of the document the error is in.</summary>
 		string Moniker { get; }
-		object Value { get; }
+		/// <summary>The position of the error, as its span gives it; 0 without a span.</summary>
 		int Line { get; }
 		int Column { get; }
 	}
 
+	/// <summary>A document that reports errors to the Error List.</summary>
 	public interface IErrorProvider
 	{
-		IError AddError(ErrorCategory category, string description, string moniker, object value);
-		void NavigateToError(IError error);
-		void OnRemoveError(IError error);
+		/// <summary>Creates an error at the value (a span or the provider's own item) and adds it to the list.</summary>
+		IError AddError(ErrorCategory category, string text, string moniker, object value);
 		bool CanNavigate(IError error);
+		void NavigateToError(IError error);
+		/// <summary>Told when the list drops the error.</summary>
+		void OnRemoveError(IError error);
 	}
 
 	public interface IErrorListService
 	{
 		IToolWindow Window { get; }
+		/// <summary>The number of errors in the list, of every provider.</summary>
 		int Count { get; }
-		IEnumerable<IError> Errors { get; }
 		void Add(IError error);
 		void RemoveErrors(IErrorProvider provider);
 		void RemoveErrors(string moniker);
 	}
 
+	internal sealed class ErrorListControl : ToolWindowControl
+	{
+		public readonly DataGridView Grid = new DataGridView
+		{
+			Name = "errors", Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
+			RowHeadersVisible = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, MultiSelect = false,
+			AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill
+		};
+
+		public ErrorListControl()
+		{
+			Text = "Error List";
+			Grid.Columns.Add("Category", "");
+			Grid.Columns.Add("Description", "Description");
+			Grid.Columns.Add("File", "File");
+			Grid.Columns.Add("Line", "Line");
+			Grid.Columns.Add("Column", "Column");
+			Grid.Columns["Description"].FillWeight = 400;
+			Grid.DoubleClick += (s, e) => Navigate();
+			Grid.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { Navigate(); e.Handled = true; } };
+			Controls.Add(Grid);
+		}
+
+		/// <summary>Hands the selected error to its provider.</summary>
+		private void Navigate()
+		{
+			IError error = Grid.CurrentRow == null ? null : (IError)Grid.CurrentRow.Tag;
+			if (error != null && error.Provider != null && error.Provider.CanNavigate(error))
+				error.Provider.NavigateToError(error);
+		}
+	}
+
 	internal sealed class ErrorListService : IErrorListService
 	{
+		/// <summary>The Error List pane's id.</summary>
 		public static readonly Guid Id = new Guid("D78612C7-9962-4B83-95D9-268046DAD23A");
-		private readonly List<IError> errors = new List<IError>();
 		private readonly ErrorListControl control = new ErrorListControl();
 
 		public ErrorListService(WindowService windows)
@@ -51,13 +97,17 @@ namespace Devart.Shell
 		}
 
 		public IToolWindow Window { get; private set; }
-		public int Count { get { return errors.Count; } }
-		public IEnumerable<IError> Errors { get { return errors; } }
+
+		public int Count
+		{
+			get { return control.Grid.Rows.Count; }
+		}
 
 		public void Add(IError error)
 		{
-			errors.Add(error);
-			control.Show(errors);
+			bool positioned = error.Line != 0 || error.Column != 0;
+			int index = control.Grid.Rows.Add(error.Category, error.Text, error.Moniker, positioned ? (object)error.Line : null, positioned ? (object)error.Column : null);
+			control.Grid.Rows[index].Tag = error;
 		}
 
 		public void RemoveErrors(IErrorProvider provider)
@@ -72,68 +122,46 @@ namespace Devart.Shell
 
 		private void Remove(Func<IError, bool> match)
 		{
-			foreach (IError error in errors.Where(match).ToList())
+			foreach (DataGridViewRow row in control.Grid.Rows.Cast<DataGridViewRow>().Where(r => match((IError)r.Tag)).ToList())
 			{
-				errors.Remove(error);
+				control.Grid.Rows.Remove(row);
+				IError error = (IError)row.Tag;
 				if (error.Provider != null)
 					error.Provider.OnRemoveError(error);
 			}
-			control.Show(errors);
-		}
-	}
-
-	internal sealed class ErrorListControl : ToolWindowControl
-	{
-		public readonly ListView List = new ListView { Name = "errors", View = View.Details, FullRowSelect = true, Dock = DockStyle.Fill };
-
-		public ErrorListControl()
-		{
-			Text = "Error List";
-			foreach (string column in new[] { "Category", "Description", "File", "Line", "Column" })
-				List.Columns.Add(column, 120);
-			List.DoubleClick += (s, e) =>
-			{
-				IError error = List.SelectedItems.Count == 0 ? null : (IError)List.SelectedItems[0].Tag;
-				if (error != null && error.Provider != null && error.Provider.CanNavigate(error))
-					error.Provider.NavigateToError(error);
-			};
-			Controls.Add(List);
-		}
-
-		public void Show(IEnumerable<IError> errors)
-		{
-			List.Items.Clear();
-			foreach (IError error in errors)
-				List.Items.Add(new ListViewItem(new[] { error.Category.ToString(), error.Description, error.Moniker, error.Line.ToString(), error.Column.ToString() }) { Tag = error });
 		}
 	}
 }
 
 namespace Devart.Shell.Utils
 {
-	/// <summary>An error of the list; a TextSpan value places it at its start (one-based).</summary>
+	/// <summary>An error of the Error List at a span of a document's text.</summary>
 	public class Error : IError
 	{
-		public Error(IErrorProvider provider, ErrorCategory category, string description, string moniker, object value)
+		public Error(IErrorProvider provider, ErrorCategory category, string text, string moniker, TextSpan span)
 		{
 			Provider = provider;
 			Category = category;
-			Description = description;
+			Text = text;
 			Moniker = moniker;
-			Value = value;
-			if (value is TextSpan)
-			{
-				Line = ((TextSpan)value).StartLine;
-				Column = ((TextSpan)value).StartColumn;
-			}
+			Span = span;
 		}
 
 		public IErrorProvider Provider { get; private set; }
 		public ErrorCategory Category { get; private set; }
-		public string Description { get; private set; }
+		public string Text { get; private set; }
 		public string Moniker { get; private set; }
-		public object Value { get; private set; }
-		public int Line { get; private set; }
-		public int Column { get; private set; }
+		/// <summary>Where the error is; null when it has no place in a text.</summary>
+		public TextSpan Span { get; private set; }
+
+		public int Line
+		{
+			get { return Span == null ? 0 : Span.Top; }
+		}
+
+		public int Column
+		{
+			get { return Span == null ? 0 : Span.Left; }
+		}
 	}
 }

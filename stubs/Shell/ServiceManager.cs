@@ -35,12 +35,12 @@ namespace Devart.Shell
 		public static IOptionService Options { get; internal set; }
 		public static IImageService Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
+		public static IErrorListService ErrorList { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
-		public static IErrorListService ErrorList { get; internal set; }
 		public static IHelpService Help { get; internal set; }
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
@@ -81,12 +81,12 @@ namespace Devart.Shell
 			Options = null;
 			Images = null;
 			Output = null;
+			ErrorList = null;
 			Documents = null;
 			UIShell = null;
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
-			ErrorList = null;
 			Help = null;
 		}
 	}

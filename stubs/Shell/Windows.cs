@@ -25,6 +25,8 @@ namespace Devart.Shell
 		IToolWindowControl Control { get; }
 		/// <summary>The control shown in the window.</summary>
 		Control HostedControl { get; }
+		/// <summary>Shows the window and leaves the active one active.</summary>
+		void ShowNoActivate();
 	}
 
 	/// <summary>The content of a tool window.</summary>
@@ -32,15 +34,6 @@ namespace Devart.Shell
 	{
 		Control Control { get; }
 		IToolWindow Window { get; set; }
-	}
-
-	public static class WindowExtensions
-	{
-		/// <summary>Shows the window without making it the active one.</summary>
-		public static void ShowNoActivate(this IWindow window)
-		{
-			window.Show();
-		}
 	}
 
 	/// <summary>Marks a tool window control that the shell creates by the window id.</summary>
@@ -95,6 +88,11 @@ namespace Devart.Shell
 		public void Show()
 		{
 			owner.Host.ShowWindow(this, false);
+		}
+
+		public void ShowNoActivate()
+		{
+			Show();
 		}
 
 		public void Activate()

@@ -37,12 +37,13 @@ namespace SytaTor.Tests
 			});
 			string moniker = shell.Ui(() => ServiceManager.Documents.ActiveDocument.Moniker);
 			shell.WaitFor(() => ServiceManager.Output.Text.Contains(moniker + ": ") && !Application.OpenForms.OfType<ProgressDialog>().Any() ? "done" : null);
-			return shell.Ui(() => ServiceManager.ErrorList.Errors.Where(e => e.Moniker == moniker).ToList());
+			return shell.Ui(() => Find<DataGridView>(ServiceManager.ErrorList.Window.HostedControl, "errors").Rows.Cast<DataGridViewRow>()
+				.Select(r => (IError)r.Tag).Where(e => e.Moniker == moniker).ToList());
 		}
 
 		private static string Describe(IError error)
 		{
-			return string.Format("{0} {1},{2} {3}", error.Category, error.Line, error.Column, error.Description);
+			return string.Format("{0} {1},{2} {3}", error.Category, error.Line, error.Column, error.Text);
 		}
 
 		[Fact]
@@ -70,7 +71,7 @@ namespace SytaTor.Tests
 				IError error = Assert.Single(Analyze(shell, "SELECT Name\nFROM Orders WHERE"));
 				Assert.Equal(ErrorCategory.Error, error.Category);
 				Assert.Equal(2, error.Line);
-				Assert.StartsWith("SyntaxError: ", error.Description);
+				Assert.StartsWith("SyntaxError: ", error.Text);
 			}
 		}
 
