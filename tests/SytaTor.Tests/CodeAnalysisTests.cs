@@ -155,6 +155,7 @@ namespace SytaTor.Tests
 			Assert.Contains("BP001 0,7-0,8", findings);
 			Assert.Contains("SyntaxError 0,9-0,13", findings);
 			Assert.Contains("SyntaxError 1,48-1,48", findings);
+			Assert.Equal(new[] { "SyntaxError 0,7-0,11" }, Findings("SELECT FROM Orders"));
 		}
 
 		private sealed class FindingList : ICodeAnalysisContext

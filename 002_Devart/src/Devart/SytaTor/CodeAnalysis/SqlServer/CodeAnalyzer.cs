@@ -1,4 +1,6 @@
+using System.Linq;
 using Antlr4.Runtime;
+using Antlr4.Runtime.Tree;
 using Devart.Shell;
 
 namespace Devart.SytaTor.CodeAnalysis.SqlServer
@@ -19,10 +21,13 @@ namespace Devart.SytaTor.CodeAnalysis.SqlServer
         }
 
         /// <summary>
-        /// Reports the text of a node as a finding of the rule.
+        /// Reports the text of a node as a finding of the rule, unless the parser made up part of
+        /// the node to recover from a syntax error.
         /// </summary>
         protected void Report(ParserRuleContext node)
         {
+            if (Trees.Descendants(node).OfType<IErrorNode>().Any())
+                return;
             TextSpan start = ((ITextToken)node.Start).Span;
             var stop = node.Stop as ITextToken;
             TextSpan end = stop == null || stop.StopIndex < node.Start.StartIndex ? start : stop.Span;
