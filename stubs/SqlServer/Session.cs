@@ -56,7 +56,7 @@ namespace SqlServerStandIn
         public Session(Server server, string database, string login)
         {
             Server = server; Login = login; Spid = server.NextSessionId();
-            c = new SqliteConnection("Data Source=:memory:;BinaryGUID=False");
+            c = new SqliteConnection("Data Source=:memory:;BinaryGUID=False;Enlist=N");   // a session joins no ambient transaction of the caller's thread
             c.Open();
             Sql("PRAGMA busy_timeout = 10000");
             Sql("ATTACH DATABASE @p0 AS master", server.MasterFile);

@@ -6,7 +6,6 @@ using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
-using System.Transactions;
 using Devart.Shell;
 
 namespace Devart.SytaTor.Wcf
@@ -66,9 +65,6 @@ namespace Devart.SytaTor.Wcf
 		{
 			var serviceHost = new ServiceHost(this);
 			serviceHost.AddServiceEndpoint(typeof(ISytaTorWcfService), CreateBinding(), GetAddress(url));
-			// Mono's ServiceHost.Open leaves a transaction of its own as the thread's ambient one, which every SQLite
-			// connection of the SQL Server stand-in opened later on the thread would enlist in: the thread gets its own back.
-			Transaction ambient = Transaction.Current;
 			try
 			{
 				serviceHost.Open();
@@ -78,10 +74,6 @@ namespace Devart.SytaTor.Wcf
 			{
 				serviceHost.Abort();
 				ServiceManager.Output.OutputErrorString(url + ": " + e.Message);
-			}
-			finally
-			{
-				Transaction.Current = ambient;
 			}
 		}
 
