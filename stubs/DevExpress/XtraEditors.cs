@@ -14,10 +14,11 @@ namespace DevExpress.XtraEditors
 	public class LabelControl : Label
 	{
 		private LabelAutoSizeMode autoSizeMode;
+		private string markup;
 
 		public LabelControl() { AutoSize = true; }
 
-		/// <summary>With HTML allowed, the text is shown without its tags (e.g. &lt;b&gt;).</summary>
+		/// <summary>With HTML allowed, the text is shown without its tags (e.g. &lt;b&gt;); its links still work.</summary>
 		public bool AllowHtmlString { get; set; }
 
 		/// <summary>Held only: the label keeps its own font and layout.</summary>
@@ -26,7 +27,22 @@ namespace DevExpress.XtraEditors
 		public override string Text
 		{
 			get { return base.Text; }
-			set { base.Text = AllowHtmlString && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value; }
+			set
+			{
+				markup = value;
+				base.Text = AllowHtmlString && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value;
+			}
+		}
+
+		/// <summary>Raised by a click on a label whose text has a link, &lt;href=target&gt;text&lt;/href&gt;.</summary>
+		public event DevExpress.Utils.HyperlinkClickEventHandler HyperlinkClick;
+
+		protected override void OnClick(System.EventArgs e)
+		{
+			base.OnClick(e);
+			var link = System.Text.RegularExpressions.Regex.Match(markup ?? string.Empty, "<href=([^>]*)>");
+			if (link.Success && HyperlinkClick != null)
+				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs(link.Groups[1].Value));
 		}
 
 		public LabelAutoSizeMode AutoSizeMode
@@ -35,7 +51,7 @@ namespace DevExpress.XtraEditors
 			set
 			{
 				autoSizeMode = value;
-				AutoSize = value != LabelAutoSizeMode.None;
+				AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
 			}
 		}
 	}
@@ -43,7 +59,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum ButtonPredefines { Glyph, Close, Up, Down }
+	public enum ButtonPredefines { Glyph, Combo, Close, Up, Down }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

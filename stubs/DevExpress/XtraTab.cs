@@ -1,7 +1,8 @@
-// Stand-in for the DevExpress WinForms suite: XtraTab. The tab control is a TabControl whose headers
-// can be hidden and whose page changes a handler can cancel.
+// Stand-in for the DevExpress WinForms suite: XtraTab, a tab control whose pages can be hidden, whose
+// page headers can be hidden, and whose page changes a handler can cancel.
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
@@ -24,8 +25,23 @@ namespace DevExpress.XtraTab
 
 	public class XtraTabPage : TabPage
 	{
+		private bool pageVisible = true;
+
+		/// <summary>A hidden page is taken off its tab control.</summary>
+		public bool PageVisible
+		{
+			get { return pageVisible; }
+			set
+			{
+				pageVisible = value;
+				var owner = Parent as XtraTabControl;
+				if (!value && owner != null)
+					owner.TabPages.Remove(this);
+			}
+		}
 	}
 
+	/// <summary>A tab control; pages added hidden are taken off when it ends initializing.</summary>
 	public class XtraTabControl : TabControl, ISupportInitialize
 	{
 		private DefaultBoolean showTabHeader = DefaultBoolean.Default;
@@ -38,10 +54,20 @@ namespace DevExpress.XtraTab
 		public BorderStyles BorderStylePage { get; set; }
 		public string PaintStyleName { get; set; }
 
+		public DefaultBoolean MultiLine
+		{
+			get { return Multiline ? DefaultBoolean.True : DefaultBoolean.False; }
+			set { Multiline = value == DefaultBoolean.True; }
+		}
+
 		public XtraTabPage SelectedTabPage
 		{
-			get { return (XtraTabPage)SelectedTab; }
-			set { SelectedTab = value; }
+			get { return SelectedTab as XtraTabPage; }
+			set
+			{
+				if (TabPages.Contains(value))
+					SelectedTab = value;
+			}
 		}
 
 		/// <summary>False hides the page headers (for good): the pages change only from code.</summary>
@@ -67,8 +93,14 @@ namespace DevExpress.XtraTab
 			e.Cancel |= args.Cancel;
 		}
 
-		public void BeginInit() { }
+		public void BeginInit()
+		{
+		}
 
-		public void EndInit() { }
+		public void EndInit()
+		{
+			foreach (XtraTabPage page in TabPages.OfType<XtraTabPage>().Where(p => !p.PageVisible).ToList())
+				TabPages.Remove(page);
+		}
 	}
 }

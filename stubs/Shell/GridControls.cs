@@ -1,6 +1,6 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Controls): the shell's grid controls
-// (a grid control and a grid view with a check column), its filter box, wait control, line label and
-// the image text editor of grid cells.
+// (a grid control and a grid view with a check column), its wait control, line label and the image
+// text editor of grid cells.
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -92,65 +92,6 @@ namespace Devart.Shell.Controls
 		{
 			if (column == checkColumn)
 				CheckChanged?.Invoke(this, new CheckChangedEventArgs(rowHandle, Equals(value, true)));
-		}
-	}
-
-	public class ApplyFilterEventArgs : EventArgs
-	{
-		public ApplyFilterEventArgs(string value)
-		{
-			Value = value;
-		}
-
-		/// <summary>The text to filter by.</summary>
-		public string Value { get; private set; }
-		/// <summary>Set by the handler: how many items there are, and how many the filter keeps.</summary>
-		public int TotalCount { get; set; }
-		public int FilteredCount { get; set; }
-	}
-
-	/// <summary>A search box: each change of its text asks the handler to filter, and it shows the counts it reports.</summary>
-	public class FilterControl : UserControl
-	{
-		private readonly TextBox textBox = new TextBox { Name = "filterText", Dock = DockStyle.Fill };
-		private readonly Label countLabel = new Label { Name = "filterCount", Dock = DockStyle.Right, AutoSize = true, TextAlign = ContentAlignment.MiddleRight };
-
-		public FilterControl()
-		{
-			Controls.Add(textBox);
-			Controls.Add(countLabel);
-			textBox.TextChanged += (s, e) => UpdateFilter();
-		}
-
-		public event EventHandler<ApplyFilterEventArgs> ApplyFilter;
-
-		public bool ShowCount { get; set; }
-		/// <summary>Held only: the box has the system's border.</summary>
-		public BorderStyles EditorBorderStyle { get; set; }
-
-		public new bool DoubleBuffered
-		{
-			get { return base.DoubleBuffered; }
-			set { base.DoubleBuffered = value; }
-		}
-
-		public string FilterText
-		{
-			get { return textBox.Text; }
-			set { textBox.Text = value; }
-		}
-
-		/// <summary>Filters again by the text that is there.</summary>
-		public void UpdateFilter()
-		{
-			var e = new ApplyFilterEventArgs(textBox.Text);
-			ApplyFilter?.Invoke(this, e);
-			countLabel.Text = ShowCount && textBox.Text.Length > 0 ? e.FilteredCount + "/" + e.TotalCount : string.Empty;
-		}
-
-		public void ClearFilter()
-		{
-			textBox.Text = string.Empty;
 		}
 	}
 

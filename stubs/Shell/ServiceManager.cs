@@ -15,6 +15,11 @@ namespace Devart.Shell.Integration.Interfaces
 
 namespace Devart.Shell
 {
+	/// <summary>Runs delegates on the shell's UI thread.</summary>
+	public interface ISynchronizeInvokeEx : ISynchronizeInvoke
+	{
+	}
+
 	public static class ServiceManager
 	{
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -35,7 +40,8 @@ namespace Devart.Shell
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
-		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
+		public static IHelpService Help { get; internal set; }
 
 		/// <summary>The shell's skin; this shell has none, so it is null and controls keep the system's colours.</summary>
 		public static IVisualStyleService VisualStyle { get; internal set; }
@@ -96,6 +102,7 @@ namespace Devart.Shell
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
+			Help = null;
 		}
 	}
 }

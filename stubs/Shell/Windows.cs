@@ -117,6 +117,8 @@ namespace Devart.Shell
 		void ShowWindow(IToolWindow window, bool activate);
 		void HideWindow(IToolWindow window);
 		IWin32Window Owner { get; }
+		/// <summary>The window of the selected tab.</summary>
+		IWindow ActiveWindow { get; }
 	}
 
 	internal sealed class WindowService : IWindowService

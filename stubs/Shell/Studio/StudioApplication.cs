@@ -197,6 +197,7 @@ namespace Devart.Shell.Studio
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
 			ServiceManager.ErrorList = new ErrorListService(windows);
+			ServiceManager.Help = new HelpService();
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
@@ -222,10 +223,6 @@ namespace Devart.Shell.Studio
 			{
 				ServiceManager.MainWindow = mainForm;
 				ServiceManager.SyncInvoke = mainForm;
-				// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process,
-				// so the shell posts to its own main window instead.
-				WindowsFormsSynchronizationContext.AutoInstall = false;
-				System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowSynchronizationContext(mainForm));
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
 				mainForm.FormClosing += (s, e) => { EventHandler h = IdeClosing; if (h != null) h(this, EventArgs.Empty); };
@@ -267,6 +264,12 @@ namespace Devart.Shell.Studio
 			EventHandler started = IdeStarted;
 			if (started != null)
 				started(this, EventArgs.Empty);
+			// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process (and
+			// each new control installs it again), so once the shell has started, its UI thread posts to
+			// the shell's own main window. Set before IdeStarted, it kept the service host (opened then)
+			// from closing.
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowSynchronizationContext(mainForm));
 		}
 
 		private void ShowStartPage()

@@ -1,0 +1,241 @@
+// Stand-in for the DevExpress WinForms suite: XtraEditors' button, check box and combo box
+// editor (the repository item that a tree list column edits with), and the small types they take.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.XtraEditors.Controls;
+
+namespace DevExpress.Utils
+{
+	public enum DefaultBoolean { Default, True, False }
+
+	public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
+
+	public class HyperlinkClickEventArgs : EventArgs
+	{
+		public HyperlinkClickEventArgs(string link)
+		{
+			Link = link;
+		}
+
+		public string Link { get; private set; }
+	}
+}
+
+namespace DevExpress.XtraEditors.Controls
+{
+	public enum TextEditStyles { Standard, DisableTextEditor }
+
+	public enum BorderStyles { Default, NoBorder }
+
+	/// <summary>A button of an editor; held only: the combo box shows its own.</summary>
+	public class EditorButton
+	{
+		public EditorButton()
+		{
+		}
+
+		public EditorButton(ButtonPredefines kind)
+		{
+			Kind = kind;
+		}
+
+		public ButtonPredefines Kind { get; private set; }
+	}
+}
+
+namespace DevExpress.XtraEditors
+{
+	/// <summary>A push button with an image, an image location and a tooltip.</summary>
+	public class SimpleButton : Button
+	{
+		private readonly ToolTip toolTip = new ToolTip();
+		private ImageLocation imageLocation;
+
+		public string ToolTip
+		{
+			get { return toolTip.GetToolTip(this); }
+			set { toolTip.SetToolTip(this, value); }
+		}
+
+		public ImageLocation ImageLocation
+		{
+			get { return imageLocation; }
+			set
+			{
+				imageLocation = value;
+				ImageAlign = value == ImageLocation.MiddleCenter ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
+				TextImageRelation = value == ImageLocation.MiddleCenter ? TextImageRelation.Overlay : TextImageRelation.ImageBeforeText;
+			}
+		}
+
+		public Size CalcBestSize()
+		{
+			return GetPreferredSize(Size.Empty);
+		}
+	}
+
+	/// <summary>
+	/// A check box; while it is initializing (BeginInit … EndInit) it raises no CheckStateChanged or
+	/// CheckedChanged. Its caption and grayed state are set through Properties.
+	/// </summary>
+	public class CheckEdit : CheckBox, ISupportInitialize
+	{
+		private int initializing;
+
+		public CheckEdit()
+		{
+			Properties = new Repository.RepositoryItemCheckEdit(this);
+			AutoCheck = false;
+		}
+
+		public Repository.RepositoryItemCheckEdit Properties { get; private set; }
+
+		/// <summary>Raised before a click changes the state; cancelling keeps it.</summary>
+		public event ChangingEventHandler EditValueChanging;
+
+		/// <summary>The caption; with HTML drawing it is shown without its tags.</summary>
+		public override string Text
+		{
+			get { return base.Text; }
+			set { base.Text = Properties != null && Properties.AllowHtmlDraw == DefaultBoolean.True && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value; }
+		}
+
+		/// <summary>Set through CheckState, so CheckStateChanged is raised (Mono's CheckBox raises only CheckedChanged here).</summary>
+		public new bool Checked
+		{
+			get { return base.Checked; }
+			set { CheckState = value ? CheckState.Checked : CheckState.Unchecked; }
+		}
+
+		public Size CalcBestSize()
+		{
+			return GetPreferredSize(Size.Empty);
+		}
+
+		public void BeginInit()
+		{
+			initializing++;
+		}
+
+		public void EndInit()
+		{
+			initializing--;
+		}
+
+		protected override void OnCheckStateChanged(EventArgs e)
+		{
+			if (initializing == 0)
+				base.OnCheckStateChanged(e);
+		}
+
+		protected override void OnCheckedChanged(EventArgs e)
+		{
+			if (initializing == 0)
+				base.OnCheckedChanged(e);
+		}
+
+		/// <summary>A click moves to the next state (checked, then grayed when allowed, then unchecked) unless EditValueChanging cancels.</summary>
+		protected override void OnClick(EventArgs e)
+		{
+			CheckState next = CheckState == CheckState.Unchecked ? CheckState.Checked
+				: CheckState == CheckState.Checked && ThreeState ? CheckState.Indeterminate : CheckState.Unchecked;
+			var args = new ChangingEventArgs(CheckState, next);
+			EditValueChanging?.Invoke(this, args);
+			if (args.Cancel)
+				return;
+			CheckState = next;
+			base.OnClick(e);
+		}
+	}
+}
+
+namespace DevExpress.XtraEditors.Repository
+{
+	/// <summary>The settings of an editor.</summary>
+	public class RepositoryItem : ISupportInitialize
+	{
+		public string Name { get; set; }
+		/// <summary>Held only: the editor takes the height of its control.</summary>
+		public bool AutoHeight { get; set; } = true;
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+		public event EventHandler EditValueChanged;
+
+		internal void OnEditValueChanged(object editor)
+		{
+			EditValueChanged?.Invoke(editor, EventArgs.Empty);
+		}
+
+		public void BeginInit()
+		{
+		}
+
+		public void EndInit()
+		{
+		}
+	}
+
+	/// <summary>A check box's settings (a grid column's check cells have no check box of their own).</summary>
+	public class RepositoryItemCheckEdit : RepositoryItem
+	{
+		private readonly CheckEdit owner;
+		private string caption;
+		private bool autoWidth, allowGrayed;
+		private DefaultBoolean allowHtmlDraw;
+
+		public RepositoryItemCheckEdit()
+		{
+		}
+
+		internal RepositoryItemCheckEdit(CheckEdit owner)
+		{
+			this.owner = owner;
+		}
+
+		public bool AutoWidth
+		{
+			get { return owner == null ? autoWidth : owner.AutoSize; }
+			set { autoWidth = value; if (owner != null) owner.AutoSize = value; }
+		}
+
+		public string Caption
+		{
+			get { return owner == null ? caption : owner.Text; }
+			set { caption = value; if (owner != null) owner.Text = value; }
+		}
+
+		public bool AllowGrayed
+		{
+			get { return allowGrayed; }
+			set { allowGrayed = value; if (owner != null) owner.ThreeState = value; }
+		}
+
+		/// <summary>With True, the caption's HTML tags are not shown.</summary>
+		public DefaultBoolean AllowHtmlDraw
+		{
+			get { return allowHtmlDraw; }
+			set { allowHtmlDraw = value; if (owner != null && caption != null) owner.Text = caption; }
+		}
+
+		/// <summary>Held only: the check box is drawn the system's way.</summary>
+		public CheckStyles CheckStyle { get; set; }
+		public Image PictureUnchecked { get; set; }
+	}
+
+	/// <summary>A combo box editor: its items, and the text shown for no value.</summary>
+	public class RepositoryItemComboBox : RepositoryItem
+	{
+		public List<object> Items { get; } = new List<object>();
+		public List<EditorButton> Buttons { get; } = new List<EditorButton>();
+		public string NullText { get; set; }
+		public TextEditStyles TextEditStyle { get; set; }
+		/// <summary>Held only: an empty box shows nothing.</summary>
+		public string NullValuePrompt { get; set; }
+		public bool NullValuePromptShowForEmptyValue { get; set; }
+	}
+}
