@@ -3,10 +3,8 @@
 // GroupControl → GroupBox), their Properties (repository items) and the events they take.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
@@ -186,7 +184,6 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Repository
 {
-
 	public class MaskProperties
 	{
 		/// <summary>Held only: the box takes numbers as NumericUpDown does.</summary>

@@ -164,6 +164,7 @@ namespace Devart.Shell
 			if (part != null)
 				Caption = part.Name;
 		}
+
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
 		bool IWindow.Visible { get { return Parent != null; } }
