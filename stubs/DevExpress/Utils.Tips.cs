@@ -1,6 +1,6 @@
-// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' tooltips (a super tooltip is the
-// text of its items, shown by a WinForms ToolTip), menus of popup items, the hyperlink event of
-// labels and small enums; DevExpress.Data's sort order.
+// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' super tooltips (a super tooltip is
+// the text of its items, shown by a label's tooltip controller), menus of popup items and small
+// enums; DevExpress.Data's sort order.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -9,8 +9,6 @@ using System.Windows.Forms;
 
 namespace DevExpress.Utils
 {
-	public enum DefaultBoolean { Default, True, False }
-
 	public enum EditorShowMode { Default, MouseDown, MouseUp, Click }
 
 	public abstract class BaseToolTipItem
@@ -39,29 +37,6 @@ namespace DevExpress.Utils
 		{
 			return string.Join(Environment.NewLine, Items.Select(i => i.Text));
 		}
-	}
-
-	/// <summary>Shows the tooltips of the controls that use it.</summary>
-	public class ToolTipController : System.ComponentModel.Component
-	{
-		private readonly ToolTip toolTip = new ToolTip();
-
-		public ToolTipController() { }
-
-		public ToolTipController(System.ComponentModel.IContainer container) { container.Add(this); }
-
-		public void SetSuperTip(Control control, SuperToolTip tip)
-		{
-			toolTip.SetToolTip(control, tip == null ? null : tip.ToString());
-		}
-	}
-
-	public delegate void HyperlinkClickEventHandler(object sender, HyperlinkClickEventArgs e);
-
-	public class HyperlinkClickEventArgs : EventArgs
-	{
-		public string Link { get; set; }
-		public string Text { get; set; }
 	}
 }
 

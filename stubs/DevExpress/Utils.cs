@@ -44,10 +44,11 @@ namespace DevExpress.Utils
 		public Trimming Trimming { get; set; }
 	}
 
-	/// <summary>Which settings of an appearance are used; held only, as every set one is used.</summary>
 	public class AppearanceOptions
 	{
+		public bool UseBackColor { get; set; }
 		public bool UseFont { get; set; }
+		public bool UseTextOptions { get; set; }
 		public bool UseImage { get; set; }
 	}
 
@@ -61,6 +62,7 @@ namespace DevExpress.Utils
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
 		public Image Image { get; set; }
+		/// <summary>Held only: which settings the painter uses.</summary>
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>

@@ -1,6 +1,5 @@
-// Stand-in for the DevExpress WinForms suite: XtraBars' popup menu, a ContextMenuStrip whose items
-// are the links of its bar items; a click raises the item's ItemClick with the link on the menu.
-using System.Collections.Generic;
+// Stand-in for the DevExpress WinForms suite: XtraBars' popup menu, a ContextMenuStrip whose entries
+// are its items (by caption) and raise their ItemClick.
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
@@ -9,49 +8,51 @@ namespace DevExpress.XtraBars
 {
 	public class PopupMenu : Component, ISupportInitialize
 	{
-		private readonly List<LinkPersistInfo> infos = new List<LinkPersistInfo>();
+		private readonly ContextMenuStrip menu = new ContextMenuStrip();
 
-		public PopupMenu() { }
+		public PopupMenu() : this(null) { }
 
-		public PopupMenu(IContainer container) { container.Add(this); }
+		public PopupMenu(IContainer container)
+		{
+			container?.Add(this);
+			LinksPersistInfo = new LinkPersistInfoCollection(item => ItemLinks.Add(item));
+		}
 
 		public string Name { get; set; }
 		public BarManager Manager { get; set; }
-		public PopupLinkInfoCollection LinksPersistInfo { get { return new PopupLinkInfoCollection(infos); } }
+		public System.Collections.Generic.List<BarItem> ItemLinks { get; } = new System.Collections.Generic.List<BarItem>();
+		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
 
-		/// <summary>The menu's items, as a context menu (made each time it shows).</summary>
-		public ContextMenuStrip CreateMenu()
-		{
-			var menu = new ContextMenuStrip();
-			foreach (LinkPersistInfo info in infos)
-			{
-				if (info.BeginGroup && menu.Items.Count > 0)
-					menu.Items.Add(new ToolStripSeparator());
-				BarItem item = info.Item;
-				var link = new BarItemLink(null, item, this);
-				var entry = new ToolStripMenuItem(item.Caption) { Name = item.Name, Enabled = item.Enabled, Available = item.Visibility != BarItemVisibility.Never };
-				entry.Click += (s, e) => item.RaiseItemClick(link);
-				menu.Items.Add(entry);
-			}
-			return menu;
-		}
-
+		/// <summary>Shows the items under the control at the point.</summary>
+		/// <summary>Shows the items at the point of the screen.</summary>
 		public void ShowPopup(Point screenPoint)
 		{
-			CreateMenu().Show(screenPoint);
+			Fill();
+			menu.Show(screenPoint);
+		}
+
+		public void ShowPopup(Control control, Point point)
+		{
+			Fill();
+			menu.Show(control, point);
+		}
+
+		/// <summary>The menu's entries: each raises its item's ItemClick with a link on this menu.</summary>
+		private void Fill()
+		{
+			menu.Items.Clear();
+			menu.ImageList = Manager?.Images as ImageList;
+			foreach (BarItem item in ItemLinks)
+			{
+				BarItem clicked = item;
+				var entry = new ToolStripMenuItem(item.Caption) { ToolTipText = item.Hint, Enabled = item.Enabled, ImageIndex = item.ImageIndex };
+				entry.Click += (s, e) => clicked.RaiseItemClick(new BarItemLink(null, clicked, this));
+				menu.Items.Add(entry);
+			}
 		}
 
 		public void BeginInit() { }
 
 		public void EndInit() { }
-	}
-
-	public class PopupLinkInfoCollection
-	{
-		private readonly List<LinkPersistInfo> infos;
-
-		internal PopupLinkInfoCollection(List<LinkPersistInfo> infos) { this.infos = infos; }
-
-		public void AddRange(LinkPersistInfo[] items) { infos.AddRange(items); }
 	}
 }

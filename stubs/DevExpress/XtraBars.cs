@@ -31,7 +31,7 @@ namespace DevExpress.XtraBars
 	}
 
 	/// <summary>Holds the bars and items of a form and the image list their buttons draw from.</summary>
-	public class BarManager : Component, ISupportInitialize
+	public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
 	{
 		private object images;
 
@@ -111,21 +111,23 @@ namespace DevExpress.XtraBars
 	{
 		public LinkPersistInfo(BarItem item) { Item = item; }
 
-		public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; BeginGroup = beginGroup; }
+		/// <param name="beginGroup">Held only: the items show without group lines.</param>
+		public LinkPersistInfo(BarItem item, bool beginGroup) { Item = item; }
 
 		public BarItem Item { get; private set; }
-		public bool BeginGroup { get; private set; }
 	}
 
 	public class LinkPersistInfoCollection
 	{
-		private readonly Bar bar;
+		private readonly System.Action<BarItem> add;
 
-		internal LinkPersistInfoCollection(Bar bar) { this.bar = bar; }
+		internal LinkPersistInfoCollection(Bar bar) { add = item => bar.ItemLinks.Add(item); }
+
+		internal LinkPersistInfoCollection(System.Action<BarItem> add) { this.add = add; }
 
 		public void AddRange(LinkPersistInfo[] infos)
 		{
-			foreach (var info in infos) bar.ItemLinks.Add(info.Item);
+			foreach (var info in infos) add(info.Item);
 		}
 	}
 
@@ -222,6 +224,8 @@ namespace DevExpress.XtraBars
 			this.bar = bar;
 			LinkedObject = linkedObject;
 			Item = item;
+			if (bar == null)
+				return;
 			item.Links.Add(this);
 			item.Update(this);
 			Button.Click += (s, e) => item.RaiseItemClick(this);
@@ -251,14 +255,13 @@ namespace DevExpress.XtraBars
 		private BarItemVisibility visibility;
 		private int imageIndex = -1;
 		private BarItemPaintStyle paintStyle;
-		private string caption;
 		internal readonly List<BarItemLink> Links = new List<BarItemLink>();
 
 		public event ItemClickEventHandler ItemClick;
 
 		public int Id { get; set; }
 		public string Name { get; set; }
-		public string Caption { get { return caption; } set { caption = value; UpdateLinks(); } }
+		public string Caption { get; set; }
 		public bool Enabled { get { return enabled; } set { enabled = value; UpdateLinks(); } }
 		public string Hint { get { return hint; } set { hint = value; UpdateLinks(); } }
 		public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; UpdateLinks(); } }
@@ -268,7 +271,6 @@ namespace DevExpress.XtraBars
 		internal void Update(BarItemLink link)
 		{
 			var button = link.Button;
-			button.Text = caption;
 			button.Enabled = enabled;
 			button.ToolTipText = hint;
 			button.Available = visibility != BarItemVisibility.Never;
@@ -277,6 +279,9 @@ namespace DevExpress.XtraBars
 		}
 
 		internal void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
+
+		/// <summary>Clicks the item as a click on its link does.</summary>
+		public void PerformClick() { RaiseItemClick(Links.Count > 0 ? Links[0] : null); }
 
 		private void UpdateLinks()
 		{

@@ -1,6 +1,8 @@
 // Stand-in for the DevExpress WinForms suite: XtraEditors (the label control and the button
 // enums that the shell's buttons take).
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
@@ -12,19 +14,19 @@ namespace DevExpress.XtraEditors
 	public class LabelControl : Label
 	{
 		private LabelAutoSizeMode autoSizeMode;
+		private string markup;
 
 		public LabelControl() { AutoSize = true; }
 
-		/// <summary>
-		/// A text with a &lt;href&gt; link shows without its tags, and a click on the label raises
-		/// HyperlinkClick with the link's text.
-		/// </summary>
+		/// <summary>With HTML allowed, the text is shown without its tags (e.g. &lt;b&gt;); its links still work.</summary>
 		public bool AllowHtmlString { get; set; }
-		public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
-		public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
-		public event DevExpress.Utils.HyperlinkClickEventHandler HyperlinkClick;
 
-		/// <summary>The tooltip of the label, shown by its ToolTipController.</summary>
+		/// <summary>Held only: the label keeps its own font and layout.</summary>
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		/// <summary>What shows the label's super tooltip.</summary>
+		public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+		private DevExpress.Utils.SuperToolTip superTip;
+
 		public DevExpress.Utils.SuperToolTip SuperTip
 		{
 			get { return superTip; }
@@ -36,21 +38,25 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
-		private DevExpress.Utils.SuperToolTip superTip;
-
 		public override string Text
 		{
 			get { return base.Text; }
-			set { base.Text = value == null ? null : System.Text.RegularExpressions.Regex.Replace(value, "</?href[^>]*>", string.Empty); linkText = value == null ? null : System.Text.RegularExpressions.Regex.Match(value, "<href[^>]*>(.*?)</href>").Groups[1].Value; }
+			set
+			{
+				markup = value;
+				base.Text = AllowHtmlString && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value;
+			}
 		}
 
-		private string linkText;
+		/// <summary>Raised by a click on a label whose text has a link, &lt;href=target&gt;text&lt;/href&gt; (or &lt;href&gt;text&lt;/href&gt;, whose target is its text).</summary>
+		public event DevExpress.Utils.HyperlinkClickEventHandler HyperlinkClick;
 
 		protected override void OnClick(System.EventArgs e)
 		{
 			base.OnClick(e);
-			if (!string.IsNullOrEmpty(linkText) && HyperlinkClick != null)
-				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs { Link = linkText, Text = linkText });
+			var link = System.Text.RegularExpressions.Regex.Match(markup ?? string.Empty, "<href(?:=([^>]*))?>(.*?)</href>");
+			if (link.Success && HyperlinkClick != null)
+				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs(link.Groups[1].Success ? link.Groups[1].Value : link.Groups[2].Value));
 		}
 
 		public LabelAutoSizeMode AutoSizeMode
@@ -59,7 +65,7 @@ namespace DevExpress.XtraEditors
 			set
 			{
 				autoSizeMode = value;
-				AutoSize = value != LabelAutoSizeMode.None;
+				AutoSize = value == LabelAutoSizeMode.Default || value == LabelAutoSizeMode.Horizontal;
 			}
 		}
 	}
@@ -67,7 +73,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum ButtonPredefines { Glyph, Down, Right, Combo, DropDown, Plus, Ellipsis, Close }
+	public enum ButtonPredefines { Glyph, Combo, Close, Up, Down, Right, DropDown, Plus, Ellipsis }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

@@ -19,11 +19,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid
 {
-	public enum ShowFilterPanelMode { Default, ShowAlways, Never }
-
 	public enum ScrollVisibility { Auto, Always, Never }
-
-	public enum WaitAnimationOptions { Default, Panel, Indicator }
 
 	public partial class GridControl
 	{
@@ -46,50 +42,19 @@ namespace DevExpress.XtraGrid.Columns
 
 	public partial class GridColumn
 	{
-		/// <summary>The editor of the column's cells; an image combo box shows the text of the value's item.</summary>
-		public RepositoryItem ColumnEdit { get; set; }
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 		public ColumnSortMode SortMode { get; set; }
-
-		public int MaxWidth { get; set; }
-
-		public int VisibleIndex
-		{
-			get { return DisplayIndex; }
-			set { if (DataGridView != null) DisplayIndex = value; }
-		}
 
 		public void BestFit()
 		{
 			Width = MaxWidth > 0 ? Math.Min(MaxWidth, GetBestWidth()) : GetBestWidth();
-		}
-
-		internal object DisplayValue(object value)
-		{
-			var combo = ColumnEdit as RepositoryItemImageComboBox;
-			return combo != null ? combo.GetDisplayText(value) : value;
 		}
 	}
 }
 
 namespace DevExpress.XtraGrid.Views.Base
 {
-	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
 	public delegate void CustomColumnSortEventHandler(object sender, CustomColumnSortEventArgs e);
-
-	public class CellValueChangedEventArgs : EventArgs
-	{
-		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
-		{
-			RowHandle = rowHandle;
-			Column = column;
-			Value = value;
-		}
-
-		public int RowHandle { get; private set; }
-		public GridColumn Column { get; private set; }
-		public object Value { get; private set; }
-	}
 
 	public class CustomColumnSortEventArgs : EventArgs
 	{
@@ -119,29 +84,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DXPopupMenu Menu { get; private set; }
 	}
 
-	public partial class GridOptionsView
-	{
-		public ShowFilterPanelMode ShowFilterPanelMode { get; set; }
-		public WaitAnimationOptions WaitAnimationOptions { get; set; }
-	}
-
-	public partial class GridOptionsBehavior
-	{
-		public EditorShowMode EditorShowMode { get; set; }
-	}
-
-	public partial class GridOptionsSelection
-	{
-		public bool UseIndicatorForSelection { get; set; }
-		public bool MultiSelect { get; set; }
-	}
-
 	public partial class GridView
 	{
-		private int dataUpdates;
 		private bool attachedRows;
 
-		public event CellValueChangedEventHandler CellValueChanged;
 		public event EventHandler ColumnFilterChanged;
 		public event CustomColumnSortEventHandler CustomColumnSort;
 		public event KeyEventHandler KeyDown;
@@ -149,18 +95,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public event PopupMenuShowingEventHandler PopupMenuShowing;
 
 		/// <summary>Held only: the grid draws as the DataGridView does.</summary>
-		public bool AllowEditorNullInput { get; set; }
-		public bool AllowReorderingDuringCustomization { get; set; }
-		public bool AlwaysShowHint { get; set; }
-		public ushort BestFitMaxColumnsCount { get; set; }
-		public BorderStyles BorderStyle { get; set; }
-		public int ColumnPanelRowHeight { get; set; }
-		public string CustomizationHelpKeyword { get; set; }
-		public bool DoubleClickSupressesClick { get; set; }
 		public int GroupRowHeight { get; set; }
-		public bool KeepSelection { get; set; }
-		public int RowHeight { get; set; }
-		public bool UseGdiPlusPainter { get; set; }
 		public ScrollVisibility VertScrollVisibility { get; set; }
 		/// <summary>Held only: nothing filters the rows of this grid.</summary>
 		public string ActiveFilterString { get; set; }
@@ -171,14 +106,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public int SelectedRowsCount { get { return GetSelectedRows().Length; } }
 
-		public GridViewInfo ViewInfo { get { return new GridViewInfo(this); } }
-
 		public override object GetViewInfo() { return ViewInfo; }
-
-		public GridColumn FocusedColumn
-		{
-			get { return GridControl == null || GridControl.CurrentCell == null ? null : GridControl.Columns[GridControl.CurrentCell.ColumnIndex] as GridColumn; }
-		}
 
 		public bool IsFirstRow { get { return FocusedRowHandle == DataHandles().FirstOrDefault(); } }
 
@@ -190,12 +118,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (GridControl == null)
 				return new int[0];
 			return GridControl.Rows.Cast<DataGridViewRow>().Where(r => r.Selected && (int)r.Tag >= 0).OrderBy(r => r.Index).Select(r => (int)r.Tag).ToArray();
-		}
-
-		public void ClearSelection()
-		{
-			if (GridControl != null)
-				GridControl.ClearSelection();
 		}
 
 		/// <summary>The index in the list of the row; -1 for no data row.</summary>
@@ -228,37 +150,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			SetRowCellValue(FocusedRowHandle, column, value);
 		}
 
-		/// <summary>Sets the value of the row's item, shows it and raises CellValueChanged.</summary>
-		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
-		{
-			object row = GetRow(rowHandle);
-			if (row == null || column.Property == null)
-				return;
-			column.Property.SetValue(row, value);
-			DataGridViewRow gridRow = RowOf(rowHandle);
-			if (gridRow != null)
-				gridRow.Cells[column.Index].Value = column.DisplayValue(value);
-			if (column.ColumnEdit != null)
-				column.ColumnEdit.RaiseEditValueChanged(this);
-			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
-		}
-
-		/// <summary>Ends the edit of the cell; the values are set as they change.</summary>
-		public void PostEditor()
-		{
-			if (GridControl != null && GridControl.IsCurrentCellInEditMode)
-				GridControl.EndEdit();
-		}
-
 		public void RefreshData() { Rebuild(); }
 
-		public void BeginDataUpdate() { dataUpdates++; }
+		public void BeginDataUpdate() { BeginUpdate(); }
 
-		public void EndDataUpdate()
-		{
-			if (dataUpdates > 0 && --dataUpdates == 0)
-				Rebuild();
-		}
+		public void EndDataUpdate() { EndUpdate(); }
 
 		public void LayoutChanged()
 		{
@@ -323,29 +219,27 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public Rectangle Bounds { get; private set; }
 	}
 
-	/// <summary>The measurements of a grid view: its rows' places and the height that shows them all.</summary>
-	public class GridViewInfo
+	public partial class GridViewInfo
 	{
-		private readonly GridView view;
-
-		public GridViewInfo(GridView view) { this.view = view; }
+		internal GridView View { get; set; }
 
 		/// <summary>The height of the headers and every row, within the bounds' height.</summary>
 		public int CalcRealViewHeight(Rectangle bounds)
 		{
-			GridControl grid = view.GridControl;
+			GridControl grid = View.GridControl;
 			if (grid == null)
 				return 0;
 			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + grid.Rows.Cast<DataGridViewRow>().Sum(r => r.Height) + 2;
 			return Math.Min(height, bounds.Height);
 		}
 
+		/// <summary>The place of the row in the grid; null when the row is not shown.</summary>
 		public GridRowInfo GetGridRowInfo(int rowHandle)
 		{
-			DataGridViewRow row = view.RowOf(rowHandle);
-			if (row == null || view.GridControl.Rows.Count == 0)
+			DataGridViewRow row = View.RowOf(rowHandle);
+			if (row == null)
 				return null;
-			Rectangle bounds = view.GridControl.GetRowDisplayRectangle(row.Index, false);
+			Rectangle bounds = View.GridControl.GetRowDisplayRectangle(row.Index, false);
 			return bounds.IsEmpty ? null : new GridRowInfo(bounds);
 		}
 	}

@@ -59,14 +59,26 @@ namespace DevExpress.XtraGrid
 			get { return dataSource; }
 			set
 			{
-				if (dataSource is IBindingList old) old.ListChanged -= OnListChanged;
+				if (Bound(dataSource) is IBindingList old) old.ListChanged -= OnListChanged;
 				dataSource = value;
-				if (value is IBindingList list) list.ListChanged += OnListChanged;
-				(mainView as GridView)?.Rebuild();
+				if (Bound(value) is IBindingList list) list.ListChanged += OnListChanged;
+				var view = mainView as GridView;
+				if (view != null && view.Columns.Count == 0 && value != null) view.PopulateColumns(value);
+				else view?.Rebuild();
 			}
 		}
 
-		private void OnListChanged(object sender, ListChangedEventArgs e) { (mainView as GridView)?.Rebuild(); }
+		/// <summary>The list of a data source (a DataTable's is its default view).</summary>
+		private static object Bound(object source) { return source == null ? null : ListBindingHelper.GetList(source); }
+
+		/// <summary>A changed item updates its row; any other change rebuilds the rows.</summary>
+		private void OnListChanged(object sender, ListChangedEventArgs e)
+		{
+			var view = mainView as GridView;
+			if (view == null) return;
+			if (e.ListChangedType == ListChangedType.ItemChanged) view.RefreshRow(e.NewIndex);
+			else view.Rebuild();
+		}
 	}
 }
 
@@ -76,7 +88,7 @@ namespace DevExpress.XtraGrid.Columns
 	public partial class GridColumn : DataGridViewTextBoxColumn
 	{
 		private bool visible = true;
-		internal GridView View;
+		public GridView View { get; internal set; }
 		internal PropertyDescriptor Property;
 		internal bool Grouped;
 
@@ -149,16 +161,13 @@ namespace DevExpress.XtraGrid.Columns
 
 		public void AddRange(GridColumn[] columns) { foreach (GridColumn column in columns) Add(column); }
 
+		public void Insert(int index, GridColumn column) { List.Insert(index, column); }
+
 		public bool Contains(GridColumn column) { return List.Contains(column); }
 
 		public int IndexOf(GridColumn column) { return List.IndexOf(column); }
 
-		public bool Remove(GridColumn column)
-		{
-			if (!List.Contains(column)) return false;
-			List.Remove(column);
-			return true;
-		}
+		public void Remove(GridColumn column) { List.Remove(column); }
 
 		IEnumerator<GridColumn> IEnumerable<GridColumn>.GetEnumerator() { return InnerList.Cast<GridColumn>().GetEnumerator(); }
 
@@ -265,23 +274,32 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 	}
 
-	public partial class GridOptionsView : GridOptions
+	public class GridOptionsView : GridOptions
 	{
 		private bool showColumnHeaders = true, showIndicator = true, rowAutoHeight;
 
 		public bool ShowGroupPanel { get; set; } = true;
+		/// <summary>Held only: columns keep their widths, no filter panel shows, and nothing waits.</summary>
+		public bool ColumnAutoWidth { get; set; } = true;
+		public DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+		public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
 	}
 
-	public partial class GridOptionsBehavior : GridOptions
+	public class GridOptionsBehavior : GridOptions
 	{
 		private bool copyToClipboardWithColumnHeaders = true;
 
 		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
 		public bool Editable { get; set; } = true;
+		/// <summary>Held only: the grid adds and deletes no rows.</summary>
+		public DefaultBoolean AllowAddRows { get; set; }
+		public DefaultBoolean AllowDeleteRows { get; set; }
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
+		/// <summary>Held only: a click toggles a check cell at once.</summary>
+		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
 
@@ -305,6 +323,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool EnableColumnMenu { get; set; } = true;
 		public bool EnableFooterMenu { get; set; } = true;
 		public bool EnableGroupPanelMenu { get; set; } = true;
+		public bool ShowGroupSortSummaryItems { get; set; } = true;
 	}
 
 	public class GridOptionsNavigation : GridOptions
@@ -314,9 +333,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool UseTabKey { get { return useTabKey; } set { Set(ref useTabKey, value); } }
 	}
 
-	public partial class GridOptionsSelection : GridOptions
+	public class GridOptionsSelection : GridOptions
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
+		public bool UseIndicatorForSelection { get; set; } = true;
 	}
 
 	/// <summary>
@@ -393,11 +413,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 				if (column.Visible) column.Width = column.GetBestWidth();
 		}
 
-		public GridHitInfo CalcHitInfo(Point point)
+		public new GridHitInfo CalcHitInfo(Point point)
 		{
 			var hit = GridControl.HitTest(point.X, point.Y);
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
-			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0);
+			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
+			{
+				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null
+			};
 		}
 
 		public int GetRowHandle(int listIndex) { return rows.ContainsKey(listIndex) ? listIndex : GridControl.InvalidRowHandle; }
@@ -409,7 +432,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public string GetRowCellDisplayText(int rowHandle, GridColumn column)
 		{
 			object row = GetRow(rowHandle);
-			return row == null || column.Property == null ? string.Empty : Convert.ToString(column.Property.GetValue(row)) ?? string.Empty;
+			return row == null || column.Property == null ? string.Empty : DisplayText(rowHandle, column, column.Property.GetValue(row));
 		}
 
 		public void SelectRow(int rowHandle)
@@ -421,7 +444,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		internal void Rebuild()
 		{
 			var grid = GridControl;
-			if (grid == null || dataUpdates > 0) return;
+			if (grid == null || updateCount > 0) return;
 			object focused = GetRow(focusedRowHandle);
 			rebuilding = true;
 			try
@@ -438,7 +461,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Enumerable.Range(0, list.Count);
+				var handles = Enumerable.Range(0, list.Count).Where(MatchesFindFilter);
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
@@ -487,6 +510,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
 			grid.Paint += OnPaint;
+			grid.CellFormatting += OnCellFormatting;
+			grid.CellClick += OnCellClick;
 			AttachEvents(grid);
 			ApplyOptions();
 		}
@@ -498,7 +523,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			object item = GetRow(handle);
 			if (item != null)
 				foreach (GridColumn column in Columns)
-					if (column.Property != null) row.Cells[column.Index].Value = column.DisplayValue(column.Property.GetValue(item));
+					if (column.Property != null) row.Cells[column.Index].Value = column.Property.GetValue(item);
 			grid.Rows.Add(row);
 			rows[handle] = row;
 			if (groupText != null) groupTexts[handle] = groupText;
@@ -561,7 +586,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-	public class GridHitInfo
+	public partial class GridHitInfo : DevExpress.XtraGrid.Views.Base.BaseHitInfo
 	{
 		public GridHitInfo(bool inRow, bool inRowCell)
 		{

@@ -80,12 +80,22 @@ namespace Devart.Shell.Common.AsyncOperation
 	}
 }
 
-namespace Devart.Shell.Common.AsyncOperation
+namespace Devart.Shell.Utils
 {
+	/// <summary>How an operation ended: the error its work ended with, if any, and whether it was cancelled.</summary>
 	public class AsyncOperationEventArgs : EventArgs
 	{
+		public AsyncOperationEventArgs(Exception error, bool cancelled)
+		{
+			Error = error;
+			Cancelled = cancelled;
+		}
+
+		public Exception Error { get; private set; }
+		public bool Cancelled { get; private set; }
 	}
 
+	/// <summary>The exception an operation's work ended with.</summary>
 	public class AsyncExceptionEventArgs : EventArgs
 	{
 		public AsyncExceptionEventArgs(Exception exception)
@@ -97,26 +107,40 @@ namespace Devart.Shell.Common.AsyncOperation
 	}
 
 	/// <summary>
-	/// An operation on a worker thread that reports, on the UI thread, Failed with the exception its
-	/// work ended with, then Done; HasCompleted is true from then on.
+	/// An operation that is started on the UI thread (OnStart, which may cancel the start), does its
+	/// work on a worker thread and ends on the UI thread (OnDone, which raises Failed when the work
+	/// failed, then Done; HasCompleted is true from then on).
 	/// </summary>
-	public abstract class AsyncOperation : AsyncUIOperation
+	public abstract class AsyncOperation : Common.AsyncOperation.AsyncUIOperation
 	{
-		protected AsyncOperation(string operationName)
+		protected AsyncOperation(object owner)
 		{
-			name = operationName;
-			Completed += (s, e) =>
-			{
-				if (e.Error != null)
-					Failed?.Invoke(this, new AsyncExceptionEventArgs(e.Error));
-				HasCompleted = true;
-				Done?.Invoke(this, new AsyncOperationEventArgs());
-			};
+			Completed += (s, e) => OnDone(new AsyncOperationEventArgs(e.Error, e.Cancelled));
 		}
+
+		public event EventHandler<AsyncOperationEventArgs> Done;
+		public event EventHandler<AsyncExceptionEventArgs> Failed;
 
 		public bool HasCompleted { get; private set; }
 
-		public event EventHandler<AsyncExceptionEventArgs> Failed;
-		public event EventHandler<AsyncOperationEventArgs> Done;
+		public void Start()
+		{
+			var e = new CancelEventArgs();
+			OnStart(e);
+			if (!e.Cancel)
+				Start(false);
+		}
+
+		protected virtual void OnStart(CancelEventArgs e)
+		{
+		}
+
+		protected virtual void OnDone(AsyncOperationEventArgs e)
+		{
+			if (e.Error != null)
+				Failed?.Invoke(this, new AsyncExceptionEventArgs(e.Error));
+			HasCompleted = true;
+			Done?.Invoke(this, e);
+		}
 	}
 }

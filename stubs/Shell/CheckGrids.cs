@@ -1,7 +1,5 @@
-// Stand-in for the maker's IDE shell framework (Devart.Shell.Controls): the shell's grid control
-// (a GridControl with a popup menu on right click), the grid view with a column of check boxes
-// (a click on a cell of the column toggles it; a click on its header toggles every row), and the
-// image combo box with an active item and buttons.
+// Stand-in for the maker's IDE shell framework (Devart.Shell.Controls): the image combo box with an
+// active item and buttons; and the shell's binding of control properties to view models.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,106 +15,6 @@ using DevExpress.XtraGrid.Views.Grid;
 
 namespace Devart.Shell.Controls
 {
-	public class HeaderCheckToggledEventArgs : EventArgs
-	{
-		public HeaderCheckToggledEventArgs(GridColumn column)
-		{
-			Column = column;
-		}
-
-		public GridColumn Column { get; private set; }
-	}
-
-	/// <summary>The shell's grid: its popup menu shows on a right click on the rows.</summary>
-	public class CustomGridControl : GridControl
-	{
-		public CustomGridControl()
-		{
-			MultiSelect = true;
-			MouseUp += (s, e) =>
-			{
-				if (e.Button == MouseButtons.Right && PopupMenu != null)
-					PopupMenu.ShowPopup(PointToScreen(e.Location));
-			};
-		}
-
-		public PopupMenu PopupMenu { get; set; }
-		public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
-		/// <summary>Held only: the grid has no pages and edits nothing in place.</summary>
-		public int CurrentPageOffset { get; set; }
-		public bool EditImmediatelly { get; set; }
-		public bool UseDisabledStatePainter { get; set; }
-	}
-
-	/// <summary>A grid view whose check columns toggle their rows' values on a click.</summary>
-	public class CheckColumnGridView : GridView
-	{
-		private readonly List<GridColumn> checkColumns = new List<GridColumn>();
-
-		public event EventHandler<HeaderCheckToggledEventArgs> BeforeHeaderCheckToggle;
-		public event EventHandler<HeaderCheckToggledEventArgs> HeaderCheckToggled;
-
-		/// <summary>Held only: one click toggles one row.</summary>
-		public bool SimulateMultiCheck { get; set; }
-
-		public void AddCheckColumn(GridColumn column)
-		{
-			checkColumns.Add(column);
-		}
-
-		public bool IsCheckColumn(GridColumn column)
-		{
-			return checkColumns.Contains(column);
-		}
-
-		/// <summary>Shows the values of the check columns again.</summary>
-		public void UpdateAllCheckStates()
-		{
-			RefreshData();
-		}
-
-		/// <summary>Toggles the check of the row, as a click on its cell does.</summary>
-		public void ToggleCheck(int rowHandle, GridColumn column)
-		{
-			object row = GetRow(rowHandle);
-			if (row == null)
-				return;
-			FocusRow(rowHandle);
-			SetRowCellValue(rowHandle, column, !Equals(GetFocusedRowCellValue(column), true));
-		}
-
-		/// <summary>Checks every row, or unchecks every row when all are checked, as a click on the column's header does.</summary>
-		public void ToggleHeaderCheck(GridColumn column)
-		{
-			var args = new HeaderCheckToggledEventArgs(column);
-			BeforeHeaderCheckToggle?.Invoke(this, args);
-			var handles = Enumerable.Range(0, DataRowCount).ToList();
-			bool all = handles.All(h => column.Property != null && Equals(column.Property.GetValue(GetRow(h)), true));
-			foreach (int handle in handles)
-				SetRowCellValue(handle, column, !all);
-			HeaderCheckToggled?.Invoke(this, args);
-		}
-
-		protected override void Attach(GridControl grid)
-		{
-			base.Attach(grid);
-			grid.CellClick += (s, e) =>
-			{
-				if (e.RowIndex < 0 || e.ColumnIndex < 0)
-					return;
-				var column = grid.Columns[e.ColumnIndex] as GridColumn;
-				if (column != null && IsCheckColumn(column))
-					ToggleCheck((int)grid.Rows[e.RowIndex].Tag, column);
-			};
-			grid.ColumnHeaderMouseClick += (s, e) =>
-			{
-				var column = grid.Columns[e.ColumnIndex] as GridColumn;
-				if (column != null && IsCheckColumn(column))
-					ToggleHeaderCheck(column);
-			};
-		}
-	}
-
 	public class ActiveItemPressedEventArgs : EventArgs
 	{
 	}

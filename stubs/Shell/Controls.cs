@@ -53,10 +53,11 @@ namespace Devart.Shell.Controls
 			FlatAppearance.BorderSize = 0;
 		}
 
+		/// <summary>False keeps Tab from reaching the button; it stays selectable, as PerformClick needs.</summary>
 		public bool AllowFocus
 		{
-			get { return GetStyle(ControlStyles.Selectable); }
-			set { SetStyle(ControlStyles.Selectable, value); }
+			get { return TabStop; }
+			set { TabStop = value; }
 		}
 
 		/// <summary>Held only: the image alone shows what the button does.</summary>

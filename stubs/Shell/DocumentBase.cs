@@ -1,13 +1,25 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell): the base of the documents that the
-// parts make through their document factories, the factories and the document data.
+// parts make (named views, a name shown as the window's caption, an image and the connection
+// category), and the contract of a view's control that saves its data.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Text;
 using System.Xml;
 
 namespace Devart.Shell
 {
+	/// <summary>The control of a document's view.</summary>
+	public interface IDocumentViewControl
+	{
+		IDocument Document { get; set; }
+		/// <summary>False when the view has nothing to save; the shell then neither loads nor saves it.</summary>
+		bool HasDataToSerialize { get; }
+		bool Modified { get; set; }
+		event EventHandler Changed;
+		void LoadFromXml(XmlReader reader);
+		void SaveToXml(XmlWriter writer, bool saveCopy = false);
+	}
+
 	/// <summary>What is saved as a document closes.</summary>
 	public enum SaveOptions
 	{
@@ -47,43 +59,33 @@ namespace Devart.Shell
 		}
 	}
 
-	/// <summary>The control of a document view that keeps the view's own state.</summary>
-	public interface IDocumentViewControl
-	{
-		IDocument Document { get; set; }
-		bool HasDataToSerialize { get; }
-		bool Modified { get; set; }
-		event EventHandler Changed;
-		void LoadFromXml(XmlReader reader);
-		void SaveToXml(XmlWriter writer, bool clearModified = false);
-	}
-
-	/// <summary>A document with registered views, shown in a window of the shell.</summary>
-	public class Document : IDocument, IDisposable
+	/// <summary>
+	/// A document of a part. Its views are registered by name; the window opens on initialView (or
+	/// the first view) and shows Name as its caption. The window service lists it while a window
+	/// shows it, and calls OnClose when that window closes.
+	/// </summary>
+	public abstract class Document : IDocument, IDisposable
 	{
 		private readonly Dictionary<string, IDocumentView> views = new Dictionary<string, IDocumentView>();
+		private readonly string moniker;
+		protected string initialView;
 		private bool modified;
 
-		public Document(IHierarchy hierarchy, INode node, string defaultView)
+		/// <param name="factory">The editor factory that made the document, if one did.</param>
+		protected Document(IEditorFactory factory, string moniker)
 		{
+			EditorFactory = factory;
+			this.moniker = moniker;
 		}
 
-		public virtual string Moniker
+		/// <summary>A document of a node of a hierarchy (none here) that opens on the default view.</summary>
+		protected Document(IHierarchy hierarchy, INode node, string defaultView)
 		{
-			get { return Name; }
+			initialView = defaultView;
 		}
 
-		public IDictionary<string, IDocumentView> Views
-		{
-			get { return views; }
-		}
-
-		public IDocumentWindow Window { get; internal set; }
-		public string Name { get; set; }
+		/// <summary>The factory that made the document.</summary>
 		public Guid EditorFactoryId { get; set; }
-		public int ImageId { get; set; }
-		/// <summary>The category of the connection the document works on.</summary>
-		public Guid CategoryId { get; set; }
 
 		public virtual bool Modified
 		{
@@ -95,21 +97,31 @@ namespace Devart.Shell
 			modified = value;
 		}
 
-		protected void RegisterView(IDocumentView view)
-		{
-			views[view.Name] = view;
-		}
-
+		/// <summary>Reads the document's data from its moniker; the base has none.</summary>
 		public virtual void Load(string moniker)
 		{
 		}
 
-		/// <summary>Told before the window closes.</summary>
+		/// <summary>Told as the window is about to close, before OnClose.</summary>
 		public virtual void OnClosing(ref SaveOptions options)
 		{
 		}
 
-		/// <summary>Told as the window closes.</summary>
+		public IEditorFactory EditorFactory { get; private set; }
+		public virtual string Moniker { get { return moniker; } }
+		public string Name { get; set; }
+		public int ImageId { get; set; }
+		/// <summary>The category of the document's connection; Guid.Empty for none.</summary>
+		public Guid CategoryId { get; set; }
+		public IDictionary<string, IDocumentView> Views { get { return views; } }
+		public IDocumentWindow Window { get; internal set; }
+		internal string InitialView { get { return initialView; } }
+
+		protected void RegisterView(DocumentView view)
+		{
+			views[view.Name] = view;
+		}
+
 		public virtual void OnClose()
 		{
 		}
@@ -117,13 +129,11 @@ namespace Devart.Shell
 		public void Dispose()
 		{
 			Dispose(true);
+			GC.SuppressFinalize(this);
 		}
 
 		protected virtual void Dispose(bool disposing)
 		{
-			if (disposing)
-				foreach (IDisposable control in views.Values.Select(v => v.Control).OfType<IDisposable>())
-					control.Dispose();
 		}
 	}
 }

@@ -34,7 +34,7 @@ namespace Devart.Shell
 	{
 		IDocument Document { get; }
 		IDocumentView ActiveView { get; set; }
-		/// <summary>Shows the document's caption and state again.</summary>
+		/// <summary>Shows the document's state (its name) again.</summary>
 		void OnDocumentStateChanged();
 	}
 
@@ -56,22 +56,30 @@ namespace Devart.Shell
 	{
 		IEnumerable<IDocument> Documents { get; }
 		IDocument FindDocument(string moniker);
+		/// <summary>The document of the selected tab, if it shows one.</summary>
+		IDocument ActiveDocument { get; }
 		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
 		ISqlDocument NewSqlDocument(string moniker, string text);
-		/// <summary>Makes a document of the moniker with the factory registered under the id; its window is not made.</summary>
+		/// <summary>Makes a document of the moniker with the factory registered under the id; a window shows it then.</summary>
 		IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding);
 		void RegisterDocumentFactory(Guid id, IDocumentFactory factory);
 		/// <summary>True when the moniker names a file.</summary>
 		bool IsFileDocument(string moniker);
 	}
 
-	/// <summary>A view of a document: a control, shown in the document's window.</summary>
-	public class DocumentView : IDocumentView
+	/// <summary>A named view of a document and the control that shows it.</summary>
+	public sealed class DocumentView : IDocumentView
 	{
 		public DocumentView()
 		{
 		}
 
+		public DocumentView(string name)
+		{
+			Name = name;
+		}
+
+		/// <param name="context">The view's shortcut and help contexts and image: held only.</param>
 		public DocumentView(string name, string caption, string context, string helpContext, int imageIndex)
 		{
 			Name = name;
@@ -81,11 +89,15 @@ namespace Devart.Shell
 		public string Name { get; set; }
 		public string Caption { get; set; }
 		public Control Control { get; set; }
+		/// <summary>Held only: the window shows its active view.</summary>
 		public bool Visible { get; set; }
 	}
 
-	/// <summary>The shell's plain SQL document: one "Code" view, a text editor.</summary>
-	internal sealed class SqlDocument : ISqlDocument
+	/// <summary>
+	/// The shell's plain SQL document: one "Code" view, a text editor. Its errors are placed by the
+	/// one-based start of a TextSpan; going to one puts the caret there.
+	/// </summary>
+	internal sealed class SqlDocument : ISqlDocument, IErrorProvider
 	{
 		private readonly TextEditor editor = new TextEditor();
 
@@ -102,6 +114,7 @@ namespace Devart.Shell
 		public string Name { get; set; }
 		public Guid EditorFactoryId { get; set; }
 
+		/// <summary>The text is given when the document is made; there is nothing to read.</summary>
 		public void Load(string moniker)
 		{
 		}
@@ -117,6 +130,29 @@ namespace Devart.Shell
 			get { return editor.Text; }
 			set { editor.Text = value; }
 		}
+
+		public IError AddError(ErrorCategory category, string description, string moniker, object value)
+		{
+			var error = new Utils.Error(this, category, description, moniker, value as TextSpan);
+			ServiceManager.ErrorList.Add(error);
+			return error;
+		}
+
+		public bool CanNavigate(IError error)
+		{
+			return error.Line > 0;
+		}
+
+		public void NavigateToError(IError error)
+		{
+			Window.Activate();
+			editor.CaretPosition = new System.Drawing.Point(error.Column - 1, error.Line - 1);
+			editor.Focus();
+		}
+
+		public void OnRemoveError(IError error)
+		{
+		}
 	}
 
 	/// <summary>A document's window: its active view in a tab.</summary>
@@ -130,14 +166,34 @@ namespace Devart.Shell
 			this.owner = owner;
 			Document = document;
 			Id = Guid.NewGuid();
-			Caption = document.Name ?? document.Moniker;
 			Window = this;
-			ActiveView = document.Views.Values.First();
+			var part = document as Document;
+			Caption = part == null ? document.Moniker : part.Name;
+			ActiveView = part != null && part.InitialView != null ? document.Views[part.InitialView] : document.Views.Values.First();
 		}
 
 		public IDocument Document { get; private set; }
 		public Guid Id { get; private set; }
-		public string Caption { get; set; }
+
+		/// <summary>The text of the window's tab.</summary>
+		public string Caption
+		{
+			get { return Text; }
+			set
+			{
+				Text = value;
+				if (Parent is TabPage page)
+					page.Text = value;
+			}
+		}
+
+		public void OnDocumentStateChanged()
+		{
+			var part = Document as Document;
+			if (part != null)
+				Caption = part.Name;
+		}
+
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
 		bool IWindow.Visible { get { return Parent != null; } }
@@ -157,13 +213,6 @@ namespace Devart.Shell
 		public new void Show()
 		{
 			owner.Host.ShowWindow(this, false);
-		}
-
-		public void OnDocumentStateChanged()
-		{
-			Caption = Document.Name ?? Document.Moniker;
-			if (Parent != null)
-				Parent.Text = Caption;
 		}
 
 		public void ShowNoActivate()
@@ -208,9 +257,7 @@ namespace Devart.Shell
 			if (!factories.TryGetValue(factoryId, out factory))
 				throw new InvalidOperationException(string.Format("No document factory is registered as '{0}'.", factoryId));
 			string target = moniker;
-			IDocument document = factory.CreateDocument(moniker, ref target, false, encoding, null, null, factory.CreateDocData());
-			documents.Add(document);
-			return document;
+			return factory.CreateDocument(moniker, ref target, false, encoding, null, null, factory.CreateDocData());
 		}
 
 		public void RegisterDocumentFactory(Guid id, IDocumentFactory factory)
@@ -226,6 +273,15 @@ namespace Devart.Shell
 		public IEnumerable<IDocument> Documents
 		{
 			get { return documents; }
+		}
+
+		public IDocument ActiveDocument
+		{
+			get
+			{
+				var window = windows.Host == null ? null : windows.Host.ActiveWindow as IDocumentWindow;
+				return window == null ? null : window.Document;
+			}
 		}
 
 		public IDocument FindDocument(string moniker)
@@ -244,6 +300,13 @@ namespace Devart.Shell
 		internal void Remove(IDocument document)
 		{
 			documents.Remove(document);
+		}
+
+		/// <summary>Lists a document that a window now shows.</summary>
+		internal void Add(IDocument document)
+		{
+			if (!documents.Contains(document))
+				documents.Add(document);
 		}
 	}
 }

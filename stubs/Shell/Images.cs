@@ -9,6 +9,11 @@ namespace Devart.Shell
 	public enum SkinColors
 	{
 		Default,
+		GridColumnBackColor,
+		WindowBackColor,
+		DisabledDataColor,
+		GroupSeparator0BackColor,
+		HyperlinkTextColor,
 		TSC_ToolBarBackground,
 		TSC_ToolBarText,
 		TSC_DocumentBackground,
@@ -19,6 +24,22 @@ namespace Devart.Shell
 		ContentAreaBackColor,
 		TaskAreaBackColor,
 		ToolstripPanelColor
+	}
+
+	public enum VisualStyle
+	{
+		Default,
+		VisualStudio2010,
+		VisualStudio2012Light,
+		VisualStudio2012Dark,
+		VisualStudio2013
+	}
+
+	/// <summary>The shell's skin: its style and colours.</summary>
+	public interface IVisualStyleService
+	{
+		VisualStyle Style { get; }
+		Color GetColor(SkinColors color);
 	}
 
 	/// <summary>Images by id, in an image list.</summary>

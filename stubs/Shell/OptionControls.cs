@@ -1,6 +1,7 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell): how option groups describe their
 // options (attributes, controllers that give captions, state and editors) and the controls that
-// edit a group (the options page base and the grid of a group's options).
+// edit a group (the options page base and the grid of a group's options), the shell's border line
+// and folder dialog.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -197,50 +198,6 @@ namespace Devart.Shell.Controls
 				group.SetValue(name, value);
 			else if (controller.OnValueChanging(context, group, name, value, new List<string>()))
 				controller.SetValue(context, group, name, value, new List<string>());
-		}
-	}
-
-	/// <summary>How a dialog lays out its controls.</summary>
-	public enum LayoutInfo
-	{
-		Default,
-		AsGrid
-	}
-
-	/// <summary>A dialog that the user can size; its help keyword names its help topic.</summary>
-	public class SizeableDialog : Form
-	{
-		public SizeableDialog()
-		{
-			StartPosition = FormStartPosition.CenterParent;
-			ShowInTaskbar = false;
-			MinimizeBox = false;
-			MaximizeBox = false;
-		}
-
-		protected virtual string HelpKeyword
-		{
-			get { return null; }
-		}
-
-		/// <summary>Held only: the controls keep the layout the form gives them.</summary>
-		public LayoutInfo LayoutInfo { get; set; }
-	}
-
-	/// <summary>A line across a dialog, above or below its content.</summary>
-	public class LineControl : DevExpress.XtraEditors.LabelControl
-	{
-		public DevExpress.XtraEditors.LineLocation LineLocation { get; set; }
-
-		public bool LineVisible { get; set; }
-
-		protected override void OnPaint(PaintEventArgs e)
-		{
-			base.OnPaint(e);
-			if (!LineVisible)
-				return;
-			int y = LineLocation == DevExpress.XtraEditors.LineLocation.Bottom ? Height - 1 : 0;
-			e.Graphics.DrawLine(SystemPens.ControlDark, 0, y, Width, y);
 		}
 	}
 

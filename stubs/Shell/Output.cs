@@ -12,11 +12,13 @@ namespace Devart.Shell
 		string Text { get; }
 		void OutputString(string text);
 		void OutputErrorString(string text);
+		/// <summary>Writes to a pane of the Output window, ending the line when newLine; this Output window has one pane.</summary>
+		void OutputString(string pane, string text, bool newLine);
+		/// <summary>Writes a line that tells of an error of the Error List and shows the window.</summary>
+		void OutputErrorString(string pane, string text, IError error);
 		void StartGroup(string caption);
 		void EndGroup();
 		void SetScroll(bool scroll);
-		/// <summary>Writes a line to the pane (the shell has one, "General").</summary>
-		void OutputString(string pane, string text, bool activate);
 		void StartGroup(string pane, string caption, bool activate);
 		/// <summary>Writes the closing line of the group and ends it.</summary>
 		void EndGroup(string pane, string message, bool activate);
@@ -39,6 +41,8 @@ namespace Devart.Shell
 		/// <summary>The Output pane's id.</summary>
 		public static readonly Guid Id = new Guid("34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3");
 		private readonly OutputControl control = new OutputControl();
+		// What was written: Mono's text box sometimes leaves appended text out of its Text.
+		private readonly System.Text.StringBuilder written = new System.Text.StringBuilder();
 		private bool scroll = true;
 
 		public OutputService(WindowService windows)
@@ -50,12 +54,14 @@ namespace Devart.Shell
 
 		public string Text
 		{
-			get { return control.TextBox.Text; }
+			get { return written.ToString(); }
 		}
 
 		public void OutputString(string text)
 		{
-			control.TextBox.AppendText(text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine));
+			text = text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+			written.Append(text);
+			control.TextBox.AppendText(text);
 			if (scroll)
 				control.TextBox.ScrollToCaret();
 		}
@@ -64,6 +70,16 @@ namespace Devart.Shell
 		{
 			OutputString(text);
 			Window.Show();
+		}
+
+		public void OutputString(string pane, string text, bool newLine)
+		{
+			OutputString(newLine ? text + Environment.NewLine : text);
+		}
+
+		public void OutputErrorString(string pane, string text, IError error)
+		{
+			OutputErrorString(text + Environment.NewLine);
 		}
 
 		public void StartGroup(string caption)
@@ -79,13 +95,6 @@ namespace Devart.Shell
 		public void SetScroll(bool scroll)
 		{
 			this.scroll = scroll;
-		}
-
-		public void OutputString(string pane, string text, bool activate)
-		{
-			OutputString(text + Environment.NewLine);
-			if (activate)
-				Window.Activate();
 		}
 
 		public void StartGroup(string pane, string caption, bool activate)

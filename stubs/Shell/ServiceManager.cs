@@ -15,6 +15,11 @@ namespace Devart.Shell.Integration.Interfaces
 
 namespace Devart.Shell
 {
+	/// <summary>Runs delegates on the shell's UI thread.</summary>
+	public interface ISynchronizeInvokeEx : ISynchronizeInvoke
+	{
+	}
+
 	public static class ServiceManager
 	{
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -35,15 +40,20 @@ namespace Devart.Shell
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
-		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
+		public static IHelpService Help { get; internal set; }
+
+		/// <summary>The shell's skin: the system's colours in the default style.</summary>
 		public static IVisualStyleService VisualStyle { get; internal set; }
 
-		/// <summary>Reports the exception on the shell's thread: a message exception as its message, any other as an error.</summary>
+		/// <summary>Shows an exception that a part did not expect, on the UI thread; a cancellation is not shown.</summary>
 		public static void HandleExceptionThreadSafe(object sender, Exception exception)
 		{
-			Action show = () => Messages.ShowError(MainWindow, exception.Message);
+			if (exception is OperationCanceledException)
+				return;
+			Action show = () => Messages.ShowError(Windows == null ? null : Windows.DialogOwner, exception);
 			if (SyncInvoke != null && SyncInvoke.InvokeRequired)
-				SyncInvoke.BeginInvoke(show, null);
+				SyncInvoke.Invoke(show, null);
 			else
 				show();
 		}
@@ -92,7 +102,7 @@ namespace Devart.Shell
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
-			VisualStyle = null;
+			Help = null;
 		}
 	}
 }

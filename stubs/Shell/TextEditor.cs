@@ -50,6 +50,8 @@ namespace Devart.Shell
 		TextMarkerCollection Markers { get; }
 		/// <summary>X is the column, Y the line (0-based).</summary>
 		Point CaretPosition { get; set; }
+		/// <summary>Shows a dialog owned by the editor's window.</summary>
+		DialogResult ShowWinFormsDialog(Form dialog);
 	}
 
 	/// <summary>The markers of an editor; a search match is shown with a highlighted background.</summary>
@@ -100,6 +102,11 @@ namespace Devart.Shell
 				Select(Offset(value.X, value.Y), 0);
 				ScrollToCaret();
 			}
+		}
+
+		public DialogResult ShowWinFormsDialog(Form dialog)
+		{
+			return dialog.ShowDialog(FindForm());
 		}
 
 		internal int Offset(int column, int line)

@@ -117,6 +117,8 @@ namespace Devart.Shell
 		void ShowWindow(IToolWindow window, bool activate);
 		void HideWindow(IToolWindow window);
 		IWin32Window Owner { get; }
+		/// <summary>The window of the selected tab.</summary>
+		IWindow ActiveWindow { get; }
 	}
 
 	internal sealed class WindowService : IWindowService
@@ -143,9 +145,10 @@ namespace Devart.Shell
 				var sql = document as SqlDocument;
 				if (sql != null)
 					sql.Window = window;
-				var shown = document as Document;
-				if (shown != null)
-					shown.Window = window;
+				var part = document as Document;
+				if (part != null)
+					part.Window = window;
+				Documents.Add(document);
 			}
 			return document.Window;
 		}
@@ -155,16 +158,16 @@ namespace Devart.Shell
 			var sql = document as SqlDocument;
 			if (sql != null)
 				sql.Window = null;
-			var shown = document as Document;
-			if (shown != null)
+			Documents.Remove(document);
+			var part = document as Document;
+			if (part != null)
 			{
 				SaveOptions options = SaveOptions.None;
-				shown.OnClosing(ref options);
-				shown.OnClose();
-				shown.Window = null;
-				shown.Dispose();
+				part.OnClosing(ref options);
+				part.OnClose();
+				part.Window = null;
+				part.Dispose();
 			}
-			Documents.Remove(document);
 		}
 
 		public IWin32Window DialogOwner

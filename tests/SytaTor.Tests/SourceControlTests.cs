@@ -79,6 +79,8 @@ GO";
 				Find<SimpleButton>(editor, "btOk").PerformClick();
 			});
 			shell.WaitFor(() => Application.OpenForms.OfType<RepositoryEditorForm>().Any() ? null : "closed");
+			// Next ignores a click until the page has taken the new repository in.
+			shell.WaitFor(() => wizard.NextButton.Enabled ? "ready" : null);
 			return wizard;
 		}
 
@@ -87,8 +89,7 @@ GO";
 		{
 			WizardForm wizard = OpenLinkWizard(shell, "Repo", repositoryFolder);
 			Post(shell, () => wizard.NextButton.PerformClick());
-			try { shell.WaitFor(() => wizard.IsDisposed || Find<Label>(wizard, "summary") != null && Find<Label>(wizard, "summary").Visible ? "done" : null); }
-			catch (TimeoutException) { File.AppendAllText("/tmp/sc_trace.txt", string.Join("|", shell.Messages) + " page " + shell.Ui(() => wizard.IsDisposed ? "disposed" : Find<Label>(wizard, "title").Text + " " + wizard.NextButton.Enabled) + "\n"); throw; }
+			shell.WaitFor(() => wizard.IsDisposed || Find<Label>(wizard, "summary") != null && Find<Label>(wizard, "summary").Visible ? "done" : null);
 			Post(shell, () => { if (!wizard.IsDisposed) ((Button)wizard.CancelButton).PerformClick(); });
 			return ActivityView(shell, "Source Control: Shop(Shop)");
 		}
@@ -104,12 +105,6 @@ GO";
 
 		/// <summary>Waits until the Output pane tells that the count-th job of the action has ended; its line.</summary>
 		private static string WaitForJob(RunningShell shell, string action, int count = 1)
-		{
-			try { return WaitForJob2(shell, action, count); }
-			catch (TimeoutException) { File.AppendAllText("/tmp/sc_trace.txt", "OUTPUT: " + shell.Ui(() => ServiceManager.Output.Text) + " MESSAGES: " + string.Join("|", shell.Messages) + "\n"); throw; }
-		}
-
-		private static string WaitForJob2(RunningShell shell, string action, int count = 1)
 		{
 			return shell.WaitFor(() =>
 			{
@@ -211,6 +206,7 @@ GO";
 			{
 				Connect(shell);
 				Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
+				WaitForJob(shell, "Refresh");
 				WizardForm wizard = OpenLinkWizard(shell, "Other", Path.Combine(shell.ConfigFolder, "other"));
 				Post(shell, () => wizard.NextButton.PerformClick());
 				Assert.Equal(SourceControlSR.DatabaseAlreadyLinked, shell.WaitForMessage());

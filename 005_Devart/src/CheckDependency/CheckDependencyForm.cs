@@ -22,8 +22,8 @@ namespace CheckDependency
             var list = new ListBox { Name = "objects", Dock = DockStyle.Fill };
             list.Items.AddRange(dependentItems.Select(i => (object)(i.Type + " " + (string.IsNullOrEmpty(i.Owner) ? string.Empty : i.Owner + ".") + i.ObjectName)).ToArray());
             var buttons = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
-            var cancel = new SimpleButton { Name = "btCancel", Text = Devart.SytaTor.GlossaryRes.CancelButton, DialogResult = DialogResult.Cancel };
-            var ok = new SimpleButton { Name = "btOk", Text = Devart.SytaTor.GlossaryRes.OkButton, DialogResult = DialogResult.OK };
+            var cancel = new SimpleButton { Name = "btCancel", Text = Devart.Shell.GlossaryRes.CancelButton, DialogResult = DialogResult.Cancel };
+            var ok = new SimpleButton { Name = "btOk", Text = Devart.Shell.GlossaryRes.OkButton, DialogResult = DialogResult.OK };
             buttons.Controls.AddRange(new Control[] { cancel, ok });
             Controls.Add(list);
             Controls.Add(caption);

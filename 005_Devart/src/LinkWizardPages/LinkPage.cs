@@ -52,8 +52,8 @@ namespace LinkWizardPages {
             InitializeComponent();
             InitializeResources();
             InitializeImages();
-            ((ImageComboBoxWithActiveItem)cbDatabase).Properties.NullValuePrompt = VersionControlSR.SelectDatabaseToLink;
-            ((ImageComboBoxWithActiveItem)cbDatabase).Properties.NullValuePromptShowForEmptyValue = true;
+            cbDatabase.Properties.NullValuePrompt = VersionControlSR.SelectDatabaseToLink;
+            cbDatabase.Properties.NullValuePromptShowForEmptyValue = true;
 
             // The wizard passed in is expected to be a LinkWizard2; any other type throws an
             // InvalidCastException here.
@@ -181,7 +181,7 @@ namespace LinkWizardPages {
             ((ISupportInitialize)cbConnection).BeginInit();
             ((ISupportInitialize)cbConnection.Properties).BeginInit();
             ((ISupportInitialize)cbDatabase).BeginInit();
-            ((ISupportInitialize)((ImageComboBoxWithActiveItem)cbDatabase).Properties).BeginInit();
+            ((ISupportInitialize)cbDatabase.Properties).BeginInit();
             ((ISupportInitialize)versionControlSelectorControl).BeginInit();
             ((ISupportInitialize)versionControlSelectorControl.Properties).BeginInit();
             ((ISupportInitialize)pbSource).BeginInit();
@@ -257,7 +257,6 @@ namespace LinkWizardPages {
             // cbConnection
             //
             cbConnection.CanBeEmpty = false;
-            cbConnection.ClearOnActiveItem = true;
             cbConnection.Dock = DockStyle.Fill;
             cbConnection.Initialized = false;
             cbConnection.Location = new Point(0, 17);
@@ -268,7 +267,6 @@ namespace LinkWizardPages {
             cbConnection.Provider = new Guid("00000000-0000-0000-0000-000000000000");
             cbConnection.Size = new Size(177, 20);
             cbConnection.TabIndex = 1;
-            cbConnection.UseBinding = true;
             //
             // lbDatabase
             //
@@ -282,19 +280,17 @@ namespace LinkWizardPages {
             // cbDatabase
             //
             cbDatabase.CanBeEmpty = true;
-            cbDatabase.ClearOnActiveItem = true;
             cbDatabase.ConnectionSupport = null;
             cbDatabase.Dock = DockStyle.Fill;
             cbDatabase.Initialized = false;
             cbDatabase.Location = new Point(0, 62);
             cbDatabase.Margin = new Padding(0, 4, 0, 0);
             cbDatabase.Name = "cbDatabase";
-            ((ImageComboBoxWithActiveItem)cbDatabase).Properties.Buttons.AddRange(new EditorButton[] {
+            cbDatabase.Properties.Buttons.AddRange(new EditorButton[] {
                 new EditorButton(ButtonPredefines.DropDown)});
-            ((ImageComboBoxWithActiveItem)cbDatabase).Properties.TextEditStyle = TextEditStyles.HideTextEditor;
+            cbDatabase.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             cbDatabase.Size = new Size(177, 20);
             cbDatabase.TabIndex = 3;
-            cbDatabase.UseBinding = true;
             //
             // lbSourceControlRepository
             //
@@ -498,7 +494,7 @@ namespace LinkWizardPages {
             tlpLinkPanel.PerformLayout();
             ((ISupportInitialize)cbConnection.Properties).EndInit();
             ((ISupportInitialize)cbConnection).EndInit();
-            ((ISupportInitialize)((ImageComboBoxWithActiveItem)cbDatabase).Properties).EndInit();
+            ((ISupportInitialize)cbDatabase.Properties).EndInit();
             ((ISupportInitialize)cbDatabase).EndInit();
             ((ISupportInitialize)versionControlSelectorControl.Properties).EndInit();
             ((ISupportInitialize)versionControlSelectorControl).EndInit();

@@ -252,6 +252,11 @@ namespace App.LoadObjects
 				}
 			}
 
+			public void SetProgress(long progress)
+			{
+				currentValue = (int)progress;
+			}
+
 			public CancellationToken CancellationToken
 			{
 				[MethodImpl(MethodImplOptions.NoInlining)]

@@ -31,9 +31,7 @@ namespace Devart.SytaTor
 		/// <summary>Disposes the object when it is disposable (and not null).</summary>
 		public static void TryDispose(this object value)
 		{
-			var disposable = value as IDisposable;
-			if (disposable != null)
-				disposable.Dispose();
+			DisposableExtensions.TryDispose(value);
 		}
 	}
 }

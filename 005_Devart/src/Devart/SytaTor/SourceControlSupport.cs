@@ -74,12 +74,6 @@ namespace Devart.SytaTor
 			return GetStringResourceByType(objectType, false);
 		}
 
-		/// <summary>The id of the image of an object type in the shell's images.</summary>
-		public static int GetImageByType(string objectType)
-		{
-			return DbObjectNodeImages.Instance.GetImageId(objectType);
-		}
-
 		/// <summary>The connection for an error report: its name, server version and connection string (without the password).</summary>
 		public static string GetConnectionAboutInfo(IDataConnectionSupport connectionSupport)
 		{

@@ -8,48 +8,6 @@ using DevExpress.XtraEditors.Controls;
 
 namespace Devart.SytaTor.Controls
 {
-	/// <summary>Chooses one of the program's connections (of the provider, when one is set); its value is the connection.</summary>
-	public class ConnectionComboBox : ImageComboBoxWithActiveItem
-	{
-		public Guid Provider { get; set; }
-
-		/// <summary>Lists the connections.</summary>
-		public void InitializeConnections()
-		{
-			Properties.Items.Clear();
-			foreach (IDataConnection connection in ServiceManager.GetService<IDataConnectionService>())
-				if (Provider == Guid.Empty || connection.Provider == Provider)
-					Properties.Items.Add(new ImageComboBoxItem(connection.Name, connection, -1));
-			LoadItems();
-		}
-	}
-
-	/// <summary>Chooses a database of the server of its connection.</summary>
-	public class DatabaseComboBox : ImageComboBoxWithActiveItem
-	{
-		private IDataConnectionSupport connectionSupport;
-
-		/// <summary>The connection whose databases are listed.</summary>
-		public IDataConnectionSupport ConnectionSupport
-		{
-			get { return connectionSupport; }
-			set
-			{
-				connectionSupport = value;
-				string database = Text;
-				Properties.Items.Clear();
-				if (value != null)
-				{
-					value.Open();
-					foreach (string name in value.GetDatabaseNames(false))
-						Properties.Items.Add(new ImageComboBoxItem(name, name, -1));
-				}
-				LoadItems();
-				Text = database;
-			}
-		}
-	}
-
 	/// <summary>The source and the target of a job side by side: their images, servers and databases, with an arrow between them.</summary>
 	public class SourceTargetPanelLarge : ScalableControl
 	{

@@ -522,6 +522,11 @@ namespace Devart.SytaTor.SourceControl
 
             }
 
+            public void SetProgress(long progress)
+            {
+                this._currentValue = (int)progress;
+            }
+
             public void SetMessage(string message)
             {
 

@@ -81,8 +81,8 @@ namespace Devart.SytaTor
 			return ServiceManager.Images.GetImageIndex(GetImageId(objectType));
 		}
 
-		/// <summary>The id of the image of the object type in the shell's images.</summary>
-		internal int GetImageId(string objectType)
+		/// <summary>The id of the type's image.</summary>
+		public int GetImageId(string objectType)
 		{
 			lock (types)
 			{
