@@ -27,10 +27,55 @@ namespace DevExpress.Utils.Drawing
 
 		public Graphics Graphics { get; private set; }
 	}
+
+	/// <summary>An element to paint and where.</summary>
+	public class ObjectInfoArgs
+	{
+		public ObjectInfoArgs(GraphicsCache cache, Rectangle bounds)
+		{
+			Cache = cache;
+			Bounds = bounds;
+		}
+
+		public GraphicsCache Cache { get; private set; }
+		public Rectangle Bounds { get; private set; }
+	}
+
+	/// <summary>Paints the default look of an element: its background.</summary>
+	public class ObjectPainter
+	{
+		public void DrawObject(ObjectInfoArgs info)
+		{
+			info.Cache.Graphics.FillRectangle(SystemBrushes.Control, info.Bounds);
+		}
+	}
 }
 
 namespace DevExpress.Utils
 {
+	public enum DefaultBoolean { Default, True, False }
+
+	public enum EditorShowMode { Default, Click, MouseDown }
+
+	public enum ToolTipType { Default, Standard, SuperTip }
+
+	/// <summary>A tooltip of titles and texts; the tool strips show the first title.</summary>
+	public class SuperToolTip
+	{
+		public System.Collections.Generic.List<ToolTipTitleItem> Items { get; } = new System.Collections.Generic.List<ToolTipTitleItem>();
+	}
+
+	public class ToolTipTitleItem
+	{
+		public string Text { get; set; }
+	}
+
+	/// <summary>Shows the hints of bar items; the tool strips show plain tooltips.</summary>
+	public class ToolTipController
+	{
+		public ToolTipType ToolTipType { get; set; }
+	}
+
 	public enum HorzAlignment { Default, Near, Center, Far }
 
 	public enum VertAlignment { Default, Top, Center, Bottom }
@@ -53,6 +98,11 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+
+		public Brush GetForeBrush(Drawing.GraphicsCache cache)
+		{
+			return new SolidBrush(ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor);
+		}
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>
 		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds)

@@ -12,7 +12,9 @@ namespace DevExpress.XtraBars
 
 	public enum BarItemPaintStyle { Standard, CaptionGlyph }
 
-	public enum BarDockStyle { None, Standalone }
+	public enum BarDockStyle { None, Standalone, Top }
+
+	public enum BarCanDockStyle { All, Top }
 
 	public enum AnimationType { System, UnfoldAndSlideStandard }
 
@@ -60,9 +62,20 @@ namespace DevExpress.XtraBars
 			}
 		}
 
+		public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+		public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
+
 		public void BeginInit() { }
 
-		public void EndInit() { Images = images; }
+		/// <summary>Shows each bar docked at the top in the manager's top dock control.</summary>
+		public void EndInit()
+		{
+			Images = images;
+			BarDockControl top = DockControls.Find(d => d.Dock == System.Windows.Forms.DockStyle.Top);
+			foreach (var bar in Bars)
+				if (bar.DockStyle == BarDockStyle.Top && top != null && bar.Strip.Parent == null)
+					top.Controls.Add(bar.Strip);
+		}
 	}
 
 	public class BarManagerProperties
@@ -116,13 +129,15 @@ namespace DevExpress.XtraBars
 
 	public class LinkPersistInfoCollection
 	{
-		private readonly Bar bar;
+		private readonly System.Action<BarItem> add;
 
-		internal LinkPersistInfoCollection(Bar bar) { this.bar = bar; }
+		internal LinkPersistInfoCollection(Bar bar) { add = item => bar.ItemLinks.Add(item); }
+
+		internal LinkPersistInfoCollection(System.Action<BarItem> add) { this.add = add; }
 
 		public void AddRange(LinkPersistInfo[] infos)
 		{
-			foreach (var info in infos) bar.ItemLinks.Add(info.Item);
+			foreach (var info in infos) add(info.Item);
 		}
 	}
 
@@ -142,6 +157,7 @@ namespace DevExpress.XtraBars
 		public int DockCol { get; set; }
 		public int DockRow { get; set; }
 		public BarDockStyle DockStyle { get; set; }
+		public BarCanDockStyle CanDockStyle { get; set; }
 		public BarOptions OptionsBar { get; } = new BarOptions();
 		public BarItemLinkCollection ItemLinks { get; private set; }
 		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
@@ -206,12 +222,13 @@ namespace DevExpress.XtraBars
 	{
 		private readonly Bar bar;
 		private bool beginGroup;
-		internal readonly ToolStripButton Button = new ToolStripButton();
+		internal readonly ToolStripItem Button;
 
 		internal BarItemLink(Bar bar, BarItem item)
 		{
 			this.bar = bar;
 			Item = item;
+			Button = item.CreateButton();
 			item.Links.Add(this);
 			item.Update(this);
 			Button.Click += (s, e) => item.RaiseItemClick(this);
@@ -240,7 +257,11 @@ namespace DevExpress.XtraBars
 		private BarItemPaintStyle paintStyle;
 		internal readonly List<BarItemLink> Links = new List<BarItemLink>();
 
+		private string caption;
+
 		public event ItemClickEventHandler ItemClick;
+		/// <summary>Raised as the item is pressed, before ItemClick.</summary>
+		public event ItemClickEventHandler ItemPress;
 
 		public int Id { get; set; }
 		public string Name { get; set; }
@@ -249,20 +270,31 @@ namespace DevExpress.XtraBars
 		public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; UpdateLinks(); } }
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; UpdateLinks(); } }
 		public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; UpdateLinks(); } }
+		public string Caption { get { return caption; } set { caption = value; UpdateLinks(); } }
+		public string Description { get; set; }
+		public string ShortcutKeyDisplayString { get; set; }
+		public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
 
-		internal void Update(BarItemLink link)
+		internal virtual ToolStripItem CreateButton() { return new ToolStripButton(); }
+
+		internal virtual void Update(BarItemLink link)
 		{
 			var button = link.Button;
 			button.Enabled = enabled;
 			button.ToolTipText = hint;
 			button.Available = visibility != BarItemVisibility.Never;
 			button.ImageIndex = imageIndex;
-			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+			button.Text = caption;
+			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph || imageIndex < 0 ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 		}
 
-		internal void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
+		internal void RaiseItemClick(BarItemLink link)
+		{
+			ItemPress?.Invoke(this, new ItemClickEventArgs(this, link));
+			ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
+		}
 
-		private void UpdateLinks()
+		protected void UpdateLinks()
 		{
 			foreach (var link in Links) Update(link);
 		}
@@ -270,5 +302,75 @@ namespace DevExpress.XtraBars
 
 	public class BarButtonItem : BarItem
 	{
+	}
+
+	/// <summary>An editor on a bar; a progress bar editor shows EditValue as a progress bar's value.</summary>
+	public class BarEditItem : BarItem
+	{
+		private object editValue;
+
+		public DevExpress.XtraEditors.Repository.RepositoryItem Edit { get; set; }
+		public int Width { get; set; }
+
+		public object EditValue
+		{
+			get { return editValue; }
+			set
+			{
+				editValue = value;
+				UpdateLinks();
+			}
+		}
+
+		internal override ToolStripItem CreateButton()
+		{
+			return Edit is DevExpress.XtraEditors.Repository.RepositoryItemProgressBar ? (ToolStripItem)new ToolStripProgressBar() : new ToolStripLabel();
+		}
+
+		internal override void Update(BarItemLink link)
+		{
+			base.Update(link);
+			var progress = link.Button as ToolStripProgressBar;
+			var properties = Edit as DevExpress.XtraEditors.Repository.RepositoryItemProgressBar;
+			if (progress == null || properties == null)
+				return;
+			progress.Minimum = properties.Minimum;
+			progress.Maximum = properties.Maximum;
+			progress.Value = System.Math.Max(properties.Minimum, System.Math.Min(properties.Maximum, System.Convert.ToInt32(editValue ?? 0)));
+			if (Width > 0)
+				progress.Width = Width;
+		}
+	}
+
+	/// <summary>A popup menu of bar items: a ContextMenuStrip whose entries raise the items' clicks.</summary>
+	public class PopupMenu : Component, ISupportInitialize
+	{
+		internal readonly ContextMenuStrip Menu = new ContextMenuStrip();
+		private readonly List<BarItem> items = new List<BarItem>();
+
+		public PopupMenu() { LinksPersistInfo = new LinkPersistInfoCollection(items.Add); }
+
+		public PopupMenu(IContainer container) : this() { container.Add(this); }
+
+		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
+		public BarManager Manager { get; set; }
+		public string Name { get; set; }
+
+		public void ShowPopup(BarManager manager, Point point)
+		{
+			Menu.Items.Clear();
+			foreach (var item in items)
+			{
+				var entry = new ToolStripMenuItem(item.Caption) { Name = item.Name, Enabled = item.Enabled, Available = item.Visibility != BarItemVisibility.Never };
+				BarItem clicked = item;
+				entry.Click += (s, e) => clicked.RaiseItemClick(null);
+				Menu.Items.Add(entry);
+			}
+			Menu.Show(point);
+		}
+
+		public void BeginInit() { }
+
+		public void EndInit() { }
 	}
 }

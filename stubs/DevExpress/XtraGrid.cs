@@ -15,6 +15,7 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
+using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid
 {
@@ -40,6 +41,7 @@ namespace DevExpress.XtraGrid
 		}
 
 		public GridControlNavigator EmbeddedNavigator { get; } = new GridControlNavigator();
+		public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
 		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
 
 		public BaseView MainView
@@ -63,10 +65,17 @@ namespace DevExpress.XtraGrid
 				dataSource = value;
 				if (value is IBindingList list) list.ListChanged += OnListChanged;
 				(mainView as GridView)?.Rebuild();
+				OnDataSourceChanged(EventArgs.Empty);
 			}
 		}
 
-		private void OnListChanged(object sender, ListChangedEventArgs e) { (mainView as GridView)?.Rebuild(); }
+		/// <summary>A changed item's row is refreshed in place; other changes rebuild the rows.</summary>
+		private void OnListChanged(object sender, ListChangedEventArgs e)
+		{
+			var view = mainView as GridView;
+			if (e.ListChangedType == ListChangedType.ItemChanged && view != null) view.RefreshRow(e.NewIndex);
+			else view?.Rebuild();
+		}
 	}
 }
 
@@ -81,6 +90,12 @@ namespace DevExpress.XtraGrid.Columns
 		internal bool Grouped;
 
 		public string FieldName { get; set; }
+		/// <summary>The editor that gives the cells' text (and toggles a check column's value).</summary>
+		public RepositoryItem ColumnEdit { get; set; }
+		public int MaxWidth { get; set; }
+		public int VisibleIndex { get; set; }
+		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+		public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
 		public string Caption { get { return HeaderText; } set { HeaderText = value; } }
 		public Type ColumnType { get { return ValueType ?? typeof(object); } }
 		public ColumnFilterMode FilterMode { get; set; }
@@ -134,6 +149,37 @@ namespace DevExpress.XtraGrid.Columns
 		}
 	}
 
+	public class OptionsColumn
+	{
+		public bool AllowEdit { get; set; } = true;
+		public bool AllowSize { get; set; } = true;
+		public bool FixedWidth { get; set; }
+		public bool ReadOnly { get; set; }
+		public bool ShowCaption { get; set; } = true;
+	}
+
+	public class OptionsColumnFilter
+	{
+		public bool AllowAutoFilter { get; set; } = true;
+		public bool AllowFilter { get; set; } = true;
+	}
+
+	public class GridColumnSortInfo
+	{
+		public GridColumnSortInfo(GridColumn column, DevExpress.Data.ColumnSortOrder sortOrder)
+		{
+			Column = column;
+			SortOrder = sortOrder;
+		}
+
+		public GridColumn Column { get; private set; }
+		public DevExpress.Data.ColumnSortOrder SortOrder { get; private set; }
+	}
+
+	public class GridColumnSortInfoCollection : List<GridColumnSortInfo>
+	{
+	}
+
 	public class GridColumnCollection : Collection<GridColumn>
 	{
 		private readonly GridView view;
@@ -141,6 +187,11 @@ namespace DevExpress.XtraGrid.Columns
 		internal GridColumnCollection(GridView view) { this.view = view; }
 
 		public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
+
+		public void AddRange(GridColumn[] columns)
+		{
+			foreach (GridColumn column in columns) Add(column);
+		}
 
 		protected override void InsertItem(int index, GridColumn item)
 		{
@@ -155,6 +206,36 @@ namespace DevExpress.XtraGrid.Views.Base
 	public delegate void CustomDrawEventHandler(object sender, CustomDrawEventArgs e);
 	public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 	public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
+	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
+	public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
+
+	public class CellValueChangedEventArgs : EventArgs
+	{
+		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
+		{
+			RowHandle = rowHandle;
+			Column = column;
+			Value = value;
+		}
+
+		public int RowHandle { get; private set; }
+		public GridColumn Column { get; private set; }
+		public object Value { get; private set; }
+	}
+
+	/// <summary>The painting of an element such as the footer: Painter draws its default look.</summary>
+	public class RowObjectCustomDrawEventArgs : CustomDrawEventArgs
+	{
+		public RowObjectCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance)
+			: base(cache, bounds, appearance)
+		{
+			Info = new ObjectInfoArgs(cache, bounds);
+			Painter = new ObjectPainter();
+		}
+
+		public ObjectPainter Painter { get; private set; }
+		public ObjectInfoArgs Info { get; private set; }
+	}
 
 	public class CustomDrawEventArgs : EventArgs
 	{
@@ -245,10 +326,28 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 	}
 
+	public enum GridEditingMode { Default, Inplace }
+
+	public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
+
+	public class PopupMenuShowingEventArgs : EventArgs
+	{
+		public PopupMenuShowingEventArgs(GridHitInfo hitInfo, Point point)
+		{
+			HitInfo = hitInfo;
+			Point = point;
+		}
+
+		public GridHitInfo HitInfo { get; private set; }
+		public Point Point { get; private set; }
+	}
+
 	public class GridOptionsView : GridOptions
 	{
 		private bool showColumnHeaders = true, showIndicator = true, rowAutoHeight;
 
+		/// <summary>Shows a footer strip under the rows, painted through CustomDrawFooter.</summary>
+		public bool ShowFooter { get; set; }
 		public bool ShowGroupPanel { get; set; } = true;
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
@@ -262,6 +361,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
 		public bool Editable { get; set; } = true;
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
+		public DevExpress.Utils.DefaultBoolean AllowAddRows { get; set; }
+		public DevExpress.Utils.DefaultBoolean AllowDeleteRows { get; set; }
+		public GridEditingMode EditingMode { get; set; }
+		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
 
@@ -296,7 +399,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	public class GridOptionsSelection : GridOptions
 	{
+		private bool multiSelect;
+
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
+		public bool MultiSelect { get { return multiSelect; } set { Set(ref multiSelect, value); } }
 	}
 
 	/// <summary>
@@ -310,6 +416,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private readonly Dictionary<int, string> groupTexts = new Dictionary<int, string>();
 		private bool rebuilding;
 		private int focusedRowHandle = GridControl.InvalidRowHandle;
+		private Tuple<int, GridColumn, object> pendingEdit;
 
 		public GridView()
 		{
@@ -328,6 +435,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 		public event MouseEventHandler MouseUp;
 		public event EventHandler DoubleClick;
+		public event KeyEventHandler KeyDown;
+		public event CellValueChangedEventHandler CellValueChanged;
+		public event RowObjectCustomDrawEventHandler CustomDrawFooter;
+		public event PopupMenuShowingEventHandler PopupMenuShowing;
+
+		/// <summary>The columns the rows are ordered by.</summary>
+		public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
 
 		public GridColumnCollection Columns { get; private set; }
 		public GridOptionsView OptionsView { get; private set; }
@@ -377,7 +491,44 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			var hit = GridControl.HitTest(point.X, point.Y);
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
-			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0);
+			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
+			{
+				RowHandle = handle,
+				Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null,
+				HitTest = hit.RowIndex >= 0 ? GridHitTest.Row : hit.Type == DataGridViewHitTestType.None ? GridHitTest.EmptyRow : GridHitTest.None
+			};
+		}
+
+		/// <summary>The handles of the selected data rows.</summary>
+		public int[] GetSelectedRows()
+		{
+			return GridControl.SelectedRows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0).OrderBy(h => h).ToArray();
+		}
+
+		/// <summary>Saves the value of a cell being edited (a toggled check) to the row and raises CellValueChanged.</summary>
+		public void PostEditor()
+		{
+			var edit = pendingEdit;
+			pendingEdit = null;
+			object row = GetRow(edit?.Item1 ?? GridControl.InvalidRowHandle);
+			if (row == null || edit.Item2.Property == null) return;
+			edit.Item2.Property.SetValue(row, edit.Item3);
+			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(edit.Item1, edit.Item2, edit.Item3));
+		}
+
+		/// <summary>Repaints the footer.</summary>
+		public void UpdateSummary()
+		{
+			GridControl?.Invalidate();
+		}
+
+		/// <summary>Shows the current values of a data row.</summary>
+		internal void RefreshRow(int rowHandle)
+		{
+			object item = GetRow(rowHandle);
+			if (item == null || !rows.TryGetValue(rowHandle, out var row)) { Rebuild(); return; }
+			foreach (GridColumn column in Columns)
+				if (column.Property != null) row.Cells[column.Index].Value = column.Property.GetValue(item);
 		}
 
 		public int GetRowHandle(int listIndex) { return rows.ContainsKey(listIndex) ? listIndex : GridControl.InvalidRowHandle; }
@@ -419,6 +570,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
 				var handles = Enumerable.Range(0, list.Count);
+				foreach (GridColumnSortInfo sort in SortInfo.Where(x => x.Column.Property != null && x.SortOrder != DevExpress.Data.ColumnSortOrder.None).Reverse())
+				{
+					var property = sort.Column.Property;
+					handles = sort.SortOrder == DevExpress.Data.ColumnSortOrder.Ascending
+						? handles.OrderBy(h => property.GetValue(list[h]), Comparer<object>.Default).ToList()
+						: handles.OrderByDescending(h => property.GetValue(list[h]), Comparer<object>.Default).ToList();
+				}
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
@@ -455,6 +613,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
 			grid.ShowCellToolTips = OptionsHint.ShowCellHints;
 			grid.StandardTab = !OptionsNavigation.UseTabKey;
+			grid.MultiSelect = OptionsSelection.MultiSelect;
 		}
 
 		public override void EndInit() { ApplyOptions(); }
@@ -463,6 +622,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			grid.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
+			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
+			grid.CellFormatting += OnCellFormatting;
+			grid.CellClick += OnCellClick;
+			grid.MouseDown += OnMouseDown;
 			grid.CurrentCellChanged += OnCurrentCellChanged;
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
@@ -481,6 +644,36 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.Rows.Add(row);
 			rows[handle] = row;
 			if (groupText != null) groupTexts[handle] = groupText;
+		}
+
+		/// <summary>A cell of a column with an editor shows the editor's text for its value.</summary>
+		private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+		{
+			var column = e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex] as GridColumn : null;
+			if (column?.ColumnEdit == null || e.RowIndex < 0 || (int)GridControl.Rows[e.RowIndex].Tag < 0) return;
+			e.Value = column.ColumnEdit.GetDisplayText(e.Value);
+			e.FormattingApplied = true;
+		}
+
+		/// <summary>A click on a cell of an editable check column toggles its value: CheckedChanged, then the value is posted.</summary>
+		private void OnCellClick(object sender, DataGridViewCellEventArgs e)
+		{
+			var column = e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex] as GridColumn : null;
+			var check = column?.ColumnEdit as RepositoryItemCheckEdit;
+			if (check == null || !column.OptionsColumn.AllowEdit || e.RowIndex < 0) return;
+			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
+			object row = GetRow(handle);
+			if (row == null || column.Property == null) return;
+			pendingEdit = Tuple.Create(handle, column, (object)!(column.Property.GetValue(row) is bool b && b));
+			check.RaiseCheckedChanged(this);
+			if (pendingEdit != null) PostEditor();
+		}
+
+		/// <summary>A right click asks the handlers of PopupMenuShowing for a menu.</summary>
+		private void OnMouseDown(object sender, MouseEventArgs e)
+		{
+			if (e.Button == MouseButtons.Right)
+				PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location));
 		}
 
 		private void OnCurrentCellChanged(object sender, EventArgs e)
@@ -530,6 +723,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		private void OnPaint(object sender, PaintEventArgs e)
 		{
+			if (OptionsView.ShowFooter && CustomDrawFooter != null)
+			{
+				int height = GridControl.Font.Height + 10;
+				var footer = new Rectangle(0, GridControl.ClientSize.Height - height, GridControl.ClientSize.Width, height);
+				CustomDrawFooter(this, new RowObjectCustomDrawEventArgs(new GraphicsCache(e.Graphics), footer, new AppearanceObject { Font = GridControl.Font, ForeColor = GridControl.ForeColor }));
+			}
 			if (GridControl.Rows.Count > 0 || CustomDrawEmptyForeground == null) return;
 			int top = GridControl.ColumnHeadersVisible && GridControl.Columns.Count > 0 ? GridControl.ColumnHeadersHeight : 0;
 			var bounds = new Rectangle(0, top, GridControl.ClientSize.Width, GridControl.ClientSize.Height - top);
@@ -540,6 +739,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
+	public enum GridHitTest { None, Row, EmptyRow }
+
 	public class GridHitInfo
 	{
 		public GridHitInfo(bool inRow, bool inRowCell)
@@ -550,5 +751,13 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		public bool InRow { get; private set; }
 		public bool InRowCell { get; private set; }
+		public int RowHandle { get; internal set; }
+		public GridColumn Column { get; internal set; }
+		public GridHitTest HitTest { get; internal set; }
 	}
+}
+
+namespace DevExpress.Data
+{
+	public enum ColumnSortOrder { None, Ascending, Descending }
 }

@@ -22,6 +22,17 @@ namespace Devart.Shell
 
 		public T Value { get; private set; }
 	}
+
+	/// <summary>Tells which property of a control changed.</summary>
+	public class PropertyChangedEventArgs<T> : EventArgs
+	{
+		public PropertyChangedEventArgs(T propertyId)
+		{
+			PropertyId = propertyId;
+		}
+
+		public T PropertyId { get; private set; }
+	}
 }
 
 namespace Devart.Shell.Controls

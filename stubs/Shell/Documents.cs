@@ -107,6 +107,7 @@ namespace Devart.Shell
 		public string Caption { get; set; }
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
+		public object SelectedObject { get; set; }
 		bool IWindow.Visible { get { return Parent != null; } }
 
 		public IDocumentView ActiveView

@@ -11,7 +11,7 @@ namespace Devart.Shell
 		Default
 	}
 
-	public interface IImageService
+	public interface IImageRepository
 	{
 		ImageList ImageList { get; }
 		/// <summary>The index in ImageList of the image with the id.</summary>
@@ -21,7 +21,7 @@ namespace Devart.Shell
 		string GetXaml(int imageId, SkinColors colors);
 	}
 
-	internal sealed class ImageService : IImageService
+	internal sealed class ImageService : IImageRepository
 	{
 		private const string BlankXaml = "<Canvas xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" Width=\"16\" Height=\"16\" />";
 		private readonly Dictionary<int, int> indexes = new Dictionary<int, int>();

@@ -23,17 +23,24 @@ namespace Devart.Shell
 	{
 		void Register<TImplementation, TService>() where TImplementation : TService;
 		void RegisterSingletone<TImplementation, TService>() where TImplementation : TService;
+		/// <summary>Registers an implementation under a name, beside the others of the service.</summary>
+		void Register<TImplementation, TService>(string name) where TImplementation : TService;
 	}
 
 	public interface IIocContainer
 	{
 		T Resolve<T>();
+		/// <summary>A new implementation of the service, created with the arguments (the other parameters resolved).</summary>
+		T Resolve<T>(params object[] args);
+		/// <summary>A new implementation registered under the name, created with the arguments.</summary>
+		T Resolve<T>(string name, params object[] args);
 		bool IsRegistered<T>();
 	}
 
 	/// <summary>
 	/// A plain container: a service type maps to an implementation type, created through its
-	/// public constructor (parameters resolved from the container), once for singletons.
+	/// public constructor (parameters resolved from the container), once for singletons; or under a
+	/// name, created with the arguments given.
 	/// </summary>
 	public sealed class IocContainer : IIocContainer, IIocContainerBuilder
 	{
@@ -46,6 +53,7 @@ namespace Devart.Shell
 
 		private readonly Dictionary<Type, Entry> entries = new Dictionary<Type, Entry>();
 		private readonly HashSet<string> names = new HashSet<string>();
+		private readonly Dictionary<(Type, string), Type> named = new Dictionary<(Type, string), Type>();
 
 		public void Register<TImplementation, TService>() where TImplementation : TService
 		{
@@ -55,6 +63,11 @@ namespace Devart.Shell
 		public void RegisterSingletone<TImplementation, TService>() where TImplementation : TService
 		{
 			entries[typeof(TService)] = new Entry { Implementation = typeof(TImplementation), Singleton = true };
+		}
+
+		public void Register<TImplementation, TService>(string name) where TImplementation : TService
+		{
+			named[(typeof(TService), name)] = typeof(TImplementation);
 		}
 
 		public void RegisterInstance(Type service, object instance)
@@ -81,6 +94,46 @@ namespace Devart.Shell
 		public T Resolve<T>()
 		{
 			return (T)Resolve(typeof(T));
+		}
+
+		public T Resolve<T>(params object[] args)
+		{
+			Entry entry;
+			if (!entries.TryGetValue(typeof(T), out entry))
+				throw new InvalidOperationException(string.Format("The service '{0}' is not registered.", typeof(T).FullName));
+			return (T)Create(entry.Implementation, args);
+		}
+
+		public T Resolve<T>(string name, params object[] args)
+		{
+			Type implementation;
+			if (!named.TryGetValue((typeof(T), name), out implementation))
+				throw new InvalidOperationException(string.Format("No '{0}' is registered as '{1}'.", typeof(T).FullName, name));
+			return (T)Create(implementation, args);
+		}
+
+		/// <summary>Calls the constructor whose parameters take the arguments in order, the container itself and services.</summary>
+		private object Create(Type implementation, object[] args)
+		{
+			foreach (ConstructorInfo ctor in implementation.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+			{
+				var values = new List<object>();
+				int next = 0;
+				foreach (ParameterInfo parameter in ctor.GetParameters())
+				{
+					if (next < args.Length && (args[next] == null || parameter.ParameterType.IsInstanceOfType(args[next])))
+						values.Add(args[next++]);
+					else if (parameter.ParameterType.IsInstanceOfType(this))
+						values.Add(this);
+					else if (entries.ContainsKey(parameter.ParameterType))
+						values.Add(Resolve(parameter.ParameterType));
+					else
+						break;
+				}
+				if (next == args.Length && values.Count == ctor.GetParameters().Length)
+					return ctor.Invoke(values.ToArray());
+			}
+			throw new InvalidOperationException(string.Format("No constructor of '{0}' takes the arguments given.", implementation.FullName));
 		}
 
 		public object Resolve(Type service)

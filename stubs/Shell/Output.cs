@@ -11,6 +11,8 @@ namespace Devart.Shell
 		IToolWindow Window { get; }
 		string Text { get; }
 		void OutputString(string text);
+		/// <summary>Writes a line to a pane of the Output window (there's one pane here), showing the window when activate.</summary>
+		void OutputString(string pane, string text, bool activate);
 		void OutputErrorString(string text);
 		void StartGroup(string caption);
 		void EndGroup();
@@ -52,6 +54,13 @@ namespace Devart.Shell
 			control.TextBox.AppendText(text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine));
 			if (scroll)
 				control.TextBox.ScrollToCaret();
+		}
+
+		public void OutputString(string pane, string text, bool activate)
+		{
+			OutputString(text + Environment.NewLine);
+			if (activate)
+				Window.Activate();
 		}
 
 		public void OutputErrorString(string text)

@@ -28,18 +28,32 @@ namespace Devart.Shell
 		public static IWindowService Windows { get; internal set; }
 		public static IMessageService Messages { get; internal set; }
 		public static IOptionService Options { get; internal set; }
-		public static IImageService Images { get; internal set; }
+		public static IImageRepository Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static IAsyncOperationService AsyncOperations { get; } = new AsyncOperationService();
+		public static IStatusBarService StatusBar { get; internal set; }
+		public static IVisualStyleService VisualStyle { get; } = new VisualStyleService();
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
 		{
 			return Container;
+		}
+
+		public static void TraceException(object sender, Exception exception)
+		{
+			Common.Tracer.WriteException(exception);
+		}
+
+		/// <summary>Tells the user of an exception that nothing else handled.</summary>
+		public static void HandleException(object sender, Exception exception)
+		{
+			Messages.ShowError(null, exception);
 		}
 
 		public static T GetService<T>() where T : class
@@ -52,7 +66,9 @@ namespace Devart.Shell
 			object service;
 			if (services.TryGetValue(typeof(T), out service))
 				return (T)service;
-			return Container != null && Container.IsRegistered<T>() ? Container.Resolve<T>() : null;
+			if (Container != null && Container.IsRegistered<T>())
+				return Container.Resolve<T>();
+			return Modules == null ? null : Modules.GetModuleService(typeof(T).GUID) as T;
 		}
 
 		public static void AddService<T>(T service) where T : class
@@ -79,6 +95,7 @@ namespace Devart.Shell
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
+			StatusBar = null;
 		}
 	}
 }

@@ -16,6 +16,9 @@ namespace Devart.Shell
 		VisualStudio
 	}
 
+	/// <summary>The IDE is about to close; a handler may cancel it.</summary>
+	public delegate void IdeClosingEventHandler(ref bool cancel);
+
 	public interface IShell
 	{
 		IProductInfo ProductInfo { get; }
@@ -24,7 +27,7 @@ namespace Devart.Shell
 		string ConfigFolder { get; }
 		CultureInfo LocaleInfo { get; }
 		string GetRegistryRoot();
-		event EventHandler IdeClosing;
+		event IdeClosingEventHandler IdeClosing;
 	}
 
 	/// <summary>A part of the program that the shell loads, attaches and lets set up its UI.</summary>
@@ -55,6 +58,8 @@ namespace Devart.Shell
 	{
 		bool IsModuleRegistered(Guid id);
 		IModule LoadModule(Guid id);
+		/// <summary>The service with the id that one of the modules gives, or null.</summary>
+		object GetModuleService(Guid serviceId);
 	}
 
 	public enum ProductImage
@@ -149,6 +154,11 @@ namespace Devart.Shell.Common
 		public static void WriteErrorLine(string message)
 		{
 			System.Diagnostics.Trace.TraceError(message);
+		}
+
+		public static void WriteException(Exception exception)
+		{
+			System.Diagnostics.Trace.TraceError(exception.ToString());
 		}
 	}
 }

@@ -25,6 +25,8 @@ namespace Devart.Shell
 		IToolWindowControl Control { get; }
 		/// <summary>The control shown in the window.</summary>
 		Control HostedControl { get; }
+		/// <summary>The object the window is shown for (e.g. the one a command was run on).</summary>
+		object SelectedObject { get; set; }
 	}
 
 	/// <summary>The content of a tool window.</summary>
@@ -80,6 +82,7 @@ namespace Devart.Shell
 		public Guid Id { get; private set; }
 		public IToolWindowControl Control { get; private set; }
 		public Control HostedControl { get { return Control.Control; } }
+		public object SelectedObject { get; set; }
 		public string Caption { get; set; }
 		public bool Visible { get; internal set; }
 
@@ -221,6 +224,9 @@ namespace Devart.Shell.Controls
 		}
 
 		public IToolWindow Window { get; set; }
+
+		/// <summary>The help topic of the window.</summary>
+		public string HelpKeyword { get; set; }
 
 		public virtual string ShortcutContext
 		{

@@ -48,6 +48,25 @@ namespace SqlServerStandIn
             }
         }
 
+        [SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
+        sealed class DateDiff : Fn
+        {
+            protected override object Call(object[] a)
+            {
+                if (a[1] is DBNull || a[2] is DBNull) return null;
+                DateTime from = DateTime.Parse(Str(a[1]), CultureInfo.InvariantCulture), to = DateTime.Parse(Str(a[2]), CultureInfo.InvariantCulture);
+                switch (Str(a[0]).ToUpperInvariant())
+                {
+                    case "MILLISECOND": case "MS": return (long)(to - from).TotalMilliseconds;
+                    case "SECOND": case "SS": case "S": return (long)(to - from).TotalSeconds;
+                    case "MINUTE": case "MI": case "N": return (long)(to - from).TotalMinutes;
+                    case "HOUR": case "HH": return (long)(to - from).TotalHours;
+                    case "DAY": case "DD": case "D": return (long)(to.Date - from.Date).TotalDays;
+                }
+                throw new SqlException("'" + a[0] + "' is not a recognized datediff option.", 155);
+            }
+        }
+
         [SqliteFunction(Name = "LEN", Arguments = 1, FuncType = FunctionType.Scalar)]
         sealed class Len : Fn { protected override object Call(object[] a) => Str(a[0])?.TrimEnd(' ').Length; }
 

@@ -124,6 +124,9 @@ namespace SqlServerStandIn
                     case "CAST": case "TRY_CAST": case "CONVERT": case "TRY_CONVERT":
                         if (call) { i = Cast(t, i); continue; }
                         break;
+                    case "DATEDIFF":   // the date part is a word: passed as a string
+                        if (call) { o.Add(k); o.Add(t[i + 1]); depth++; o.Add(new Token(TokenKind.String, t[i + 2].Text)); i += 2; continue; }
+                        break;
                 }
                 if (ClauseEnds.Contains(u)) fromLists.Remove(depth);
                 o.Add(Renames.TryGetValue(k.Text, out var renamed) && (call || u == "CURRENT_TIMESTAMP") ? W(renamed) : k);

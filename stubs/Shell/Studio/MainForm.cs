@@ -28,6 +28,7 @@ namespace Devart.Shell.Studio
 			Controls.Add(tabs);
 			Controls.Add(toolbars);
 			Controls.Add(menu);
+			Controls.Add(((StatusBarService)ServiceManager.StatusBar).Strip);
 			MainMenuStrip = menu;
 			BuildBars();
 			bars.Changed += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)BuildBars); };

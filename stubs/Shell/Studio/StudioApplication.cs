@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Devart.Shell.Integration.Interfaces;
@@ -53,7 +54,7 @@ namespace Devart.Shell.Studio
 			this.parameters = parameters;
 		}
 
-		public event EventHandler IdeClosing;
+		public event IdeClosingEventHandler IdeClosing;
 
 		/// <summary>Raised once the main window is shown and the start's layout applied.</summary>
 		public event EventHandler IdeStarted;
@@ -104,6 +105,11 @@ namespace Devart.Shell.Studio
 		{
 			IModule module;
 			return modules.TryGetValue(id, out module) ? module : null;
+		}
+
+		public object GetModuleService(Guid serviceId)
+		{
+			return modules.Values.Select(m => m.GetService(serviceId)).FirstOrDefault(s => s != null);
 		}
 
 		/// <summary>Installs the features of the edition.</summary>
@@ -198,12 +204,22 @@ namespace Devart.Shell.Studio
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
+			ServiceManager.StatusBar = new StatusBarService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
 
 			RegisterCommands(commands);
-			foreach (IModule module in modules.Values)
-				module.Attach();
+			// A module that fails to attach (e.g. refused by the licence) is reported and left out.
+			foreach (KeyValuePair<Guid, IModule> module in modules.ToList())
+				try
+				{
+					module.Value.Attach();
+				}
+				catch (Exception e)
+				{
+					modules.Remove(module.Key);
+					ServiceManager.Output.OutputString(string.Format("The module {0} was not loaded: {1}{2}", module.Value.GetType().Name, e.Message, Environment.NewLine));
+				}
 			RegisterCommandHandlers();
 			foreach (IModule module in modules.Values)
 				module.SetupUI();
@@ -221,7 +237,11 @@ namespace Devart.Shell.Studio
 				ServiceManager.SyncInvoke = mainForm;
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
-				mainForm.FormClosing += (s, e) => { EventHandler h = IdeClosing; if (h != null) h(this, EventArgs.Empty); };
+				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; };
+				// Awaits on the UI thread resume through the main window (Mono's own context posts to
+				// a control of the first UI thread of the process, gone once a studio has closed).
+				WindowsFormsSynchronizationContext.AutoInstall = false;
+				SynchronizationContext.SetSynchronizationContext(new MainWindowSynchronizationContext(mainForm));
 				Application.Run(mainForm);
 			}
 			foreach (IModule module in modules.Values)
@@ -314,6 +334,35 @@ namespace Devart.Shell.Studio
 
 		protected virtual void Dispose(bool disposing)
 		{
+		}
+
+		/// <summary>Runs what is posted to the UI thread through the main window's message loop.</summary>
+		private sealed class MainWindowSynchronizationContext : SynchronizationContext
+		{
+			private readonly Form form;
+
+			public MainWindowSynchronizationContext(Form form)
+			{
+				this.form = form;
+				form.CreateControl();
+				IntPtr handle = form.Handle;
+			}
+
+			public override void Post(SendOrPostCallback d, object state)
+			{
+				if (!form.IsDisposed)
+					form.BeginInvoke(d, state);
+			}
+
+			public override void Send(SendOrPostCallback d, object state)
+			{
+				form.Invoke(d, state);
+			}
+
+			public override SynchronizationContext CreateCopy()
+			{
+				return this;
+			}
 		}
 
 		/// <summary>The shell's target: registering a handler here defines the command.</summary>

@@ -27,6 +27,8 @@ namespace Devart.Shell
 		public static readonly Guid DynamicHelp        = new Guid("{EDB2F463-F3FA-41F1-A9BF-0B58F27F61B8}");
 		public static readonly Guid Summary            = new Guid("{5AA2000E-7B79-405B-BDAC-A42D6C52097F}");
 		public static readonly Guid DataSource         = new Guid("{BA220613-7F54-47fd-8AA0-BCAE606AC35D}");
+		public static readonly Guid TestManager        = new Guid("{3C4D9E1A-6B2F-4E0A-9D71-5A8C2E4F1B36}");
+		public static readonly Guid TestResults        = new Guid("{8E2B7F40-1D5C-4A93-B6E8-0F3A9C7D2E51}");
 
 	}
 

@@ -8,6 +8,10 @@ namespace Devart.SytaTor
   public interface IDbObject
   {
     string Name { get; }
+    /// <summary>The type of the object: "Table", "Procedure", "Schema", "Database" ...</summary>
+    string ObjectType { get; }
+    /// <summary>The database the object is in.</summary>
+    string Owner { get; }
     /// <summary>The quoted name with its database, schema and owner, e.g. [Shop].[dbo].[Orders].</summary>
     string FullName { get; }
     /// <summary>The object that holds this one (the table of a column or trigger), or null.</summary>
@@ -21,6 +25,17 @@ namespace Devart.SytaTor
     void Describe(bool refresh, object context);
     /// <summary>The script that creates the object; empty when it has none.</summary>
     string GetDdlText(object options);
+  }
+
+  /// <summary>A database of a server.</summary>
+  public interface IDatabase : IDbObject
+  {
+  }
+
+  /// <summary>A stored procedure.</summary>
+  public interface IDbProcedure : IDbObject
+  {
+    string SchemaName { get; }
   }
 
   /// <summary>Reads objects from the catalog.</summary>

@@ -20,8 +20,10 @@ namespace Devart.SytaTor
   /// </summary>
   public interface ISchemaObjectNameConverter
   {
-    string Validate(string name, ValidateOptions options);
+    string Validate(string name, ValidateOptions options = ValidateOptions.ObjectName);
     string Build(params string[] names);
+    /// <summary>Compares names as the server does.</summary>
+    int Compare(string name1, string name2);
   }
 
   /// <summary>
@@ -37,6 +39,12 @@ namespace Devart.SytaTor
     public string Build(params string[] names)
     {
       return string.Join(".", names);
+    }
+
+    /// <summary>Without case, as the server's default collation.</summary>
+    public int Compare(string name1, string name2)
+    {
+      return string.Compare(name1, name2, StringComparison.OrdinalIgnoreCase);
     }
   }
 }

@@ -52,6 +52,9 @@ namespace Devart.SytaTor
 	public interface INode
 	{
 		IHierarchy ParentHierarchy { get; }
+		INode ParentNode { get; }
+		/// <summary>The object the node shows.</summary>
+		object NodeObject { get; }
 	}
 
 	public interface IHierarchyWindow

@@ -51,19 +51,27 @@ namespace Devart.SytaTor.DbObjects
     /// <summary>The object; parts are its database, schema and owner (when it has them) and its name.</summary>
     internal static DbObject Create(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
     {
-      return type == "Table" ? new DbTable(connectionSupport, type, parts, owner) : new DbObject(connectionSupport, type, parts, owner);
+      switch (type)
+      {
+        case "Table": return new DbTable(connectionSupport, type, parts, owner);
+        case "Database": return new DbDatabase(connectionSupport, type, parts, owner);
+        case "Procedure": return new DbProcedure(connectionSupport, type, parts, owner);
+        default: return new DbObject(connectionSupport, type, parts, owner);
+      }
     }
 
     public IDataConnectionSupport ConnectionSupport { get; private set; }
     public string Type { get; private set; }
     public string Name => parts[parts.Count - 1];
     public string Database => parts[0];
+    public string ObjectType => Type;
+    public string Owner => Database;
     public IDbObject OwnerObject => owner;
     public string FullName => string.Join(".", parts.Select(Quote));
     /// <summary>True when the catalog lists the object; known once it is described.</summary>
     internal bool Exists => ddl != null;
 
-    private string Schema => owner != null ? owner.Schema : parts.Count >= 3 ? parts[1] : null;
+    protected string Schema => owner != null ? owner.Schema : parts.Count >= 3 ? parts[1] : null;
 
     /// <summary>The name within its database, e.g. [dbo].[Orders].</summary>
     protected string LocalName => Schema == null ? Quote(Name) : Quote(Schema) + "." + Quote(Name);
@@ -174,6 +182,24 @@ namespace Devart.SytaTor.DbObjects
     {
       return "[" + name.Replace("]", "]]") + "]";
     }
+  }
+
+  internal sealed class DbDatabase : DbObject, IDatabase
+  {
+    public DbDatabase(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
+      : base(connectionSupport, type, parts, owner)
+    {
+    }
+  }
+
+  internal sealed class DbProcedure : DbObject, IDbProcedure
+  {
+    public DbProcedure(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
+      : base(connectionSupport, type, parts, owner)
+    {
+    }
+
+    public string SchemaName => Schema;
   }
 
   /// <summary>

@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 using Devart.Shell;
 using Devart.SytaTor.Data;
-using Devart.Shell.Locations.SqlServer;
 
 namespace Devart.SytaTor.TestSupport.SqlServer { 
 	/// <summary>
@@ -136,8 +135,8 @@ namespace Devart.SytaTor.TestSupport.SqlServer {
 			public AssemblyInfo(Assembly assembly) {
 				this.assembly = assembly;
 				// Only a single-digit revision suffix is recognised. For "X.r12.dll" the suffix
-				// does not match, so RealName becomes "X.r12".
-				Match match = Regex.Match(assembly.Location, @"\\([^\\]*?)(\.r(\d))?\.dll$");
+				// does not match, so RealName becomes "X.r12". Either separator and a .dll or .exe.
+				Match match = Regex.Match(assembly.Location, @"[\\/]([^\\/]*?)(\.r(\d))?\.(?:dll|exe)$");
 
 				RealName = match.Groups[1].Value;
 				Directory = Path.GetDirectoryName(assembly.Location);

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using Devart.SytaTor.Database;
 
 namespace Devart.SytaTor.TestSupport.SqlServer
 {

@@ -10,22 +10,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using Devart.Common;
-using Devart.Common.SchemaDiff.Resources;
 using Devart.Data.SqlServer;
-using Devart.Data.SqlServer.Scripting;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.SqlServer;
 using Devart.SytaTor.SqlServer;
 using Devart.Shell;
-using Devart.Shell.Interfaces;
-using Devart.Shell.Controls.Forms;
-using Devart.Shell.Utils;
-using Devart.Shell.Wizard;
-using Devart.SytaTor.Resources.Interfaces;
 
-using Microsoft.Threading.Tasks;
-using Devart.SytaTor.Resources.SqlServer;
 
 namespace Devart.SytaTor.TestSupport.SqlServer
 {

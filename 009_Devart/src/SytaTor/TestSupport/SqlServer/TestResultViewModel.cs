@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using Devart.SytaTor.Common;
 
 namespace Devart.SytaTor.TestSupport.SqlServer
 {

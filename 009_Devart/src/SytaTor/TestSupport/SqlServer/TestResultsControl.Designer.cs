@@ -28,7 +28,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
         private DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit riCheckEdit;
         private DevExpress.XtraEditors.Repository.RepositoryItemPictureEdit riPictureEdit;
         private DevExpress.XtraEditors.Repository.RepositoryItemImageComboBox riImageComboBox;
-        private Shell.Controls.CheckColumnGridView gvMainView;
+        private Devart.Shell.Controls.CheckColumnGridView gvMainView;
         private DevExpress.XtraGrid.Columns.GridColumn classColumn;
         private DevExpress.XtraBars.BarButtonItem btStopTests;
         private DevExpress.XtraBars.BarButtonItem btRunAllTests;

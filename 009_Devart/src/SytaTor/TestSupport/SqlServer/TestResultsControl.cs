@@ -20,7 +20,7 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 namespace Devart.SytaTor.TestSupport.SqlServer
 {
     [System.Runtime.InteropServices.ComVisible(true)]
-    public class TestResultsControl : ToolWindowControl
+    public partial class TestResultsControl : ToolWindowControl
     {
         #region Fields
 
@@ -159,7 +159,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 
         private void btOpenTest_ItemClick(object sender, ItemClickEventArgs e)
         {
-            var laysense = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<Shell.IProductInfo>() as ILaysenseInfo;
+            var laysense = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<Devart.Shell.IProductInfo>() as ILaysenseInfo;
             if (laysense != null)
                 laysense.ValidateLaysense(0);
 
@@ -283,7 +283,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 
         private void gvMainView_DoubleClick(object sender, EventArgs e)
         {
-            var laysense = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<Shell.IProductInfo>() as ILaysenseInfo;
+            var laysense = ServiceManager.GetContainer(Constants.SqlProviderId).Resolve<Devart.Shell.IProductInfo>() as ILaysenseInfo;
             if (laysense != null)
                 laysense.ValidateLaysense(0);
 

@@ -5,11 +5,8 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Shell.Utils;
 using Devart.Shell.Wizards;
 using Devart.SytaTor.TestSupport.SqlServer.UI.Wizards;
-using Devart.Shell.Interfaces;
-using Devart.Shell.Interfaces.Utils;
 using ICommand = Devart.Shell.ICommand;
 
 using Devart.SytaTor.DbObjectModels;

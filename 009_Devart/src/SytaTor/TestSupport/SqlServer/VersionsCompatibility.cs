@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Xml.Linq;
-using Devart.SytaTor.Resources;
 
 namespace Devart.SytaTor.TestSupport.SqlServer
 {

@@ -53,7 +53,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer.UI
             }
         }
 
-        void control_PropertyChanged(object sender, Shell.PropertyChangedEventArgs<DestinationProperty> e)
+        void control_PropertyChanged(object sender, Devart.Shell.PropertyChangedEventArgs<DestinationProperty> e)
         {
             // Only connection changes affect support; other properties are ignored.
             if (e.PropertyId == DestinationProperty.DataConnection)
