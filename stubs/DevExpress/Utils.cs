@@ -53,8 +53,6 @@ namespace DevExpress.Utils.Drawing
 
 namespace DevExpress.Utils
 {
-	public enum DefaultBoolean { Default, True, False }
-
 	public enum EditorShowMode { Default, Click, MouseDown }
 
 	public enum ToolTipType { Default, Standard, SuperTip }
@@ -89,6 +87,11 @@ namespace DevExpress.Utils
 		public Trimming Trimming { get; set; }
 	}
 
+	public class AppearanceOptions
+	{
+		public bool UseBackColor { get; set; }
+	}
+
 	/// <summary>Colours, font and text layout of a painted element.</summary>
 	public class AppearanceObject
 	{
@@ -98,6 +101,8 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+		/// <summary>Held only: which settings the painter uses.</summary>
+		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		public Brush GetForeBrush(Drawing.GraphicsCache cache)
 		{

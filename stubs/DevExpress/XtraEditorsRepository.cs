@@ -1,6 +1,6 @@
-// Stand-in for the DevExpress WinForms suite: the repository items (in-place editors) that grid
-// columns and bar items take. A column's item gives the text its cells show; a check item toggles
-// its column's value when a cell is clicked.
+// Stand-in for the DevExpress WinForms suite: more repository items (in-place editors) that grid
+// columns and bar items take (a picture, an image combo box, a progress bar), and the image combo
+// box's items.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -26,40 +26,6 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Repository
 {
-	public class RepositoryItem : Component, ISupportInitialize
-	{
-		public string Name { get; set; }
-		public bool AutoHeight { get; set; }
-
-		/// <summary>The text a cell of the value shows.</summary>
-		public virtual string GetDisplayText(object value)
-		{
-			return Convert.ToString(value);
-		}
-
-		public void BeginInit() { }
-
-		public void EndInit() { }
-	}
-
-	public class RepositoryItemCheckEdit : RepositoryItem
-	{
-		public event EventHandler CheckedChanged;
-
-		public bool AutoWidth { get; set; }
-		public string Caption { get; set; }
-
-		public override string GetDisplayText(object value)
-		{
-			return value is bool && (bool)value ? "[x]" : "[ ]";
-		}
-
-		internal void RaiseCheckedChanged(object editor)
-		{
-			CheckedChanged?.Invoke(editor, EventArgs.Empty);
-		}
-	}
-
 	public class RepositoryItemPictureEdit : RepositoryItem
 	{
 	}

@@ -11,9 +11,11 @@ namespace Devart.Shell
 		IToolWindow Window { get; }
 		string Text { get; }
 		void OutputString(string text);
-		/// <summary>Writes a line to a pane of the Output window (there's one pane here), showing the window when activate.</summary>
-		void OutputString(string pane, string text, bool activate);
 		void OutputErrorString(string text);
+		/// <summary>Writes to a pane of the Output window, ending the line when newLine; this Output window has one pane.</summary>
+		void OutputString(string pane, string text, bool newLine);
+		/// <summary>Writes a line that tells of an error of the Error List and shows the window.</summary>
+		void OutputErrorString(string pane, string text, IError error);
 		void StartGroup(string caption);
 		void EndGroup();
 		void SetScroll(bool scroll);
@@ -56,17 +58,20 @@ namespace Devart.Shell
 				control.TextBox.ScrollToCaret();
 		}
 
-		public void OutputString(string pane, string text, bool activate)
-		{
-			OutputString(text + Environment.NewLine);
-			if (activate)
-				Window.Activate();
-		}
-
 		public void OutputErrorString(string text)
 		{
 			OutputString(text);
 			Window.Show();
+		}
+
+		public void OutputString(string pane, string text, bool newLine)
+		{
+			OutputString(newLine ? text + Environment.NewLine : text);
+		}
+
+		public void OutputErrorString(string pane, string text, IError error)
+		{
+			OutputErrorString(text + Environment.NewLine);
 		}
 
 		public void StartGroup(string caption)

@@ -15,6 +15,11 @@ namespace Devart.Shell.Integration.Interfaces
 
 namespace Devart.Shell
 {
+	/// <summary>Runs delegates on the shell's UI thread.</summary>
+	public interface ISynchronizeInvokeEx : ISynchronizeInvoke
+	{
+	}
+
 	public static class ServiceManager
 	{
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -30,11 +35,13 @@ namespace Devart.Shell
 		public static IOptionService Options { get; internal set; }
 		public static IImageRepository Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
+		public static IErrorListService ErrorList { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
-		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
+		public static IHelpService Help { get; internal set; }
 		public static IAsyncOperationService AsyncOperations { get; } = new AsyncOperationService();
 		public static IStatusBarService StatusBar { get; internal set; }
 		public static IVisualStyleService VisualStyle { get; } = new VisualStyleService();
@@ -90,12 +97,14 @@ namespace Devart.Shell
 			Options = null;
 			Images = null;
 			Output = null;
+			ErrorList = null;
 			Documents = null;
 			UIShell = null;
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
 			StatusBar = null;
+			Help = null;
 		}
 	}
 }

@@ -27,6 +27,8 @@ namespace Devart.Shell
 		Control HostedControl { get; }
 		/// <summary>The object the window is shown for (e.g. the one a command was run on).</summary>
 		object SelectedObject { get; set; }
+		/// <summary>Shows the window and leaves the active one active.</summary>
+		void ShowNoActivate();
 	}
 
 	/// <summary>The content of a tool window.</summary>
@@ -91,6 +93,11 @@ namespace Devart.Shell
 			owner.Host.ShowWindow(this, false);
 		}
 
+		public void ShowNoActivate()
+		{
+			Show();
+		}
+
 		public void Activate()
 		{
 			owner.Host.ShowWindow(this, true);
@@ -113,6 +120,8 @@ namespace Devart.Shell
 		void ShowWindow(IToolWindow window, bool activate);
 		void HideWindow(IToolWindow window);
 		IWin32Window Owner { get; }
+		/// <summary>The window of the selected tab.</summary>
+		IWindow ActiveWindow { get; }
 	}
 
 	internal sealed class WindowService : IWindowService

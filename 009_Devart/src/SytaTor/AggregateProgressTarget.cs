@@ -25,7 +25,7 @@ namespace Devart.SytaTor
 		private void OnChanged(SubProgress step)
 		{
 			double progress = steps.Sum(s => s.Factor * s.Fraction) * 100;
-			ProgressChanged?.Invoke(this, new ProgressEventArgs(progress, step.Message));
+			ProgressChanged?.Invoke(this, new ProgressEventArgs((long)progress, step.Message));
 		}
 
 		private sealed class SubProgress : IProgressTarget

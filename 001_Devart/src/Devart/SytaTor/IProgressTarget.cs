@@ -1,4 +1,3 @@
-using System;
 using System.Threading;
 
 namespace Devart.SytaTor
@@ -16,18 +15,5 @@ namespace Devart.SytaTor
 		void StartProgress(string message);
 		void SetMessage(string message);
 		void FinishProgress();
-	}
-
-	/// <summary>A progress value and what goes with it (a message).</summary>
-	public class ProgressEventArgs : EventArgs
-	{
-		public ProgressEventArgs(double progress, object data)
-		{
-			Progress = progress;
-			Data = data;
-		}
-
-		public double Progress { get; private set; }
-		public object Data { get; private set; }
 	}
 }
