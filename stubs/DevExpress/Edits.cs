@@ -149,7 +149,7 @@ namespace DevExpress.XtraEditors.Repository
 	}
 
 	/// <summary>A combo box editor: its items, and the text shown for no value.</summary>
-	public class RepositoryItemComboBox : RepositoryItem
+	public class RepositoryItemComboBox : RepositoryItemTextEdit
 	{
 		public List<object> Items { get; } = new List<object>();
 		public List<EditorButton> Buttons { get; } = new List<EditorButton>();

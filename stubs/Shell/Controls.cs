@@ -37,6 +37,17 @@ namespace Devart.Shell
 
 namespace Devart.Shell.Controls
 {
+	/// <summary>A busy indicator; its look (spokes, radii, speed) is held only, it shows as an empty control.</summary>
+	public class LoadingCircle : Control
+	{
+		public bool Active { get; set; }
+		public int InnerCircleRadius { get; set; }
+		public int OuterCircleRadius { get; set; }
+		public int NumberSpoke { get; set; }
+		public int SpokeThickness { get; set; }
+		public int RotationSpeed { get; set; }
+	}
+
 	/// <summary>A user control of the shell. Its scaling flags are held only: the stand-in leaves scaling to WinForms.</summary>
 	public class ScalableControl : UserControl
 	{

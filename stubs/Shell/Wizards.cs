@@ -63,6 +63,7 @@ namespace Devart.Shell.Wizards
 		Empty = 0,
 		Success = 1,
 		Successful = Success,
+		Finish = Success,
 		Warning = 2,
 		Error = 4,
 		Failed = Error,

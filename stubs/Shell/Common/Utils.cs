@@ -1,5 +1,6 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Common.Utils and Devart.Shell.Common):
-// file name and search pattern helpers, and the help keyword tables.
+// file name and search pattern helpers, images of an assembly's resources, and the help keyword tables.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +21,16 @@ namespace Devart.Shell.Common.Utils
 
 	public static partial class MiscUtils
 	{
+		/// <summary>The image that the assembly holds as the resource of the name (e.g. "Logo.png"); null when it holds none.</summary>
+		public static System.Drawing.Image GetImage(System.Reflection.Assembly assembly, string name)
+		{
+			string resource = assembly.GetManifestResourceNames().FirstOrDefault(r => r == name || r.EndsWith("." + name, StringComparison.Ordinal));
+			if (resource == null)
+				return null;
+			using (Stream stream = assembly.GetManifestResourceStream(resource))
+				return new System.Drawing.Bitmap(stream);
+		}
+
 		/// <summary>
 		/// The regular expression that finds the text: taken as it is when it is a regular expression,
 		/// else literally, with * and ? as wildcards when useWildCards, and only as a whole word when wholeWord.

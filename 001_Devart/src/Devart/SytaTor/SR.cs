@@ -15,6 +15,7 @@ namespace Devart.SytaTor
 		internal static string FindObjectForm_SearchStatusSource { get { return ResourceManager.GetString("FindObjectForm_SearchStatusSource"); } }
 		internal static string FindObjectForm_SearchStatusData { get { return ResourceManager.GetString("FindObjectForm_SearchStatusData"); } }
 		internal static string DestinationControl_Connection { get { return ResourceManager.GetString("DestinationControl_Connection"); } }
+		internal static string FinishPage_Caption { get { return ResourceManager.GetString("FinishPage_Caption"); } }
 		internal static string DestinationControl_Database { get { return ResourceManager.GetString("DestinationControl_Database"); } }
 	}
 }

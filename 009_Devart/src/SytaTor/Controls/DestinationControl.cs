@@ -16,13 +16,15 @@ namespace Devart.SytaTor.Controls
 	}
 
 	/// <summary>
-	/// Picks where a job goes: one of the user's connections, starting on the current one.
+	/// Picks where a job goes: one of the user's connections, starting on the current one (told to
+	/// the handlers as the control shows, unless a connection was set before).
 	/// </summary>
 	public class DestinationControl : UserControl
 	{
 		private readonly ComboBox connectionBox = new ComboBox { Name = "connection", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Top };
 		private readonly Label versionLabel = new Label { Name = "serverVersion", Dock = DockStyle.Top, AutoSize = true };
 		private bool showServerVersion;
+		private bool connectionSet;
 
 		public DestinationControl()
 		{
@@ -69,8 +71,17 @@ namespace Devart.SytaTor.Controls
 
 		public virtual void SetProperty(DestinationProperty property, object value)
 		{
-			if (property != DestinationProperty.Database)
-				connectionBox.SelectedItem = value;
+			if (property == DestinationProperty.Database)
+				return;
+			connectionSet = true;
+			connectionBox.SelectedItem = value;
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			if (!connectionSet && Connection != null)
+				OnConnectionChanged();
 		}
 
 		protected virtual void OnConnectionChanged()

@@ -9,6 +9,7 @@ using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.TestSupport.SqlServer.UI.Wizards;
 using Devart.Shell;
+using Devart.Shell.Wizards;
 
 namespace Devart.SytaTor.TestSupport.SqlServer
 {

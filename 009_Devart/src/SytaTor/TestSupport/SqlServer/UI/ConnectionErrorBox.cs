@@ -5,7 +5,7 @@ using DevExpress.XtraEditors;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.SqlServer;
 
-namespace Devart.SytaTor.TestSupport.SqlServer.UI
+namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards.Pages
 {
     public class ConnectionErrorBox : UserControl
     {

@@ -5,12 +5,9 @@ using System.Threading.Tasks;
 
 using Devart.Shell;
 using Devart.Shell.Controls;
-using Devart.Shell.Resources;
-using Devart.Shell.UI;
 using Devart.Shell.Wizards;
 
 using Devart.SytaTor.Utils;
-using Devart.SytaTor.Resources;
 using Devart.SytaTor.SqlServer;
 
 using Devart.SytaTor.TestSupport.SqlServer.UI.Wizards.Pages;

@@ -4,9 +4,7 @@ using Devart.SytaTor.TestSupport.SqlServer.UI.Wizards.Pages;
 using Devart.SytaTor.Utils;
 using Devart.SytaTor.Wizards;
 using Devart.Shell;
-using Devart.Shell.Interfaces;
 using Devart.Shell.Wizards;
-using Microsoft.Runtime.CompilerServices;
 
 namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards
 {

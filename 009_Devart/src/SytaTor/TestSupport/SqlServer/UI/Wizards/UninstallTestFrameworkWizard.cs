@@ -3,9 +3,7 @@ using Devart.Shell;
 using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.Wizards;
 using System.Windows.Forms;
-using Devart.Shell.Interfaces;
 using Devart.Shell.Wizards;
-using Microsoft.Runtime.CompilerServices;
 
 namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards
 {

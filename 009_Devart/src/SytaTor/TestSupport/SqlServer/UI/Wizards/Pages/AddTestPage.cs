@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Microsoft.Runtime.CompilerServices;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
@@ -10,10 +9,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
 using Devart.Shell.Wizards;
-using Devart.SytaTor.SqlServer.Design;
 using Devart.SytaTor.SqlServer;
-using Devart.SytaTor.TestSupport.SqlServer.Commands;
-using Devart.SytaTor.TestSupport.SqlServer.UI.VsPackage;
 using DevExpress.XtraEditors.Repository;
 
 namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards.Pages
