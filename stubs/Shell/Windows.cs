@@ -189,12 +189,25 @@ namespace Devart.Shell
 				}
 			}
 			if (control == null)
-				control = modules().Select(m => m.CreateToolWindowControl(id)).FirstOrDefault(c => c != null);
+				control = modules().Select(m => CreateControl(m, id)).FirstOrDefault(c => c != null);
 			if (control == null)
 				return null;
 			window = new ToolWindow(this, id, control, caption ?? control.Control.Text);
 			windows.Add(id, window);
 			return window;
+		}
+
+		/// <summary>The module's control of the window; a module that provides no tool windows may throw NotImplementedException.</summary>
+		private static IToolWindowControl CreateControl(IModule module, Guid id)
+		{
+			try
+			{
+				return module.CreateToolWindowControl(id);
+			}
+			catch (NotImplementedException)
+			{
+				return null;
+			}
 		}
 
 		/// <summary>Adds a window that the shell itself provides.</summary>

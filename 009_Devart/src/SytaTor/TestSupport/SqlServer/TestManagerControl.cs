@@ -34,12 +34,14 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 			Controls.Add(tree);
 			Controls.Add(toolBar);
 			tree.BeforeExpand += (s, e) => LoadMembers((TestNode)e.Node);
-			tree.NodeMouseClick += (s, e) =>
+			tree.MouseDown += (s, e) =>
 			{
-				tree.SelectedNode = e.Node;
-				if (e.Button == MouseButtons.Right)
-					ShowNodeMenu((TestNode)e.Node, e.Location);
+				TreeNode node = tree.GetNodeAt(e.Location);
+				if (node != null)
+					tree.SelectedNode = node;
 			};
+			tree.ContextMenuStrip = nodeMenu;
+			nodeMenu.Opening += (s, e) => e.Cancel = !FillNodeMenu(SelectedNode);
 			repository.Updated += result =>
 			{
 				if (IsHandleCreated)
@@ -118,9 +120,12 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 				Run("RunAllTests", node);
 		}
 
-		private void ShowNodeMenu(TestNode node, System.Drawing.Point location)
+		/// <summary>The commands of the node's kind; false when no node is selected.</summary>
+		private bool FillNodeMenu(TestNode node)
 		{
 			nodeMenu.Items.Clear();
+			if (node == null)
+				return false;
 			if (node.Model.Type == DbObjectType.Procedure)
 				AddMenuItem("RunTest", TestSupportRes.TestManagerControl_RunTest, node.NodeObject);
 			if (node.Model.Type == DbObjectType.Schema)
@@ -131,7 +136,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 				AddMenuItem("AddTest", TestSupportRes.TestManagerControl_AddTest, node);
 			if (node.Model.Type == DbObjectType.Database)
 				AddMenuItem("UninstallTestingFramework", TestSupportRes.TestManagerControl_Uninstall, node.NodeObject);
-			nodeMenu.Show(tree, location);
+			return true;
 		}
 
 		private void AddMenuItem(string commandName, string text, object instance)
