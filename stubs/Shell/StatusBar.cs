@@ -6,7 +6,6 @@ namespace Devart.Shell
 {
 	public interface IStatusBarService
 	{
-		string Text { get; }
 		void SetText(string text);
 		void Clear();
 	}
@@ -23,11 +22,6 @@ namespace Devart.Shell
 
 		/// <summary>The strip the main window shows.</summary>
 		public StatusStrip Strip { get; private set; }
-
-		public string Text
-		{
-			get { return label.Text; }
-		}
 
 		public void SetText(string text)
 		{

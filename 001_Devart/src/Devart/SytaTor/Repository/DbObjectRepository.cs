@@ -55,10 +55,9 @@ namespace Devart.SytaTor
 		public string MapperID { get; set; }
 	}
 
-	/// <summary>What an update of a repository read.</summary>
+	/// <summary>An update of a repository, done.</summary>
 	public interface IUpdateResult
 	{
-		IDbObjectModel Model { get; }
 	}
 
 	public enum ModelContentType
@@ -146,7 +145,7 @@ namespace Devart.SytaTor
 			return Task.Run(() =>
 			{
 				Fetch(model, model.Type == DbObjectType.Server ? DbObjectType.Database : model.Type == DbObjectType.Database ? DbObjectType.Schema : DbObjectType.Procedure);
-				return (IUpdateResult)new UpdateResult(model);
+				return (IUpdateResult)new UpdateResult();
 			});
 		}
 
@@ -220,12 +219,6 @@ namespace Devart.SytaTor
 
 		private sealed class UpdateResult : IUpdateResult
 		{
-			public UpdateResult(IDbObjectModel model)
-			{
-				Model = model;
-			}
-
-			public IDbObjectModel Model { get; private set; }
 		}
 	}
 

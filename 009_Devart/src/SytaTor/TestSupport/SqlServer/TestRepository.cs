@@ -15,6 +15,7 @@ using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjectModels.SqlServer;
 using Devart.SytaTor.SqlServer;
 using Devart.Shell;
+using Devart.Shell.Utils;
 
 
 namespace Devart.SytaTor.TestSupport.SqlServer

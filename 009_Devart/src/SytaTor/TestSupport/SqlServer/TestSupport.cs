@@ -7,6 +7,7 @@ using Devart.SytaTor.UI;
 using Devart.SytaTor.Utils;
 using Devart.Shell;
 using Devart.Shell.Common;
+using Devart.Shell.Utils;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,6 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Controls;
+using Devart.Shell.Utils;
 using Devart.Shell.Wizards;
 using Devart.SytaTor.TestSupport.SqlServer.UI.Wizards;
 using ICommand = Devart.Shell.ICommand;

@@ -6,6 +6,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards
 	using Devart.Data.SqlServer;
 	using Devart.Shell;
 	using Devart.Shell.Common.Utils;
+	using Devart.Shell.Utils;
 	using Devart.Shell.Wizards;
 
 	using Devart.SytaTor.SqlServer;
