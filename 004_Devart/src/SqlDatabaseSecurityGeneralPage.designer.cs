@@ -12,7 +12,6 @@ using Devart.Shell.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraGrid.Views.Layout;
 
 internal class SqlDatabaseSecurityGeneralPage : Devart.SytaTor.Security.DbUserEditorPageWithLayout
 {
@@ -37,14 +36,14 @@ internal class SqlDatabaseSecurityGeneralPage : Devart.SytaTor.Security.DbUserEd
 			table.Columns.Add(new DataColumn(DbStringsRes.ObjectsNumber, typeof(int)));
 
 			System.Collections.ArrayList collections = new System.Collections.ArrayList();
-			security.CreateChildren(collections, null, false, SchemaType.Full, null);
+			security.CreateChildren(collections, null, false, Devart.SytaTor.DbObjects.SchemaType.Full, null);
 			foreach (DbObjectCollection collection in collections)
 			{
 				if (collection != null)
 				{
 					if (!collection.Filled)
 					{
-						collection.CreateChildren(null, null, false, SchemaType.Default, null);
+						collection.CreateChildren(null, null, false, Devart.SytaTor.DbObjects.SchemaType.Default, null);
 					}
 					DataRow row = table.NewRow();
 					row.ItemArray = new object[]

@@ -1,6 +1,8 @@
 // Stand-in for the DevExpress WinForms suite: XtraBars. A Bar is a ToolStrip shown in its bar dock
 // control; each link of a bar is a ToolStripButton that raises its item's ItemClick when clicked.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
@@ -111,18 +113,65 @@ namespace DevExpress.XtraBars
 	{
 		public LinkPersistInfo(BarItem item) { Item = item; }
 
+		public LinkPersistInfo(BarItem item, bool beginGroup) : this(item) { BeginGroup = beginGroup; }
+
 		public BarItem Item { get; private set; }
+		public bool BeginGroup { get; private set; }
 	}
 
 	public class LinkPersistInfoCollection
 	{
-		private readonly Bar bar;
+		private readonly BarItemLinkCollection links;
 
-		internal LinkPersistInfoCollection(Bar bar) { this.bar = bar; }
+		internal LinkPersistInfoCollection(BarItemLinkCollection links) { this.links = links; }
 
 		public void AddRange(LinkPersistInfo[] infos)
 		{
-			foreach (var info in infos) bar.ItemLinks.Add(info.Item);
+			foreach (var info in infos) Insert(links.Count, info);
+		}
+
+		public void Insert(int index, LinkPersistInfo info)
+		{
+			var link = links.Insert(Math.Min(index, links.Count), info.Item);
+			if (info.BeginGroup) link.BeginGroup = true;
+		}
+	}
+
+	/// <summary>A pop-up menu of bar items, shown as a context menu.</summary>
+	public class PopupMenu : Component
+	{
+		private readonly ContextMenuStrip menu = new ContextMenuStrip();
+
+		public PopupMenu()
+		{
+			ItemLinks = new BarItemLinkCollection(this);
+			LinksPersistInfo = new LinkPersistInfoCollection(ItemLinks);
+		}
+
+		public PopupMenu(IContainer container) : this() { container.Add(this); }
+
+		public BarManager Manager { get; set; }
+		public BarItemLinkCollection ItemLinks { get; private set; }
+		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
+
+		public void AddItem(BarItem item) { ItemLinks.Add(item); }
+
+		public void ClearLinks() { ItemLinks.Clear(); }
+
+		public void ShowPopup(Point position)
+		{
+			Sync();
+			menu.Show(position);
+		}
+
+		internal void Sync()
+		{
+			menu.Items.Clear();
+			foreach (var link in ItemLinks)
+			{
+				if (link.BeginGroup && menu.Items.Count > 0) menu.Items.Add(new ToolStripSeparator());
+				menu.Items.Add(link.MenuItem);
+			}
 		}
 	}
 
@@ -135,7 +184,7 @@ namespace DevExpress.XtraBars
 		public Bar()
 		{
 			ItemLinks = new BarItemLinkCollection(this);
-			LinksPersistInfo = new LinkPersistInfoCollection(this);
+			LinksPersistInfo = new LinkPersistInfoCollection(ItemLinks);
 		}
 
 		public string BarName { get; set; }
@@ -172,14 +221,28 @@ namespace DevExpress.XtraBars
 	public class BarItemLinkCollection : Collection<BarItemLink>
 	{
 		private readonly Bar bar;
+		private readonly PopupMenu menu;
 
 		internal BarItemLinkCollection(Bar bar) { this.bar = bar; }
 
+		internal BarItemLinkCollection(PopupMenu menu) { this.menu = menu; }
+
 		public BarItemLink Add(BarItem item)
 		{
-			var link = new BarItemLink(bar, item);
-			Add(link);
+			return Insert(Count, item);
+		}
+
+		public BarItemLink Insert(int index, BarItem item)
+		{
+			var link = new BarItemLink(bar, menu, item);
+			Insert(index, link);
 			return link;
+		}
+
+		internal void Sync()
+		{
+			bar?.Sync();
+			menu?.Sync();
 		}
 
 		public void AddRange(BarItem[] items)
@@ -190,14 +253,21 @@ namespace DevExpress.XtraBars
 		protected override void InsertItem(int index, BarItemLink item)
 		{
 			base.InsertItem(index, item);
-			bar.Sync();
+			Sync();
 		}
 
 		protected override void RemoveItem(int index)
 		{
 			this[index].Item.Links.Remove(this[index]);
 			base.RemoveItem(index);
-			bar.Sync();
+			Sync();
+		}
+
+		protected override void ClearItems()
+		{
+			foreach (var link in this) link.Item.Links.Remove(link);
+			base.ClearItems();
+			Sync();
 		}
 	}
 
@@ -205,16 +275,20 @@ namespace DevExpress.XtraBars
 	public class BarItemLink
 	{
 		private readonly Bar bar;
+		private readonly PopupMenu menu;
 		private bool beginGroup;
 		internal readonly ToolStripButton Button = new ToolStripButton();
+		internal readonly ToolStripMenuItem MenuItem = new ToolStripMenuItem();
 
-		internal BarItemLink(Bar bar, BarItem item)
+		internal BarItemLink(Bar bar, PopupMenu menu, BarItem item)
 		{
 			this.bar = bar;
+			this.menu = menu;
 			Item = item;
 			item.Links.Add(this);
 			item.Update(this);
-			Button.Click += (s, e) => item.RaiseItemClick(this);
+			Button.Click += (s, e) => item.OnLinkClick(this);
+			MenuItem.Click += (s, e) => item.OnLinkClick(this);
 		}
 
 		public BarItem Item { get; private set; }
@@ -225,7 +299,8 @@ namespace DevExpress.XtraBars
 			set
 			{
 				beginGroup = value;
-				bar.Sync();
+				bar?.Sync();
+				menu?.Sync();
 			}
 		}
 	}
@@ -238,9 +313,12 @@ namespace DevExpress.XtraBars
 		private BarItemVisibility visibility;
 		private int imageIndex = -1;
 		private BarItemPaintStyle paintStyle;
+		private string caption;
 		internal readonly List<BarItemLink> Links = new List<BarItemLink>();
 
 		public event ItemClickEventHandler ItemClick;
+
+		public string Caption { get { return caption; } set { caption = value; UpdateLinks(); } }
 
 		public int Id { get; set; }
 		public string Name { get; set; }
@@ -250,9 +328,21 @@ namespace DevExpress.XtraBars
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; UpdateLinks(); } }
 		public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; UpdateLinks(); } }
 
-		internal void Update(BarItemLink link)
+		/// <summary>Clicks the item as a user does.</summary>
+		public void PerformClick() { OnLinkClick(Links.FirstOrDefault()); }
+
+		internal virtual void OnLinkClick(BarItemLink link) { RaiseItemClick(link); }
+
+		internal virtual void Update(BarItemLink link)
 		{
+			link.MenuItem.Text = caption;
+			link.MenuItem.Enabled = enabled;
+			link.MenuItem.Available = visibility != BarItemVisibility.Never;
+			link.MenuItem.ToolTipText = hint;
+			var images = Devart.Shell.ServiceManager.Images?.ImageList;
+			link.MenuItem.Image = images != null && imageIndex >= 0 && imageIndex < images.Images.Count ? images.Images[imageIndex] : null;
 			var button = link.Button;
+			button.Text = caption;
 			button.Enabled = enabled;
 			button.ToolTipText = hint;
 			button.Available = visibility != BarItemVisibility.Never;
@@ -262,7 +352,7 @@ namespace DevExpress.XtraBars
 
 		internal void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
 
-		private void UpdateLinks()
+		protected void UpdateLinks()
 		{
 			foreach (var link in Links) Update(link);
 		}
@@ -270,5 +360,27 @@ namespace DevExpress.XtraBars
 
 	public class BarButtonItem : BarItem
 	{
+	}
+
+	/// <summary>A bar item that stays down until it is clicked again.</summary>
+	public class BarCheckItem : BarItem
+	{
+		private bool down;
+
+		public bool Down { get { return down; } set { down = value; UpdateLinks(); } }
+
+		public void Refresh() { UpdateLinks(); }
+
+		internal override void OnLinkClick(BarItemLink link)
+		{
+			Down = !Down;
+			base.OnLinkClick(link);
+		}
+
+		internal override void Update(BarItemLink link)
+		{
+			base.Update(link);
+			link.Button.Checked = link.MenuItem.Checked = down;
+		}
 	}
 }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
 {
-	public enum LabelAutoSizeMode { Default, None, Horizontal }
+	public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
 	public enum ImageLocation { Default, MiddleCenter }
 
@@ -32,7 +32,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum ButtonPredefines { Glyph }
+	public enum ButtonPredefines { Glyph, Combo, Down }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

@@ -27,6 +27,12 @@ namespace DevExpress.XtraGrid
 
 	public class GridControl : DataGridView
 	{
+		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
+
+		public void BeginInit() { ((ISupportInitialize)this).BeginInit(); }
+
+		public void EndInit() { ((ISupportInitialize)this).EndInit(); }
+
 		public const int InvalidRowHandle = int.MinValue;
 		private object dataSource;
 		private BaseView mainView;
@@ -73,7 +79,7 @@ namespace DevExpress.XtraGrid
 namespace DevExpress.XtraGrid.Columns
 {
 	/// <summary>A column of a GridView, shown as a text column of its GridControl.</summary>
-	public class GridColumn : DataGridViewTextBoxColumn
+	public partial class GridColumn : DataGridViewTextBoxColumn
 	{
 		private bool visible = true;
 		internal GridView View;
@@ -172,8 +178,13 @@ namespace DevExpress.XtraGrid.Views.Base
 		public bool Handled { get; set; }
 	}
 
+	public enum ScrollVisibility { Auto, Never, Always }
+
 	public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
 	{
+		/// <summary>The cell's view information (a GridCellInfo).</summary>
+		public object Cell { get; internal set; }
+
 		public RowCellCustomDrawEventArgs(GraphicsCache cache, int rowHandle, GridColumn column, object cellValue, string displayText, Rectangle bounds, AppearanceObject appearance)
 			: base(cache, bounds, appearance)
 		{
@@ -249,6 +260,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		private bool showColumnHeaders = true, showIndicator = true, rowAutoHeight;
 
+		public bool ColumnAutoWidth { get; set; } = true;
+
 		public bool ShowGroupPanel { get; set; } = true;
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
@@ -259,7 +272,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		private bool copyToClipboardWithColumnHeaders = true;
 
-		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
+		/// <summary>Whether the cells of columns with an editor (ColumnEdit) can be edited.</summary>
 		public bool Editable { get; set; } = true;
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
@@ -271,6 +284,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool AllowColumnMoving { get { return allowColumnMoving; } set { Set(ref allowColumnMoving, value); } }
 		public bool AllowGroup { get; set; } = true;
+		public bool AllowFilter { get; set; } = true;
+		public bool AllowSort { get; set; } = true;
 	}
 
 	public class GridOptionsHint : GridOptions
@@ -292,6 +307,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private bool useTabKey = true;
 
 		public bool UseTabKey { get { return useTabKey; } set { Set(ref useTabKey, value); } }
+		public bool AutoFocusNewRow { get; set; }
 	}
 
 	public class GridOptionsSelection : GridOptions
@@ -303,7 +319,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 	/// Shows the rows of its GridControl's data source. A data row's handle is its index in the list;
 	/// a group row's handle is negative (-1 for the first group).
 	/// </summary>
-	public class GridView : BaseView
+	public partial class GridView : BaseView
 	{
 		private static readonly IList NoRows = new object[0];
 		private readonly Dictionary<int, DataGridViewRow> rows = new Dictionary<int, DataGridViewRow>();
@@ -345,7 +361,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Rows measured by GetBestWidth; 0 or less measures all.</summary>
 		public int BestFitMaxRowCount { get; set; } = -1;
 
-		public int FocusedRowHandle { get { return focusedRowHandle; } }
+		public int FocusedRowHandle { get { return focusedRowHandle; } set { FocusRow(value); } }
 
 		public object FocusedValue { get { return GridControl?.CurrentCell?.Value; } }
 
@@ -397,6 +413,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (rows.TryGetValue(rowHandle, out var row)) row.Selected = true;
 		}
 
+		/// <summary>The grid row of a row handle, or null.</summary>
+		internal DataGridViewRow RowOf(int rowHandle)
+		{
+			return rows.TryGetValue(rowHandle, out var row) ? row : null;
+		}
+
 		/// <summary>Fills the grid with the list's rows: in list order, or under a group row per value of the grouped column.</summary>
 		internal void Rebuild()
 		{
@@ -441,6 +463,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				rebuilding = false;
 			}
 			ApplyOptions();
+			ApplyEditing();
 			OnCurrentCellChanged(grid, EventArgs.Empty);
 		}
 
@@ -461,6 +484,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		protected override void Attach(GridControl grid)
 		{
+			AttachEditing(grid);
 			grid.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
 			grid.CurrentCellChanged += OnCurrentCellChanged;
@@ -499,8 +523,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
 			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
 			bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
-			if (handle >= 0 && CustomDrawCell == null) return;
+			var gridColumn = (GridColumn)GridControl.Columns[e.ColumnIndex];
+			bool check = handle >= 0 && gridColumn.IsCheckColumn, picture = handle >= 0 && e.Value is Image;
+			if (handle >= 0 && CustomDrawCell == null && RowStyle == null && !check && !picture) return;
 			var appearance = new AppearanceObject { Font = e.CellStyle.Font ?? GridControl.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor };
+			if (handle >= 0 && !selected) RowStyle?.Invoke(this, new RowStyleEventArgs(handle, appearance));
 			using (var brush = new SolidBrush(appearance.BackColor))
 				e.Graphics.FillRectangle(brush, e.CellBounds);
 			e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
@@ -508,9 +535,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (handle < 0) return;
 			appearance.TextOptions.VAlignment = VertAlignment.Center;
 			string text = Convert.ToString(e.FormattedValue);
-			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, (GridColumn)GridControl.Columns[e.ColumnIndex], e.Value, text, e.CellBounds, appearance);
-			CustomDrawCell(this, args);
-			if (!args.Handled)
+			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, gridColumn, e.Value, text, e.CellBounds, appearance);
+			if (check)
+			{
+				var cell = CellInfo(handle, gridColumn, e.CellBounds);
+				args.Cell = cell;
+				((DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo)cell.ViewInfo).Draw(args.Cache, cell.CellValueRect);
+			}
+			if (picture)
+				e.Graphics.DrawImageUnscaledAndClipped((Image)e.Value, e.CellBounds);
+			CustomDrawCell?.Invoke(this, args);
+			if (!args.Handled && !check && !picture)
 				appearance.DrawString(args.Cache, args.DisplayText, Rectangle.Inflate(e.CellBounds, -2, 0));
 		}
 

@@ -12,6 +12,7 @@ namespace Devart.Shell
 		IEnumerable<string> Names { get; }
 		object GetValue(string name);
 		void SetValue(string name, object value);
+		object GetDefaultValue(string name);
 		void SetDefaults();
 	}
 
@@ -69,6 +70,12 @@ namespace Devart.Shell
 			if (!defaults.ContainsKey(name))
 				throw new ArgumentException(string.Format("The option '{0}' does not exist in the group '{1}'.", name, Id), "name");
 			values[name] = value;
+		}
+
+		public object GetDefaultValue(string name)
+		{
+			object value;
+			return defaults.TryGetValue(name, out value) ? value : null;
 		}
 
 		public virtual void SetDefaults()

@@ -42,6 +42,13 @@ namespace Devart.Shell
 			return Container;
 		}
 
+		/// <summary>Shows an error that a handler has caught.</summary>
+		public static void HandleException(object sender, Exception exception)
+		{
+			if (Messages != null)
+				Messages.ShowError(sender as IWin32Window, exception);
+		}
+
 		public static T GetService<T>() where T : class
 		{
 			return TryGetService<T>();

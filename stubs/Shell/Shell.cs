@@ -69,6 +69,16 @@ namespace Devart.Shell
 	{
 		bool IsPropertySupported(string name);
 		object GetProperty(string name);
+		void SetProperty(string name, object value);
+	}
+
+	public static class PropertyProviderExtensions
+	{
+		/// <summary>A property that takes arguments; the properties here take none.</summary>
+		public static object GetProperty(this IPropertyProvider provider, string name, params object[] args)
+		{
+			return provider.GetProperty(name);
+		}
 	}
 
 	/// <summary>What the shell knows of the licence of the product.</summary>

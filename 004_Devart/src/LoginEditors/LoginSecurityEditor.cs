@@ -17,6 +17,7 @@ using B80NgtuiCw2BFQQ6Qq;
 using HelpKeywords;
 using PrivilegeEditors;
 using SqlLoginEditor;
+using SqlLoginUserMappingPage = B80NgtuiCw2BFQQ6Qq.SqlLoginEditorUserMappingPage;
 
 namespace LoginEditors
 {

@@ -10,7 +10,6 @@ using Devart.SytaTor.Security;
 using Devart.SytaTor.Security.Sql;
 using Devart.SytaTor.IDE;
 using HelpKeywords;
-using wAac8NAV8Qne8YHsnV;
 
 namespace MinimalEditors
 {

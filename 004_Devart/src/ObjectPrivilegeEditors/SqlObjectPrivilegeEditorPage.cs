@@ -12,6 +12,7 @@ using DevExpress.XtraGrid.Views.Base;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using Devart.SytaTor.DbObjects.SqlServer;
+using Devart.SytaTor.Utils;
 
 namespace ObjectPrivilegeEditors
 {

@@ -43,7 +43,7 @@ namespace RoleEditors
 			editorPages.Add("OwnedSchemas", editorPage);
 
 			editorPage = new EditorPageInfo("ObjectPrivileges", SqlSecurityManagerRes.SqlRoleSecurityEditorControl_tpObject_Text, null, 1406, typeof(SqlObjectPrivilegeEditorPage));
-			editorPage.HelpKeyword = HelpKeywordRegistry.RoleObjectPrivilegesPageName;
+			editorPage.HelpKeyword = HelpKeywordRegistry.RolesObjectPrivilegesPageName;
 			editorPages.Add("ObjectPrivileges", editorPage);
 		}
 

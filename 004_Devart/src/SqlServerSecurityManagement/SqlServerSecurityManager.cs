@@ -50,7 +50,7 @@ namespace SqlServerSecurityManagement
     #region Constructor
 
     public SqlServerSecurityManager(IIocContainer container)
-      : base(container, Devart.SytaTor.Constants.SqlProviderId)
+      : base(container, Devart.Shell.Constants.SqlProviderId)
     {
       InitializeComponent();
       LocalizeInternal();
@@ -128,10 +128,10 @@ namespace SqlServerSecurityManagement
     /// </summary>
     protected override IDbSecurityEditor CreateSecurityEditor(string itemType)
     {
-      if (!ServiceManager.Modules.IsModuleRegistered(Devart.SytaTor.Constants.SqlSecurityManagerModuleId))
+      if (!ServiceManager.Modules.IsModuleRegistered(Devart.Shell.Constants.SqlSecurityManagerModuleId))
         return null;
 
-      IIocContainer localContainer = ServiceManager.GetContainer(Devart.SytaTor.Constants.SqlProviderId);
+      IIocContainer localContainer = ServiceManager.GetContainer(Devart.Shell.Constants.SqlProviderId);
       switch (itemType)
       {
         case "Login":
@@ -157,7 +157,7 @@ namespace SqlServerSecurityManagement
     /// </summary>
     protected override IDbObjectCollectionViewer CreateCollectionViewer(string itemType)
     {
-      if (!ServiceManager.Modules.IsModuleRegistered(Devart.SytaTor.Constants.SqlSecurityManagerModuleId))
+      if (!ServiceManager.Modules.IsModuleRegistered(Devart.Shell.Constants.SqlSecurityManagerModuleId))
         throw new NotSupportedException();
 
       switch (itemType)

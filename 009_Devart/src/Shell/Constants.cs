@@ -1452,6 +1452,9 @@ namespace Devart.Shell {
 		/// </summary>
 		public static readonly Guid SqlServerDebuggerId = new Guid("{DCD37A10-0BC0-4470-A0E4-E88FF5B7C8B8}");
 		public static readonly Guid SecurityManagerId = new Guid("{7F1883C8-BB38-429D-BF8A-14694BDE3794}");
+		/// <summary>The SQL Server Security Manager's module is the security manager component; its tool window has an id of its own.</summary>
+		public static readonly Guid SqlSecurityManagerModuleId = SecurityManagerId;
+		public static readonly Guid SqlSecurityManagerToolWindowId = new Guid("{3C0F7E44-2D55-4B1E-9A51-6E0D8C1F4A27}");
 		#endregion
 
 		#region Constant strings for SqlServer implementation modules

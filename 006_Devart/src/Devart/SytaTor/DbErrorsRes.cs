@@ -12,5 +12,6 @@ namespace Devart.SytaTor
 		internal static string ObjectNotExists { get { return ResourceManager.GetString("ObjectNotExists"); } }
 		internal static string CannotNavigateToDbObject { get { return ResourceManager.GetString("CannotNavigateToDbObject"); } }
 		internal static string CannotDropObject { get { return ResourceManager.GetString("CannotDropObject"); } }
+		internal static string ErrorNoUserPassword { get { return ResourceManager.GetString("ErrorNoUserPassword"); } }
 	}
 }

@@ -14,5 +14,8 @@ namespace Devart.SytaTor
 		internal static string FindInDbExplorerCmdTooltip { get { return ResourceManager.GetString("FindInDbExplorerCmdTooltip"); } }
 		internal static string FindInObjectExplorerCmdTooltip { get { return ResourceManager.GetString("FindInObjectExplorerCmdTooltip"); } }
 		internal static string ButtonEdit_Hint { get { return ResourceManager.GetString("ButtonEdit_Hint"); } }
+		internal static string ObjectsNumber { get { return ResourceManager.GetString("ObjectsNumber"); } }
+		internal static string SecurityManager { get { return ResourceManager.GetString("SecurityManager"); } }
+		internal static string UserDetails { get { return ResourceManager.GetString("UserDetails"); } }
 	}
 }

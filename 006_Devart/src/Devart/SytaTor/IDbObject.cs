@@ -8,11 +8,18 @@ namespace Devart.SytaTor
   public interface IDbObject
   {
     string Name { get; }
+    /// <summary>The kind of the object: Table, View, Column, Login, User, DatabaseRole, Schema ...</summary>
+    string ObjectType { get; }
+    /// <summary>The name of what holds the object: the table of a column, else the database (null for a server's object).</summary>
+    string Owner { get; }
+    /// <summary>The schema of a schema-scoped object (and of its columns), else null.</summary>
+    string SchemaName { get; }
     /// <summary>The quoted name with its database, schema and owner, e.g. [Shop].[dbo].[Orders].</summary>
     string FullName { get; }
     /// <summary>The object that holds this one (the table of a column or trigger), or null.</summary>
     IDbObject OwnerObject { get; }
     IDataConnectionSupport ConnectionSupport { get; }
+    IServerInformation ServerInformation { get; }
     /// <summary>What tells this object from every other object of its connection.</summary>
     object GetObjectId();
     /// <summary>The path of the object in the connection's object tree.</summary>
@@ -21,6 +28,13 @@ namespace Devart.SytaTor
     void Describe(bool refresh, object context);
     /// <summary>The script that creates the object; empty when it has none.</summary>
     string GetDdlText(object options);
+    /// <summary>A copy of the object, held by the new owner.</summary>
+    IDbObject CloneTo(IDbObject newOwner);
+  }
+
+  /// <summary>A column of a table or view.</summary>
+  public interface IDbColumn : IDbObject
+  {
   }
 
   /// <summary>Reads objects from the catalog.</summary>

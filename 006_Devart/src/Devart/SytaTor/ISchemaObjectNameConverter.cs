@@ -12,7 +12,8 @@ namespace Devart.SytaTor
     /// <summary>The name of an object: quoted as an identifier.</summary>
     ObjectName = 1,
     TableQualifier = 2,
-    Level2Qualifier = 4
+    Level2Qualifier = 4,
+    All = ObjectName | TableQualifier | Level2Qualifier
   }
 
   /// <summary>

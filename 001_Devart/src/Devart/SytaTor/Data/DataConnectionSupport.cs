@@ -224,6 +224,11 @@ namespace Devart.SytaTor
 			return properties.TryGetValue(name, out value) ? value : null;
 		}
 
+		public void SetProperty(string name, object value)
+		{
+			properties[name] = value;
+		}
+
 		internal void Read(SqlConnection connection)
 		{
 			ServerVersion = connection.ServerVersion;

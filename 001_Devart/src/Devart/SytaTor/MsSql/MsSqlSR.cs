@@ -1,10 +1,14 @@
 namespace Devart.SytaTor.SqlServer
 {
 	/// <summary>
-	/// The texts of the start page's links.
+	/// The texts of the start page's links and of the Security Manager's schemas.
 	/// </summary>
 	internal partial class MsSqlSR
 	{
+		internal static string CreateNewSchema { get { return ResourceManager.GetString("CreateNewSchema", resourceCulture); } }
+		internal static string SchemaDetails { get { return ResourceManager.GetString("SchemaDetails", resourceCulture); } }
+		internal static string SelectedSchemas { get { return ResourceManager.GetString("SelectedSchemas", resourceCulture); } }
+		internal static string SummaryForSchemas { get { return ResourceManager.GetString("SummaryForSchemas", resourceCulture); } }
 		internal static string AttachDatabaseCmdText { get { return ResourceManager.GetString("AttachDatabaseCmdText", resourceCulture); } }
 		internal static string AttachDatabaseCmdToolTip { get { return ResourceManager.GetString("AttachDatabaseCmdToolTip", resourceCulture); } }
 		internal static string BackupDatabaseCmdText { get { return ResourceManager.GetString("BackupDatabaseCmdText", resourceCulture); } }

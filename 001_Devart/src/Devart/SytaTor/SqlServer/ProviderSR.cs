@@ -11,5 +11,6 @@ namespace Devart.SytaTor.SqlServer
 
 		internal static string CopyDatabaseCmdText { get { return ResourceManager.GetString("CopyDatabaseCmdText"); } }
 		internal static string CopyDatabaseCmdToolTip { get { return ResourceManager.GetString("CopyDatabaseCmdToolTip"); } }
+		internal static string SecurityManagerDetailsFor { get { return ResourceManager.GetString("SecurityManagerDetailsFor"); } }
 	}
 }

@@ -6,6 +6,47 @@ using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
 using Devart.SytaTor.DbObjects;
 
+namespace Devart.Shell
+{
+	/// <summary>The objects of a connection as a tree.</summary>
+	public interface IHierarchy
+	{
+		/// <summary>Drops the object, after asking the user when confirm is true; false when the user says no.</summary>
+		bool DeleteObject(Devart.SytaTor.IDbObject dbObject, bool confirm);
+		/// <summary>The node of the path, expanded down to it; null when the tree has no such node.</summary>
+		INode ExpandPath(string path, bool select, bool expand, bool load);
+		/// <summary>The window that shows the tree, if any.</summary>
+		IHierarchyWindow HierarchyWindow { get; }
+	}
+
+	public interface INode
+	{
+		IHierarchy ParentHierarchy { get; }
+		INode ParentNode { get; }
+		/// <summary>What the node shows: an object, a collection of objects ...</summary>
+		object NodeObject { get; }
+	}
+
+	public interface IHierarchyWindow
+	{
+		void SelectNode(INode node, bool activate);
+		void ExpandNode(INode node);
+	}
+
+	/// <summary>Names a node of a hierarchy.</summary>
+	public class NodeEventArgs : EventArgs
+	{
+		public NodeEventArgs(IHierarchy hierarchy, INode node)
+		{
+			Hierarchy = hierarchy;
+			Node = node;
+		}
+
+		public IHierarchy Hierarchy { get; private set; }
+		public INode Node { get; private set; }
+	}
+}
+
 namespace Devart.SytaTor
 {
 	/// <summary>
@@ -36,27 +77,6 @@ namespace Devart.SytaTor
 	{
 		/// <summary>The editor factory that opens the objects of the connection.</summary>
 		Guid ObjectEditorFactoryId { get; }
-	}
-
-	/// <summary>The objects of a connection as a tree.</summary>
-	public interface IHierarchy
-	{
-		/// <summary>Drops the object, after asking the user when confirm is true; false when the user says no.</summary>
-		bool DeleteObject(IDbObject dbObject, bool confirm);
-		/// <summary>The node of the path, expanded down to it; null when the tree has no such node.</summary>
-		INode ExpandPath(string path, bool select, bool expand, bool load);
-		/// <summary>The window that shows the tree, if any.</summary>
-		IHierarchyWindow HierarchyWindow { get; }
-	}
-
-	public interface INode
-	{
-		IHierarchy ParentHierarchy { get; }
-	}
-
-	public interface IHierarchyWindow
-	{
-		void SelectNode(INode node, bool activate);
 	}
 
 	internal sealed partial class DataConnectionSupport

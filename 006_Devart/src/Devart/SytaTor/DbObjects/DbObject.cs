@@ -4,6 +4,7 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Text;
+using Devart.Shell;
 
 namespace Devart.SytaTor.DbObjects
 {
@@ -14,10 +15,18 @@ namespace Devart.SytaTor.DbObjects
   {
   }
 
+  /// <summary>Whether an object is one the server holds or one still to be created.</summary>
+  public enum DbObjectState
+  {
+    NotCreated,
+    Created
+  }
+
   /// <summary>
   /// An object of a SQL Server database, named by its database, its schema and owner (when it has
   /// them) and its name. Describing it reads its script from the catalog; an object the catalog
-  /// doesn't list has no script.
+  /// doesn't list has no script. Security objects (logins, users, roles ...) are named by their
+  /// database (none for a server's) and name, and read their properties from the catalog.
   /// </summary>
   public class DbObject : IDbObject
   {
@@ -27,7 +36,7 @@ namespace Devart.SytaTor.DbObjects
       { "Synonym", "SYNONYM" }, { "Sequence", "SEQUENCE" }, { "Rule", "RULE" }, { "Default", "DEFAULT" }, { "Queue", "QUEUE" },
       { "Schema", "SCHEMA" }, { "User", "USER" }, { "DatabaseRole", "ROLE" }, { "ApplicationRole", "APPLICATION ROLE" },
       { "UserDataType", "TYPE" }, { "UserTableType", "TYPE" }, { "ClrType", "TYPE" }, { "XmlSchemaCollection", "XML SCHEMA COLLECTION" },
-      { "Assembly", "ASSEMBLY" }
+      { "Assembly", "ASSEMBLY" }, { "Login", "LOGIN" }
     };
     /// <summary>The types sys.objects lists; the catalog tells whether such an object exists.</summary>
     private static readonly HashSet<string> SchemaObjectTypes = new HashSet<string>
@@ -35,17 +44,30 @@ namespace Devart.SytaTor.DbObjects
       "Table", "View", "Procedure", "Function", "Trigger", "Synonym", "Sequence", "Rule", "Default", "Queue",
       "PrimaryKey", "UniqueKey", "ForeignKey", "Check"
     };
-    private readonly List<string> parts;
+    private List<string> parts;
     private readonly DbObject owner;
+    private readonly string type;
+    private readonly IServerInformation serverInformation;
     private string ddl;
     private bool described;
 
     protected DbObject(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
     {
       ConnectionSupport = connectionSupport;
-      Type = type;
+      this.type = type;
       this.parts = parts;
       this.owner = owner;
+      ObjectState = DbObjectState.Created;
+    }
+
+    /// <summary>A security object of the database owner (null for one of the server), as the catalog holds it.</summary>
+    protected DbObject(IIocContainer container, string name, string owner, IDataConnectionSupport connectionSupport, IServerInformation serverInformation)
+    {
+      IocContainer = container;
+      ConnectionSupport = connectionSupport;
+      this.serverInformation = serverInformation;
+      parts = owner == null ? new List<string> { name } : new List<string> { owner, name };
+      ObjectState = DbObjectState.Created;
     }
 
     /// <summary>The object; parts are its database, schema and owner (when it has them) and its name.</summary>
@@ -54,57 +76,123 @@ namespace Devart.SytaTor.DbObjects
       return type == "Table" ? new DbTable(connectionSupport, type, parts, owner) : new DbObject(connectionSupport, type, parts, owner);
     }
 
+    public IIocContainer IocContainer { get; private set; }
     public IDataConnectionSupport ConnectionSupport { get; private set; }
-    public string Type { get; private set; }
-    public string Name => parts[parts.Count - 1];
-    public string Database => parts[0];
+    public IServerInformation ServerInformation => serverInformation ?? ConnectionSupport.ServerInformation;
+    /// <summary>The kind of the object: Table, View, Login, User, DatabaseRole, Schema ...</summary>
+    public virtual string ObjectType => type;
+
+    public string Name
+    {
+      get { return parts[parts.Count - 1]; }
+      set { parts[parts.Count - 1] = value; }
+    }
+
+    /// <summary>The name of what holds the object: the table of a column, else the database (null for a server's object).</summary>
+    public string Owner => owner != null ? owner.Name : parts.Count > 1 ? parts[0] : null;
     public IDbObject OwnerObject => owner;
     public string FullName => string.Join(".", parts.Select(Quote));
+    /// <summary>The id the catalog gives the object (principal_id, schema_id ...); 0 while it has none.</summary>
+    public long ObjectId { get; set; }
+    public DbObjectState ObjectState { get; set; }
+    public bool IsNotCreated => ObjectState == DbObjectState.NotCreated;
+    /// <summary>True for the objects that every server or database has (sa, dbo, public, sys ...).</summary>
+    public virtual bool IsSystem => false;
     /// <summary>True when the catalog lists the object; known once it is described.</summary>
     internal bool Exists => ddl != null;
 
-    private string Schema => owner != null ? owner.Schema : parts.Count >= 3 ? parts[1] : null;
+    /// <summary>The database that holds the object, for the objects that have one.</summary>
+    public virtual IDbObject Database => null;
+
+    /// <summary>The database of the object, as the first part of its name.</summary>
+    protected string DatabaseName => parts[0];
+
+    public string SchemaName => owner != null ? owner.SchemaName : parts.Count >= 3 ? parts[1] : null;
 
     /// <summary>The name within its database, e.g. [dbo].[Orders].</summary>
-    protected string LocalName => Schema == null ? Quote(Name) : Quote(Schema) + "." + Quote(Name);
+    protected string LocalName => SchemaName == null ? Quote(Name) : Quote(SchemaName) + "." + Quote(Name);
 
     public object GetObjectId()
     {
-      return Type + ":" + FullName;
+      return ObjectType + ":" + FullName;
     }
 
-    public string GetPath()
+    public virtual string GetPath()
     {
-      return string.Join("/", new[] { Database, Type }.Concat(parts.Skip(1)));
+      return string.Join("/", new[] { DatabaseName, ObjectType }.Concat(parts.Skip(1)));
     }
 
-    public void Describe(bool refresh, object context)
+    public virtual void Describe(bool refresh, object context)
     {
       if (refresh || !described)
         ddl = Query(ReadDdl);
       described = true;
     }
 
-    public string GetDdlText(object options)
+    public virtual string GetDdlText(object options)
     {
       Describe(false, null);
       return ddl ?? string.Empty;
     }
 
+    /// <summary>A copy to edit: changing it leaves this object as it is.</summary>
+    public virtual object Clone()
+    {
+      var clone = (DbObject)MemberwiseClone();
+      clone.parts = new List<string>(parts);
+      return clone;
+    }
+
+    public IDbObject CloneTo(IDbObject newOwner)
+    {
+      return (IDbObject)Clone();
+    }
+
+    /// <summary>The script that makes the object as this one, from the target (null: the script that creates it).</summary>
+    public string GetAlterText(IDbObject target)
+    {
+      return Compare.ComparisonService.Script(new IDbObject[] { this }, new[] { target }, null, false);
+    }
+
+    /// <summary>What pairs the object with its older self in a comparison: its kind, owner and id (its name while it has none).</summary>
+    internal virtual string ComparisonKey => ObjectType + "|" + Owner + "|" + (ObjectId > 0 ? "#" + ObjectId.ToString(CultureInfo.InvariantCulture) : Name.ToUpperInvariant());
+
+    /// <summary>The database whose context the object's statements run in; null for a server's object.</summary>
+    internal virtual string ScriptDatabase => parts.Count > 1 ? parts[0] : null;
+
+    /// <summary>The statements that create the object.</summary>
+    internal virtual IEnumerable<string> ScriptCreate(Compare.ScriptOptions options)
+    {
+      return new[] { GetDdlText(null) };
+    }
+
+    /// <summary>The statements that make the target (the object as the server holds it) like this one.</summary>
+    internal virtual IEnumerable<string> ScriptAlter(DbObject target, Compare.ScriptOptions options)
+    {
+      throw new NotSupportedException();
+    }
+
+    /// <summary>The statements that drop the object.</summary>
+    internal virtual IEnumerable<string> ScriptDrop(Compare.ScriptOptions options)
+    {
+      string kind;
+      if (owner != null || !DropKinds.TryGetValue(ObjectType, out kind))
+        throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, DbErrorsRes.CannotDropObject, FullName));
+      return new[] { "DROP " + kind + " " + LocalName };
+    }
+
     /// <summary>Drops the object on the server. The objects of a table are dropped with their table.</summary>
     internal void Drop()
     {
-      string kind;
-      if (owner != null || !DropKinds.TryGetValue(Type, out kind))
-        throw new NotSupportedException(string.Format(CultureInfo.CurrentCulture, DbErrorsRes.CannotDropObject, FullName));
-      Query(connection => Rows(connection, "DROP " + kind + " " + LocalName));
+      string drop = ScriptDrop(null).Single();
+      Query(connection => Rows(connection, drop));
       described = false;
     }
 
     /// <summary>The script of the object, or null when the catalog doesn't list it.</summary>
     protected virtual string ReadDdl(IDbConnection connection)
     {
-      switch (Type)
+      switch (ObjectType)
       {
         case "Schema":
           return Rows(connection, "SELECT p.name FROM sys.schemas s LEFT JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = @p0", Name)
@@ -119,22 +207,22 @@ namespace Devart.SytaTor.DbObjects
           return Rows(connection, "SELECT base_object_name FROM sys.synonyms WHERE object_id = OBJECT_ID(@p0)", LocalName)
             .Select(r => "CREATE SYNONYM " + LocalName + " FOR " + r[0]).FirstOrDefault();
       }
-      if (Type == "Trigger" && Schema == null)
+      if (ObjectType == "Trigger" && SchemaName == null)
         return Rows(connection, "SELECT m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.name = @p0 AND t.parent_class = 0", Name)
           .Select(r => r[0] as string ?? string.Empty).FirstOrDefault();
-      if (owner != null && Type != "Trigger")
+      if (owner != null && ObjectType != "Trigger")
         return owner.ReadDdl(connection);
-      if (!SchemaObjectTypes.Contains(Type))
+      if (!SchemaObjectTypes.Contains(ObjectType))
         return string.Empty;
       return Rows(connection, "SELECT m.definition FROM sys.objects o LEFT JOIN sys.sql_modules m ON m.object_id = o.object_id WHERE o.object_id = OBJECT_ID(@p0)", LocalName)
         .Select(r => r[0] as string ?? string.Empty).FirstOrDefault();
     }
 
     /// <summary>Runs the reading on the connection, in the object's database.</summary>
-    private T Query<T>(Func<IDbConnection, T> read)
+    protected T Query<T>(Func<IDbConnection, T> read)
     {
       ConnectionSupport.Open();
-      IDbConnection connection = ConnectionSupport.LockIDbConnection(Database);
+      IDbConnection connection = ConnectionSupport.LockIDbConnection(ScriptDatabase ?? "master");
       try
       {
         return read(connection);
@@ -143,6 +231,12 @@ namespace Devart.SytaTor.DbObjects
       {
         ConnectionSupport.UnlockIDbConnection(connection);
       }
+    }
+
+    /// <summary>The rows of a query (whose values are @p0, @p1 ...) run in the object's database.</summary>
+    internal List<object[]> ReadRows(string sql, params object[] values)
+    {
+      return Query(connection => Rows(connection, sql, values));
     }
 
     /// <summary>The rows of a query whose values are @p0, @p1 ...</summary>

@@ -21,6 +21,19 @@ namespace Devart.SytaTor.Utils
       { "ASM", "Assembly" }, { "XML", "XmlSchemaCollection" }
     };
 
+    /// <summary>The types whose objects belong to a schema.</summary>
+    private static readonly HashSet<string> SchemaTypes = new HashSet<string>
+    {
+      "Table", "View", "Procedure", "Function", "Trigger", "Synonym", "Sequence", "Rule", "Default", "Queue",
+      "PrimaryKey", "UniqueKey", "ForeignKey", "Check", "UserDataType", "UserTableType", "ClrType", "XmlSchemaCollection"
+    };
+
+    /// <summary>True when objects of the type belong to a schema (and are named by it).</summary>
+    public static bool IsSchemaObject(string objectType)
+    {
+      return objectType != null && SchemaTypes.Contains(objectType);
+    }
+
     /// <summary>The type of a code, or "Unknown" (e.g. for system and internal tables).</summary>
     public static string GetType(string code)
     {

@@ -3,6 +3,7 @@ namespace Devart.SytaTor.Security.SqlServer {
     using Devart.SytaTor.DbObjects;
     using Devart.SytaTor.DbObjects.SqlServer;
     using Devart.SytaTor.SqlServer;
+    using Devart.Shell;
     using Devart.Shell.Common;
     using App.Security.RoleEditors;
 

@@ -18,7 +18,7 @@ namespace Devart.SytaTor.Security.SqlServer {
         /// Initializes a new instance of the <see cref="SqlDatabaseSecurityEditorControl"/> class.
         /// </summary>
         /// <param name="securityManager">The security manager.</param>
-        public SqlDatabaseSecurityEditorControl(Shell.IIocContainer container, ISecurityManager securityManager) : base(container, securityManager) {
+        public SqlDatabaseSecurityEditorControl(Devart.Shell.IIocContainer container, ISecurityManager securityManager) : base(container, securityManager) {
 
             InitializeComponent();
         }

@@ -5,7 +5,6 @@ using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.IDE;
 using Devart.SytaTor.Common;
-using Devart.SytaTor.Common.SqlServer;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Data;
 using Devart.SytaTor.Security.Sql;

@@ -13,13 +13,10 @@ using System.Data;
 using Devart.SytaTor;
 using Devart.SytaTor.DbObjects;
 
-using Devart.SytaTor.Domain;
-using Devart.SytaTor.Domain.SqlServer;
 
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.SytaTor.DbObjects.SqlServer;
-using Devart.SytaTor.SecurityManager;
 using GridRowEnabling;
 
 namespace Devart.SytaTor.Security.SqlServer

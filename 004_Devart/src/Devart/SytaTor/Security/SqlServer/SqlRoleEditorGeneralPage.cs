@@ -1,6 +1,5 @@
 using DevExpress.XtraEditors;
 using Devart.SytaTor.Security.Sql;
-using Devart.SytaTor.Resources.SqlServer;
 
 namespace Devart.SytaTor.Security.SqlServer
 {

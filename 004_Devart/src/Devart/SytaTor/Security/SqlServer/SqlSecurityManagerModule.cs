@@ -1,9 +1,6 @@
 using System;
 
 using Devart.Shell;
-using Devart.Shell.Security;
-using Devart.Shell.UI;
-using Devart.Shell.Interfaces;
 
 using Devart.SytaTor;
 using Devart.SytaTor.Security.Sql;
@@ -11,6 +8,7 @@ using SqlServerSecurityManagement;
 
 namespace Devart.SytaTor.Security.SqlServer
 {
+  [System.Runtime.InteropServices.Guid("7F1883C8-BB38-429D-BF8A-14694BDE3794")]
   internal class SqlSecurityManagerModule : SecurityManagerModule
   {
     protected override Guid ModuleId
