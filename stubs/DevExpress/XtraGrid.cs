@@ -436,7 +436,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 					grid.Columns.Clear();
 					grid.Columns.AddRange(Columns.ToArray());
 				}
-				IList list = List;
+				IList list = Columns.Count == 0 ? NoRows : List;
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);

@@ -21,7 +21,8 @@ namespace SqlServerStandIn
             "index_columns(object_id INT, index_id INT, index_column_id INT, column_id INT, key_ordinal TINYINT, partition_ordinal TINYINT, is_descending_key BIT, is_included_column BIT)",
             "parameters(object_id INT, name SYSNAME, parameter_id INT, system_type_id TINYINT, user_type_id INT, max_length SMALLINT, precision TINYINT, scale TINYINT, is_output BIT, is_cursor_ref BIT, has_default_value BIT, is_readonly BIT, default_value SQL_VARIANT)",
             "triggers(name SYSNAME, object_id INT, parent_class TINYINT, parent_class_desc NVARCHAR(60), parent_id INT, type CHAR(2), type_desc NVARCHAR(60), create_date DATETIME, modify_date DATETIME, is_ms_shipped BIT, is_disabled BIT, is_not_for_replication BIT, is_instead_of_trigger BIT)",
-            "database_principals(name SYSNAME, principal_id INT, type CHAR(1), type_desc NVARCHAR(60), default_schema_name SYSNAME, create_date DATETIME, modify_date DATETIME, owning_principal_id INT, sid VARBINARY(85), is_fixed_role BIT)",
+            "database_principals(name SYSNAME, principal_id INT, type CHAR(1), type_desc NVARCHAR(60), default_schema_name SYSNAME, create_date DATETIME, modify_date DATETIME, owning_principal_id INT, sid VARBINARY(85), is_fixed_role BIT, default_language_name SYSNAME, authentication_type INT)",
+            "database_permissions(class TINYINT, class_desc NVARCHAR(60), major_id INT, minor_id INT, grantee_principal_id INT, grantor_principal_id INT, type CHAR(4), permission_name NVARCHAR(128), state CHAR(1), state_desc NVARCHAR(60))",
             "database_role_members(role_principal_id INT, member_principal_id INT)",
             "synonyms(name SYSNAME, object_id INT, schema_id INT, base_object_name NVARCHAR(1035))",
             "asymmetric_keys(name SYSNAME, asymmetric_key_id INT)",
@@ -44,9 +45,14 @@ namespace SqlServerStandIn
         };
 
         static readonly string[] ServerViews = {
-            "databases(name SYSNAME, database_id INT, create_date DATETIME, compatibility_level TINYINT, collation_name SYSNAME, user_access_desc NVARCHAR(60), is_read_only BIT, state TINYINT, state_desc NVARCHAR(60))",
+            "databases(name SYSNAME, database_id INT, create_date DATETIME, compatibility_level TINYINT, collation_name SYSNAME, user_access_desc NVARCHAR(60), is_read_only BIT, state TINYINT, state_desc NVARCHAR(60), containment TINYINT)",
             "master_files(database_id INT, file_id INT, type TINYINT, type_desc NVARCHAR(60), name SYSNAME, physical_name NVARCHAR(260))",
-            "server_principals(name SYSNAME, principal_id INT, sid VARBINARY(85), type CHAR(1), type_desc NVARCHAR(60), is_disabled BIT, create_date DATETIME, modify_date DATETIME, default_database_name SYSNAME)",
+            "server_principals(name SYSNAME, principal_id INT, sid VARBINARY(85), type CHAR(1), type_desc NVARCHAR(60), is_disabled BIT, create_date DATETIME, modify_date DATETIME, default_database_name SYSNAME, default_language_name SYSNAME, credential_id INT)",
+            "sql_logins(principal_id INT, name SYSNAME, is_policy_checked BIT, is_expiration_checked BIT, password_hash VARBINARY(256))",
+            "server_role_members(role_principal_id INT, member_principal_id INT)",
+            "server_permissions(class TINYINT, class_desc NVARCHAR(60), major_id INT, minor_id INT, grantee_principal_id INT, grantor_principal_id INT, type CHAR(4), permission_name NVARCHAR(128), state CHAR(1), state_desc NVARCHAR(60))",
+            "credentials(credential_id INT, name SYSNAME, credential_identity NVARCHAR(4000))",
+            "syslanguages(langid SMALLINT, name SYSNAME, alias SYSNAME)",
             // SERVERPROPERTY() and @@VERSION read this table; a seed may change its rows.
             "server_properties(name SYSNAME, value SQL_VARIANT)",
             "fn_builtin_permissions(class_desc NVARCHAR(60), permission_name NVARCHAR(60), type VARCHAR(4), covering_permission_name NVARCHAR(60), parent_class_desc NVARCHAR(60), parent_covering_permission_name NVARCHAR(60))",
@@ -128,13 +134,13 @@ namespace SqlServerStandIn
             for (int i = 0; i < schemas.Length; i++)
             {
                 s.Sql("INSERT INTO " + Session.Table(db, "sys", "schemas") + " VALUES (@p0, @p1, @p1)", schemas[i], i + 1);
-                s.Sql("INSERT INTO " + Session.Table(db, "sys", "database_principals") + " VALUES (@p0, @p1, 'S', 'SQL_USER', @p2, @p3, @p3, NULL, NULL, 0)",
-                    schemas[i], i + 1, i == 1 ? "guest" : "dbo", now);
+                s.Sql("INSERT INTO " + Session.Table(db, "sys", "database_principals") + " VALUES (@p0, @p1, 'S', 'SQL_USER', @p2, @p3, @p3, NULL, @p4, 0, NULL, @p5)",
+                    schemas[i], i + 1, i == 1 ? "guest" : "dbo", now, i == 0 ? new byte[] { 1 } : null, i == 0 ? 1 : 0);   // dbo is sa's user
             }
             string[] roles = { "public", "db_owner", "db_accessadmin", "db_securityadmin", "db_ddladmin", "db_backupoperator", "db_datareader", "db_datawriter", "db_denydatareader", "db_denydatawriter" };
             int[] roleIds = { 0, 16384, 16385, 16386, 16387, 16389, 16390, 16391, 16392, 16393 };
             for (int i = 0; i < roles.Length; i++)
-                s.Sql("INSERT INTO " + Session.Table(db, "sys", "database_principals") + " VALUES (@p0, @p1, 'R', 'DATABASE_ROLE', NULL, @p2, @p2, 1, NULL, @p3)", roles[i], roleIds[i], now, i > 0);
+                s.Sql("INSERT INTO " + Session.Table(db, "sys", "database_principals") + " VALUES (@p0, @p1, 'R', 'DATABASE_ROLE', NULL, @p2, @p2, 1, NULL, @p3, NULL, NULL)", roles[i], roleIds[i], now, i > 0);
             foreach (var t in SystemTypes)
                 s.Sql("INSERT INTO " + Session.Table(db, "sys", "types") + " VALUES (@p0, @p1, @p2, 4, NULL, @p3, @p4, @p5, @p6, 1, 0, @p7, 0, 0, 0)",
                     t.Name, t.SystemId, t.UserId, t.MaxLength, t.Precision, t.Scale, IsText(t.Name) && t.Name != "uniqueidentifier" ? Session.Collation : null, t.SystemId == 240);

@@ -54,7 +54,7 @@ namespace SqlServerStandIn
             bool unique = false, clustered = false;
             while (t[i].Is("UNIQUE", "CLUSTERED", "NONCLUSTERED")) { unique |= t[i].Is("UNIQUE"); clustered |= t[i].Is("CLUSTERED"); i++; }
             string what = t[i].Upper;
-            if (what == "APPLICATION" || what == "EVENT") what += " " + t[++i].Upper;
+            if (what == "APPLICATION" || what == "EVENT" || what == "SERVER" && t[i + 1].Is("ROLE")) what += " " + t[++i].Upper;
             i++;
             bool ifExists = verb == "DROP" && t[i].Is("IF") && t[i + 1].Is("EXISTS");
             if (ifExists) i += 2;
@@ -70,12 +70,14 @@ namespace SqlServerStandIn
                 case "DROP SCHEMA": DropSchema(t[i].Text, f, ifExists); return;
                 case "CREATE USER": case "CREATE ROLE": case "CREATE APPLICATION ROLE": CreatePrincipal(t, i, f, what); return;
                 case "DROP USER": case "DROP ROLE": case "DROP APPLICATION ROLE": DropPrincipal(t[i].Text, f, ifExists); return;
-                case "ALTER ROLE": RoleMember(t, i, f); return;
+                case "ALTER ROLE": AlterRole(t, i, f); return;
+                case "ALTER USER": AlterUser(t, i, f); return;
+                case "ALTER APPLICATION ROLE": AlterApplicationRole(t, i, f); return;
+                case "ALTER SERVER ROLE": ServerRoleMember(t, i); return;
+                case "ALTER AUTHORIZATION": AlterAuthorization(t, i, f); return;
                 case "CREATE LOGIN": CreateLogin(t, i); return;
-                case "DROP LOGIN":
-                    if (Sql("DELETE FROM " + Sys("master", "server_principals") + " WHERE name = @p0 AND type IN ('S', 'U')", t[i].Text) == 0 && !ifExists)
-                        throw new SqlException("Cannot drop the login '" + t[i].Text + "', because it does not exist or you do not have permission.", 15151);
-                    return;
+                case "ALTER LOGIN": AlterLogin(t, i); return;
+                case "DROP LOGIN": DropLogin(t[i].Text, ifExists); return;
                 case "CREATE DATABASE": Server.CreateDatabase(this, t[i].Text); return;
                 case "ALTER DATABASE": return;   // database options have no effect here
                 case "DROP DATABASE":
@@ -590,12 +592,18 @@ namespace SqlServerStandIn
             string login = i + 3 < t.Count && t[i + 1].Is("FOR", "FROM") && t[i + 2].Is("LOGIN") ? t[i + 3].Text : null;
             if (login != null && Scalar("SELECT 1 FROM " + Sys("master", "server_principals") + " WHERE name = @p0", login) == null)
                 throw new SqlException("'" + login + "' is not a valid login or you do not have permission.", 15007);
-            bool windows = (login ?? name).Contains("\\");
+            bool windows = (login ?? name).Contains("\\"), without = t.Exists(x => x.Is("WITHOUT"));
+            bool password = Option(t, "PASSWORD") != null;
+            object sid = login != null ? Scalar("SELECT sid FROM " + Sys("master", "server_principals") + " WHERE name = @p0", login)
+                : what == "USER" && !without && !password && !windows ? Scalar("SELECT sid FROM " + Sys("master", "server_principals") + " WHERE name = @p0", name) : null;
+            if (what == "USER" && sid == null && !without && !password && !windows && login == null)
+                throw new SqlException("'" + name + "' is not a valid login or you do not have permission.", 15007);
             string type = what == "ROLE" ? "R" : what == "USER" ? (windows ? "U" : "S") : "A";
             string desc = what == "ROLE" ? "DATABASE_ROLE" : what == "USER" ? (windows ? "WINDOWS_USER" : "SQL_USER") : "APPLICATION_ROLE";
             object owner = what == "ROLE" ? Scalar("SELECT principal_id FROM " + Sys(f.Db, "database_principals") + " WHERE name = @p0", i + 2 < t.Count && t[i + 1].Is("AUTHORIZATION") ? t[i + 2].Text : "dbo") : null;
-            Sql("INSERT INTO " + Sys(f.Db, "database_principals") + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p5, @p6, NULL, 0)",
-                name, NewId(f.Db, "database_principals", "principal_id", 5, "principal_id < 16384"), type, desc, what == "ROLE" ? null : Option(t, "DEFAULT_SCHEMA") ?? "dbo", Now(), owner);
+            Sql("INSERT INTO " + Sys(f.Db, "database_principals") + " VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p5, @p6, @p7, 0, @p8, @p9)",
+                name, NewId(f.Db, "database_principals", "principal_id", 5, "principal_id < 16384"), type, desc, what == "ROLE" ? null : Option(t, "DEFAULT_SCHEMA") ?? "dbo", Now(), owner,
+                sid, Option(t, "DEFAULT_LANGUAGE"), what != "USER" ? (object)null : sid != null ? 1 : password ? 2 : windows ? 3 : 0);
         }
 
         void DropPrincipal(string name, Frame f, bool ifExists)
@@ -607,6 +615,7 @@ namespace SqlServerStandIn
                 throw new SqlException("Cannot drop the user '" + name + "', because it does not exist or you do not have permission.", 15151);
             }
             Sql("DELETE FROM " + Sys(f.Db, "database_role_members") + " WHERE role_principal_id = @p0 OR member_principal_id = @p0", id);
+            Sql("DELETE FROM " + Sys(f.Db, "database_permissions") + " WHERE grantee_principal_id = @p0", id);
             Sql("DELETE FROM " + Sys(f.Db, "database_principals") + " WHERE principal_id = @p0", id);
         }
 
@@ -618,17 +627,6 @@ namespace SqlServerStandIn
             object role = id(t[i].Text), member = id(t[i + 3].Text);
             Sql("DELETE FROM " + Sys(f.Db, "database_role_members") + " WHERE role_principal_id = @p0 AND member_principal_id = @p1", role, member);
             if (t[i + 1].Is("ADD")) Sql("INSERT INTO " + Sys(f.Db, "database_role_members") + " VALUES (@p0, @p1)", role, member);
-        }
-
-        void CreateLogin(List<Token> t, int i)
-        {
-            string name = t[i].Text;
-            if (Scalar("SELECT 1 FROM " + Sys("master", "server_principals") + " WHERE name = @p0", name) != null)
-                throw new SqlException("The server principal '" + name + "' already exists.", 15025);
-            bool windows = i + 2 < t.Count && t[i + 1].Is("FROM") && t[i + 2].Is("WINDOWS");
-            int id = NewId("master", "server_principals", "principal_id", 256);
-            Sql("INSERT INTO " + Sys("master", "server_principals") + " VALUES (@p0, @p1, @p2, @p3, @p4, 0, @p5, @p5, @p6)",
-                name, id, BitConverter.GetBytes(id), windows ? "U" : "S", windows ? "WINDOWS_LOGIN" : "SQL_LOGIN", Now(), Option(t, "DEFAULT_DATABASE") ?? "master");
         }
 
         void EventSession(List<Token> t, int i, string verb)

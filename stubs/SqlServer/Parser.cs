@@ -139,6 +139,7 @@ namespace SqlServerStandIn
                 return body = true;
             if (u == "SET" && (first == "UPDATE" || first == "ALTER" || first == "MERGE") || (u == "DROP" || u == "ALTER") && first == "ALTER") return true;
             if (u == "IF" && i + 1 < t.Count && t[i + 1].Is("EXISTS")) return true;
+            if (u == "GRANT" && prev == "WITH") return true;   // ... WITH GRANT OPTION
             if (u == "WITH")
                 return !(i + 2 < t.Count && t[i + 1].IsName && (t[i + 2].Is("AS") || t[i + 2].IsSym("(")));
             return false;

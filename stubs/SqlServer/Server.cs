@@ -32,9 +32,10 @@ namespace SqlServerStandIn
             using (var s = new Session(this, null, "sa"))
             {
                 Catalog.Create(s, "master", true);
-                s.Sql("INSERT INTO master.\"sys.databases\" VALUES ('master', 1, @p0, 150, @p1, 'MULTI_USER', 0, 0, 'ONLINE')", Session.Now(), Session.Collation);
+                s.Sql("INSERT INTO master.\"sys.databases\" VALUES ('master', 1, @p0, 150, @p1, 'MULTI_USER', 0, 0, 'ONLINE', 0)", Session.Now(), Session.Collation);
                 s.Sql("INSERT INTO master.\"sys.master_files\" VALUES (1, 1, 0, 'ROWS', 'master', @p0)", MasterFile);
-                s.Sql("INSERT INTO master.\"sys.server_principals\" VALUES ('sa', 1, x'01', 'S', 'SQL_LOGIN', 0, @p0, @p0, 'master'), ('public', 2, x'02', 'R', 'SERVER_ROLE', 0, @p0, @p0, NULL), ('sysadmin', 3, x'03', 'R', 'SERVER_ROLE', 0, @p0, @p0, NULL)", Session.Now());
+                s.Sql("INSERT INTO master.\"sys.server_principals\" VALUES ('sa', 1, x'01', 'S', 'SQL_LOGIN', 0, @p0, @p0, 'master', 'us_english', NULL), ('public', 2, x'02', 'R', 'SERVER_ROLE', 0, @p0, @p0, NULL, NULL, NULL), ('sysadmin', 3, x'03', 'R', 'SERVER_ROLE', 0, @p0, @p0, NULL, NULL, NULL)", Session.Now());
+                Session.SeedSecurity(s);
                 var properties = new Dictionary<string, object> {
                     { "ProductVersion", "15.0.2000.5" }, { "ProductLevel", "RTM" }, { "Edition", "Developer Edition (64-bit)" }, { "EngineEdition", 3 },
                     { "ServerName", name }, { "MachineName", Environment.MachineName }, { "InstanceName", null }, { "Collation", Session.Collation },
@@ -85,7 +86,7 @@ namespace SqlServerStandIn
                 throw new SqlException("Database '" + name + "' already exists. Choose a different database name.", 1801);
             int id = Convert.ToInt32(s.Scalar("SELECT MAX(database_id) + 1 FROM master.\"sys.databases\""));
             string file = Path.Combine(Folder, id + ".db");
-            s.Sql("INSERT INTO master.\"sys.databases\" VALUES (@p0, @p1, @p2, 150, @p3, 'MULTI_USER', 0, 0, 'ONLINE')", name, id, Session.Now(), Session.Collation);
+            s.Sql("INSERT INTO master.\"sys.databases\" VALUES (@p0, @p1, @p2, 150, @p3, 'MULTI_USER', 0, 0, 'ONLINE', 0)", name, id, Session.Now(), Session.Collation);
             s.Sql("INSERT INTO master.\"sys.master_files\" VALUES (@p0, 1, 0, 'ROWS', @p1, @p2)", id, name, file);
             s.Attach(name);
             Catalog.Create(s, name, false);

@@ -247,7 +247,8 @@ namespace SqlServerStandIn
                 case "SAVE": Sql("SAVEPOINT " + Token.Quote(t[2].Text)); savepoints.Add(t[2].Text); return Flow.Next;
                 case "OPEN": case "FETCH": case "CLOSE": case "DEALLOCATE": CursorStatement(t, f); return Flow.Next;
                 case "CREATE": case "ALTER": case "DROP": Ddl(t, f); return Flow.Next;
-                case "GRANT": case "DENY": case "REVOKE": case "GOTO": case "WAITFOR":
+                case "GRANT": case "DENY": case "REVOKE": Permission(t, f); return Flow.Next;
+                case "GOTO": case "WAITFOR":
                     throw new SqlException("The SQL Server stand-in does not carry out " + t[0].Upper + ".", 50000);
             }
             Plain(t, f);

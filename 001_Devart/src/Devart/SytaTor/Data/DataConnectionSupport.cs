@@ -30,7 +30,12 @@ namespace Devart.SytaTor
 		{
 			DataConnection = dataConnection;
 			Provider = provider;
-			connection.StateChange += (sender, e) => StateChange?.Invoke(this, e);
+			// An opened connection is announced once its server information is read (in Open).
+			connection.StateChange += (sender, e) =>
+			{
+				if (e.CurrentState != ConnectionState.Open)
+					StateChange?.Invoke(this, e);
+			};
 		}
 
 		public IDataConnection DataConnection { get; private set; }
@@ -60,6 +65,7 @@ namespace Devart.SytaTor
 					return;
 				connection.Open();
 				serverInformation.Read(connection);
+				StateChange?.Invoke(this, new StateChangeEventArgs(ConnectionState.Closed, ConnectionState.Open));
 			}
 		}
 

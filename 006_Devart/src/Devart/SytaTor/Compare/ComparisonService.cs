@@ -138,7 +138,7 @@ namespace Devart.SytaTor.Compare
     /// <summary>False for a server's object when server objects are not compared.</summary>
     public bool Includes(DbObject dbObject)
     {
-      return dbObject.ScriptDatabase != null || CompareServerObjects;
+      return !dbObject.IsServerObject || CompareServerObjects;
     }
 
     private bool Value(string name, bool none)

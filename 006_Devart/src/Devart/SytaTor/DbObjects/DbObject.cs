@@ -157,8 +157,11 @@ namespace Devart.SytaTor.DbObjects
     /// <summary>What pairs the object with its older self in a comparison: its kind, owner and id (its name while it has none).</summary>
     internal virtual string ComparisonKey => ObjectType + "|" + Owner + "|" + (ObjectId > 0 ? "#" + ObjectId.ToString(CultureInfo.InvariantCulture) : Name.ToUpperInvariant());
 
-    /// <summary>The database whose context the object's statements run in; null for a server's object.</summary>
+    /// <summary>The database whose context the object's statements run in (master for a server's object), or null.</summary>
     internal virtual string ScriptDatabase => parts.Count > 1 ? parts[0] : null;
+
+    /// <summary>True for an object of the server (a login, a server role).</summary>
+    internal virtual bool IsServerObject => false;
 
     /// <summary>The statements that create the object.</summary>
     internal virtual IEnumerable<string> ScriptCreate(Compare.ScriptOptions options)

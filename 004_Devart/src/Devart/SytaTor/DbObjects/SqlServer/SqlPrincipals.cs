@@ -120,6 +120,9 @@ WHERE p.type IN ('S', 'U', 'G', 'C', 'K')";
     public string CreateDate { get; private set; }
 
     public override string ObjectType => "Login";
+    internal override bool IsServerObject => true;
+    /// <summary>Server permissions are granted in master.</summary>
+    internal override string ScriptDatabase => "master";
     public override bool IsSystem => ObjectId == 1 || Name.StartsWith("##", StringComparison.Ordinal);
 
     public override void Describe(bool refresh, object context)

@@ -223,6 +223,8 @@ namespace Devart.SytaTor.Security.Sql
     public List<RoleMember> RoleMembers { get; private set; } = new List<RoleMember>();
 
     public override string ObjectType => "ServerRole";
+    internal override bool IsServerObject => true;
+    internal override string ScriptDatabase => "master";
 
     public override object Clone()
     {

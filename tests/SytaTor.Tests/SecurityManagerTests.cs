@@ -1,0 +1,273 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Devart.Shell;
+using Devart.SytaTor;
+using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.Security;
+using Devart.SytaTor.Security.SqlServer;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraGrid;
+using SqlServerSecurityManagement;
+using Xunit;
+
+namespace SytaTor.Tests
+{
+	public class SecurityManagerTests
+	{
+		private const string Seed = @"CREATE DATABASE Shop;
+GO
+USE Shop;
+GO
+CREATE TABLE dbo.Orders (OrderId INT NOT NULL, Total DECIMAL(10, 2) NOT NULL);
+CREATE LOGIN clerk WITH PASSWORD = N'Clerk#1', CHECK_POLICY = OFF;
+GO
+CREATE USER clerk FOR LOGIN clerk;
+CREATE ROLE auditors;
+CREATE SCHEMA sales AUTHORIZATION dbo;
+GO";
+
+		/// <summary>A shell with a connection to a server seeded with the script, and its Security Manager opened from the Database menu.</summary>
+		private sealed class Manager : IDisposable
+		{
+			public readonly RunningShell Shell = new RunningShell();
+			public readonly SqlServerSecurityManager Window;
+			public readonly IDataConnectionSupport Connection;
+
+			public Manager()
+			{
+				string script = Path.Combine(Shell.ConfigFolder, "seed.sql");
+				File.WriteAllText(script, Seed);
+				Connection = Shell.Ui(() => SytaTorUtils.CreateConnection(Devart.Shell.Constants.SqlProviderId, Guid.Empty, "Shop", null,
+					"Data Source=security-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script, null, ConnectionCreationOptions.None, false).ConnectionSupport);
+				Window = Shell.Ui(() =>
+				{
+					Shell.MenuItem("CRDatabaseMenu", "SecurityManager").PerformClick();
+					IToolWindow window = ServiceManager.Windows.FindToolWindow(Devart.Shell.Constants.SqlSecurityManagerToolWindowId);
+					Assert.True(window.Visible);
+					return (SqlServerSecurityManager)window.HostedControl;
+				});
+				try { Shell.WaitFor(() => Tree.Nodes.Count > 0 ? Tree : null); } catch (Exception e) { System.Threading.Thread.Sleep(1000); throw new Exception("failure=" + typeof(RunningShell).GetField("failure", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Shell) + " form disposed=" + Shell.Form.IsDisposed + " handle=" + Shell.Form.IsHandleCreated + " msgs=" + string.Join("|", Shell.Messages), e); }
+			}
+
+			public TreeView Tree => Find<TreeView>(Window, "securityTree");
+
+			/// <summary>Selects the node of the path (node texts), as a click does, and returns the editor or viewer shown.</summary>
+			public Control Select(params string[] path)
+			{
+				return Shell.Ui(() =>
+				{
+					TreeNodeCollection nodes = Tree.Nodes;
+					TreeNode node = null;
+					foreach (string text in path)
+					{
+						node = nodes.Cast<TreeNode>().Single(n => n.Text == text);
+						nodes = node.Nodes;
+					}
+					Tree.SelectedNode = node;
+					return Find<Panel>(Window, "detailPanel").Controls.Cast<Control>().SingleOrDefault();
+				});
+			}
+
+			/// <summary>The names under the node of the path.</summary>
+			public string[] Children(params string[] path)
+			{
+				return Shell.Ui(() =>
+				{
+					TreeNodeCollection nodes = Tree.Nodes;
+					foreach (string text in path)
+						nodes = nodes.Cast<TreeNode>().Single(n => n.Text == text).Nodes;
+					return nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+				});
+			}
+
+			/// <summary>Clicks an item of the "New ..." button's menu.</summary>
+			public Control New(string caption)
+			{
+				return Shell.Ui(() =>
+				{
+					var button = Find<DropDownButton>(Window, "btnCreate");
+					button.DropDownControl.ItemLinks.Single(l => l.Item.Caption == caption).Item.PerformClick();
+					return Find<Panel>(Window, "detailPanel").Controls.Cast<Control>().Single();
+				});
+			}
+
+			/// <summary>Clicks a button of the toolbar.</summary>
+			public void Click(string caption)
+			{
+				Shell.Ui(() => Find<ToolStrip>(Find<Control>(Window, "barDock")).Items.Cast<ToolStripItem>().Single(i => i.Text == caption).PerformClick());
+			}
+
+			/// <summary>The text of the SQL document the last script button opened.</summary>
+			public string LastDocument => Shell.Ui(() => ((ISqlDocument)ServiceManager.Documents.Documents.Last()).Text);
+
+			public List<object[]> Query(string sql)
+			{
+				var rows = new List<object[]>();
+				Shell.Ui(() => QueryHelper.ExecuteReader(Connection, sql, reader =>
+				{
+					while (reader.Read())
+					{
+						var row = new object[reader.FieldCount];
+						reader.GetValues(row);
+						rows.Add(row);
+					}
+				}));
+				return rows;
+			}
+
+			public void Dispose()
+			{
+				Shell.Dispose();
+			}
+		}
+
+		private static T Find<T>(Control root, string name = null) where T : Control
+		{
+			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
+		}
+
+		/// <summary>Shows the editor's tab and returns its page.</summary>
+		private static Control SelectTab(RunningShell shell, Control editor, string text)
+		{
+			return shell.Ui(() =>
+			{
+				var tabs = Find<TabControl>(editor, "tabControl");
+				tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == text);
+				return tabs.SelectedTab.Controls.Cast<Control>().Single();
+			});
+		}
+
+		/// <summary>Clicks the cell of the grid's row whose column holds the value, in the column, as the user does.</summary>
+		private static void ClickCell(RunningShell shell, GridControl grid, string keyColumn, string key, string column)
+		{
+			shell.Ui(() =>
+			{
+				var view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+				int handle = Enumerable.Range(0, view.RowCount).Single(h => Equals(view.GetRowCellValue(h, keyColumn), key));
+				DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Tag == handle);
+				int index = view.Columns[column].Index;
+				typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(index, row.Index, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+			});
+		}
+
+		private static string Lines(params string[] lines)
+		{
+			return string.Join(Environment.NewLine, lines);
+		}
+
+		private static void SetText(RunningShell shell, Control page, string name, string text)
+		{
+			shell.Ui(() => Find<Control>(page, name).Text = text);
+		}
+
+		[Fact]
+		public void TheSecurityManagerListsTheLoginsAndEachDatabasesPrincipalsAndSchemas()
+		{
+			using (var manager = new Manager())
+			{
+				Assert.Equal(new[] { "Logins", "Databases" }, manager.Children());
+				Assert.Contains("clerk", manager.Children("Logins"));
+				Assert.Contains("Shop", manager.Children("Databases"));
+				Assert.Equal(new[] { "Users", "Database Roles", "Application Roles", "Schemas" }, manager.Children("Databases", "Shop"));
+				Assert.Contains("clerk", manager.Children("Databases", "Shop", "Users"));
+				Assert.Contains("auditors", manager.Children("Databases", "Shop", "Database Roles"));
+				Assert.Contains("sales", manager.Children("Databases", "Shop", "Schemas"));
+			}
+		}
+
+		[Fact]
+		public void ANewLoginMappedToAUserOfADatabaseWithARoleIsScriptedAndCreated()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.New("New Login");
+				Control general = SelectTab(manager.Shell, editor, "General");
+				SetText(manager.Shell, general, "edPrivilegeGroupName", "alice");
+				SetText(manager.Shell, general, "edPassword", "Secret#1");
+				SetText(manager.Shell, general, "edConfirmPassword", "Secret#1");
+				Control mapping = SelectTab(manager.Shell, editor, "User Mapping");
+				ClickCell(manager.Shell, Find<GridControl>(mapping, "userMappingGridControl"), "databaseColumn", "Shop", "checkColumn");
+				ClickCell(manager.Shell, Find<GridControl>(Find<SqlUserRoleMembershipPage>(mapping)), "NameColumn", "db_datareader", "CheckColumn");
+
+				manager.Click("Script Changes");
+				Assert.Equal(@"SET TRANSACTION ISOLATION LEVEL REPEATABLE READ
+GO
+USE [master]
+GO
+CREATE LOGIN [alice] WITH PASSWORD = N'Secret#1', DEFAULT_DATABASE = [master], CHECK_EXPIRATION = OFF, CHECK_POLICY = OFF
+GO
+
+
+SET TRANSACTION ISOLATION LEVEL REPEATABLE READ
+GO
+USE [Shop]
+GO
+CREATE USER [alice] FOR LOGIN [alice]
+GO
+ALTER ROLE [db_datareader] ADD MEMBER [alice]
+GO
+", manager.LastDocument);
+
+				manager.Click("Apply Changes");
+				Assert.Single(manager.Query("SELECT name FROM sys.server_principals WHERE name = 'alice'"));
+				Assert.Single(manager.Query("SELECT u.name FROM sys.database_principals u JOIN sys.server_principals l ON l.sid = u.sid WHERE u.name = 'alice' AND l.name = 'alice'"));
+				Assert.Single(manager.Query("SELECT 1 FROM sys.database_role_members m JOIN sys.database_principals r ON r.principal_id = m.role_principal_id JOIN sys.database_principals u ON u.principal_id = m.member_principal_id WHERE r.name = 'db_datareader' AND u.name = 'alice'"));
+				Assert.Contains("alice", manager.Children("Logins"));
+				Assert.Contains("alice", manager.Children("Databases", "Shop", "Users"));
+			}
+		}
+
+		[Fact]
+		public void ANewSqlLoginWithoutAPasswordIsRefused()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.New("New Login");
+				SetText(manager.Shell, SelectTab(manager.Shell, editor, "General"), "edPrivilegeGroupName", "bob");
+				manager.Click("Apply Changes");
+				Assert.Equal(DbErrorsRes.ErrorNoUserPassword, manager.Shell.WaitForMessage());
+				Assert.Empty(manager.Query("SELECT name FROM sys.server_principals WHERE name = 'bob'"));
+			}
+		}
+
+		[Fact]
+		public void ASchemasOwnerIsChangedOnItsGeneralPage()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.Select("Databases", "Shop", "Schemas", "sales");
+				Control general = SelectTab(manager.Shell, editor, "General");
+				manager.Shell.Ui(() => Find<ComboBoxEdit>(general, "cbOwner").SelectedItem = "clerk");
+				manager.Click("Script Changes");
+				Assert.Equal(Lines("USE [Shop]", "GO", "ALTER AUTHORIZATION ON SCHEMA::[sales] TO [clerk]", "GO", ""), manager.LastDocument);
+				manager.Click("Apply Changes");
+				Assert.Equal("clerk", manager.Query("SELECT p.name FROM sys.schemas s JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = 'sales'").Single()[0]);
+			}
+		}
+
+		[Fact]
+		public void TheServerPermissionsGridGrantsAndDenies()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.Select("Logins", "clerk");
+				Control permissions = SelectTab(manager.Shell, editor, "Server Permissions");
+				var grid = Find<GridControl>(permissions, "privilegesGrid");
+				ClickCell(manager.Shell, grid, "Name", "VIEW SERVER STATE", "Granted");
+				ClickCell(manager.Shell, grid, "Name", "SHUTDOWN", "Deny");
+				manager.Click("Script Changes");
+				Assert.Contains("GRANT VIEW SERVER STATE TO [clerk]", manager.LastDocument);
+				Assert.Contains("DENY SHUTDOWN TO [clerk]", manager.LastDocument);
+				manager.Click("Apply Changes");
+				Assert.Equal(new[] { "SHUTDOWN D", "VIEW SERVER STATE G" }, manager.Query("SELECT p.permission_name, p.state FROM sys.server_permissions p JOIN sys.server_principals l ON l.principal_id = p.grantee_principal_id WHERE l.name = 'clerk' ORDER BY p.permission_name")
+					.Select(r => r[0] + " " + r[1]).ToArray());
+			}
+		}
+	}
+}
