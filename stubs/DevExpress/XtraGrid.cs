@@ -65,9 +65,9 @@ namespace DevExpress.XtraGrid
 			get { return dataSource; }
 			set
 			{
-				if (dataSource is IBindingList old) old.ListChanged -= OnListChanged;
+				if (dataSource != null && ListBindingHelper.GetList(dataSource) is IBindingList old) old.ListChanged -= OnListChanged;
 				dataSource = value;
-				if (value is IBindingList list) list.ListChanged += OnListChanged;
+				if (value != null && ListBindingHelper.GetList(value) is IBindingList list) list.ListChanged += OnListChanged;
 				(mainView as GridView)?.Rebuild();
 			}
 		}

@@ -45,7 +45,6 @@ namespace Devart.Shell
 		/// <summary>Shows an error that a handler has caught.</summary>
 		public static void HandleException(object sender, Exception exception)
 		{
-			System.IO.File.AppendAllText("/tmp/sec_debug.log", exception + "\n");
 			if (Messages != null)
 				Messages.ShowError(sender as IWin32Window, exception);
 		}

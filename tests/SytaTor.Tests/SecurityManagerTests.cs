@@ -9,6 +9,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.Security;
 using Devart.SytaTor.Security.SqlServer;
+using Devart.SytaTor.SqlServer;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
@@ -194,6 +195,7 @@ GO";
 				Control mapping = SelectTab(manager.Shell, editor, "User Mapping");
 				ClickCell(manager.Shell, Find<GridControl>(mapping, "userMappingGridControl"), "databaseColumn", "Shop", "checkColumn");
 				ClickCell(manager.Shell, Find<GridControl>(Find<SqlUserRoleMembershipPage>(mapping)), "NameColumn", "db_datareader", "CheckColumn");
+				ClickCell(manager.Shell, Find<GridControl>(SelectTab(manager.Shell, editor, "Server Roles")), "NameColumn", "dbcreator", "CheckColumn");
 
 				manager.Click("Script Changes");
 				Assert.Equal(@"SET TRANSACTION ISOLATION LEVEL REPEATABLE READ
@@ -201,6 +203,8 @@ GO
 USE [master]
 GO
 CREATE LOGIN [alice] WITH PASSWORD = N'Secret#1', DEFAULT_DATABASE = [master], CHECK_EXPIRATION = OFF, CHECK_POLICY = OFF
+GO
+ALTER SERVER ROLE [dbcreator] ADD MEMBER [alice]
 GO
 
 
@@ -216,6 +220,7 @@ GO
 
 				manager.Click("Apply Changes");
 				Assert.Single(manager.Query("SELECT name FROM sys.server_principals WHERE name = 'alice'"));
+				Assert.Single(manager.Query("SELECT 1 FROM sys.server_role_members m JOIN sys.server_principals r ON r.principal_id = m.role_principal_id JOIN sys.server_principals l ON l.principal_id = m.member_principal_id WHERE r.name = 'dbcreator' AND l.name = 'alice'"));
 				Assert.Single(manager.Query("SELECT u.name FROM sys.database_principals u JOIN sys.server_principals l ON l.sid = u.sid WHERE u.name = 'alice' AND l.name = 'alice'"));
 				Assert.Single(manager.Query("SELECT 1 FROM sys.database_role_members m JOIN sys.database_principals r ON r.principal_id = m.role_principal_id JOIN sys.database_principals u ON u.principal_id = m.member_principal_id WHERE r.name = 'db_datareader' AND u.name = 'alice'"));
 				Assert.Contains("alice", manager.Children("Logins"));
@@ -267,6 +272,150 @@ GO
 				manager.Click("Apply Changes");
 				Assert.Equal(new[] { "SHUTDOWN D", "VIEW SERVER STATE G" }, manager.Query("SELECT p.permission_name, p.state FROM sys.server_permissions p JOIN sys.server_principals l ON l.principal_id = p.grantee_principal_id WHERE l.name = 'clerk' ORDER BY p.permission_name")
 					.Select(r => r[0] + " " + r[1]).ToArray());
+			}
+		}
+
+		[Fact]
+		public void ANewUserGetsItsRolesOwnedSchemasAndObjectPermissions()
+		{
+			using (var manager = new Manager())
+			{
+				manager.Select("Databases", "Shop");
+				Control editor = manager.New("New User");
+				SetText(manager.Shell, SelectTab(manager.Shell, editor, "General"), "edPrivilegeGroupName", "reporter");
+				ClickCell(manager.Shell, Find<GridControl>(SelectTab(manager.Shell, editor, "Role Membership")), "NameColumn", "auditors", "CheckColumn");
+				ClickCell(manager.Shell, Find<GridControl>(SelectTab(manager.Shell, editor, "Owned Schemas")), "NameColumn", "sales", "CheckColumn");
+				Control permissions = SelectTab(manager.Shell, editor, "Object Permissions");
+				manager.Shell.Ui(() =>
+				{
+					TreeView objects = Find<TreeView>(permissions, "objectTree");
+					objects.SelectedNode = objects.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "dbo").Nodes.Cast<TreeNode>().Single(n => n.Text == "Orders");
+					var available = Find<CheckedListBoxControl>(permissions, "clbAvailablePrivileges");
+					available.Items.Single(i => (string)i.Value == "SELECT").CheckState = CheckState.Checked;
+					available.Items.Single(i => (string)i.Value == "INSERT").CheckState = CheckState.Checked;
+				});
+				ClickCell(manager.Shell, Find<GridControl>(permissions, "privilegesGrid"), "Privilege", "INSERT", "Deny");
+
+				manager.Click("Script Changes");
+				Assert.Equal(Lines("SET TRANSACTION ISOLATION LEVEL REPEATABLE READ", "GO", "USE [Shop]", "GO", "CREATE USER [reporter] WITHOUT LOGIN", "GO",
+					"GRANT SELECT ON [dbo].[Orders] TO [reporter]", "GO", "DENY INSERT ON [dbo].[Orders] TO [reporter]", "GO", "ALTER ROLE [auditors] ADD MEMBER [reporter]", "GO",
+					"ALTER AUTHORIZATION ON SCHEMA::[sales] TO [reporter]", "GO", ""), manager.LastDocument);
+				manager.Click("Apply Changes");
+				Assert.Single(manager.Query("SELECT 1 FROM sys.database_role_members m JOIN sys.database_principals r ON r.principal_id = m.role_principal_id JOIN sys.database_principals u ON u.principal_id = m.member_principal_id WHERE r.name = 'auditors' AND u.name = 'reporter'"));
+				Assert.Equal("reporter", manager.Query("SELECT p.name FROM sys.schemas s JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = 'sales'").Single()[0]);
+				Assert.Equal(new[] { "INSERT D Orders", "SELECT G Orders" }, manager.Query("SELECT p.permission_name, p.state, o.name FROM sys.database_permissions p JOIN sys.objects o ON o.object_id = p.major_id JOIN sys.database_principals u ON u.principal_id = p.grantee_principal_id WHERE u.name = 'reporter' ORDER BY p.permission_name")
+					.Select(r => string.Join(" ", r)).ToArray());
+			}
+		}
+
+		[Fact]
+		public void RolesWithMembersApplicationRolesAndSchemasAreCreated()
+		{
+			using (var manager = new Manager())
+			{
+				manager.Select("Databases", "Shop");
+				Control role = manager.New("New Role");
+				SetText(manager.Shell, SelectTab(manager.Shell, role, "General"), "edPrivilegeGroupName", "editors");
+				ClickCell(manager.Shell, Find<GridControl>(SelectTab(manager.Shell, role, "Role Members")), "NameColumn", "clerk", "CheckColumn");
+				manager.Click("Apply Changes");
+
+				Control appRole = manager.New("New Application Role");
+				Control general = SelectTab(manager.Shell, appRole, "General");
+				SetText(manager.Shell, general, "edPrivilegeGroupName", "billing");
+				SetText(manager.Shell, general, "edPassword", "App#1");
+				SetText(manager.Shell, general, "edConfirmPassword", "App#1");
+				SetText(manager.Shell, general, "cbDefaultSchema", "sales");
+				manager.Click("Script Changes");
+				Assert.Contains("CREATE APPLICATION ROLE [billing] WITH PASSWORD = N'App#1', DEFAULT_SCHEMA = [sales]", manager.LastDocument);
+				manager.Click("Apply Changes");
+
+				Control schema = manager.New("New Schema");
+				SetText(manager.Shell, SelectTab(manager.Shell, schema, "General"), "edPrivilegeGroupName", "archive");
+				manager.Click("Apply Changes");
+
+				Assert.Single(manager.Query("SELECT 1 FROM sys.database_role_members m JOIN sys.database_principals r ON r.principal_id = m.role_principal_id JOIN sys.database_principals u ON u.principal_id = m.member_principal_id WHERE r.name = 'editors' AND u.name = 'clerk'"));
+				Assert.Equal("sales", manager.Query("SELECT default_schema_name FROM sys.database_principals WHERE name = 'billing' AND type = 'A'").Single()[0]);
+				Assert.Equal("dbo", manager.Query("SELECT p.name FROM sys.schemas s JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = 'archive'").Single()[0]);
+				Assert.Contains("editors", manager.Children("Databases", "Shop", "Database Roles"));
+				Assert.Contains("billing", manager.Children("Databases", "Shop", "Application Roles"));
+				Assert.Contains("archive", manager.Children("Databases", "Shop", "Schemas"));
+			}
+		}
+
+		[Fact]
+		public void ADatabaseShowsItsCollectionsAndACollectionItsSummaryGrid()
+		{
+			using (var manager = new Manager())
+			{
+				Control database = manager.Select("Databases", "Shop");
+				GridControl collections = manager.Shell.Ui(() => Find<GridControl>(database));
+				string[] counts = manager.Shell.Ui(() => ((DataTable)collections.DataSource).Rows.Cast<DataRow>().Select(r => r[1] + " " + r[2]).ToArray());
+				Assert.Contains("Schemas 5", counts);
+				Assert.Contains("Database Roles 11", counts);
+
+				var logins = (DbObjectCollectionViewer)manager.Select("Logins");
+				string[] rows = manager.Shell.Ui(() => logins.Table.Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["Type"] + " " + r["IsDisabled"]).ToArray());
+				Assert.Contains("clerk Sql False", rows);
+				var users = (DbObjectCollectionViewer)manager.Select("Databases", "Shop", "Users");
+				Assert.Contains("clerk clerk dbo", manager.Shell.Ui(() => users.Table.Rows.Cast<DataRow>().Select(r => r["Name"] + " " + r["LoginName"] + " " + r["DefaultSchema"]).ToArray()));
+			}
+		}
+
+		[Fact]
+		public void ShowAllObjectsShowsTheSystemPrincipalsAndSchemas()
+		{
+			using (var manager = new Manager())
+			{
+				Func<bool> shown = () => manager.Children("Logins").Contains("sa") && manager.Children("Databases", "Shop", "Users").Contains("dbo");
+				ToolStripButton showAll = manager.Shell.Ui(() => Find<ToolStrip>(Find<Control>(manager.Window, "barDock")).Items.OfType<ToolStripButton>().Single(i => i.Text == "Show all objects"));
+				bool before = shown();
+				Assert.Equal(before, manager.Shell.Ui(() => showAll.Checked));
+				manager.Shell.Ui(() => showAll.PerformClick());
+				Assert.Equal(!before, shown());
+				Assert.Contains("clerk", manager.Children("Logins"));
+				Assert.Equal(!before, manager.Shell.Ui(() => showAll.Checked));
+				manager.Shell.Ui(() => showAll.PerformClick());
+				Assert.Equal(before, shown());
+			}
+		}
+
+		[Fact]
+		public void DeleteAsksAndDropsTheSelectedPrincipal()
+		{
+			using (var manager = new Manager())
+			{
+				manager.Select("Databases", "Shop", "Database Roles", "auditors");
+				manager.Shell.Ui(() => Find<SimpleButton>(manager.Window, "btnDelete").PerformClick());
+				Assert.Equal(string.Format(DbStringsRes.ConfirmDropObject, "auditors"), manager.Shell.WaitForMessage());
+				Assert.Empty(manager.Query("SELECT name FROM sys.database_principals WHERE name = 'auditors'"));
+				Assert.DoesNotContain("auditors", manager.Children("Databases", "Shop", "Database Roles"));
+			}
+		}
+
+		[Fact]
+		public void AChangeTheServerRefusesIsReportedAndKeptInTheEditor()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.Select("Databases", "Shop", "Users", "clerk");
+				SetText(manager.Shell, SelectTab(manager.Shell, editor, "General"), "edPrivilegeGroupName", "guest");
+				manager.Click("Apply Changes");
+				Assert.Contains("already exists", manager.Shell.WaitForMessage());
+				Assert.Single(manager.Query("SELECT name FROM sys.database_principals WHERE name = 'clerk'"));
+				Assert.Equal("guest", manager.Shell.Ui(() => ((SqlUserSecurityEditorControl)editor).DbObjectEditor.LocalObject.Name));
+			}
+		}
+
+		[Fact]
+		public void LeavingAnObjectWithChangesAsksToApplyThem()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.Select("Databases", "Shop", "Users", "clerk");
+				SetText(manager.Shell, SelectTab(manager.Shell, editor, "General"), "cbDefaultSchema", "sales");
+				manager.Select("Databases", "Shop", "Schemas", "sales");
+				Assert.Equal(string.Format(SqlSecurityManagerRes.DbSecurityManager_SaveChanges, "Shop.clerk"), manager.Shell.WaitForMessage());
+				Assert.Equal("sales", manager.Query("SELECT default_schema_name FROM sys.database_principals WHERE name = 'clerk'").Single()[0]);
 			}
 		}
 	}
