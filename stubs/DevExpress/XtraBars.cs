@@ -33,7 +33,7 @@ namespace DevExpress.XtraBars
 	}
 
 	/// <summary>Holds the bars and items of a form and the image list their buttons draw from.</summary>
-	public class BarManager : Component, ISupportInitialize
+	public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
 	{
 		private object images;
 
@@ -122,56 +122,26 @@ namespace DevExpress.XtraBars
 	public class LinkPersistInfoCollection
 	{
 		private readonly BarItemLinkCollection links;
+		private readonly System.Action<BarItem> add;
 
 		internal LinkPersistInfoCollection(BarItemLinkCollection links) { this.links = links; }
 
+		internal LinkPersistInfoCollection(System.Action<BarItem> add) { this.add = add; }
+
 		public void AddRange(LinkPersistInfo[] infos)
 		{
-			foreach (var info in infos) Insert(links.Count, info);
+			foreach (var info in infos)
+			{
+				if (add != null) add(info.Item);
+				else Insert(links.Count, info);
+			}
 		}
 
+		/// <summary>Puts the item's link at the index of a bar's links.</summary>
 		public void Insert(int index, LinkPersistInfo info)
 		{
 			var link = links.Insert(Math.Min(index, links.Count), info.Item);
 			if (info.BeginGroup) link.BeginGroup = true;
-		}
-	}
-
-	/// <summary>A pop-up menu of bar items, shown as a context menu.</summary>
-	public class PopupMenu : Component
-	{
-		private readonly ContextMenuStrip menu = new ContextMenuStrip();
-
-		public PopupMenu()
-		{
-			ItemLinks = new BarItemLinkCollection(this);
-			LinksPersistInfo = new LinkPersistInfoCollection(ItemLinks);
-		}
-
-		public PopupMenu(IContainer container) : this() { container.Add(this); }
-
-		public BarManager Manager { get; set; }
-		public BarItemLinkCollection ItemLinks { get; private set; }
-		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
-
-		public void AddItem(BarItem item) { ItemLinks.Add(item); }
-
-		public void ClearLinks() { ItemLinks.Clear(); }
-
-		public void ShowPopup(Point position)
-		{
-			Sync();
-			menu.Show(position);
-		}
-
-		internal void Sync()
-		{
-			menu.Items.Clear();
-			foreach (var link in ItemLinks)
-			{
-				if (link.BeginGroup && menu.Items.Count > 0) menu.Items.Add(new ToolStripSeparator());
-				menu.Items.Add(link.MenuItem);
-			}
 		}
 	}
 
@@ -221,11 +191,8 @@ namespace DevExpress.XtraBars
 	public class BarItemLinkCollection : Collection<BarItemLink>
 	{
 		private readonly Bar bar;
-		private readonly PopupMenu menu;
 
 		internal BarItemLinkCollection(Bar bar) { this.bar = bar; }
-
-		internal BarItemLinkCollection(PopupMenu menu) { this.menu = menu; }
 
 		public BarItemLink Add(BarItem item)
 		{
@@ -234,15 +201,14 @@ namespace DevExpress.XtraBars
 
 		public BarItemLink Insert(int index, BarItem item)
 		{
-			var link = new BarItemLink(bar, menu, item);
+			var link = new BarItemLink(bar, item);
 			Insert(index, link);
 			return link;
 		}
 
 		internal void Sync()
 		{
-			bar?.Sync();
-			menu?.Sync();
+			bar.Sync();
 		}
 
 		public void AddRange(BarItem[] items)
@@ -275,20 +241,16 @@ namespace DevExpress.XtraBars
 	public class BarItemLink
 	{
 		private readonly Bar bar;
-		private readonly PopupMenu menu;
 		private bool beginGroup;
 		internal readonly ToolStripButton Button = new ToolStripButton();
-		internal readonly ToolStripMenuItem MenuItem = new ToolStripMenuItem();
 
-		internal BarItemLink(Bar bar, PopupMenu menu, BarItem item)
+		internal BarItemLink(Bar bar, BarItem item)
 		{
 			this.bar = bar;
-			this.menu = menu;
 			Item = item;
 			item.Links.Add(this);
 			item.Update(this);
 			Button.Click += (s, e) => item.OnLinkClick(this);
-			MenuItem.Click += (s, e) => item.OnLinkClick(this);
 		}
 
 		public BarItem Item { get; private set; }
@@ -299,8 +261,7 @@ namespace DevExpress.XtraBars
 			set
 			{
 				beginGroup = value;
-				bar?.Sync();
-				menu?.Sync();
+				bar.Sync();
 			}
 		}
 	}
@@ -329,18 +290,12 @@ namespace DevExpress.XtraBars
 		public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; UpdateLinks(); } }
 
 		/// <summary>Clicks the item as a user does.</summary>
-		public void PerformClick() { OnLinkClick(Links.FirstOrDefault()); }
+		public void PerformClick() { OnLinkClick(Links.Count > 0 ? Links[0] : null); }
 
 		internal virtual void OnLinkClick(BarItemLink link) { RaiseItemClick(link); }
 
 		internal virtual void Update(BarItemLink link)
 		{
-			link.MenuItem.Text = caption;
-			link.MenuItem.Enabled = enabled;
-			link.MenuItem.Available = visibility != BarItemVisibility.Never;
-			link.MenuItem.ToolTipText = hint;
-			var images = Devart.Shell.ServiceManager.Images?.ImageList;
-			link.MenuItem.Image = images != null && imageIndex >= 0 && imageIndex < images.Images.Count ? images.Images[imageIndex] : null;
 			var button = link.Button;
 			button.Text = caption;
 			button.Enabled = enabled;
@@ -380,7 +335,7 @@ namespace DevExpress.XtraBars
 		internal override void Update(BarItemLink link)
 		{
 			base.Update(link);
-			link.Button.Checked = link.MenuItem.Checked = down;
+			link.Button.Checked = down;
 		}
 	}
 }

@@ -1,6 +1,5 @@
-// Stand-in for the DevExpress WinForms suite: XtraEditors input editors (text, combo box, look-up, check box,
-// checked list, drop-down button) over the WinForms controls, and the repository items that grids use as cell
-// editors.
+// Stand-in for the DevExpress WinForms suite: more XtraEditors input editors (text box, look-up, checked list)
+// over the WinForms controls, the text and look-up repository items, and the check editor's value queries.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,34 +12,9 @@ using DevExpress.Utils;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 
-namespace DevExpress.Utils
-{
-	public enum DefaultBoolean { True, False, Default }
-}
-
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum BorderStyles { Default, NoBorder, Simple }
-
-	public enum TextEditStyles { Standard, HideTextEditor, DisableTextEditor }
-
 	public enum PictureSizeMode { Clip, Stretch, Zoom }
-
-	/// <summary>A button of a button editor; the stand-in editors show their own drop-down button.</summary>
-	public class EditorButton
-	{
-		public EditorButton(ButtonPredefines kind) { Kind = kind; }
-
-		public ButtonPredefines Kind { get; private set; }
-	}
-
-	public class EditorButtonCollection : Collection<EditorButton>
-	{
-		public void AddRange(EditorButton[] buttons)
-		{
-			foreach (var button in buttons) Add(button);
-		}
-	}
 
 	/// <summary>A column of a look-up editor's drop-down: the field it shows.</summary>
 	public class LookUpColumnInfo
@@ -58,19 +32,43 @@ namespace DevExpress.XtraEditors.Controls
 		}
 	}
 
-	/// <summary>The items of a combo box editor: those of its ComboBox.</summary>
-	public class ComboBoxItemCollection : IEnumerable
+	/// <summary>The items of a combo box editor, which its box (when it has one) lists.</summary>
+	public class ComboBoxItemCollection : Collection<object>
 	{
-		private readonly ComboBox.ObjectCollection items;
+		private readonly ComboBox box;
 
-		internal ComboBoxItemCollection(ComboBox.ObjectCollection items) { this.items = items; }
+		internal ComboBoxItemCollection(ComboBox box) { this.box = box; }
 
-		public int Count { get { return items.Count; } }
-		public object this[int index] { get { return items[index]; } }
-		public void Add(object item) { items.Add(item); }
-		public void AddRange(IEnumerable items) { foreach (object item in items) this.items.Add(item); }
-		public void Clear() { items.Clear(); }
-		public IEnumerator GetEnumerator() { return items.GetEnumerator(); }
+		public void AddRange(IEnumerable items)
+		{
+			foreach (object item in items) Add(item);
+		}
+
+		public object[] ToArray() { return this.ToList().ToArray(); }
+
+		protected override void InsertItem(int index, object item)
+		{
+			base.InsertItem(index, item);
+			box?.Items.Insert(index, item);
+		}
+
+		protected override void SetItem(int index, object item)
+		{
+			base.SetItem(index, item);
+			if (box != null) box.Items[index] = item;
+		}
+
+		protected override void RemoveItem(int index)
+		{
+			base.RemoveItem(index);
+			box?.Items.RemoveAt(index);
+		}
+
+		protected override void ClearItems()
+		{
+			base.ClearItems();
+			box?.Items.Clear();
+		}
 	}
 
 	/// <summary>An item of a checked list box.</summary>
@@ -122,22 +120,6 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Repository
 {
-	/// <summary>The settings of an editor; a grid column edits its cells with one.</summary>
-	public class RepositoryItem : Component, ISupportInitialize
-	{
-		public event EventHandler EditValueChanged;
-
-		public BorderStyles BorderStyle { get; set; }
-		public string NullText { get; set; }
-		public DefaultBoolean AllowNullInput { get; set; }
-
-		public void BeginInit() { }
-
-		public void EndInit() { }
-
-		internal void RaiseEditValueChanged(object editor) { EditValueChanged?.Invoke(editor, EventArgs.Empty); }
-	}
-
 	public class RepositoryItemTextEdit : RepositoryItem
 	{
 		public char PasswordChar { get; set; }
@@ -145,33 +127,8 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemButtonEdit : RepositoryItemTextEdit
 	{
-		public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
+		public List<EditorButton> Buttons { get; } = new List<EditorButton>();
 		public TextEditStyles TextEditStyle { get; set; }
-	}
-
-	/// <summary>A combo box editor's settings: its items are those of the editor that holds it.</summary>
-	public class RepositoryItemComboBox : RepositoryItemButtonEdit
-	{
-		private readonly ComboBox list;
-
-		public RepositoryItemComboBox() : this(new ComboBox()) { }
-
-		internal RepositoryItemComboBox(ComboBox list)
-		{
-			this.list = list;
-			Items = new ComboBoxItemCollection(list.Items);
-		}
-
-		public event CancelEventHandler QueryPopUp;
-
-		public ComboBoxItemCollection Items { get; private set; }
-
-		internal bool RaiseQueryPopUp(object editor)
-		{
-			var e = new CancelEventArgs();
-			QueryPopUp?.Invoke(editor, e);
-			return !e.Cancel;
-		}
 	}
 
 	/// <summary>A look-up editor's settings: the list it shows, the field it shows and the field that is its value.</summary>
@@ -198,45 +155,6 @@ namespace DevExpress.XtraEditors.Repository
 		public bool ShowHeader { get; set; }
 		public bool ShowFooter { get; set; }
 		public Size PopupFormMinSize { get; set; }
-	}
-
-	public class RepositoryItemCheckEdit : RepositoryItem
-	{
-		public event EventHandler CheckedChanged;
-		public event QueryCheckStateByValueEventHandler QueryCheckStateByValue;
-		public event QueryValueByCheckStateEventHandler QueryValueByCheckState;
-
-		public bool AutoWidth { get; set; }
-		public HorzAlignment GlyphAlignment { get; set; }
-		public string Caption { get; set; }
-
-		/// <summary>The check state a value shows: as the handlers say, else by the value (bool, CheckState, number).</summary>
-		public virtual CheckState GetCheckState(object value)
-		{
-			var e = new QueryCheckStateByValueEventArgs(value);
-			QueryCheckStateByValue?.Invoke(this, e);
-			if (e.Handled) return e.CheckState;
-			if (value is bool) return (bool)value ? CheckState.Checked : CheckState.Unchecked;
-			if (value is CheckState) return (CheckState)value;
-			if (value is int) return (CheckState)(int)value;
-			return CheckState.Unchecked;
-		}
-
-		/// <summary>The value a check state stands for: as the handlers say, else a bool.</summary>
-		public object GetValue(CheckState state)
-		{
-			var e = new QueryValueByCheckStateEventArgs(state);
-			QueryValueByCheckState?.Invoke(this, e);
-			return e.Handled ? e.Value : (object)(state == CheckState.Checked);
-		}
-
-		/// <summary>The value a click on a cell with the value gives it: the other check state's value.</summary>
-		protected internal virtual object NextValue(object value)
-		{
-			return GetValue(GetCheckState(value) == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
-		}
-
-		internal void RaiseCheckedChanged(object editor) { CheckedChanged?.Invoke(editor, EventArgs.Empty); }
 	}
 
 	public class RepositoryItemPictureEdit : RepositoryItem
@@ -273,35 +191,6 @@ namespace DevExpress.XtraEditors
 		{
 			if (Properties.PasswordChar != '\0') PasswordChar = Properties.PasswordChar;
 			base.OnCreateControl();
-		}
-	}
-
-	/// <summary>
-	/// A combo box editor: a text box with a list (a drop-down list when its text can't be typed). Its value is
-	/// its text.
-	/// </summary>
-	public class ComboBoxEdit : ComboBox
-	{
-		public ComboBoxEdit()
-		{
-			Properties = new RepositoryItemComboBox(this);
-			TextChanged += (s, e) => EditValueChanged?.Invoke(this, EventArgs.Empty);
-			DropDown += (s, e) => Properties.RaiseQueryPopUp(this);
-		}
-
-		public event EventHandler EditValueChanged;
-
-		public RepositoryItemComboBox Properties { get; private set; }
-
-		public object EditValue
-		{
-			get { return SelectedItem ?? Text; }
-			set
-			{
-				int index = value == null ? -1 : Items.IndexOf(value);
-				if (index >= 0) SelectedIndex = index;
-				else Text = Convert.ToString(value);
-			}
 		}
 	}
 
@@ -382,37 +271,6 @@ namespace DevExpress.XtraEditors
 		}
 	}
 
-	/// <summary>A check box whose value is its check state (a bool).</summary>
-	public class CheckEdit : CheckBox
-	{
-		private object editValue;
-
-		public CheckEdit()
-		{
-			Properties = new RepositoryItemCheckEdit();
-			CheckStateChanged += (s, e) => editValue = null;
-		}
-
-		public RepositoryItemCheckEdit Properties { get; private set; }
-
-		/// <summary>The value the check state stands for, or the value set by a grid cell that this editor edits.</summary>
-		public object EditValue
-		{
-			get { return editValue ?? Checked; }
-			set
-			{
-				Checked = Properties.GetCheckState(value) == CheckState.Checked;
-				editValue = value;
-			}
-		}
-
-		protected override void OnCreateControl()
-		{
-			if (Properties.AutoWidth) AutoSize = true;
-			base.OnCreateControl();
-		}
-	}
-
 	/// <summary>A list of items with check boxes.</summary>
 	public class CheckedListBoxControl : CheckedListBox
 	{
@@ -482,51 +340,6 @@ namespace DevExpress.XtraEditors
 			foreach (var item in this) item.Owner = null;
 			base.ClearItems();
 			owner.BaseItems.Clear();
-		}
-	}
-
-	public class SimpleButton : Button
-	{
-		/// <summary>The size that fits the text and the image.</summary>
-		public Size CalcBestSize()
-		{
-			Size text = TextRenderer.MeasureText(Text ?? string.Empty, Font);
-			return new Size(text.Width + 24 + (ImageIndex >= 0 ? 20 : 0), Math.Max(Height, text.Height + 10));
-		}
-	}
-
-	/// <summary>A button with a drop-down menu; with a split arrow, the button and the arrow act on their own.</summary>
-	public class DropDownButton : SimpleButton
-	{
-		private const int ArrowWidth = 16;
-
-		public DropDownArrowStyle DropDownArrowStyle { get; set; }
-		public XtraBars.PopupMenu DropDownControl { get; set; }
-
-		private int mouseX = -1;
-
-		protected override void OnMouseUp(MouseEventArgs e)
-		{
-			mouseX = e.X;
-			base.OnMouseUp(e);
-			mouseX = -1;
-		}
-
-		/// <summary>A click on the arrow (or anywhere, unless the arrow is split) shows the menu.</summary>
-		protected override void OnClick(EventArgs e)
-		{
-			if (DropDownControl != null && (DropDownArrowStyle != DropDownArrowStyle.SplitButton || mouseX >= Width - ArrowWidth))
-				DropDownControl.ShowPopup(PointToScreen(new Point(0, Height)));
-			else
-				base.OnClick(e);
-		}
-
-		protected override void OnPaint(PaintEventArgs e)
-		{
-			base.OnPaint(e);
-			if (DropDownControl == null) return;
-			int x = Width - ArrowWidth / 2 - 4, y = Height / 2;
-			e.Graphics.FillPolygon(SystemBrushes.ControlText, new[] { new Point(x - 4, y - 2), new Point(x + 4, y - 2), new Point(x, y + 2) });
 		}
 	}
 }

@@ -1,7 +1,7 @@
-// Stand-in for the DevExpress WinForms suite: editing in XtraGrid. A column with a check editor shows check boxes
-// that a click (or Space) toggles, raising the editor's events and posting the value to the row; a column with a
-// text or combo box editor is edited as text. Also the row styles, the view information and the skins that
-// custom-draw handlers read.
+// Stand-in for the DevExpress WinForms suite: more editing in XtraGrid. A column with a check editor shows check
+// boxes that a click (or Space) toggles, raising the editor's events and posting the value to the row; a column
+// with a text or combo box editor is edited as text. Also the row styles, the cells' view information and the
+// skins that custom-draw handlers read.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -110,19 +110,10 @@ namespace DevExpress.XtraGrid.Columns
 		public bool ShowCaption { get; set; } = true;
 	}
 
-	public class OptionsColumnFilter
-	{
-		public bool AllowFilter { get; set; } = true;
-	}
-
 	public partial class GridColumn
 	{
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-		public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
-		/// <summary>The editor of the column's cells.</summary>
-		public RepositoryItem ColumnEdit { get; set; }
 		public RepositoryItem RealColumnEdit { get { return ColumnEdit; } }
-		public string ToolTip { get { return ToolTipText; } set { ToolTipText = value ?? string.Empty; } }
 
 		internal bool IsCheckColumn { get { return ColumnEdit is RepositoryItemCheckEdit; } }
 
@@ -148,51 +139,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	public partial class GridView
 	{
-		private GridColumn focusedColumn;
-
-		public event CancelEventHandler ShowingEditor;
 		public event DevExpress.Data.SelectionChangedEventHandler SelectionChanged;
 		public event RowStyleEventHandler RowStyle;
 
 		/// <summary>The value of the cell being edited, while its editor's events run.</summary>
 		public object EditingValue { get; private set; }
-		public BorderStyles BorderStyle { get; set; }
 
 		public Base.ScrollVisibility HorzScrollVisibility
 		{
 			get { return GridControl == null || (GridControl.ScrollBars & ScrollBars.Horizontal) != 0 ? Base.ScrollVisibility.Auto : Base.ScrollVisibility.Never; }
 			set { if (GridControl != null) GridControl.ScrollBars = value == Base.ScrollVisibility.Never ? ScrollBars.Vertical : ScrollBars.Both; }
-		}
-
-		/// <summary>The column of the cell being edited, else of the current cell.</summary>
-		public GridColumn FocusedColumn
-		{
-			get { return focusedColumn ?? GridControl?.CurrentCell?.OwningColumn as GridColumn; }
-		}
-
-		public int RowCount { get { return List.Count; } }
-
-		public void BeginUpdate() { GridControl?.SuspendLayout(); }
-
-		public void EndUpdate()
-		{
-			if (GridControl == null) return;
-			GridControl.ResumeLayout();
-			GridControl.Invalidate();
-		}
-
-		/// <summary>The DataRow of a row handle when the grid shows a DataTable or DataView, else null.</summary>
-		public DataRow GetDataRow(int rowHandle)
-		{
-			return (GetRow(rowHandle) as DataRowView)?.Row;
-		}
-
-		public object GetRowCellValue(int rowHandle, string fieldName)
-		{
-			object row = GetRow(rowHandle);
-			GridColumn column = Columns[fieldName];
-			if (row is DataRowView view) return view.Row[fieldName];
-			return row == null || column?.Property == null ? null : column.Property.GetValue(row);
 		}
 
 		/// <summary>The handles of the selected data rows, in order.</summary>
@@ -202,7 +158,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return GridControl.SelectedRows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0).OrderBy(h => h).ToArray();
 		}
 
-		public GridViewInfo GetViewInfo() { return new GridViewInfo(this); }
+		public GridViewInfo GetViewInfo() { return ViewInfo; }
 
 		/// <summary>Makes the row with the handle the current row.</summary>
 		public void FocusRow(int rowHandle)
@@ -214,16 +170,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		internal GridCellInfo CellInfo(int rowHandle, GridColumn column, Rectangle bounds)
 		{
-			object value = GetRow(rowHandle) is DataRowView view ? view.Row[column.FieldName] : column.Property?.GetValue(GetRow(rowHandle));
-			return new GridCellInfo(bounds, new CheckEditViewInfo(((RepositoryItemCheckEdit)column.ColumnEdit).GetCheckState(value)));
+			var check = column.ColumnEdit as RepositoryItemCheckEdit;
+			return new GridCellInfo
+			{
+				Column = column, RowHandle = rowHandle, CellValueRect = bounds,
+				ViewInfo = check == null ? new BaseEditViewInfo() : new CheckEditViewInfo(check.GetCheckState(GetRowCellValue(rowHandle, column)))
+			};
 		}
 
 		private void AttachEditing(GridControl grid)
 		{
-			grid.CellMouseClick += (s, e) =>
-			{
-				if (e.Button == MouseButtons.Left && e.RowIndex >= 0 && e.ColumnIndex >= 0) ToggleCheck(e.RowIndex, e.ColumnIndex);
-			};
 			grid.KeyDown += (s, e) =>
 			{
 				if (e.KeyCode != Keys.Space || grid.CurrentCell == null || !((GridColumn)grid.CurrentCell.OwningColumn).IsCheckColumn) return;
@@ -235,7 +191,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var cancel = new CancelEventArgs();
 				ShowingEditor?.Invoke(this, cancel);
 				e.Cancel = cancel.Cancel;
-				if (!e.Cancel && ((GridColumn)grid.Columns[e.ColumnIndex]).ColumnEdit is RepositoryItemComboBox combo) combo.RaiseQueryPopUp(new ComboBoxEdit());
+				if (!e.Cancel && ((GridColumn)grid.Columns[e.ColumnIndex]).ColumnEdit is RepositoryItemComboBox combo) combo.RaiseQueryPopUp(this);
 			};
 			grid.CellEndEdit += (s, e) =>
 			{
@@ -260,83 +216,65 @@ namespace DevExpress.XtraGrid.Views.Grid
 			GridControl.ReadOnly = !any;
 		}
 
-		/// <summary>Toggles a check cell as the user does: the row becomes current, the editor may be refused, the editor's events run, and the value is posted.</summary>
+		/// <summary>
+		/// Toggles a check cell as the user does: the row becomes current, the editor may be refused (ShowingEditor), the
+		/// editor's events run with the new value, and the value is posted to the row (CellValueChanged).
+		/// </summary>
 		private void ToggleCheck(int rowIndex, int columnIndex)
 		{
 			var grid = GridControl;
-			var column = (GridColumn)grid.Columns[columnIndex];
+			var column = grid.Columns[columnIndex] as GridColumn;
 			int handle = (int)grid.Rows[rowIndex].Tag;
-			if (!column.IsCheckColumn || handle < 0) return;
-			grid.CurrentCell = grid.Rows[rowIndex].Cells[columnIndex];
+			if (column == null || !column.IsCheckColumn || handle < 0) return;
+			if (grid.CurrentCell == null || grid.CurrentCell.RowIndex != rowIndex || grid.CurrentCell.ColumnIndex != columnIndex)
+				grid.CurrentCell = grid.Rows[rowIndex].Cells[columnIndex];
 			if (!OptionsBehavior.Editable || !column.OptionsColumn.AllowEdit) return;
-			focusedColumn = column;
+			var cancel = new CancelEventArgs();
+			ShowingEditor?.Invoke(this, cancel);
+			if (cancel.Cancel) return;
+			var check = (RepositoryItemCheckEdit)column.ColumnEdit;
+			object newValue = check.NextValue(GetRowCellValue(handle, column));
 			try
 			{
-				var cancel = new CancelEventArgs();
-				ShowingEditor?.Invoke(this, cancel);
-				if (cancel.Cancel) return;
-				object row = GetRow(handle);
-				object value = row is DataRowView view ? view.Row[column.FieldName] : column.Property?.GetValue(row);
-				var check = (RepositoryItemCheckEdit)column.ColumnEdit;
-				object newValue = check.NextValue(value);
 				EditingValue = newValue;
 				var editor = new CheckEdit();
 				editor.EditValue = newValue;
-				check.RaiseEditValueChanged(editor);
+				check.OnEditValueChanged(editor);
 				check.RaiseCheckedChanged(editor);
 				Post(handle, column, newValue);
 			}
 			finally
 			{
 				EditingValue = null;
-				focusedColumn = null;
 			}
+			RaiseCellValueChanged(handle, column, newValue);
 			grid.Invalidate();
 		}
 
+		/// <summary>Posts a cell's edited text: the row becomes current, the editor's EditValueChanged runs, the value is written.</summary>
 		private void PostText(int handle, GridColumn column, object value)
 		{
 			if (GetRow(handle) == null) return;
-			focusedColumn = column;
-			FocusRow(handle);
+			var row = RowOf(handle);
+			if (row != null) GridControl.CurrentCell = row.Cells[column.Index];
 			try
 			{
 				EditingValue = value;
 				var editor = column.ColumnEdit is RepositoryItemComboBox ? (Control)new ComboBoxEdit { Text = Convert.ToString(value) } : new TextEdit { Text = Convert.ToString(value) };
-				column.ColumnEdit.RaiseEditValueChanged(editor);
+				column.ColumnEdit.OnEditValueChanged(editor);
 				Post(handle, column, value);
 			}
 			finally
 			{
 				EditingValue = null;
-				focusedColumn = null;
 			}
-		}
-
-		private void Post(int handle, GridColumn column, object value)
-		{
-			object row = GetRow(handle);
-			if (row is DataRowView view)
-			{
-				if (!Equals(view.Row[column.FieldName], value ?? DBNull.Value)) view.Row[column.FieldName] = value ?? DBNull.Value;
-			}
-			else if (row != null && column.Property != null && !column.Property.IsReadOnly)
-				column.Property.SetValue(row, value);
-			Rebuild();
+			RaiseCellValueChanged(handle, column, value);
 		}
 	}
 }
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-	/// <summary>Where the cells of a view are.</summary>
-	public class GridViewInfo
-	{
-		public GridViewInfo(GridView view) { RowsInfo = new GridRowInfoCollection(view); }
-
-		public GridRowInfoCollection RowsInfo { get; private set; }
-	}
-
 	public class GridRowInfoCollection
 	{
 		private readonly GridView view;
@@ -379,22 +317,9 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 			get
 			{
 				var row = view.RowOf(rowHandle);
-				Rectangle bounds = view.GridControl.GetCellDisplayRectangle(column.Index, row.Index, false);
-				return column.IsCheckColumn ? view.CellInfo(rowHandle, column, bounds) : new GridCellInfo(bounds, new BaseEditViewInfo());
+				return view.CellInfo(rowHandle, column, view.GridControl.GetCellDisplayRectangle(column.Index, row.Index, false));
 			}
 		}
-	}
-
-	public class GridCellInfo
-	{
-		public GridCellInfo(Rectangle cellValueRect, BaseEditViewInfo viewInfo)
-		{
-			CellValueRect = cellValueRect;
-			ViewInfo = viewInfo;
-		}
-
-		public Rectangle CellValueRect { get; private set; }
-		public BaseEditViewInfo ViewInfo { get; private set; }
 	}
 }
 

@@ -27,6 +27,8 @@ namespace Devart.Shell
 	{
 		IDocument Document { get; }
 		IDocumentView ActiveView { get; set; }
+		/// <summary>Shows the document's state (its name) again.</summary>
+		void OnDocumentStateChanged();
 	}
 
 	/// <summary>A document of SQL text.</summary>
@@ -47,18 +49,33 @@ namespace Devart.Shell
 	{
 		IEnumerable<IDocument> Documents { get; }
 		IDocument FindDocument(string moniker);
+		/// <summary>The document of the selected tab, if it shows one.</summary>
+		IDocument ActiveDocument { get; }
 		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
 		ISqlDocument NewSqlDocument(string moniker, string text);
 	}
 
-	internal sealed class DocumentView : IDocumentView
+	/// <summary>A named view of a document and the control that shows it.</summary>
+	public sealed class DocumentView : IDocumentView
 	{
+		public DocumentView()
+		{
+		}
+
+		public DocumentView(string name)
+		{
+			Name = name;
+		}
+
 		public string Name { get; set; }
 		public Control Control { get; set; }
 	}
 
-	/// <summary>The shell's plain SQL document: one "Code" view, a text editor.</summary>
-	internal sealed class SqlDocument : ISqlDocument
+	/// <summary>
+	/// The shell's plain SQL document: one "Code" view, a text editor. Its errors are placed by the
+	/// one-based start of a TextSpan; going to one puts the caret there.
+	/// </summary>
+	internal sealed class SqlDocument : ISqlDocument, IErrorProvider
 	{
 		private readonly TextEditor editor = new TextEditor();
 
@@ -84,6 +101,29 @@ namespace Devart.Shell
 			get { return editor.Text; }
 			set { editor.Text = value; }
 		}
+
+		public IError AddError(ErrorCategory category, string description, string moniker, object value)
+		{
+			var error = new Utils.Error(this, category, description, moniker, value as TextSpan);
+			ServiceManager.ErrorList.Add(error);
+			return error;
+		}
+
+		public bool CanNavigate(IError error)
+		{
+			return error.Line > 0;
+		}
+
+		public void NavigateToError(IError error)
+		{
+			Window.Activate();
+			editor.CaretPosition = new System.Drawing.Point(error.Column - 1, error.Line - 1);
+			editor.Focus();
+		}
+
+		public void OnRemoveError(IError error)
+		{
+		}
 	}
 
 	/// <summary>A document's window: its active view in a tab.</summary>
@@ -97,14 +137,34 @@ namespace Devart.Shell
 			this.owner = owner;
 			Document = document;
 			Id = Guid.NewGuid();
-			Caption = document.Moniker;
 			Window = this;
-			ActiveView = document.Views.Values.First();
+			var part = document as Document;
+			Caption = part == null ? document.Moniker : part.Name;
+			ActiveView = part != null && part.InitialView != null ? document.Views[part.InitialView] : document.Views.Values.First();
 		}
 
 		public IDocument Document { get; private set; }
 		public Guid Id { get; private set; }
-		public string Caption { get; set; }
+
+		/// <summary>The text of the window's tab.</summary>
+		public string Caption
+		{
+			get { return Text; }
+			set
+			{
+				Text = value;
+				if (Parent is TabPage page)
+					page.Text = value;
+			}
+		}
+
+		public void OnDocumentStateChanged()
+		{
+			var part = Document as Document;
+			if (part != null)
+				Caption = part.Name;
+		}
+
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
 		bool IWindow.Visible { get { return Parent != null; } }
@@ -124,6 +184,11 @@ namespace Devart.Shell
 		public new void Show()
 		{
 			owner.Host.ShowWindow(this, false);
+		}
+
+		public void ShowNoActivate()
+		{
+			Show();
 		}
 
 		public void Activate()
@@ -160,6 +225,15 @@ namespace Devart.Shell
 			get { return documents; }
 		}
 
+		public IDocument ActiveDocument
+		{
+			get
+			{
+				var window = windows.Host == null ? null : windows.Host.ActiveWindow as IDocumentWindow;
+				return window == null ? null : window.Document;
+			}
+		}
+
 		public IDocument FindDocument(string moniker)
 		{
 			return documents.FirstOrDefault(d => string.Equals(d.Moniker, moniker, StringComparison.OrdinalIgnoreCase));
@@ -176,6 +250,13 @@ namespace Devart.Shell
 		internal void Remove(IDocument document)
 		{
 			documents.Remove(document);
+		}
+
+		/// <summary>Lists a document that a window now shows.</summary>
+		internal void Add(IDocument document)
+		{
+			if (!documents.Contains(document))
+				documents.Add(document);
 		}
 	}
 }

@@ -15,6 +15,11 @@ namespace Devart.Shell.Integration.Interfaces
 
 namespace Devart.Shell
 {
+	/// <summary>Runs delegates on the shell's UI thread.</summary>
+	public interface ISynchronizeInvokeEx : ISynchronizeInvoke
+	{
+	}
+
 	public static class ServiceManager
 	{
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -30,11 +35,28 @@ namespace Devart.Shell
 		public static IOptionService Options { get; internal set; }
 		public static IImageService Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
+		public static IErrorListService ErrorList { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
-		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
+		public static IHelpService Help { get; internal set; }
+
+		/// <summary>The shell's skin; this shell has none, so it is null and controls keep the system's colours.</summary>
+		public static IVisualStyleService VisualStyle { get; internal set; }
+
+		/// <summary>Shows an exception that a part did not expect, on the UI thread; a cancellation is not shown.</summary>
+		public static void HandleExceptionThreadSafe(object sender, Exception exception)
+		{
+			if (exception is OperationCanceledException)
+				return;
+			Action show = () => Messages.ShowError(Windows == null ? null : Windows.DialogOwner, exception);
+			if (SyncInvoke != null && SyncInvoke.InvokeRequired)
+				SyncInvoke.Invoke(show, null);
+			else
+				show();
+		}
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
@@ -81,11 +103,13 @@ namespace Devart.Shell
 			Options = null;
 			Images = null;
 			Output = null;
+			ErrorList = null;
 			Documents = null;
 			UIShell = null;
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
+			Help = null;
 		}
 	}
 }

@@ -92,7 +92,7 @@ GO";
 				return Shell.Ui(() =>
 				{
 					var button = Find<DropDownButton>(Window, "btnCreate");
-					button.DropDownControl.ItemLinks.Single(l => l.Item.Caption == caption).Item.PerformClick();
+					button.DropDownControl.ItemLinks.Single(i => i.Caption == caption).PerformClick();
 					return Find<Panel>(Window, "detailPanel").Controls.Cast<Control>().Single();
 				});
 			}
@@ -132,13 +132,17 @@ GO";
 			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
-		/// <summary>Shows the editor's tab and returns its page.</summary>
+		/// <summary>Shows the editor's page (by its tab, or by its button when the tabs have no headers) and returns it.</summary>
 		private static Control SelectTab(RunningShell shell, Control editor, string text)
 		{
 			return shell.Ui(() =>
 			{
-				var tabs = Find<TabControl>(editor, "tabControl");
-				tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == text);
+				var tabs = Find<DevExpress.XtraTab.XtraTabControl>(editor, "tabControl");
+				if (tabs.ShowTabHeader == DevExpress.Utils.DefaultBoolean.False)
+					Find<ToolStrip>(editor, "pageBar").Items.Cast<ToolStripItem>().Single(i => i.Text == text).PerformClick();
+				else
+					tabs.SelectedTab = tabs.TabPages.Cast<TabPage>().Single(t => t.Text == text);
+				Assert.Equal(text, tabs.SelectedTab.Text);
 				return tabs.SelectedTab.Controls.Cast<Control>().Single();
 			});
 		}
@@ -152,8 +156,8 @@ GO";
 				int handle = Enumerable.Range(0, view.RowCount).Single(h => Equals(view.GetRowCellValue(h, keyColumn), key));
 				DataGridViewRow row = grid.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Tag == handle);
 				int index = view.Columns[column].Index;
-				typeof(DataGridView).GetMethod("OnCellMouseClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
-					.Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(index, row.Index, 5, 5, new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0)) });
+				typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+					.Invoke(grid, new object[] { new DataGridViewCellEventArgs(index, row.Index) });
 			});
 		}
 

@@ -131,6 +131,7 @@ namespace Devart.Shell.Studio
 			AddShellCommand("ShowStartPage", "&Start Page", "CRViewMenu", 10, (ICommand c, ref CommandStatus s, object i) => ShowStartPage());
 			AddShellCommand("ObjectSearch", "Object &Search", "CRViewMenu", 15, (ICommand c, ref CommandStatus s, object i) => ShowToolWindow(SqlSearchId));
 			AddShellCommand("ShowOutput", "&Output", "CRViewMenu", 20, (ICommand c, ref CommandStatus s, object i) => ServiceManager.Output.Window.Activate());
+			AddShellCommand("ShowErrorList", "&Error List", "CRViewMenu", 25, (ICommand c, ref CommandStatus s, object i) => ServiceManager.ErrorList.Window.Activate());
 			AddShellCommand("Options", "&Options...", "CRToolsMenu", 9000, (ICommand c, ref CommandStatus s, object i) => { using (var form = new OptionsForm()) form.ShowDialog(mainForm); });
 			AddShellCommand("ResetWindowsLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
 		}
@@ -195,11 +196,14 @@ namespace Devart.Shell.Studio
 			ServiceManager.Options = options;
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
+			ServiceManager.ErrorList = new ErrorListService(windows);
+			ServiceManager.Help = new HelpService();
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
+			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
 			foreach (IModule module in modules.Values)
@@ -260,6 +264,12 @@ namespace Devart.Shell.Studio
 			EventHandler started = IdeStarted;
 			if (started != null)
 				started(this, EventArgs.Empty);
+			// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process (and
+			// each new control installs it again), so once the shell has started, its UI thread posts to
+			// the shell's own main window. Set before IdeStarted, it kept the service host (opened then)
+			// from closing.
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowSynchronizationContext(mainForm));
 		}
 
 		private void ShowStartPage()
@@ -314,6 +324,32 @@ namespace Devart.Shell.Studio
 
 		protected virtual void Dispose(bool disposing)
 		{
+		}
+
+		/// <summary>Runs posted work on the UI thread of a window.</summary>
+		private sealed class WindowSynchronizationContext : System.Threading.SynchronizationContext
+		{
+			private readonly Control window;
+
+			public WindowSynchronizationContext(Control window)
+			{
+				this.window = window;
+			}
+
+			public override void Post(System.Threading.SendOrPostCallback d, object state)
+			{
+				window.BeginInvoke(d, state);
+			}
+
+			public override void Send(System.Threading.SendOrPostCallback d, object state)
+			{
+				window.Invoke(d, state);
+			}
+
+			public override System.Threading.SynchronizationContext CreateCopy()
+			{
+				return this;
+			}
 		}
 
 		/// <summary>The shell's target: registering a handler here defines the command.</summary>

@@ -64,7 +64,7 @@ namespace Devart.SytaTor.Security
         if (e.Button != MouseButtons.Right)
           return;
         BeforeShowPopupMenu(clbAvailablePrivileges);
-        contextMenu.ShowPopup(clbAvailablePrivileges.PointToScreen(e.Location));
+        contextMenu.ShowPopup(clbAvailablePrivileges, e.Location);
       };
       miGrantAll = new BarButtonItem { Name = "miGrantAll", Caption = Devart.SytaTor.SqlServer.SqlObjectEditorsRes.DbObjectPrivilegeEditorPage_miGrantAll_Caption };
       miGrantAll.ItemClick += (s, e) => OnMenuItemClicked(s, e);

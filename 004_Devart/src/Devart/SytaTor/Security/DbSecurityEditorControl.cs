@@ -10,7 +10,7 @@ namespace Devart.SytaTor.Security
 {
   /// <summary>
   /// Shows the pages of an object editor as tabs: each registered tab holds the editor's page of the same name,
-  /// created when the tab is first shown.
+  /// created when the tab is first shown. When the tabs show no headers, a bar of the pages' buttons leads to them.
   /// </summary>
   public abstract class DbSecurityEditorControl : UserControl, IDbSecurityEditor
   {
@@ -19,6 +19,7 @@ namespace Devart.SytaTor.Security
     protected ISecurityManager securityManager;
     protected CommandTargetHelper commandHelper;
     private readonly Dictionary<XtraTabPage, string> tabNames = new Dictionary<XtraTabPage, string>();
+    private readonly ToolStrip pageBar = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden, Name = "pageBar", Visible = false };
     private DbObjectEditor objectEditor;
 
     protected DbSecurityEditorControl(IIocContainer container, ISecurityManager securityManager)
@@ -32,6 +33,7 @@ namespace Devart.SytaTor.Security
       tabControl.TabPages.Add(tpGeneral);
       tabControl.SelectedIndexChanged += (s, e) => ShowPage(tabControl.SelectedTabPage);
       Controls.Add(tabControl);
+      Controls.Add(pageBar);
       Dock = DockStyle.Fill;
       RegisterTabPage("General", 1400, tpGeneral);
     }
@@ -67,6 +69,7 @@ namespace Devart.SytaTor.Security
     public void ShowObject(IDbObject dbObject)
     {
       UpdateTabPages((DbObject)dbObject);
+      UpdatePageBar();
       DbObjectEditor.Initialize(dbObject, null);
       ShowPage(tabControl.SelectedTabPage ?? tpGeneral);
     }
@@ -95,6 +98,21 @@ namespace Devart.SytaTor.Security
       }
       DbObjectEditor.ActiveEditorPage = page;
       return page;
+    }
+
+    /// <summary>A button for each page shown, when the tab control shows no headers.</summary>
+    private void UpdatePageBar()
+    {
+      pageBar.Items.Clear();
+      pageBar.ImageList = tabControl.ImageList;
+      pageBar.Visible = tabControl.ShowTabHeader == DevExpress.Utils.DefaultBoolean.False;
+      foreach (XtraTabPage tabPage in tabControl.TabPages)
+      {
+        XtraTabPage page = tabPage;
+        var button = new ToolStripButton(page.Text) { ImageIndex = page.ImageIndex, Enabled = page.Enabled };
+        button.Click += (s, e) => tabControl.SelectedTabPage = page;
+        pageBar.Items.Add(button);
+      }
     }
 
     /// <summary>The names of the tabs shown, in order.</summary>

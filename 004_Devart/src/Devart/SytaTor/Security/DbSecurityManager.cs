@@ -153,7 +153,7 @@ namespace Devart.SytaTor.Security
     /// <summary>The "New ..." button's own click: it shows the menu of the kinds of objects.</summary>
     protected virtual void CreateClicked()
     {
-      pmNewObject.ShowPopup(btnCreate.PointToScreen(new Point(0, btnCreate.Height)));
+      pmNewObject.ShowPopup(btnCreate, new Point(0, btnCreate.Height));
     }
 
     /// <summary>Opens the editor of a new object of the kind, once the pending changes are saved.</summary>

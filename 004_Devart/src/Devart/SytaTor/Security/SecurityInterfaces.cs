@@ -87,6 +87,19 @@ namespace Devart.SytaTor.Security
     event EventHandler<EventArgs<IDbObject>> ObjectOpened;
   }
 
+  /// <summary>Names a node of a hierarchy.</summary>
+  public class NodeEventArgs : EventArgs
+  {
+    public NodeEventArgs(IHierarchy hierarchy, INode node)
+    {
+      Hierarchy = hierarchy;
+      Node = node;
+    }
+
+    public IHierarchy Hierarchy { get; private set; }
+    public INode Node { get; private set; }
+  }
+
   /// <summary>The security tree of a connection: its logins and each database's principals and schemas.</summary>
   public interface ISecurityDataConnectionHierarchy : IHierarchy
   {

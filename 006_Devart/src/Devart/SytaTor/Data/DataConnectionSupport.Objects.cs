@@ -32,19 +32,6 @@ namespace Devart.Shell
 		void SelectNode(INode node, bool activate);
 		void ExpandNode(INode node);
 	}
-
-	/// <summary>Names a node of a hierarchy.</summary>
-	public class NodeEventArgs : EventArgs
-	{
-		public NodeEventArgs(IHierarchy hierarchy, INode node)
-		{
-			Hierarchy = hierarchy;
-			Node = node;
-		}
-
-		public IHierarchy Hierarchy { get; private set; }
-		public INode Node { get; private set; }
-	}
 }
 
 namespace Devart.SytaTor
@@ -119,6 +106,12 @@ namespace Devart.SytaTor
 
 		public int GetNodeImageIndex(string objectType)
 		{
+			return ServiceManager.Images.GetImageIndex(GetImageId(objectType));
+		}
+
+		/// <summary>The id of the type's image.</summary>
+		public int GetImageId(string objectType)
+		{
 			lock (types)
 			{
 				int index = types.IndexOf(objectType);
@@ -127,7 +120,7 @@ namespace Devart.SytaTor
 					types.Add(objectType);
 					index = types.Count - 1;
 				}
-				return ServiceManager.Images.GetImageIndex(FirstImageId + index);
+				return FirstImageId + index;
 			}
 		}
 	}
