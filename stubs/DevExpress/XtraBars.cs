@@ -302,7 +302,8 @@ namespace DevExpress.XtraBars
 			button.ToolTipText = hint;
 			button.Available = visibility != BarItemVisibility.Never;
 			button.ImageIndex = imageIndex;
-			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+			// The stand-in's images are blank, so an item with a caption shows it whatever its paint style.
+			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph || !string.IsNullOrEmpty(caption) ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 		}
 
 		internal void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }

@@ -37,6 +37,7 @@ namespace Devart.SytaTor.Security
     private readonly BarButtonItem btCancel = new BarButtonItem { Name = "btCancel" };
     private readonly ToolStripComboBox connectionBox = new ToolStripComboBox { Name = "connectionBox", DropDownStyle = ComboBoxStyle.DropDownList, Width = 200 };
     private readonly Panel detailPanel = new Panel { Dock = DockStyle.Fill, Name = "detailPanel" };
+    private readonly SplitContainer split = new SplitContainer { Dock = DockStyle.Fill, Name = "split", FixedPanel = FixedPanel.Panel1 };
     private readonly Dictionary<string, IDbSecurityEditor> editors = new Dictionary<string, IDbSecurityEditor>();
     private readonly Dictionary<string, IDbObjectCollectionViewer> viewers = new Dictionary<string, IDbObjectCollectionViewer>();
     private IDataConnection connection;
@@ -95,11 +96,11 @@ namespace Devart.SytaTor.Security
       lbEditor = new LabelControl { Name = "lbEditor", Location = new Point(4, 6), Font = new Font(Font, FontStyle.Bold) };
       lbTarget = new LabelControl { Name = "lbTarget", Location = new Point(120, 6) };
       lbTarget.DoubleClick += (s, e) => OnLabelTargetDoubleClick();
+      lbEditor.SizeChanged += (s, e) => lbTarget.Left = Math.Max(lbTarget.Left, lbEditor.Right + 4);
       var header = new Panel { Dock = DockStyle.Top, Height = 26, Name = "headerPanel" };
       header.Controls.Add(lbEditor);
       header.Controls.Add(lbTarget);
 
-      var split = new SplitContainer { Dock = DockStyle.Fill, Name = "split", SplitterDistance = 220 };
       split.Panel1.Controls.Add(hierarchyControl);
       split.Panel1.Controls.Add(buttons);
       split.Panel2.Controls.Add(detailPanel);
@@ -572,6 +573,7 @@ namespace Devart.SytaTor.Security
     protected override void OnLoad(EventArgs e)
     {
       base.OnLoad(e);
+      split.SplitterDistance = Math.Max(split.Panel1MinSize, Math.Min(260, split.Width / 3));
       using (RegistryKey key = OpenRegistryKey(false))
         if (key != null)
           LoadRegistryAdditionalInfo(key);
