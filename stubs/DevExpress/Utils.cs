@@ -27,53 +27,10 @@ namespace DevExpress.Utils.Drawing
 
 		public Graphics Graphics { get; private set; }
 	}
-
-	/// <summary>An element to paint and where.</summary>
-	public class ObjectInfoArgs
-	{
-		public ObjectInfoArgs(GraphicsCache cache, Rectangle bounds)
-		{
-			Cache = cache;
-			Bounds = bounds;
-		}
-
-		public GraphicsCache Cache { get; private set; }
-		public Rectangle Bounds { get; private set; }
-	}
-
-	/// <summary>Paints the default look of an element: its background.</summary>
-	public class ObjectPainter
-	{
-		public void DrawObject(ObjectInfoArgs info)
-		{
-			info.Cache.Graphics.FillRectangle(SystemBrushes.Control, info.Bounds);
-		}
-	}
 }
 
 namespace DevExpress.Utils
 {
-	public enum EditorShowMode { Default, Click, MouseDown }
-
-	public enum ToolTipType { Default, Standard, SuperTip }
-
-	/// <summary>A tooltip of titles and texts; the tool strips show the first title.</summary>
-	public class SuperToolTip
-	{
-		public System.Collections.Generic.List<ToolTipTitleItem> Items { get; } = new System.Collections.Generic.List<ToolTipTitleItem>();
-	}
-
-	public class ToolTipTitleItem
-	{
-		public string Text { get; set; }
-	}
-
-	/// <summary>Shows the hints of bar items; the tool strips show plain tooltips.</summary>
-	public class ToolTipController
-	{
-		public ToolTipType ToolTipType { get; set; }
-	}
-
 	public enum HorzAlignment { Default, Near, Center, Far }
 
 	public enum VertAlignment { Default, Top, Center, Bottom }
@@ -90,6 +47,8 @@ namespace DevExpress.Utils
 	public class AppearanceOptions
 	{
 		public bool UseBackColor { get; set; }
+		public bool UseFont { get; set; }
+		public bool UseTextOptions { get; set; }
 	}
 
 	/// <summary>Colours, font and text layout of a painted element.</summary>
@@ -101,13 +60,13 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
-		/// <summary>Held only: which settings the painter uses.</summary>
-		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		public Brush GetForeBrush(Drawing.GraphicsCache cache)
 		{
 			return new SolidBrush(ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor);
 		}
+		/// <summary>Held only: which settings the painter uses.</summary>
+		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>
 		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds)

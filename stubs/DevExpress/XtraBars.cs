@@ -1,6 +1,8 @@
 // Stand-in for the DevExpress WinForms suite: XtraBars. A Bar is a ToolStrip shown in its bar dock
 // control; each link of a bar is a ToolStripButton that raises its item's ItemClick when clicked.
+using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
@@ -33,7 +35,7 @@ namespace DevExpress.XtraBars
 	}
 
 	/// <summary>Holds the bars and items of a form and the image list their buttons draw from.</summary>
-	public class BarManager : Component, ISupportInitialize
+	public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
 	{
 		private object images;
 
@@ -63,6 +65,7 @@ namespace DevExpress.XtraBars
 		}
 
 		public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+		/// <summary>The editors of the bars' edit items.</summary>
 		public List<DevExpress.XtraEditors.Repository.RepositoryItem> RepositoryItems { get; } = new List<DevExpress.XtraEditors.Repository.RepositoryItem>();
 
 		public void BeginInit() { }
@@ -124,20 +127,35 @@ namespace DevExpress.XtraBars
 	{
 		public LinkPersistInfo(BarItem item) { Item = item; }
 
+		public LinkPersistInfo(BarItem item, bool beginGroup) : this(item) { BeginGroup = beginGroup; }
+
 		public BarItem Item { get; private set; }
+		public bool BeginGroup { get; private set; }
 	}
 
 	public class LinkPersistInfoCollection
 	{
+		private readonly BarItemLinkCollection links;
 		private readonly System.Action<BarItem> add;
 
-		internal LinkPersistInfoCollection(Bar bar) { add = item => bar.ItemLinks.Add(item); }
+		internal LinkPersistInfoCollection(BarItemLinkCollection links) { this.links = links; }
 
 		internal LinkPersistInfoCollection(System.Action<BarItem> add) { this.add = add; }
 
 		public void AddRange(LinkPersistInfo[] infos)
 		{
-			foreach (var info in infos) add(info.Item);
+			foreach (var info in infos)
+			{
+				if (add != null) add(info.Item);
+				else Insert(links.Count, info);
+			}
+		}
+
+		/// <summary>Puts the item's link at the index of a bar's links.</summary>
+		public void Insert(int index, LinkPersistInfo info)
+		{
+			var link = links.Insert(Math.Min(index, links.Count), info.Item);
+			if (info.BeginGroup) link.BeginGroup = true;
 		}
 	}
 
@@ -150,7 +168,7 @@ namespace DevExpress.XtraBars
 		public Bar()
 		{
 			ItemLinks = new BarItemLinkCollection(this);
-			LinksPersistInfo = new LinkPersistInfoCollection(this);
+			LinksPersistInfo = new LinkPersistInfoCollection(ItemLinks);
 		}
 
 		public string BarName { get; set; }
@@ -193,9 +211,19 @@ namespace DevExpress.XtraBars
 
 		public BarItemLink Add(BarItem item)
 		{
+			return Insert(Count, item);
+		}
+
+		public BarItemLink Insert(int index, BarItem item)
+		{
 			var link = new BarItemLink(bar, item);
-			Add(link);
+			Insert(index, link);
 			return link;
+		}
+
+		internal void Sync()
+		{
+			bar.Sync();
 		}
 
 		public void AddRange(BarItem[] items)
@@ -206,14 +234,21 @@ namespace DevExpress.XtraBars
 		protected override void InsertItem(int index, BarItemLink item)
 		{
 			base.InsertItem(index, item);
-			bar.Sync();
+			Sync();
 		}
 
 		protected override void RemoveItem(int index)
 		{
 			this[index].Item.Links.Remove(this[index]);
 			base.RemoveItem(index);
-			bar.Sync();
+			Sync();
+		}
+
+		protected override void ClearItems()
+		{
+			foreach (var link in this) link.Item.Links.Remove(link);
+			base.ClearItems();
+			Sync();
 		}
 	}
 
@@ -231,7 +266,7 @@ namespace DevExpress.XtraBars
 			Button = item.CreateButton();
 			item.Links.Add(this);
 			item.Update(this);
-			Button.Click += (s, e) => item.RaiseItemClick(this);
+			Button.Click += (s, e) => item.OnLinkClick(this);
 		}
 
 		public BarItem Item { get; private set; }
@@ -255,13 +290,18 @@ namespace DevExpress.XtraBars
 		private BarItemVisibility visibility;
 		private int imageIndex = -1;
 		private BarItemPaintStyle paintStyle;
-		internal readonly List<BarItemLink> Links = new List<BarItemLink>();
-
 		private string caption;
+		internal readonly List<BarItemLink> Links = new List<BarItemLink>();
 
 		public event ItemClickEventHandler ItemClick;
 		/// <summary>Raised as the item is pressed, before ItemClick.</summary>
 		public event ItemClickEventHandler ItemPress;
+		/// <summary>Held only: the tool strips show the hint.</summary>
+		public string Description { get; set; }
+		public string ShortcutKeyDisplayString { get; set; }
+		public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
+
+		public string Caption { get { return caption; } set { caption = value; UpdateLinks(); } }
 
 		public int Id { get; set; }
 		public string Name { get; set; }
@@ -270,22 +310,22 @@ namespace DevExpress.XtraBars
 		public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; UpdateLinks(); } }
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; UpdateLinks(); } }
 		public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; UpdateLinks(); } }
-		public string Caption { get { return caption; } set { caption = value; UpdateLinks(); } }
-		public string Description { get; set; }
-		public string ShortcutKeyDisplayString { get; set; }
-		public DevExpress.Utils.SuperToolTip SuperTip { get; set; }
 
-		internal virtual ToolStripItem CreateButton() { return new ToolStripButton(); }
+		/// <summary>Clicks the item as a user does.</summary>
+		public void PerformClick() { OnLinkClick(Links.Count > 0 ? Links[0] : null); }
+
+		internal virtual void OnLinkClick(BarItemLink link) { RaiseItemClick(link); }
 
 		internal virtual void Update(BarItemLink link)
 		{
 			var button = link.Button;
+			button.Text = caption;
 			button.Enabled = enabled;
 			button.ToolTipText = hint;
 			button.Available = visibility != BarItemVisibility.Never;
 			button.ImageIndex = imageIndex;
-			button.Text = caption;
-			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph || imageIndex < 0 ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
+			// The stand-in's images are blank, so an item with a caption shows it whatever its paint style.
+			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph || !string.IsNullOrEmpty(caption) ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 		}
 
 		internal void RaiseItemClick(BarItemLink link)
@@ -293,6 +333,8 @@ namespace DevExpress.XtraBars
 			ItemPress?.Invoke(this, new ItemClickEventArgs(this, link));
 			ItemClick?.Invoke(this, new ItemClickEventArgs(this, link));
 		}
+
+		internal virtual ToolStripItem CreateButton() { return new ToolStripButton(); }
 
 		protected void UpdateLinks()
 		{
@@ -302,6 +344,28 @@ namespace DevExpress.XtraBars
 
 	public class BarButtonItem : BarItem
 	{
+	}
+
+	/// <summary>A bar item that stays down until it is clicked again.</summary>
+	public class BarCheckItem : BarItem
+	{
+		private bool down;
+
+		public bool Down { get { return down; } set { down = value; UpdateLinks(); } }
+
+		public void Refresh() { UpdateLinks(); }
+
+		internal override void OnLinkClick(BarItemLink link)
+		{
+			Down = !Down;
+			base.OnLinkClick(link);
+		}
+
+		internal override void Update(BarItemLink link)
+		{
+			base.Update(link);
+			((ToolStripButton)link.Button).Checked = down;
+		}
 	}
 
 	/// <summary>An editor on a bar; a progress bar editor shows EditValue as a progress bar's value.</summary>
@@ -340,37 +404,5 @@ namespace DevExpress.XtraBars
 			if (Width > 0)
 				progress.Width = Width;
 		}
-	}
-
-	/// <summary>A popup menu of bar items: a ContextMenuStrip whose entries raise the items' clicks.</summary>
-	public class PopupMenu : Component, ISupportInitialize
-	{
-		internal readonly ContextMenuStrip Menu = new ContextMenuStrip();
-		private readonly List<BarItem> items = new List<BarItem>();
-
-		public PopupMenu() { LinksPersistInfo = new LinkPersistInfoCollection(items.Add); }
-
-		public PopupMenu(IContainer container) : this() { container.Add(this); }
-
-		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
-		public BarManager Manager { get; set; }
-		public string Name { get; set; }
-
-		public void ShowPopup(BarManager manager, Point point)
-		{
-			Menu.Items.Clear();
-			foreach (var item in items)
-			{
-				var entry = new ToolStripMenuItem(item.Caption) { Name = item.Name, Enabled = item.Enabled, Available = item.Visibility != BarItemVisibility.Never };
-				BarItem clicked = item;
-				entry.Click += (s, e) => clicked.RaiseItemClick(null);
-				Menu.Items.Add(entry);
-			}
-			Menu.Show(point);
-		}
-
-		public void BeginInit() { }
-
-		public void EndInit() { }
 	}
 }

@@ -1,22 +1,38 @@
 // Stand-in for the DevExpress WinForms suite: XtraEditors (the label control and the button
 // enums that the shell's buttons take).
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
+using DevExpress.Utils;
 
 namespace DevExpress.XtraEditors
 {
 	public enum LabelAutoSizeMode { Default, None, Horizontal, Vertical }
 
-	public enum ImageLocation { Default, MiddleCenter }
+	public enum ImageLocation { Default, MiddleCenter, MiddleLeft }
 
 	/// <summary>A label; it sizes itself to its text unless AutoSizeMode is None.</summary>
 	public class LabelControl : Label
 	{
 		private LabelAutoSizeMode autoSizeMode;
+		private string markup;
 
 		public LabelControl() { AutoSize = true; }
 
-		/// <summary>Held only: the text is shown as it is given.</summary>
+		/// <summary>With HTML allowed, the text is shown without its tags (e.g. &lt;b&gt;); its links still work.</summary>
 		public bool AllowHtmlString { get; set; }
+
+		/// <summary>Held only: the label keeps its own font and layout.</summary>
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+
+		public override string Text
+		{
+			get { return base.Text; }
+			set
+			{
+				markup = value;
+				base.Text = AllowHtmlString && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value;
+			}
+		}
 
 		/// <summary>Raised by a click on a label whose text has a link, &lt;href=target&gt;text&lt;/href&gt;.</summary>
 		public event DevExpress.Utils.HyperlinkClickEventHandler HyperlinkClick;
@@ -24,7 +40,7 @@ namespace DevExpress.XtraEditors
 		protected override void OnClick(System.EventArgs e)
 		{
 			base.OnClick(e);
-			var link = System.Text.RegularExpressions.Regex.Match(Text ?? string.Empty, "<href=([^>]*)>");
+			var link = System.Text.RegularExpressions.Regex.Match(markup ?? string.Empty, "<href=([^>]*)>");
 			if (link.Success && HyperlinkClick != null)
 				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs(link.Groups[1].Value));
 		}
@@ -43,7 +59,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum ButtonPredefines { Glyph, Combo }
+	public enum ButtonPredefines { Glyph, Combo, Close, Up, Down }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

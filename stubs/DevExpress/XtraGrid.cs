@@ -15,7 +15,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraGrid
 {
@@ -26,8 +25,14 @@ namespace DevExpress.XtraGrid
 		public Padding Margin { get; set; }
 	}
 
-	public class GridControl : DataGridView
+	public partial class GridControl : DataGridView
 	{
+		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
+
+		public void BeginInit() { ((ISupportInitialize)this).BeginInit(); }
+
+		public void EndInit() { ((ISupportInitialize)this).EndInit(); }
+
 		public const int InvalidRowHandle = int.MinValue;
 		private object dataSource;
 		private BaseView mainView;
@@ -41,7 +46,6 @@ namespace DevExpress.XtraGrid
 		}
 
 		public GridControlNavigator EmbeddedNavigator { get; } = new GridControlNavigator();
-		public List<RepositoryItem> RepositoryItems { get; } = new List<RepositoryItem>();
 		public List<BaseView> ViewCollection { get; } = new List<BaseView>();
 
 		public BaseView MainView
@@ -61,20 +65,25 @@ namespace DevExpress.XtraGrid
 			get { return dataSource; }
 			set
 			{
-				if (dataSource is IBindingList old) old.ListChanged -= OnListChanged;
+				if (Bound(dataSource) is IBindingList old) old.ListChanged -= OnListChanged;
 				dataSource = value;
-				if (value is IBindingList list) list.ListChanged += OnListChanged;
-				(mainView as GridView)?.Rebuild();
-				OnDataSourceChanged(EventArgs.Empty);
+				if (Bound(value) is IBindingList list) list.ListChanged += OnListChanged;
+				var view = mainView as GridView;
+				if (view != null && view.Columns.Count == 0 && value != null) view.PopulateColumns(value);
+				else view?.Rebuild();
 			}
 		}
 
-		/// <summary>A changed item's row is refreshed in place; other changes rebuild the rows.</summary>
+		/// <summary>The list of a data source (a DataTable's is its default view).</summary>
+		private static object Bound(object source) { return source == null ? null : ListBindingHelper.GetList(source); }
+
+		/// <summary>A changed item updates its row; any other change rebuilds the rows.</summary>
 		private void OnListChanged(object sender, ListChangedEventArgs e)
 		{
 			var view = mainView as GridView;
-			if (e.ListChangedType == ListChangedType.ItemChanged && view != null) view.RefreshRow(e.NewIndex);
-			else view?.Rebuild();
+			if (view == null) return;
+			if (e.ListChangedType == ListChangedType.ItemChanged) view.RefreshRow(e.NewIndex);
+			else view.Rebuild();
 		}
 	}
 }
@@ -82,20 +91,14 @@ namespace DevExpress.XtraGrid
 namespace DevExpress.XtraGrid.Columns
 {
 	/// <summary>A column of a GridView, shown as a text column of its GridControl.</summary>
-	public class GridColumn : DataGridViewTextBoxColumn
+	public partial class GridColumn : DataGridViewTextBoxColumn
 	{
 		private bool visible = true;
-		internal GridView View;
+		public GridView View { get; internal set; }
 		internal PropertyDescriptor Property;
 		internal bool Grouped;
 
 		public string FieldName { get; set; }
-		/// <summary>The editor that gives the cells' text (and toggles a check column's value).</summary>
-		public RepositoryItem ColumnEdit { get; set; }
-		public int MaxWidth { get; set; }
-		public int VisibleIndex { get; set; }
-		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-		public OptionsColumnFilter OptionsFilter { get; } = new OptionsColumnFilter();
 		public string Caption { get { return HeaderText; } set { HeaderText = value; } }
 		public Type ColumnType { get { return ValueType ?? typeof(object); } }
 		public ColumnFilterMode FilterMode { get; set; }
@@ -149,37 +152,6 @@ namespace DevExpress.XtraGrid.Columns
 		}
 	}
 
-	public class OptionsColumn
-	{
-		public bool AllowEdit { get; set; } = true;
-		public bool AllowSize { get; set; } = true;
-		public bool FixedWidth { get; set; }
-		public bool ReadOnly { get; set; }
-		public bool ShowCaption { get; set; } = true;
-	}
-
-	public class OptionsColumnFilter
-	{
-		public bool AllowAutoFilter { get; set; } = true;
-		public bool AllowFilter { get; set; } = true;
-	}
-
-	public class GridColumnSortInfo
-	{
-		public GridColumnSortInfo(GridColumn column, DevExpress.Data.ColumnSortOrder sortOrder)
-		{
-			Column = column;
-			SortOrder = sortOrder;
-		}
-
-		public GridColumn Column { get; private set; }
-		public DevExpress.Data.ColumnSortOrder SortOrder { get; private set; }
-	}
-
-	public class GridColumnSortInfoCollection : List<GridColumnSortInfo>
-	{
-	}
-
 	public class GridColumnCollection : Collection<GridColumn>
 	{
 		private readonly GridView view;
@@ -206,36 +178,6 @@ namespace DevExpress.XtraGrid.Views.Base
 	public delegate void CustomDrawEventHandler(object sender, CustomDrawEventArgs e);
 	public delegate void RowCellCustomDrawEventHandler(object sender, RowCellCustomDrawEventArgs e);
 	public delegate void FocusedRowChangedEventHandler(object sender, FocusedRowChangedEventArgs e);
-	public delegate void CellValueChangedEventHandler(object sender, CellValueChangedEventArgs e);
-	public delegate void RowObjectCustomDrawEventHandler(object sender, RowObjectCustomDrawEventArgs e);
-
-	public class CellValueChangedEventArgs : EventArgs
-	{
-		public CellValueChangedEventArgs(int rowHandle, GridColumn column, object value)
-		{
-			RowHandle = rowHandle;
-			Column = column;
-			Value = value;
-		}
-
-		public int RowHandle { get; private set; }
-		public GridColumn Column { get; private set; }
-		public object Value { get; private set; }
-	}
-
-	/// <summary>The painting of an element such as the footer: Painter draws its default look.</summary>
-	public class RowObjectCustomDrawEventArgs : CustomDrawEventArgs
-	{
-		public RowObjectCustomDrawEventArgs(GraphicsCache cache, Rectangle bounds, AppearanceObject appearance)
-			: base(cache, bounds, appearance)
-		{
-			Info = new ObjectInfoArgs(cache, bounds);
-			Painter = new ObjectPainter();
-		}
-
-		public ObjectPainter Painter { get; private set; }
-		public ObjectInfoArgs Info { get; private set; }
-	}
 
 	public class CustomDrawEventArgs : EventArgs
 	{
@@ -253,8 +195,13 @@ namespace DevExpress.XtraGrid.Views.Base
 		public bool Handled { get; set; }
 	}
 
+	public enum ScrollVisibility { Auto, Never, Always }
+
 	public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
 	{
+		/// <summary>The cell's view information (a GridCellInfo).</summary>
+		public object Cell { get; internal set; }
+
 		public RowCellCustomDrawEventArgs(GraphicsCache cache, int rowHandle, GridColumn column, object cellValue, string displayText, Rectangle bounds, AppearanceObject appearance)
 			: base(cache, bounds, appearance)
 		{
@@ -283,7 +230,7 @@ namespace DevExpress.XtraGrid.Views.Base
 	}
 
 	/// <summary>A view that presents the data of a GridControl.</summary>
-	public class BaseView : Component, ISupportInitialize
+	public partial class BaseView : Component, ISupportInitialize
 	{
 		private GridControl gridControl;
 
@@ -326,45 +273,35 @@ namespace DevExpress.XtraGrid.Views.Grid
 		}
 	}
 
-	public enum GridEditingMode { Default, Inplace }
-
-	public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
-
-	public class PopupMenuShowingEventArgs : EventArgs
-	{
-		public PopupMenuShowingEventArgs(GridHitInfo hitInfo, Point point)
-		{
-			HitInfo = hitInfo;
-			Point = point;
-		}
-
-		public GridHitInfo HitInfo { get; private set; }
-		public Point Point { get; private set; }
-	}
-
 	public class GridOptionsView : GridOptions
 	{
 		private bool showColumnHeaders = true, showIndicator = true, rowAutoHeight;
 
-		/// <summary>Shows a footer strip under the rows, painted through CustomDrawFooter.</summary>
-		public bool ShowFooter { get; set; }
 		public bool ShowGroupPanel { get; set; } = true;
+		/// <summary>Held only: columns keep their widths, no filter panel shows, and nothing waits.</summary>
+		public bool ColumnAutoWidth { get; set; } = true;
+		public DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+		public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
+		/// <summary>Shows a footer strip under the rows, painted through CustomDrawFooter.</summary>
+		public bool ShowFooter { get; set; }
 	}
 
 	public class GridOptionsBehavior : GridOptions
 	{
 		private bool copyToClipboardWithColumnHeaders = true;
 
-		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
+		/// <summary>Whether the cells of columns with an editor (ColumnEdit) can be edited.</summary>
 		public bool Editable { get; set; } = true;
+		/// <summary>Held only: the grid adds and deletes no rows.</summary>
+		public DefaultBoolean AllowAddRows { get; set; }
+		public DefaultBoolean AllowDeleteRows { get; set; }
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
-		public DevExpress.Utils.DefaultBoolean AllowAddRows { get; set; }
-		public DevExpress.Utils.DefaultBoolean AllowDeleteRows { get; set; }
+		/// <summary>Held only: cells are edited in place, as a click shows their editor.</summary>
 		public GridEditingMode EditingMode { get; set; }
-		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
+		public EditorShowMode EditorShowMode { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
 
@@ -374,6 +311,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool AllowColumnMoving { get { return allowColumnMoving; } set { Set(ref allowColumnMoving, value); } }
 		public bool AllowGroup { get; set; } = true;
+		public bool AllowFilter { get; set; } = true;
+		public bool AllowSort { get; set; } = true;
 	}
 
 	public class GridOptionsHint : GridOptions
@@ -388,6 +327,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool EnableColumnMenu { get; set; } = true;
 		public bool EnableFooterMenu { get; set; } = true;
 		public bool EnableGroupPanelMenu { get; set; } = true;
+		public bool ShowGroupSortSummaryItems { get; set; } = true;
 	}
 
 	public class GridOptionsNavigation : GridOptions
@@ -395,28 +335,29 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private bool useTabKey = true;
 
 		public bool UseTabKey { get { return useTabKey; } set { Set(ref useTabKey, value); } }
+		public bool AutoFocusNewRow { get; set; }
 	}
 
 	public class GridOptionsSelection : GridOptions
 	{
-		private bool multiSelect;
-
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
+		public bool UseIndicatorForSelection { get; set; } = true;
+		/// <summary>Whether more than one row can be selected.</summary>
 		public bool MultiSelect { get { return multiSelect; } set { Set(ref multiSelect, value); } }
+		private bool multiSelect;
 	}
 
 	/// <summary>
 	/// Shows the rows of its GridControl's data source. A data row's handle is its index in the list;
 	/// a group row's handle is negative (-1 for the first group).
 	/// </summary>
-	public class GridView : BaseView
+	public partial class GridView : BaseView
 	{
 		private static readonly IList NoRows = new object[0];
 		private readonly Dictionary<int, DataGridViewRow> rows = new Dictionary<int, DataGridViewRow>();
 		private readonly Dictionary<int, string> groupTexts = new Dictionary<int, string>();
 		private bool rebuilding;
 		private int focusedRowHandle = GridControl.InvalidRowHandle;
-		private Tuple<int, GridColumn, object> pendingEdit;
 
 		public GridView()
 		{
@@ -435,13 +376,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public event FocusedRowChangedEventHandler FocusedRowChanged;
 		public event MouseEventHandler MouseUp;
 		public event EventHandler DoubleClick;
-		public event KeyEventHandler KeyDown;
-		public event CellValueChangedEventHandler CellValueChanged;
-		public event RowObjectCustomDrawEventHandler CustomDrawFooter;
-		public event PopupMenuShowingEventHandler PopupMenuShowing;
-
-		/// <summary>The columns the rows are ordered by.</summary>
-		public GridColumnSortInfoCollection SortInfo { get; } = new GridColumnSortInfoCollection();
 
 		public GridColumnCollection Columns { get; private set; }
 		public GridOptionsView OptionsView { get; private set; }
@@ -459,7 +393,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Rows measured by GetBestWidth; 0 or less measures all.</summary>
 		public int BestFitMaxRowCount { get; set; } = -1;
 
-		public int FocusedRowHandle { get { return focusedRowHandle; } }
+		public int FocusedRowHandle { get { return focusedRowHandle; } set { FocusRow(value); } }
 
 		public object FocusedValue { get { return GridControl?.CurrentCell?.Value; } }
 
@@ -487,48 +421,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 				if (column.Visible) column.Width = column.GetBestWidth();
 		}
 
-		public GridHitInfo CalcHitInfo(Point point)
+		public new GridHitInfo CalcHitInfo(Point point)
 		{
 			var hit = GridControl.HitTest(point.X, point.Y);
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
 			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
 			{
-				RowHandle = handle,
-				Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null,
+				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null,
 				HitTest = hit.RowIndex >= 0 ? GridHitTest.Row : hit.Type == DataGridViewHitTestType.None ? GridHitTest.EmptyRow : GridHitTest.None
 			};
-		}
-
-		/// <summary>The handles of the selected data rows.</summary>
-		public int[] GetSelectedRows()
-		{
-			return GridControl.SelectedRows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0).OrderBy(h => h).ToArray();
-		}
-
-		/// <summary>Saves the value of a cell being edited (a toggled check) to the row and raises CellValueChanged.</summary>
-		public void PostEditor()
-		{
-			var edit = pendingEdit;
-			pendingEdit = null;
-			object row = GetRow(edit?.Item1 ?? GridControl.InvalidRowHandle);
-			if (row == null || edit.Item2.Property == null) return;
-			edit.Item2.Property.SetValue(row, edit.Item3);
-			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(edit.Item1, edit.Item2, edit.Item3));
-		}
-
-		/// <summary>Repaints the footer.</summary>
-		public void UpdateSummary()
-		{
-			GridControl?.Invalidate();
-		}
-
-		/// <summary>Shows the current values of a data row.</summary>
-		internal void RefreshRow(int rowHandle)
-		{
-			object item = GetRow(rowHandle);
-			if (item == null || !rows.TryGetValue(rowHandle, out var row)) { Rebuild(); return; }
-			foreach (GridColumn column in Columns)
-				if (column.Property != null) row.Cells[column.Index].Value = column.Property.GetValue(item);
 		}
 
 		public int GetRowHandle(int listIndex) { return rows.ContainsKey(listIndex) ? listIndex : GridControl.InvalidRowHandle; }
@@ -540,7 +441,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public string GetRowCellDisplayText(int rowHandle, GridColumn column)
 		{
 			object row = GetRow(rowHandle);
-			return row == null || column.Property == null ? string.Empty : Convert.ToString(column.Property.GetValue(row)) ?? string.Empty;
+			return row == null || column.Property == null ? string.Empty : DisplayText(rowHandle, column, column.Property.GetValue(row));
 		}
 
 		public void SelectRow(int rowHandle)
@@ -548,11 +449,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (rows.TryGetValue(rowHandle, out var row)) row.Selected = true;
 		}
 
+		/// <summary>The grid row of a row handle, or null.</summary>
+		internal DataGridViewRow RowOf(int rowHandle)
+		{
+			return rows.TryGetValue(rowHandle, out var row) ? row : null;
+		}
+
 		/// <summary>Fills the grid with the list's rows: in list order, or under a group row per value of the grouped column.</summary>
 		internal void Rebuild()
 		{
 			var grid = GridControl;
-			if (grid == null) return;
+			if (grid == null || updateCount > 0) return;
 			object focused = GetRow(focusedRowHandle);
 			rebuilding = true;
 			try
@@ -565,18 +472,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 					grid.Columns.Clear();
 					grid.Columns.AddRange(Columns.ToArray());
 				}
-				IList list = List;
+				IList list = Columns.Count == 0 ? NoRows : List;
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Enumerable.Range(0, list.Count);
-				foreach (GridColumnSortInfo sort in SortInfo.Where(x => x.Column.Property != null && x.SortOrder != DevExpress.Data.ColumnSortOrder.None).Reverse())
-				{
-					var property = sort.Column.Property;
-					handles = sort.SortOrder == DevExpress.Data.ColumnSortOrder.Ascending
-						? handles.OrderBy(h => property.GetValue(list[h]), Comparer<object>.Default).ToList()
-						: handles.OrderByDescending(h => property.GetValue(list[h]), Comparer<object>.Default).ToList();
-				}
+				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(MatchesFindFilter));
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
@@ -599,6 +499,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				rebuilding = false;
 			}
 			ApplyOptions();
+			ApplyEditing();
 			OnCurrentCellChanged(grid, EventArgs.Empty);
 		}
 
@@ -620,16 +521,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		protected override void Attach(GridControl grid)
 		{
+			AttachEditing(grid);
+			AttachSummary(grid);
 			grid.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
-			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
-			grid.CellFormatting += OnCellFormatting;
-			grid.CellClick += OnCellClick;
-			grid.MouseDown += OnMouseDown;
 			grid.CurrentCellChanged += OnCurrentCellChanged;
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
 			grid.Paint += OnPaint;
+			grid.CellFormatting += OnCellFormatting;
+			grid.CellClick += OnCellClick;
 			ApplyOptions();
 		}
 
@@ -644,36 +545,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.Rows.Add(row);
 			rows[handle] = row;
 			if (groupText != null) groupTexts[handle] = groupText;
-		}
-
-		/// <summary>A cell of a column with an editor shows the editor's text for its value.</summary>
-		private void OnCellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
-		{
-			var column = e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex] as GridColumn : null;
-			if (column?.ColumnEdit == null || e.RowIndex < 0 || (int)GridControl.Rows[e.RowIndex].Tag < 0) return;
-			e.Value = column.ColumnEdit.GetDisplayText(e.Value);
-			e.FormattingApplied = true;
-		}
-
-		/// <summary>A click on a cell of an editable check column toggles its value: CheckedChanged, then the value is posted.</summary>
-		private void OnCellClick(object sender, DataGridViewCellEventArgs e)
-		{
-			var column = e.ColumnIndex >= 0 ? GridControl.Columns[e.ColumnIndex] as GridColumn : null;
-			var check = column?.ColumnEdit as RepositoryItemCheckEdit;
-			if (check == null || !column.OptionsColumn.AllowEdit || e.RowIndex < 0) return;
-			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
-			object row = GetRow(handle);
-			if (row == null || column.Property == null) return;
-			pendingEdit = Tuple.Create(handle, column, (object)!(column.Property.GetValue(row) is bool b && b));
-			check.RaiseCheckedChanged(this);
-			if (pendingEdit != null) PostEditor();
-		}
-
-		/// <summary>A right click asks the handlers of PopupMenuShowing for a menu.</summary>
-		private void OnMouseDown(object sender, MouseEventArgs e)
-		{
-			if (e.Button == MouseButtons.Right)
-				PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location));
 		}
 
 		private void OnCurrentCellChanged(object sender, EventArgs e)
@@ -692,8 +563,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
 			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
 			bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
-			if (handle >= 0 && CustomDrawCell == null) return;
+			var gridColumn = (GridColumn)GridControl.Columns[e.ColumnIndex];
+			bool check = handle >= 0 && gridColumn.IsCheckColumn, picture = handle >= 0 && e.Value is Image;
+			if (handle >= 0 && CustomDrawCell == null && RowStyle == null && !check && !picture) return;
 			var appearance = new AppearanceObject { Font = e.CellStyle.Font ?? GridControl.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor };
+			if (handle >= 0 && !selected) RowStyle?.Invoke(this, new RowStyleEventArgs(handle, appearance));
 			using (var brush = new SolidBrush(appearance.BackColor))
 				e.Graphics.FillRectangle(brush, e.CellBounds);
 			e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
@@ -701,9 +575,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (handle < 0) return;
 			appearance.TextOptions.VAlignment = VertAlignment.Center;
 			string text = Convert.ToString(e.FormattedValue);
-			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, (GridColumn)GridControl.Columns[e.ColumnIndex], e.Value, text, e.CellBounds, appearance);
-			CustomDrawCell(this, args);
-			if (!args.Handled)
+			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, gridColumn, e.Value, text, e.CellBounds, appearance);
+			if (check)
+			{
+				var cell = CellInfo(handle, gridColumn, e.CellBounds);
+				args.Cell = cell;
+				((DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo)cell.ViewInfo).Draw(args.Cache, cell.CellValueRect);
+			}
+			if (picture)
+				e.Graphics.DrawImageUnscaledAndClipped((Image)e.Value, e.CellBounds);
+			CustomDrawCell?.Invoke(this, args);
+			if (!args.Handled && !check && !picture)
 				appearance.DrawString(args.Cache, args.DisplayText, Rectangle.Inflate(e.CellBounds, -2, 0));
 		}
 
@@ -723,12 +605,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		private void OnPaint(object sender, PaintEventArgs e)
 		{
-			if (OptionsView.ShowFooter && CustomDrawFooter != null)
-			{
-				int height = GridControl.Font.Height + 10;
-				var footer = new Rectangle(0, GridControl.ClientSize.Height - height, GridControl.ClientSize.Width, height);
-				CustomDrawFooter(this, new RowObjectCustomDrawEventArgs(new GraphicsCache(e.Graphics), footer, new AppearanceObject { Font = GridControl.Font, ForeColor = GridControl.ForeColor }));
-			}
 			if (GridControl.Rows.Count > 0 || CustomDrawEmptyForeground == null) return;
 			int top = GridControl.ColumnHeadersVisible && GridControl.Columns.Count > 0 ? GridControl.ColumnHeadersHeight : 0;
 			var bounds = new Rectangle(0, top, GridControl.ClientSize.Width, GridControl.ClientSize.Height - top);
@@ -739,9 +615,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-	public enum GridHitTest { None, Row, EmptyRow }
-
-	public class GridHitInfo
+	public partial class GridHitInfo : DevExpress.XtraGrid.Views.Base.BaseHitInfo
 	{
 		public GridHitInfo(bool inRow, bool inRowCell)
 		{
@@ -751,13 +625,5 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 		public bool InRow { get; private set; }
 		public bool InRowCell { get; private set; }
-		public int RowHandle { get; internal set; }
-		public GridColumn Column { get; internal set; }
-		public GridHitTest HitTest { get; internal set; }
 	}
-}
-
-namespace DevExpress.Data
-{
-	public enum ColumnSortOrder { None, Ascending, Descending }
 }

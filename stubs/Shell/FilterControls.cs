@@ -16,7 +16,7 @@ namespace Devart.Shell
 
 namespace Devart.Shell.Controls
 {
-	/// <summary>The text to filter by; the handler sets how many items it leaves.</summary>
+	/// <summary>The text to filter by; the handler sets how many items there are and how many it leaves.</summary>
 	public class ApplyFilterEventArgs : EventArgs
 	{
 		public ApplyFilterEventArgs(string value)
@@ -25,6 +25,7 @@ namespace Devart.Shell.Controls
 		}
 
 		public string Value { get; private set; }
+		public int TotalCount { get; set; }
 		public int FilteredCount { get; set; }
 	}
 
@@ -38,12 +39,7 @@ namespace Devart.Shell.Controls
 			Height = text.Height;
 			Controls.Add(text);
 			Controls.Add(count);
-			text.TextChanged += (s, e) =>
-			{
-				var args = new ApplyFilterEventArgs(text.Text);
-				ApplyFilter?.Invoke(this, args);
-				count.Text = ShowCount && text.Text.Length > 0 ? args.FilteredCount.ToString() : string.Empty;
-			};
+			text.TextChanged += (s, e) => UpdateFilter();
 		}
 
 		public event EventHandler<ApplyFilterEventArgs> ApplyFilter;
@@ -54,6 +50,19 @@ namespace Devart.Shell.Controls
 		{
 			get { return base.DoubleBuffered; }
 			set { base.DoubleBuffered = value; }
+		}
+
+		/// <summary>Filters again by the text that is there.</summary>
+		public void UpdateFilter()
+		{
+			var args = new ApplyFilterEventArgs(text.Text);
+			ApplyFilter?.Invoke(this, args);
+			count.Text = ShowCount && text.Text.Length > 0 ? args.FilteredCount.ToString() : string.Empty;
+		}
+
+		public void ClearFilter()
+		{
+			text.Text = string.Empty;
 		}
 
 		public BorderStyles EditorBorderStyle

@@ -8,7 +8,51 @@ namespace Devart.Shell
 {
 	public enum SkinColors
 	{
-		Default
+		Default,
+		GridColumnBackColor,
+		WindowBackColor,
+		DisabledDataColor,
+		GroupSeparator0BackColor,
+		HyperlinkTextColor
+	}
+
+	public enum VisualStyle
+	{
+		Default,
+		VisualStudio2010,
+		VisualStudio2012Light,
+		VisualStudio2012Dark,
+		VisualStudio2013,
+		VS2013Light,
+		VS2013Blue,
+		VS2013Dark,
+		Office2013,
+		DevExpress2012blue,
+		DevExpress2012black,
+		DevExpress2012white,
+		DevExpress2013,
+		UseSystemStyle
+	}
+
+	/// <summary>The shell's skin: its style and colours.</summary>
+	public interface IVisualStyleService
+	{
+		VisualStyle Style { get; }
+		Color GetColor(SkinColors color);
+	}
+
+	/// <summary>The shell's only skin: the default style, in the system's colours.</summary>
+	internal sealed class VisualStyleService : IVisualStyleService
+	{
+		public VisualStyle Style
+		{
+			get { return VisualStyle.Default; }
+		}
+
+		public Color GetColor(SkinColors color)
+		{
+			return color == SkinColors.HyperlinkTextColor ? SystemColors.HotTrack : SystemColors.Window;
+		}
 	}
 
 	public interface IImageRepository

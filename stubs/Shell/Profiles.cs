@@ -60,6 +60,11 @@ namespace Devart.Shell
 			throw new ArgumentException(string.Format("The option '{0}' does not exist in the group '{1}'.", name, Id), "name");
 		}
 
+		public object GetDefaultValue(string name)
+		{
+			return null;
+		}
+
 		public abstract void SetDefaults();
 	}
 

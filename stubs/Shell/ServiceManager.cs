@@ -44,7 +44,20 @@ namespace Devart.Shell
 		public static IHelpService Help { get; internal set; }
 		public static IAsyncOperationService AsyncOperations { get; } = new AsyncOperationService();
 		public static IStatusBarService StatusBar { get; internal set; }
-		public static IVisualStyleService VisualStyle { get; } = new VisualStyleService();
+		/// <summary>The shell's skin: the default style, whose colours are the system's.</summary>
+		public static IVisualStyleService VisualStyle { get; internal set; }
+
+		/// <summary>Shows an exception that a part did not expect, on the UI thread; a cancellation is not shown.</summary>
+		public static void HandleExceptionThreadSafe(object sender, Exception exception)
+		{
+			if (exception is OperationCanceledException)
+				return;
+			Action show = () => Messages.ShowError(Windows == null ? null : Windows.DialogOwner, exception);
+			if (SyncInvoke != null && SyncInvoke.InvokeRequired)
+				SyncInvoke.Invoke(show, null);
+			else
+				show();
+		}
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
@@ -57,10 +70,11 @@ namespace Devart.Shell
 			Common.Tracer.WriteException(exception);
 		}
 
-		/// <summary>Tells the user of an exception that nothing else handled.</summary>
+		/// <summary>Shows an error that a handler has caught.</summary>
 		public static void HandleException(object sender, Exception exception)
 		{
-			Messages.ShowError(null, exception);
+			if (Messages != null)
+				Messages.ShowError(sender as IWin32Window, exception);
 		}
 
 		public static T GetService<T>() where T : class

@@ -1,5 +1,4 @@
-// Stand-in for the maker's IDE shell framework (Devart.Shell): the main window's status bar, and
-// the visual style that the shell paints with.
+// Stand-in for the maker's IDE shell framework (Devart.Shell): the main window's status bar.
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -31,33 +30,6 @@ namespace Devart.Shell
 		public void Clear()
 		{
 			label.Text = string.Empty;
-		}
-	}
-
-	public enum VisualStyle
-	{
-		UseSystemStyle,
-		Office2013,
-		VS2013Light,
-		VS2013Blue,
-		VS2013Dark,
-		DevExpress2012blue,
-		DevExpress2012black,
-		DevExpress2012white,
-		DevExpress2013
-	}
-
-	public interface IVisualStyleService
-	{
-		VisualStyle Style { get; }
-	}
-
-	/// <summary>The stand-in paints with the system's style.</summary>
-	internal sealed class VisualStyleService : IVisualStyleService
-	{
-		public VisualStyle Style
-		{
-			get { return VisualStyle.UseSystemStyle; }
 		}
 	}
 

@@ -148,6 +148,10 @@ namespace Devart.Shell
 				var sql = document as SqlDocument;
 				if (sql != null)
 					sql.Window = window;
+				var part = document as Document;
+				if (part != null)
+					part.Window = window;
+				Documents.Add(document);
 			}
 			return document.Window;
 		}
@@ -158,6 +162,13 @@ namespace Devart.Shell
 			if (sql != null)
 				sql.Window = null;
 			Documents.Remove(document);
+			var part = document as Document;
+			if (part != null)
+			{
+				part.OnClose();
+				part.Window = null;
+				part.Dispose();
+			}
 		}
 
 		public IWin32Window DialogOwner

@@ -7,7 +7,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using Devart.Shell.Integration.Interfaces;
@@ -208,8 +207,10 @@ namespace Devart.Shell.Studio
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
 			ServiceManager.StatusBar = new StatusBarService();
+			ServiceManager.VisualStyle = new VisualStyleService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
+			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
 			// A module that fails to attach (e.g. refused by the licence) is reported and left out.
@@ -241,10 +242,6 @@ namespace Devart.Shell.Studio
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
 				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; };
-				// Awaits on the UI thread resume through the main window (Mono's own context posts to
-				// a control of the first UI thread of the process, gone once a studio has closed).
-				WindowsFormsSynchronizationContext.AutoInstall = false;
-				SynchronizationContext.SetSynchronizationContext(new MainWindowSynchronizationContext(mainForm));
 				Application.Run(mainForm);
 			}
 			foreach (IModule module in modules.Values)
@@ -283,6 +280,12 @@ namespace Devart.Shell.Studio
 			EventHandler started = IdeStarted;
 			if (started != null)
 				started(this, EventArgs.Empty);
+			// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process (and
+			// each new control installs it again), so once the shell has started, its UI thread posts to
+			// the shell's own main window. Set before IdeStarted, it kept the service host (opened then)
+			// from closing.
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowSynchronizationContext(mainForm));
 		}
 
 		private void ShowStartPage()
@@ -339,30 +342,27 @@ namespace Devart.Shell.Studio
 		{
 		}
 
-		/// <summary>Runs what is posted to the UI thread through the main window's message loop.</summary>
-		private sealed class MainWindowSynchronizationContext : SynchronizationContext
+		/// <summary>Runs posted work on the UI thread of a window.</summary>
+		private sealed class WindowSynchronizationContext : System.Threading.SynchronizationContext
 		{
-			private readonly Form form;
+			private readonly Control window;
 
-			public MainWindowSynchronizationContext(Form form)
+			public WindowSynchronizationContext(Control window)
 			{
-				this.form = form;
-				form.CreateControl();
-				IntPtr handle = form.Handle;
+				this.window = window;
 			}
 
-			public override void Post(SendOrPostCallback d, object state)
+			public override void Post(System.Threading.SendOrPostCallback d, object state)
 			{
-				if (!form.IsDisposed)
-					form.BeginInvoke(d, state);
+				window.BeginInvoke(d, state);
 			}
 
-			public override void Send(SendOrPostCallback d, object state)
+			public override void Send(System.Threading.SendOrPostCallback d, object state)
 			{
-				form.Invoke(d, state);
+				window.Invoke(d, state);
 			}
 
-			public override SynchronizationContext CreateCopy()
+			public override System.Threading.SynchronizationContext CreateCopy()
 			{
 				return this;
 			}

@@ -242,7 +242,6 @@ namespace Devart.SytaTor
 			builder.Register<ServerSourceConnection, IDbObjectSourceConnection>("ServerSource");
 			builder.RegisterSingletone<DbObjectUIDGenerator, IDbObjectUIDGenerator>();
 			builder.RegisterSingletone<DbObjectTransformer, IDbObjectTransformer>();
-			builder.RegisterSingletone<OpenSqlDocumentProvider, IOpenSqlDocumentProvider>();
 		}
 	}
 }

@@ -11,12 +11,6 @@ namespace Devart.SytaTor
 		IDbObject ToDbObjectFromModel(IIocContainer container, IDbObjectModel model, IServerInformation serverInformation);
 	}
 
-	/// <summary>Opens an object's script in a SQL document.</summary>
-	public interface IOpenSqlDocumentProvider
-	{
-		void OpenSqlDocument(IDbObject dbObject, IDataConnectionSupport connection, string database);
-	}
-
 	/// <summary>The object of a model is the one its server location's connection makes by its type and full name.</summary>
 	internal sealed class DbObjectTransformer : IDbObjectTransformer
 	{
@@ -28,15 +22,6 @@ namespace Devart.SytaTor
 			ISchemaObjectNameConverter converter = container.Resolve<ISchemaObjectNameConverter>();
 			string fullName = converter.Build(names.Select(n => converter.Validate(n, ValidateOptions.ObjectName)).ToArray());
 			return ((IServerLocation)model.Location).Connection.CreateObjectByType(fullName, true, false, false, null, model.Type.ToString());
-		}
-	}
-
-	/// <summary>Opens the object for editing: the shell's SQL document with its script.</summary>
-	internal sealed class OpenSqlDocumentProvider : IOpenSqlDocumentProvider
-	{
-		public void OpenSqlDocument(IDbObject dbObject, IDataConnectionSupport connection, string database)
-		{
-			DocumentUtils.EditObject(null, dbObject, false);
 		}
 	}
 }
