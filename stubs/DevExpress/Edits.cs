@@ -98,11 +98,17 @@ namespace DevExpress.XtraEditors
 
 		public Repository.RepositoryItemCheckEdit Properties { get; private set; }
 
-		/// <summary>Whether the box is checked.</summary>
+		private object editValue;
+
+		/// <summary>The value the check state stands for (a bool), or the value given to the editor of a grid cell.</summary>
 		public object EditValue
 		{
-			get { return Checked; }
-			set { Checked = value is bool && (bool)value; }
+			get { return editValue ?? Checked; }
+			set
+			{
+				CheckState = Properties.GetCheckState(value);
+				editValue = value;
+			}
 		}
 
 		/// <summary>Raised before a click changes the state; cancelling keeps it.</summary>
@@ -139,6 +145,7 @@ namespace DevExpress.XtraEditors
 
 		protected override void OnCheckStateChanged(EventArgs e)
 		{
+			editValue = null;
 			if (initializing == 0)
 				base.OnCheckStateChanged(e);
 		}
@@ -177,12 +184,15 @@ namespace DevExpress.XtraEditors
 namespace DevExpress.XtraEditors.Repository
 {
 	/// <summary>The settings of an editor.</summary>
-	public class RepositoryItem : ISupportInitialize
+	public class RepositoryItem : Component, ISupportInitialize
 	{
 		public string Name { get; set; }
 		/// <summary>Held only: the editor takes the height of its control.</summary>
 		public bool AutoHeight { get; set; } = true;
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		public BorderStyles BorderStyle { get; set; }
+		public string NullText { get; set; }
+		public DefaultBoolean AllowNullInput { get; set; }
 
 		public event EventHandler EditValueChanged;
 
@@ -246,34 +256,65 @@ namespace DevExpress.XtraEditors.Repository
 		public CheckStyles CheckStyle { get; set; }
 		public int RadioGroupIndex { get; set; }
 		public Image PictureUnchecked { get; set; }
-	}
+		public HorzAlignment GlyphAlignment { get; set; }
 
-	/// <summary>A combo box editor: its items, and the text shown for no value.</summary>
-	public class RepositoryItemComboBox : RepositoryItem
-	{
-		public List<object> Items { get; } = new List<object>();
-		public List<EditorButton> Buttons { get; } = new List<EditorButton>();
-		public string NullText { get; set; }
-		public TextEditStyles TextEditStyle { get; set; }
-		/// <summary>Held only: an empty box shows nothing.</summary>
-		public string NullValuePrompt { get; set; }
-		public bool NullValuePromptShowForEmptyValue { get; set; }
-		public DefaultBoolean ShowToolTipForTrimmedText { get; set; }
-		/// <summary>Raised by the editor with the button pressed.</summary>
-		public event ButtonPressedEventHandler ButtonClick;
-		/// <summary>Raised before the list drops down; cancelling keeps it closed.</summary>
-		public event CancelEventHandler QueryPopUp;
+		public event EventHandler CheckedChanged;
+		public event QueryCheckStateByValueEventHandler QueryCheckStateByValue;
+		public event QueryValueByCheckStateEventHandler QueryValueByCheckState;
 
-		internal void OnButtonClick(object editor, ButtonPressedEventArgs e)
+		/// <summary>The check state a value shows: as the handlers say, else by the value (bool, CheckState, number).</summary>
+		public virtual CheckState GetCheckState(object value)
 		{
-			ButtonClick?.Invoke(editor, e);
+			var e = new QueryCheckStateByValueEventArgs(value);
+			QueryCheckStateByValue?.Invoke(this, e);
+			if (e.Handled) return e.CheckState;
+			if (value is bool) return (bool)value ? CheckState.Checked : CheckState.Unchecked;
+			if (value is CheckState) return (CheckState)value;
+			if (value is int) return (CheckState)(int)value;
+			return CheckState.Unchecked;
 		}
 
-		internal bool OnQueryPopUp(object editor)
+		/// <summary>The value a check state stands for: as the handlers say, else a bool.</summary>
+		public object GetValue(CheckState state)
+		{
+			var e = new QueryValueByCheckStateEventArgs(state);
+			QueryValueByCheckState?.Invoke(this, e);
+			return e.Handled ? e.Value : (object)(state == CheckState.Checked);
+		}
+
+		/// <summary>The value a click on a cell with the value gives it: the other check state's value.</summary>
+		protected internal virtual object NextValue(object value)
+		{
+			return GetValue(GetCheckState(value) == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked);
+		}
+
+		internal void RaiseCheckedChanged(object editor) { CheckedChanged?.Invoke(editor, EventArgs.Empty); }
+	}
+
+	/// <summary>A combo box editor: its items (those of its box, when it has one), and the text shown for no value.</summary>
+	public class RepositoryItemComboBox : RepositoryItemButtonEdit
+	{
+		public RepositoryItemComboBox() : this(null) { }
+
+		internal RepositoryItemComboBox(ComboBox owner)
+		{
+			Items = new ComboBoxItemCollection(owner);
+		}
+
+		/// <summary>Raised before the list drops down.</summary>
+		public event CancelEventHandler QueryPopUp;
+
+		public ComboBoxItemCollection Items { get; private set; }
+
+		internal bool RaiseQueryPopUp(object editor)
 		{
 			var e = new CancelEventArgs();
 			QueryPopUp?.Invoke(editor, e);
 			return !e.Cancel;
 		}
+
+		/// <summary>Held only: an empty box shows nothing.</summary>
+		public string NullValuePrompt { get; set; }
+		public bool NullValuePromptShowForEmptyValue { get; set; }
 	}
 }

@@ -1,6 +1,6 @@
-// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' tooltip controller. A control that
-// takes a controller asks it, through GetActiveObjectInfo, for the tooltip of the point under the
-// mouse.
+// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' tooltip controller and super
+// tooltips. A control that takes a controller asks it, through GetActiveObjectInfo, for the tooltip
+// of the point under the mouse; a super tooltip is the text of its items.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -9,6 +9,36 @@ using System.Windows.Forms;
 namespace DevExpress.Utils
 {
 	public enum ToolTipIconType { None, Information, Warning, Error }
+
+	public enum ToolTipType { Default, Standard, SuperTip }
+
+	public abstract class BaseToolTipItem
+	{
+		public string Text { get; set; }
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		public int LeftIndent { get; set; }
+	}
+
+	public class ToolTipTitleItem : BaseToolTipItem
+	{
+	}
+
+	public class ToolTipItem : BaseToolTipItem
+	{
+	}
+
+	/// <summary>A tooltip of several items; its text is theirs, line after line (the tool strips show the items' hints).</summary>
+	public class SuperToolTip
+	{
+		public System.Collections.Generic.List<BaseToolTipItem> Items { get; } = new System.Collections.Generic.List<BaseToolTipItem>();
+		public DefaultBoolean AllowHtmlText { get; set; }
+		public int MaxWidth { get; set; }
+
+		public override string ToString()
+		{
+			return string.Join(Environment.NewLine, System.Linq.Enumerable.Select(Items, i => i.Text));
+		}
+	}
 
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 
@@ -60,6 +90,9 @@ namespace DevExpress.Utils
 		}
 
 		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+		/// <summary>Held only: the stand-in shows plain tooltips.</summary>
+		public ToolTipType ToolTipType { get; set; }
 
 		/// <summary>The tooltip that the handlers give for the point of the control, or null.</summary>
 		public ToolTipControlInfo GetInfo(Control control, Point point)

@@ -62,6 +62,11 @@ namespace DevExpress.Utils
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
 		public Image Image { get; set; }
+
+		public Brush GetForeBrush(Drawing.GraphicsCache cache)
+		{
+			return new SolidBrush(ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor);
+		}
 		/// <summary>Held only: which settings the painter uses.</summary>
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 

@@ -23,22 +23,12 @@ namespace DevExpress.XtraBars
 		public System.Collections.Generic.List<BarItem> ItemLinks { get; } = new System.Collections.Generic.List<BarItem>();
 		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
 
+		public void AddItem(BarItem item) { ItemLinks.Add(item); }
+
+		public void ClearLinks() { ItemLinks.Clear(); }
+
 		/// <summary>Shows the items under the control at the point.</summary>
-		/// <summary>Shows the items at the point of the screen.</summary>
-		public void ShowPopup(Point screenPoint)
-		{
-			Fill();
-			menu.Show(screenPoint);
-		}
-
 		public void ShowPopup(Control control, Point point)
-		{
-			Fill();
-			menu.Show(control, point);
-		}
-
-		/// <summary>The menu's entries: each raises its item's ItemClick with a link on this menu.</summary>
-		private void Fill()
 		{
 			menu.Items.Clear();
 			menu.ImageList = Manager?.Images as ImageList;
@@ -46,9 +36,26 @@ namespace DevExpress.XtraBars
 			{
 				BarItem clicked = item;
 				var entry = new ToolStripMenuItem(item.Caption) { ToolTipText = item.Hint, Enabled = item.Enabled, ImageIndex = item.ImageIndex };
-				entry.Click += (s, e) => clicked.RaiseItemClick(new BarItemLink(null, clicked, this));
+				// The link tells the handler which menu the item was clicked on.
+				entry.Click += (s, e) => clicked.OnLinkClick(new BarItemLink(null, clicked, this));
 				menu.Items.Add(entry);
 			}
+			if (control == null)
+				menu.Show(point);
+			else
+				menu.Show(control, point);
+		}
+
+		/// <summary>Shows the items at the point of the screen.</summary>
+		public void ShowPopup(Point screenPoint)
+		{
+			ShowPopup((Control)null, screenPoint);
+		}
+
+		/// <summary>Shows the items at the point of the screen.</summary>
+		public void ShowPopup(BarManager manager, Point point)
+		{
+			ShowPopup((Control)null, point);
 		}
 
 		public void BeginInit() { }

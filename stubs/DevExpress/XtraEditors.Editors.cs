@@ -23,10 +23,9 @@ namespace DevExpress.XtraEditors
 	{
 		private const int ArrowWidth = 16;
 
-		/// <summary>Held only: the arrow shows when there is a menu.</summary>
-		public DropDownArrowStyle DropDownArrowStyle { get; set; }
-
 		public PopupMenu DropDownControl { get; set; }
+		/// <summary>Held only: the arrow is always split from the button.</summary>
+		public DropDownArrowStyle DropDownArrowStyle { get; set; }
 
 		public void ShowDropDown()
 		{
@@ -84,7 +83,8 @@ namespace DevExpress.XtraEditors
 
 		public ComboBoxEdit()
 		{
-			Properties = new RepositoryItemComboBox();
+			Properties = new RepositoryItemComboBox(this);
+			DropDown += (s, e) => Properties.RaiseQueryPopUp(this);
 		}
 
 		public RepositoryItemComboBox Properties { get; private set; }

@@ -1,6 +1,6 @@
-// Stand-in for the DevExpress WinForms suite: XtraEditors' text boxes and containers as thin
-// subclasses of the WinForms controls (TextEdit, MemoEdit, PanelControl, SplitContainerControl,
-// XtraScrollableControl), the text box's settings and the event of an editor's pressed button.
+// Stand-in for the DevExpress WinForms suite: XtraEditors' memo box and containers as thin
+// subclasses of the WinForms controls (MemoEdit, PanelControl, SplitContainerControl,
+// XtraScrollableControl), and the event of an editor's pressed button.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,26 +12,7 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-	public enum DropDownArrowStyle { Default, Show, Hide }
-
 	public enum SplitFixedPanel { None, Panel1, Panel2 }
-
-	public class TextEdit : TextBox, ISupportInitialize
-	{
-		public TextEdit() { Properties = new RepositoryItemTextEdit(); }
-
-		public RepositoryItemTextEdit Properties { get; private set; }
-
-		public object EditValue
-		{
-			get { return Text; }
-			set { Text = Convert.ToString(value); }
-		}
-
-		public void BeginInit() { }
-
-		public void EndInit() { }
-	}
 
 	public class MemoEdit : TextEdit
 	{
@@ -95,20 +76,10 @@ namespace DevExpress.XtraEditors.Controls
 
 		public EditorButton Button { get; private set; }
 	}
-
 }
 
 namespace DevExpress.XtraEditors.Repository
 {
-	/// <summary>The settings of a text box.</summary>
-	public class RepositoryItemTextEdit : RepositoryItem
-	{
-		/// <summary>Held only: an empty box shows nothing.</summary>
-		public string NullValuePrompt { get; set; }
-		public bool NullValuePromptShowForEmptyValue { get; set; }
-		public ScrollBars ScrollBars { get; set; }
-	}
-
 	public class RepositoryItemCollection : List<RepositoryItem>
 	{
 	}

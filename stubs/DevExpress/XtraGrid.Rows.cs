@@ -1,6 +1,5 @@
-// Stand-in for the DevExpress WinForms suite: XtraGrid's row selection, focus movement, cell values,
-// data updates, the cell editors of columns (an image combo box column shows its items' texts),
-// the view's measurements and its events (cell value changes, key, focus, popup menu).
+// Stand-in for the DevExpress WinForms suite: XtraGrid's focus movement, cell values of the focused
+// row, data updates, custom column sorting, the view's measurements and its focus event.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -9,7 +8,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Utils;
-using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
@@ -19,8 +17,6 @@ using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
 namespace DevExpress.XtraGrid
 {
-	public enum ScrollVisibility { Auto, Always, Never }
-
 	public partial class GridControl
 	{
 		/// <summary>The view whose grid this is.</summary>
@@ -32,17 +28,8 @@ namespace DevExpress.XtraGrid.Columns
 {
 	public enum ColumnSortMode { Default, Value, DisplayText, Custom }
 
-	public class OptionsColumn
-	{
-		public bool AllowEdit { get; set; } = true;
-		public bool AllowSize { get; set; } = true;
-		public bool ShowCaption { get; set; } = true;
-		public bool FixedWidth { get; set; }
-	}
-
 	public partial class GridColumn
 	{
-		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
 		public ColumnSortMode SortMode { get; set; }
 
 		public void BestFit()
@@ -68,35 +55,26 @@ namespace DevExpress.XtraGrid.Views.Base
 
 	public partial class BaseView
 	{
-		/// <summary>The measurements of the view.</summary>
-		public virtual object GetViewInfo() { return null; }
+		/// <summary>The measurements of the view (a grid view's GridViewInfo).</summary>
+		public object GetViewInfo() { return ViewInfoObject; }
+
+		internal virtual object ViewInfoObject { get { return null; } }
 	}
 }
 
 namespace DevExpress.XtraGrid.Views.Grid
 {
-	public delegate void PopupMenuShowingEventHandler(object sender, PopupMenuShowingEventArgs e);
-
-	public class PopupMenuShowingEventArgs : EventArgs
-	{
-		public PopupMenuShowingEventArgs(DXPopupMenu menu) { Menu = menu; }
-
-		public DXPopupMenu Menu { get; private set; }
-	}
-
 	public partial class GridView
 	{
 		private bool attachedRows;
 
 		public event EventHandler ColumnFilterChanged;
 		public event CustomColumnSortEventHandler CustomColumnSort;
-		public event KeyEventHandler KeyDown;
 		public event EventHandler GotFocus;
-		public event PopupMenuShowingEventHandler PopupMenuShowing;
 
 		/// <summary>Held only: the grid draws as the DataGridView does.</summary>
 		public int GroupRowHeight { get; set; }
-		public ScrollVisibility VertScrollVisibility { get; set; }
+		public Base.ScrollVisibility VertScrollVisibility { get; set; }
 		/// <summary>Held only: nothing filters the rows of this grid.</summary>
 		public string ActiveFilterString { get; set; }
 
@@ -106,33 +84,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public int SelectedRowsCount { get { return GetSelectedRows().Length; } }
 
-		public override object GetViewInfo() { return ViewInfo; }
+		internal override object ViewInfoObject { get { return ViewInfo; } }
 
 		public bool IsFirstRow { get { return FocusedRowHandle == DataHandles().FirstOrDefault(); } }
 
 		public bool IsLastVisibleRow { get { return FocusedRowHandle == DataHandles().LastOrDefault(); } }
 
-		/// <summary>The handles of the selected data rows, in the grid's order.</summary>
-		public int[] GetSelectedRows()
-		{
-			if (GridControl == null)
-				return new int[0];
-			return GridControl.Rows.Cast<DataGridViewRow>().Where(r => r.Selected && (int)r.Tag >= 0).OrderBy(r => r.Index).Select(r => (int)r.Tag).ToArray();
-		}
-
 		/// <summary>The index in the list of the row; -1 for no data row.</summary>
 		public int GetDataSourceRowIndex(int rowHandle)
 		{
 			return rowHandle >= 0 && rowHandle < List.Count ? rowHandle : -1;
-		}
-
-		/// <summary>Focuses the row of the handle, as a click on it does.</summary>
-		public void FocusRow(int rowHandle)
-		{
-			DataGridViewRow row = RowOf(rowHandle);
-			var column = GridControl == null ? null : GridControl.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
-			if (row != null && column != null)
-				GridControl.CurrentCell = row.Cells[column.Index];
 		}
 
 		public void MoveFirst() { FocusRow(DataHandles().FirstOrDefault()); }
@@ -162,39 +123,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 				GridControl.Invalidate();
 		}
 
-		internal DataGridViewRow RowOf(int rowHandle)
-		{
-			return GridControl == null ? null : GridControl.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => (int)r.Tag == rowHandle);
-		}
-
 		private IEnumerable<int> DataHandles()
 		{
 			return GridControl == null ? Enumerable.Empty<int>() : GridControl.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0);
 		}
 
-		/// <summary>Passes the grid's key, focus and right-click events on as the view's.</summary>
+		/// <summary>Passes the grid's focus event on as the view's.</summary>
 		internal void AttachEvents(GridControl grid)
 		{
 			if (attachedRows)
 				return;
 			attachedRows = true;
-			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
 			grid.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
-			grid.MouseUp += (s, e) =>
-			{
-				if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
-					return;
-				var menu = new DXPopupMenu();
-				PopupMenuShowing(this, new PopupMenuShowingEventArgs(menu));
-				var strip = new ContextMenuStrip();
-				foreach (DXMenuItem item in menu.Items.Where(i => i.Visible))
-				{
-					DXMenuItem shown = item;
-					strip.Items.Add(item.Caption, item.Image, (o, a) => shown.PerformClick());
-				}
-				if (strip.Items.Count > 0)
-					strip.Show(grid, e.Location);
-			};
 		}
 
 		/// <summary>Raises CustomColumnSort for the two rows; 0 when nobody sorts them.</summary>
@@ -221,7 +161,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 
 	public partial class GridViewInfo
 	{
-		internal GridView View { get; set; }
+		internal GridView View { get; private set; }
 
 		/// <summary>The height of the headers and every row, within the bounds' height.</summary>
 		public int CalcRealViewHeight(Rectangle bounds)

@@ -27,6 +27,12 @@ namespace DevExpress.XtraGrid
 
 	public partial class GridControl : DataGridView
 	{
+		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
+
+		public void BeginInit() { ((ISupportInitialize)this).BeginInit(); }
+
+		public void EndInit() { ((ISupportInitialize)this).EndInit(); }
+
 		public const int InvalidRowHandle = int.MinValue;
 		private object dataSource;
 		private BaseView mainView;
@@ -201,8 +207,13 @@ namespace DevExpress.XtraGrid.Views.Base
 		public bool Handled { get; set; }
 	}
 
+	public enum ScrollVisibility { Auto, Never, Always }
+
 	public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
 	{
+		/// <summary>The cell's view information (a GridCellInfo).</summary>
+		public object Cell { get; internal set; }
+
 		public RowCellCustomDrawEventArgs(GraphicsCache cache, int rowHandle, GridColumn column, object cellValue, string displayText, Rectangle bounds, AppearanceObject appearance)
 			: base(cache, bounds, appearance)
 		{
@@ -286,20 +297,23 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
+		/// <summary>Shows a footer strip under the rows, painted through CustomDrawFooter.</summary>
+		public bool ShowFooter { get; set; }
 	}
 
 	public class GridOptionsBehavior : GridOptions
 	{
 		private bool copyToClipboardWithColumnHeaders = true;
 
-		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
+		/// <summary>Whether the cells of columns with an editor (ColumnEdit) can be edited.</summary>
 		public bool Editable { get; set; } = true;
 		/// <summary>Held only: the grid adds and deletes no rows.</summary>
 		public DefaultBoolean AllowAddRows { get; set; }
 		public DefaultBoolean AllowDeleteRows { get; set; }
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
-		/// <summary>Held only: a click toggles a check cell at once.</summary>
-		public DevExpress.Utils.EditorShowMode EditorShowMode { get; set; }
+		/// <summary>Held only: cells are edited in place, as a click shows their editor.</summary>
+		public GridEditingMode EditingMode { get; set; }
+		public EditorShowMode EditorShowMode { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
 
@@ -309,6 +323,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool AllowColumnMoving { get { return allowColumnMoving; } set { Set(ref allowColumnMoving, value); } }
 		public bool AllowGroup { get; set; } = true;
+		public bool AllowFilter { get; set; } = true;
+		public bool AllowSort { get; set; } = true;
 	}
 
 	public class GridOptionsHint : GridOptions
@@ -331,12 +347,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private bool useTabKey = true;
 
 		public bool UseTabKey { get { return useTabKey; } set { Set(ref useTabKey, value); } }
+		public bool AutoFocusNewRow { get; set; }
 	}
 
 	public class GridOptionsSelection : GridOptions
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 		public bool UseIndicatorForSelection { get; set; } = true;
+		/// <summary>Whether more than one row can be selected.</summary>
+		public bool MultiSelect { get { return multiSelect; } set { Set(ref multiSelect, value); } }
+		private bool multiSelect;
 	}
 
 	/// <summary>
@@ -419,7 +439,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
 			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
 			{
-				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null
+				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null,
+				HitTest = hit.RowIndex >= 0 ? GridHitTest.Row : hit.Type == DataGridViewHitTestType.None ? GridHitTest.EmptyRow : GridHitTest.None
 			};
 		}
 
@@ -440,6 +461,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (rows.TryGetValue(rowHandle, out var row)) row.Selected = true;
 		}
 
+		/// <summary>The grid row of a row handle, or null.</summary>
+		internal DataGridViewRow RowOf(int rowHandle)
+		{
+			return rows.TryGetValue(rowHandle, out var row) ? row : null;
+		}
+
 		/// <summary>Fills the grid with the list's rows: in list order, or under a group row per value of the grouped column.</summary>
 		internal void Rebuild()
 		{
@@ -457,11 +484,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 					grid.Columns.Clear();
 					grid.Columns.AddRange(Columns.ToArray());
 				}
-				IList list = List;
+				IList list = Columns.Count == 0 ? NoRows : List;
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Enumerable.Range(0, list.Count).Where(MatchesFindFilter);
+				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(MatchesFindFilter));
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
@@ -484,6 +511,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				rebuilding = false;
 			}
 			ApplyOptions();
+			ApplyEditing();
 			OnCurrentCellChanged(grid, EventArgs.Empty);
 		}
 
@@ -498,12 +526,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
 			grid.ShowCellToolTips = OptionsHint.ShowCellHints;
 			grid.StandardTab = !OptionsNavigation.UseTabKey;
+			grid.MultiSelect = OptionsSelection.MultiSelect;
 		}
 
 		public override void EndInit() { ApplyOptions(); }
 
 		protected override void Attach(GridControl grid)
 		{
+			AttachEditing(grid);
+			AttachSummary(grid);
 			grid.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
 			grid.CurrentCellChanged += OnCurrentCellChanged;
@@ -545,8 +576,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
 			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
 			bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
-			if (handle >= 0 && CustomDrawCell == null) return;
+			var gridColumn = (GridColumn)GridControl.Columns[e.ColumnIndex];
+			bool check = handle >= 0 && gridColumn.IsCheckColumn, picture = handle >= 0 && e.Value is Image;
+			if (handle >= 0 && CustomDrawCell == null && RowStyle == null && !check && !picture) return;
 			var appearance = new AppearanceObject { Font = e.CellStyle.Font ?? GridControl.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor };
+			if (handle >= 0 && !selected) RowStyle?.Invoke(this, new RowStyleEventArgs(handle, appearance));
 			using (var brush = new SolidBrush(appearance.BackColor))
 				e.Graphics.FillRectangle(brush, e.CellBounds);
 			e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
@@ -554,9 +588,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (handle < 0) return;
 			appearance.TextOptions.VAlignment = VertAlignment.Center;
 			string text = Convert.ToString(e.FormattedValue);
-			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, (GridColumn)GridControl.Columns[e.ColumnIndex], e.Value, text, e.CellBounds, appearance);
-			CustomDrawCell(this, args);
-			if (!args.Handled)
+			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, gridColumn, e.Value, text, e.CellBounds, appearance);
+			if (check)
+			{
+				var cell = CellInfo(handle, gridColumn, e.CellBounds);
+				args.Cell = cell;
+				((DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo)cell.ViewInfo).Draw(args.Cache, cell.CellValueRect);
+			}
+			if (picture)
+				e.Graphics.DrawImageUnscaledAndClipped((Image)e.Value, e.CellBounds);
+			CustomDrawCell?.Invoke(this, args);
+			if (!args.Handled && !check && !picture)
 				appearance.DrawString(args.Cache, args.DisplayText, Rectangle.Inflate(e.CellBounds, -2, 0));
 		}
 

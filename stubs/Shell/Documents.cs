@@ -196,6 +196,7 @@ namespace Devart.Shell
 
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
+		public object SelectedObject { get; set; }
 		bool IWindow.Visible { get { return Parent != null; } }
 
 		public IDocumentView ActiveView

@@ -1,7 +1,7 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell): the error report service, which tells
 // the errors a user is told of in a message (a server's error, a file that can't be written) from
 // faults of the program, with the handlers the parts add; the about information of objects; the
-// visual style (the system's colours); the shell's common words.
+// shell's common words.
 using System;
 using System.Data.Common;
 using System.IO;
@@ -62,49 +62,19 @@ namespace Devart.Shell
 		bool ShouldTrackMessages(System.Windows.Forms.Control owner);
 	}
 
-	/// <summary>The colours of the system's theme, in the default style.</summary>
-	internal sealed class VisualStyleService : IVisualStyleService
-	{
-		public VisualStyle Style
-		{
-			get { return VisualStyle.Default; }
-		}
-
-		public System.Drawing.Color GetColor(SkinColors color)
-		{
-			switch (color)
-			{
-				case SkinColors.TSC_ToolBarBackground:
-				case SkinColors.ToolstripPanelColor:
-				case SkinColors.GroupSeparator0BackColor:
-					return System.Drawing.SystemColors.Control;
-				case SkinColors.TSC_ToolBarText:
-				case SkinColors.TSC_DocumentText:
-				case SkinColors.TextControlForeColor:
-				case SkinColors.TaskAreaBackColor:
-					return System.Drawing.SystemColors.ControlText;
-				case SkinColors.BorderLineColor:
-					return System.Drawing.SystemColors.ControlDark;
-				case SkinColors.HyperlinkTextColor:
-					return System.Drawing.SystemColors.HotTrack;
-				case SkinColors.DisabledDataColor:
-					return System.Drawing.SystemColors.GrayText;
-				default:
-					return System.Drawing.SystemColors.Window;
-			}
-		}
-	}
-
 	/// <summary>The shell's common words.</summary>
 	public static class GlossaryRes
 	{
 		public static string CancelButtonText { get { return "Cancel"; } }
 		public static string CsvFileFilter { get { return "CSV files (*.csv)|*.csv|All files (*.*)|*.*"; } }
+		public static string Database { get { return "Database"; } }
 		public static string Error { get { return "Error"; } }
+		public static string Name { get { return "Name"; } }
 		public static string Stop { get { return "&Stop"; } }
 		public static string OkButton { get { return "OK"; } }
 		public static string CancelButton { get { return "Cancel"; } }
 		public static string Design { get { return "Design"; } }
+		public static string User { get { return "User"; } }
 	}
 }
 
@@ -122,23 +92,6 @@ namespace Devart.Shell
 		public MessageException(string message, Exception innerException)
 			: base(message, innerException)
 		{
-		}
-	}
-}
-
-namespace Devart.Shell.Utils
-{
-	/// <summary>Writes the trace of the shell.</summary>
-	public static class Tracer
-	{
-		public static void WriteInfoLine(string format, params object[] args)
-		{
-			System.Diagnostics.Trace.WriteLine(args.Length == 0 ? format : string.Format(format, args));
-		}
-
-		public static void WriteException(Exception exception)
-		{
-			System.Diagnostics.Trace.TraceError(exception.ToString());
 		}
 	}
 }

@@ -18,10 +18,14 @@ namespace Devart.Shell
 	public interface INode
 	{
 		IHierarchy ParentHierarchy { get; }
+		INode ParentNode { get; }
+		/// <summary>What the node shows: an object, a collection of objects ...</summary>
+		object NodeObject { get; }
 	}
 
 	public interface IHierarchyWindow
 	{
 		void SelectNode(INode node, bool activate);
+		void ExpandNode(INode node);
 	}
 }

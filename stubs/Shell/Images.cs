@@ -32,7 +32,16 @@ namespace Devart.Shell
 		VisualStudio2010,
 		VisualStudio2012Light,
 		VisualStudio2012Dark,
-		VisualStudio2013
+		VisualStudio2013,
+		VS2013Light,
+		VS2013Blue,
+		VS2013Dark,
+		Office2013,
+		DevExpress2012blue,
+		DevExpress2012black,
+		DevExpress2012white,
+		DevExpress2013,
+		UseSystemStyle
 	}
 
 	/// <summary>The shell's skin: its style and colours.</summary>
@@ -42,22 +51,51 @@ namespace Devart.Shell
 		Color GetColor(SkinColors color);
 	}
 
+	/// <summary>The shell's only skin: the default style, in the system's colours.</summary>
+	internal sealed class VisualStyleService : IVisualStyleService
+	{
+		public VisualStyle Style
+		{
+			get { return VisualStyle.Default; }
+		}
+
+		public Color GetColor(SkinColors color)
+		{
+			switch (color)
+			{
+				case SkinColors.TSC_ToolBarBackground:
+				case SkinColors.ToolstripPanelColor:
+				case SkinColors.GroupSeparator0BackColor:
+					return SystemColors.Control;
+				case SkinColors.TSC_ToolBarText:
+				case SkinColors.TSC_DocumentText:
+				case SkinColors.TextControlForeColor:
+				case SkinColors.TaskAreaBackColor:
+					return SystemColors.ControlText;
+				case SkinColors.BorderLineColor:
+					return SystemColors.ControlDark;
+				case SkinColors.HyperlinkTextColor:
+					return SystemColors.HotTrack;
+				case SkinColors.DisabledDataColor:
+					return SystemColors.GrayText;
+				default:
+					return SystemColors.Window;
+			}
+		}
+	}
+
 	/// <summary>Images by id, in an image list.</summary>
 	public interface IImageRepository
 	{
 		ImageList ImageList { get; }
 		/// <summary>The index in ImageList of the image with the id.</summary>
 		int GetImageIndex(int imageId);
-	}
-
-	public interface IImageService : IImageRepository
-	{
 		Image GetImage(int imageId);
 		/// <summary>The XAML drawing of the image with the id.</summary>
 		string GetXaml(int imageId, SkinColors colors);
 	}
 
-	internal sealed class ImageService : IImageService
+	internal sealed class ImageService : IImageRepository
 	{
 		private const string BlankXaml = "<Canvas xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" Width=\"16\" Height=\"16\" />";
 		private readonly Dictionary<int, int> indexes = new Dictionary<int, int>();

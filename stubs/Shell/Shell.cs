@@ -16,6 +16,9 @@ namespace Devart.Shell
 		VisualStudio
 	}
 
+	/// <summary>The IDE is about to close; a handler may cancel it.</summary>
+	public delegate void IdeClosingEventHandler(ref bool cancel);
+
 	public interface IShell
 	{
 		IProductInfo ProductInfo { get; }
@@ -26,7 +29,7 @@ namespace Devart.Shell
 		string GetRegistryRoot();
 		/// <summary>The key of the product's settings under the hive.</summary>
 		string GetRegistryRoot(Microsoft.Win32.RegistryHive hive);
-		event EventHandler IdeClosing;
+		event IdeClosingEventHandler IdeClosing;
 	}
 
 	/// <summary>A part of the program that the shell loads, attaches and lets set up its UI.</summary>
@@ -57,6 +60,8 @@ namespace Devart.Shell
 	{
 		bool IsModuleRegistered(Guid id);
 		IModule LoadModule(Guid id);
+		/// <summary>The service with the id that one of the modules gives, or null.</summary>
+		object GetModuleService(Guid serviceId);
 	}
 
 	public enum ProductImage
@@ -71,6 +76,16 @@ namespace Devart.Shell
 	{
 		bool IsPropertySupported(string name);
 		object GetProperty(string name);
+		void SetProperty(string name, object value);
+	}
+
+	public static class PropertyProviderExtensions
+	{
+		/// <summary>A property that takes arguments; the properties here take none.</summary>
+		public static object GetProperty(this IPropertyProvider provider, string name, params object[] args)
+		{
+			return provider.GetProperty(name);
+		}
 	}
 
 	/// <summary>What the shell knows of the licence of the product.</summary>
@@ -148,9 +163,19 @@ namespace Devart.Shell.Common
 			System.Diagnostics.Trace.WriteLine(message);
 		}
 
+		public static void WriteInfoLine(string format, params object[] args)
+		{
+			System.Diagnostics.Trace.WriteLine(args.Length == 0 ? format : string.Format(format, args));
+		}
+
 		public static void WriteErrorLine(string message)
 		{
 			System.Diagnostics.Trace.TraceError(message);
+		}
+
+		public static void WriteException(Exception exception)
+		{
+			System.Diagnostics.Trace.TraceError(exception.ToString());
 		}
 	}
 }

@@ -1,6 +1,7 @@
 namespace TaskCore {
     using System;
     using System.Threading;
+    using Devart.Shell.Common;
     using Devart.Shell.Utils;
     using ComparisonInfos;
     using ItemStatuses;

@@ -53,7 +53,7 @@ namespace Devart.Shell.Studio
 			this.parameters = parameters;
 		}
 
-		public event EventHandler IdeClosing;
+		public event IdeClosingEventHandler IdeClosing;
 
 		/// <summary>Raised once the main window is shown and the start's layout applied.</summary>
 		public event EventHandler IdeStarted;
@@ -109,6 +109,11 @@ namespace Devart.Shell.Studio
 		{
 			IModule module;
 			return modules.TryGetValue(id, out module) ? module : null;
+		}
+
+		public object GetModuleService(Guid serviceId)
+		{
+			return modules.Values.Select(m => m.GetService(serviceId)).FirstOrDefault(s => s != null);
 		}
 
 		/// <summary>Installs the features of the edition.</summary>
@@ -210,13 +215,24 @@ namespace Devart.Shell.Studio
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
+			ServiceManager.StatusBar = new StatusBarService();
+			ServiceManager.VisualStyle = new VisualStyleService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
 			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
-			foreach (IModule module in modules.Values)
-				module.Attach();
+			// A module that fails to attach (e.g. refused by the licence) is reported and left out.
+			foreach (KeyValuePair<Guid, IModule> module in modules.ToList())
+				try
+				{
+					module.Value.Attach();
+				}
+				catch (Exception e)
+				{
+					modules.Remove(module.Key);
+					ServiceManager.Output.OutputString(string.Format("The module {0} was not loaded: {1}{2}", module.Value.GetType().Name, e.Message, Environment.NewLine));
+				}
 			RegisterCommandHandlers();
 			foreach (IModule module in modules.Values)
 				module.SetupUI();
@@ -234,7 +250,7 @@ namespace Devart.Shell.Studio
 				ServiceManager.SyncInvoke = mainForm;
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
-				mainForm.FormClosing += (s, e) => { EventHandler h = IdeClosing; if (h != null) h(this, EventArgs.Empty); };
+				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; };
 				Application.Run(mainForm);
 			}
 			foreach (IModule module in modules.Values)

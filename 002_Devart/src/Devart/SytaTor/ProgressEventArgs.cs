@@ -17,8 +17,24 @@ namespace Devart.SytaTor
         }
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="ProgressEventArgs"/> class with what goes with the progress.
+        /// </summary>
+        /// <param name="progress">The progress, in percent.</param>
+        /// <param name="data">What goes with the progress (a message).</param>
+        public ProgressEventArgs(long progress, object data)
+        {
+            Progress = progress;
+            Data = data;
+        }
+
+        /// <summary>
         /// Gets the progress, in percent.
         /// </summary>
         public long Progress { get; private set; }
+
+        /// <summary>
+        /// Gets what goes with the progress (a message).
+        /// </summary>
+        public object Data { get; private set; }
     }
 }

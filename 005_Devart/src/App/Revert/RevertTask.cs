@@ -6,6 +6,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Devart.SytaTor.VersionControl;
 using Devart.Shell;
+using Devart.Shell.Common;
 using Devart.Shell.Utils;
 using SourceControl.LinkModels;
 using TaskCore;

@@ -9,6 +9,7 @@ using Devart.SytaTor.Compare;
 using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.DbObjectModels;
+using Devart.Shell.Common;
 using Devart.Shell.Utils;
 using ComparisonItems;
 using SourceControl.LinkModels;

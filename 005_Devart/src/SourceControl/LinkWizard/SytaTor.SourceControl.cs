@@ -9,6 +9,7 @@ namespace SourceControl.LinkWizard
 	using Devart.SytaTor.VersionControl;
 	using Devart.SytaTor.Wizards;
 	using Devart.Shell;
+	using Devart.Shell.Common;
 	using Devart.Shell.Utils;
 	using Devart.Shell.Common.AsyncOperation;
 	using Devart.Shell.Wizards;
@@ -340,7 +341,7 @@ namespace SourceControl.LinkWizard
             }
             catch (Exception x)
             {
-                Devart.Shell.Utils.Tracer.WriteException(x);
+                Tracer.WriteException(x);
             }
         }
 

@@ -1,6 +1,7 @@
 namespace Tasks.Execution {
     using System;
     using System.Collections.Generic;
+    using Devart.Shell.Common;
     using Devart.Shell.Utils;
     using AlgorithmKinds;
     using CancellableOperations;

@@ -1,6 +1,7 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.VersionControl;
+using Devart.Shell.Common;
 using Devart.Shell.Utils;
 using System;
 using System.Collections.Generic;

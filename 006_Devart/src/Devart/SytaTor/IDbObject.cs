@@ -8,9 +8,11 @@ namespace Devart.SytaTor
   public interface IDbObject
   {
     string Name { get; }
-    /// <summary>The type of the object: "Table", "Procedure", "Schema", "Database" ...</summary>
+    /// <summary>The kind of the object: Table, View, Column, Login, User, DatabaseRole, Schema ...</summary>
     string ObjectType { get; }
-    /// <summary>The schema the object is in; null for an object outside schemas.</summary>
+    /// <summary>The name of what holds the object: the table of a column, else the database (null for a server's object).</summary>
+    string Owner { get; }
+    /// <summary>The schema of a schema-scoped object (and of its columns), else null.</summary>
     string SchemaName { get; }
     /// <summary>True for the objects the server makes itself.</summary>
     bool IsSystem { get; }
@@ -19,6 +21,7 @@ namespace Devart.SytaTor
     /// <summary>The object that holds this one (the table of a column or trigger), or null.</summary>
     IDbObject OwnerObject { get; }
     IDataConnectionSupport ConnectionSupport { get; }
+    IServerInformation ServerInformation { get; }
     /// <summary>What tells this object from every other object of its connection.</summary>
     object GetObjectId();
     /// <summary>The path of the object in the connection's object tree.</summary>
@@ -29,12 +32,24 @@ namespace Devart.SytaTor
     string GetDdlText(object options);
     /// <summary>The script that creates the object, as the server of the information writes it.</summary>
     string GetDdlText(object options, IServerInformation serverInformation);
+    /// <summary>A copy of the object, held by the new owner.</summary>
+    IDbObject CloneTo(IDbObject newOwner);
+  }
+
+  /// <summary>A column of a table or view.</summary>
+  public interface IDbColumn : IDbObject
+  {
   }
 
   /// <summary>A database of a server.</summary>
   public interface IDatabase : IDbObject
   {
     string CollationName { get; }
+  }
+
+  /// <summary>A stored procedure.</summary>
+  public interface IDbProcedure : IDbObject
+  {
   }
 
   /// <summary>Reads objects from the catalog.</summary>

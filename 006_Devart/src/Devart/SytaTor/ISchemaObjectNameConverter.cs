@@ -20,7 +20,8 @@ namespace Devart.SytaTor
     /// <summary>Names compared ignoring case.</summary>
     IgnoreCase = 32,
     /// <summary>Quoted names compared by what they quote.</summary>
-    AllowQuotedId = 64
+    AllowQuotedId = 64,
+    All = ObjectName | TableQualifier | Level2Qualifier
   }
 
   /// <summary>
@@ -28,8 +29,10 @@ namespace Devart.SytaTor
   /// </summary>
   public interface ISchemaObjectNameConverter
   {
-    string Validate(string name, ValidateOptions options);
+    string Validate(string name, ValidateOptions options = ValidateOptions.ObjectName);
     string Build(params string[] names);
+    /// <summary>Compares names as the server does.</summary>
+    int Compare(string name1, string name2);
     /// <summary>Compares two names as the options say: less than, equal to or greater than 0.</summary>
     int Compare(string first, string second, ValidateOptions options);
   }
@@ -46,6 +49,12 @@ namespace Devart.SytaTor
       if ((options & ValidateOptions.Unquote) != 0)
         name = Unquote(name);
       return (options & ValidateOptions.ObjectName) != 0 ? "[" + name.Replace("]", "]]") + "]" : name;
+    }
+
+    /// <summary>Without case, as the server's default collation.</summary>
+    public int Compare(string name1, string name2)
+    {
+      return string.Compare(name1, name2, StringComparison.OrdinalIgnoreCase);
     }
 
     public int Compare(string first, string second, ValidateOptions options)

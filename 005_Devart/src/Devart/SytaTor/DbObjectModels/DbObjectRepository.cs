@@ -6,138 +6,107 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Devart.Shell;
-using Devart.SytaTor.DbObjects;
+using Devart.SytaTor.Repository.Describe;
 
 namespace Devart.SytaTor.DbObjectModels
 {
 	/// <summary>
-	/// Registers the readers of objects: "ServerSource" (a database of a connection), "FolderSource"
-	/// (a folder of scripts), the repository over them and the transformer into database objects.
+	/// Registers the readers of whole sources that source control fills its repositories with:
+	/// "FolderSource" (a folder of scripts) and the mappers "SourceControlServerMapper" (a database
+	/// of a connection, the "ServerSource") and "FolderMapper".
 	/// </summary>
 	internal class IocModuleRegistration : IIocModuleRegistration
 	{
 		public void Register(IIocContainerBuilder builder)
 		{
-			builder.Register<ServerSourceConnection, IDbObjectSourceConnection>("ServerSource");
 			builder.Register<FolderSourceConnection, IDbObjectSourceConnection>("FolderSource");
-			builder.Register<DbObjectRepository, IDbObjectRepository>();
-			builder.RegisterSingletone<DbObjectTransformer, IDbObjectTransformer>();
+			builder.Register<SourceControlServerMapper, IDbObjectMapper>("SourceControlServerMapper");
+			builder.Register<FolderMapper, IDbObjectMapper>("FolderMapper");
 		}
 	}
 
-	/// <summary>The models of one source, read again on each Fill.</summary>
-	internal sealed class DbObjectRepository : IDbObjectRepository
+	/// <summary>A folder of scripts, with the owners that its unqualified names take.</summary>
+	internal sealed class FolderSourceConnection : IDbObjectSourceConnection
 	{
-		private readonly RepositoryOptions options;
-		private IList<IDbObjectModel> roots = new List<IDbObjectModel>();
-
-		public DbObjectRepository(RepositoryOptions options)
+		public FolderSourceConnection(DirectoryInfo folder)
 		{
-			this.options = options;
+			Folder = folder;
+			Location = new FileLocation(folder.FullName);
 		}
 
-		public void Fill()
-		{
-			roots = options.Connection.Read(options.ErrorTarget, options.ProgressTarget);
-		}
-
-		public IList<IDbObjectModel> GetRootObjects(DbObjectType type)
-		{
-			return roots.Where(m => m.Type == type).ToList();
-		}
-
-		public IDbObjectModel GetObject(string uid)
-		{
-			return roots.SelectMany(Flatten).FirstOrDefault(m => string.Equals(m.UID, uid, StringComparison.OrdinalIgnoreCase));
-		}
-
-		private static IEnumerable<IDbObjectModel> Flatten(IDbObjectModel model)
-		{
-			return new[] { model }.Concat(model.Members.GetMembers().SelectMany(Flatten));
-		}
-
-		public void Dispose()
-		{
-			roots = new List<IDbObjectModel>();
-		}
-	}
-
-	/// <summary>The base of the two sources: the default owners and the building of the models.</summary>
-	internal abstract class SourceConnection : IDbObjectSourceConnection
-	{
-		private readonly Dictionary<DbObjectType, string> defaultOwners = new Dictionary<DbObjectType, string>();
-
-		public IDictionary<DbObjectType, string> DefaultOwners
-		{
-			get { return defaultOwners; }
-		}
-
+		public DirectoryInfo Folder { get; private set; }
+		public ILocation Location { get; private set; }
+		public IDictionary<DbObjectType, string> DefaultOwners { get; } = new Dictionary<DbObjectType, string>();
 		public ServerModel InitialServer { get; set; }
+	}
 
-		public abstract IList<IDbObjectModel> Read(IErrorTarget errorTarget, IProgressTarget progressTarget);
-
-		/// <summary>The default owner of the type, or null.</summary>
-		protected string DefaultOwner(DbObjectType type)
+	/// <summary>
+	/// The base of the readers of whole sources: asked for the server's members, they read the
+	/// source's database with its schemas and their objects at once; a database's members are read
+	/// with it.
+	/// </summary>
+	internal abstract class WholeSourceMapper : IDbObjectMapper
+	{
+		public void Fetch(IDbObjectModel parent, Action<IDbObjectModel> add)
 		{
-			string owner;
-			return defaultOwners.TryGetValue(type, out owner) ? owner : null;
+			if (parent.Type == DbObjectType.Server)
+				add(ReadDatabase());
 		}
 
-		/// <summary>Adds an object model under its schema's model in the database model (made when missing).</summary>
+		protected abstract DbObjectModel ReadDatabase();
+
+		protected static DbObjectModel NewDatabase(string name, ILocation location)
+		{
+			return new DbObjectModel(DbObjectType.Database, name, location)
+			{
+				Parent = new DbObjectReference { Name = string.Empty, Type = DbObjectType.Server },
+				UID = DbObjectTransformer.Uid("Database", null, name)
+			};
+		}
+
+		/// <summary>Adds an object's model under its schema's model in the database's model (made when missing).</summary>
 		protected static DbObjectModel AddObject(DbObjectModel database, DbObjectType type, string schema, string name, ILocation location)
 		{
-			IDbObjectModel owner = database;
-			if (schema != null)
+			if (type == DbObjectType.Schema || schema == null)
 			{
-				owner = database.Members.GetMembersOfType(DbObjectType.Schema).FirstOrDefault(m => string.Equals(m.Name, schema, StringComparison.OrdinalIgnoreCase));
-				if (owner == null)
-				{
-					owner = new DbObjectModel(DbObjectType.Schema, schema, location) { DatabaseName = database.Name, UID = DbObjectTransformer.Uid("Schema", null, schema) };
-					database.Members.Add(owner);
-				}
-			}
-			var model = new DbObjectModel(type, name, location)
-			{
-				DatabaseName = database.Name,
-				SchemaName = schema,
-				UID = DbObjectTransformer.Uid(type.ToString(), schema, name)
-			};
-			if (type == DbObjectType.Schema)
-			{
-				IDbObjectModel existing = database.Members.GetMembersOfType(DbObjectType.Schema).FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase));
+				var existing = (DbObjectModel)database.Members.GetMembersOfType(type).FirstOrDefault(m => string.Equals(m.Name, name, StringComparison.OrdinalIgnoreCase));
 				if (existing != null)
-					return (DbObjectModel)existing;
-				model.SchemaName = null;
-				model.UID = DbObjectTransformer.Uid("Schema", null, name);
+					return existing;
+				return Add(database, new DbObjectModel(type, name, location) { UID = DbObjectTransformer.Uid(type.ToString(), null, name) });
 			}
+			DbObjectModel owner = AddObject(database, DbObjectType.Schema, null, schema, location);
+			return Add(owner, new DbObjectModel(type, name, location) { UID = DbObjectTransformer.Uid(type.ToString(), schema, name) });
+		}
+
+		private static DbObjectModel Add(DbObjectModel owner, DbObjectModel model)
+		{
+			model.Parent = new DbObjectReference { Name = owner.Name, Type = owner.Type, Parent = owner.Parent, Object = owner, Location = owner.Location };
 			owner.Members.Add(model);
 			return model;
 		}
 	}
 
-	/// <summary>The objects of a database of a connection, read from its catalog.</summary>
-	internal sealed class ServerSourceConnection : SourceConnection
+	/// <summary>The objects of the source's database, read from the server's catalog.</summary>
+	internal sealed class SourceControlServerMapper : WholeSourceMapper
 	{
 		private static readonly Dictionary<string, DbObjectType> ObjectTypes = new Dictionary<string, DbObjectType>
 		{
 			{ "U", DbObjectType.Table }, { "V", DbObjectType.View }, { "P", DbObjectType.Procedure }, { "FN", DbObjectType.Function },
 			{ "IF", DbObjectType.Function }, { "TF", DbObjectType.Function }, { "SN", DbObjectType.Synonym }, { "SO", DbObjectType.Sequence }
 		};
-		private readonly IDataConnectionSupport connectionSupport;
-		private readonly string database;
+		private readonly ServerSourceConnection source;
 
-		public ServerSourceConnection(IDataConnectionSupport connectionSupport, string database)
+		public SourceControlServerMapper(IIocContainer container, IDbObjectSourceConnection source)
 		{
-			this.connectionSupport = connectionSupport;
-			this.database = database;
+			this.source = (ServerSourceConnection)source;
 		}
 
-		public override IList<IDbObjectModel> Read(IErrorTarget errorTarget, IProgressTarget progressTarget)
+		protected override DbObjectModel ReadDatabase()
 		{
-			var location = new Location(connectionSupport.ConnectionString);
-			var model = new DbObjectModel(DbObjectType.Database, database, location) { DatabaseName = database, ConnectionSupport = connectionSupport, UID = DbObjectTransformer.Uid("Database", null, database) };
+			IDataConnectionSupport connectionSupport = ((IServerLocation)source.Location).Connection;
+			DbObjectModel model = NewDatabase(source.Database, source.Location);
 			connectionSupport.Open();
-			IDbConnection connection = connectionSupport.LockIDbConnection(database);
+			IDbConnection connection = connectionSupport.LockIDbConnection(source.Database);
 			try
 			{
 				foreach (object[] row in Rows(connection, "SELECT name, schema_id FROM sys.schemas"))
@@ -165,24 +134,16 @@ namespace Devart.SytaTor.DbObjectModels
 						Add(model, DbObjectType.User, null, (string)row[0], system);
 				}
 			}
-			catch (Exception e)
-			{
-				if (errorTarget == null)
-					throw;
-				errorTarget.OnError(e);
-			}
 			finally
 			{
 				connectionSupport.UnlockIDbConnection(connection);
 			}
-			return new List<IDbObjectModel> { model };
+			return model;
 		}
 
 		private void Add(DbObjectModel database, DbObjectType type, string schema, string name, bool system)
 		{
-			DbObjectModel model = AddObject(database, type, schema, name, database.Location);
-			model.IsSystem = system;
-			model.ConnectionSupport = connectionSupport;
+			AddObject(database, type, schema, name, source.Location).IsSystem = system;
 		}
 
 		private static List<object[]> Rows(IDbConnection connection, string sql)
@@ -205,9 +166,10 @@ namespace Devart.SytaTor.DbObjectModels
 
 	/// <summary>
 	/// The objects of a folder of scripts: each .sql file under it (at any depth) is the script of the
-	/// object its first CREATE statement makes. A name without a schema takes the default schema.
+	/// object its first CREATE statement makes. The database is the folder's default owner, and a name
+	/// without a schema takes the default schema.
 	/// </summary>
-	internal sealed class FolderSourceConnection : SourceConnection
+	internal sealed class FolderMapper : WholeSourceMapper
 	{
 		private const string Name = @"(?:\[(?:[^\]]|\]\])+\]|""[^""]+""|[\w@#$]+)";
 		private static readonly Regex Create = new Regex(@"^\s*CREATE\s+(?:OR\s+ALTER\s+)?(TABLE|VIEW|PROCEDURE|PROC|FUNCTION|TRIGGER|SCHEMA|USER|ROLE|APPLICATION\s+ROLE|SYNONYM|SEQUENCE)\s+(" + Name + @")(?:\s*\.\s*(" + Name + "))?",
@@ -218,48 +180,41 @@ namespace Devart.SytaTor.DbObjectModels
 			{ "FUNCTION", DbObjectType.Function }, { "TRIGGER", DbObjectType.Trigger }, { "SCHEMA", DbObjectType.Schema }, { "USER", DbObjectType.User },
 			{ "ROLE", DbObjectType.DatabaseRole }, { "SYNONYM", DbObjectType.Synonym }, { "SEQUENCE", DbObjectType.Sequence }
 		};
-		private readonly DirectoryInfo folder;
+		private readonly FolderSourceConnection source;
 
-		public FolderSourceConnection(DirectoryInfo folder)
+		public FolderMapper(IIocContainer container, IDbObjectSourceConnection source)
 		{
-			this.folder = folder;
+			this.source = (FolderSourceConnection)source;
 		}
 
-		public override IList<IDbObjectModel> Read(IErrorTarget errorTarget, IProgressTarget progressTarget)
+		protected override DbObjectModel ReadDatabase()
 		{
-			string databaseName = DefaultOwner(DbObjectType.Database);
-			var database = new DbObjectModel(DbObjectType.Database, databaseName, new Location(folder.FullName)) { DatabaseName = databaseName, UID = DbObjectTransformer.Uid("Database", null, databaseName) };
-			if (!folder.Exists)
-				return new List<IDbObjectModel> { database };
-			foreach (FileInfo file in folder.GetFiles("*.sql", SearchOption.AllDirectories).OrderBy(f => f.FullName, StringComparer.Ordinal))
+			DbObjectModel database = NewDatabase(DefaultOwner(DbObjectType.Database), source.Location);
+			if (!source.Folder.Exists)
+				return database;
+			foreach (FileInfo file in source.Folder.GetFiles("*.sql", SearchOption.AllDirectories).OrderBy(f => f.FullName, StringComparer.Ordinal))
 			{
-				if (progressTarget != null)
-					progressTarget.CancellationToken.ThrowIfCancellationRequested();
-				try
-				{
-					string script = File.ReadAllText(file.FullName);
-					Match match = Create.Match(script);
-					if (!match.Success)
-						continue;
-					string kind = Regex.Replace(match.Groups[1].Value, @"\s+", " ");
-					DbObjectType type = kind.StartsWith("APPLICATION", StringComparison.OrdinalIgnoreCase) ? DbObjectType.ApplicationRole : Kinds[kind];
-					string first = Unquote(match.Groups[2].Value);
-					string second = match.Groups[3].Success ? Unquote(match.Groups[3].Value) : null;
-					string schema = second != null ? first : IsSchemaObject(type) ? DefaultOwner(DbObjectType.Schema) ?? "dbo" : null;
-					DbObjectModel model = AddObject(database, type, schema, second ?? first, new Location(file.FullName));
-					model.Script = script;
-				}
-				catch (Exception e)
-				{
-					if (errorTarget == null)
-						throw;
-					errorTarget.OnError(e);
-				}
+				string script = File.ReadAllText(file.FullName);
+				Match match = Create.Match(script);
+				if (!match.Success)
+					continue;
+				string kind = Regex.Replace(match.Groups[1].Value, @"\s+", " ");
+				DbObjectType type = kind.StartsWith("APPLICATION", StringComparison.OrdinalIgnoreCase) ? DbObjectType.ApplicationRole : Kinds[kind];
+				string first = Unquote(match.Groups[2].Value);
+				string second = match.Groups[3].Success ? Unquote(match.Groups[3].Value) : null;
+				string schema = second != null ? first : IsSchemaObject(type) ? DefaultOwner(DbObjectType.Schema) ?? "dbo" : null;
+				AddObject(database, type, schema, second ?? first, new FileLocation(file.FullName)).Script = script;
 			}
-			return new List<IDbObjectModel> { database };
+			return database;
 		}
 
-		internal static bool IsSchemaObject(DbObjectType type)
+		private string DefaultOwner(DbObjectType type)
+		{
+			string owner;
+			return source.DefaultOwners.TryGetValue(type, out owner) ? owner : null;
+		}
+
+		private static bool IsSchemaObject(DbObjectType type)
 		{
 			return (type & (DbObjectType.Table | DbObjectType.View | DbObjectType.Procedure | DbObjectType.Function | DbObjectType.Synonym | DbObjectType.Sequence)) != 0;
 		}
@@ -269,63 +224,6 @@ namespace Devart.SytaTor.DbObjectModels
 			if (name.StartsWith("[", StringComparison.Ordinal))
 				return name.Substring(1, name.Length - 2).Replace("]]", "]");
 			return name.Trim('"');
-		}
-	}
-
-	/// <summary>Models into objects: a server model reads its script from the catalog, a folder model has its script.</summary>
-	internal sealed class DbObjectTransformer : IDbObjectTransformer
-	{
-		public IDbObject ToDbObjectFromModel(IIocContainer container, IDbObjectModel model, IServerInformation serverInformation)
-		{
-			var objectModel = (DbObjectModel)model;
-			var parts = new List<string> { objectModel.DatabaseName };
-			if (objectModel.SchemaName != null)
-				parts.Add(objectModel.SchemaName);
-			if (model.Type != DbObjectType.Database)
-				parts.Add(model.Name);
-			DbObject dbObject = objectModel.Script != null
-				? new ScriptDbObject(objectModel.ConnectionSupport, model.Type.ToString(), parts, objectModel.Script, model.Location.Moniker)
-				: DbObject.Create(objectModel.ConnectionSupport, model.Type.ToString(), parts, null);
-			dbObject.IsSystem = objectModel.IsSystem;
-			return dbObject;
-		}
-
-		public string GenerateUid(IIocContainer container, IDbObject dbObject)
-		{
-			return Uid(dbObject.ObjectType, dbObject.SchemaName, dbObject.Name);
-		}
-
-		internal static string Uid(string type, string schema, string name)
-		{
-			return (type + ":" + (schema == null ? string.Empty : schema + ".") + name).ToLowerInvariant();
-		}
-	}
-}
-
-namespace Devart.SytaTor.DbObjects
-{
-	/// <summary>An object read from its script in a file; its script is the file's text.</summary>
-	internal sealed class ScriptDbObject : DbObject
-	{
-		private readonly string script;
-
-		public ScriptDbObject(IDataConnectionSupport connectionSupport, string type, List<string> parts, string script, string file)
-			: base(connectionSupport, type, parts, null)
-		{
-			this.script = script;
-			File = file;
-		}
-
-		/// <summary>The file the script is read from.</summary>
-		public string File { get; private set; }
-
-		public override void Describe(bool refresh, object context)
-		{
-		}
-
-		public override string GetDdlText(object options)
-		{
-			return script;
 		}
 	}
 }

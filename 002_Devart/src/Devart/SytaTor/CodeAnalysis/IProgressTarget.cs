@@ -1,9 +1,10 @@
 using System.Threading;
 
-namespace Devart.SytaTor
+namespace Devart.SytaTor.CodeAnalysis
 {
     /// <summary>
-    /// Shows the progress of a long operation and tells it when the user cancels it.
+    /// Shows the progress of a long operation and tells it when the user cancels it (the code
+    /// analysis's progress, in percent; the repositories' is Devart.SytaTor.IProgressTarget).
     /// </summary>
     public interface IProgressTarget
     {
