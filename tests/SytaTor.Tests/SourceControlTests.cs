@@ -10,9 +10,12 @@ using Devart.Shell.Wizards;
 using Devart.SytaTor;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.SourceControl;
+using Devart.SytaTor.VersionControl;
 using Devart.SytaTor.VersionControl.UI;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraGrid;
+using DevExpress.XtraGrid.Columns;
 using SourceControlUi;
 using SourceControlUi3;
 using SytaTorDocumentView;
@@ -106,11 +109,18 @@ GO";
 		/// <summary>Waits until the Output pane tells that the count-th job of the action has ended; its line.</summary>
 		private static string WaitForJob(RunningShell shell, string action, int count = 1)
 		{
-			return shell.WaitFor(() =>
+			try
 			{
-				string[] ends = ServiceManager.Output.Text.Split('\n').Where(l => l.Contains(": " + action + " ") && !l.Contains(" started")).ToArray();
-				return ends.Length >= count ? ends[count - 1].Trim() : null;
-			});
+				return shell.WaitFor(() =>
+				{
+					string[] ends = ServiceManager.Output.Text.Split('\n').Where(l => l.Contains(": " + action + " ") && !l.Contains(" started")).ToArray();
+					return ends.Length >= count ? ends[count - 1].Trim() : null;
+				});
+			}
+			catch (TimeoutException e)
+			{
+				throw new TimeoutException(shell.Ui(() => ServiceManager.Output.Text), e);
+			}
 		}
 
 		/// <summary>The rows of one of the lists of the view.</summary>
@@ -212,6 +222,179 @@ GO";
 				Assert.Equal(SourceControlSR.DatabaseAlreadyLinked, shell.WaitForMessage());
 				shell.Ui(() => ((Button)wizard.CancelButton).PerformClick());
 				Assert.Single(shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.ToList()));
+			}
+		}
+
+		/// <summary>Clicks a button of the view (Commit, Get Latest, Get Local, Get Remote) as the user does.</summary>
+		private static void ClickButton(RunningShell shell, ActivityView view, string name)
+		{
+			Post(shell, () => Find<SimpleButton>(view, name).PerformClick());
+		}
+
+		/// <summary>Clicks the check cell of the rows of the view's grid whose object has the name.</summary>
+		private static void Tick(RunningShell shell, ActivityView view, string grid, string name)
+		{
+			shell.Ui(() =>
+			{
+				var control = Find<GridControl>(view, grid);
+				foreach (DataGridViewRow row in control.Rows.Cast<DataGridViewRow>().Where(r => ((ComparisonItemRow)((DevExpress.XtraGrid.Views.Grid.GridView)control.MainView).GetRow((int)r.Tag)).ObjectName == name))
+					typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+						.Invoke(control, new object[] { new DataGridViewCellEventArgs(((DevExpress.XtraGrid.Views.Grid.GridView)control.MainView).Columns.Cast<GridColumn>().First(c => c.FieldName == ComparisonItemRow.CheckedField).Index, row.Index) });
+			});
+		}
+
+		/// <summary>Presses OK on the progress of the job that has ended, as the document then asks.</summary>
+		private static void ConfirmProgress(RunningShell shell, ActivityView view)
+		{
+			Button ok = shell.WaitFor(() =>
+			{
+				Button button = Find<Button>(Find<ProgressUI.ProgressControl>(view.Parent.Parent), "button");
+				return button.Visible && button.Enabled && button.Text == "OK" ? button : null;
+			});
+			shell.Ui(() => ok.PerformClick());
+		}
+
+		/// <summary>Commits the ticked local changes of the view with the comment; the Output pane's line of the commit.</summary>
+		private static string Commit(RunningShell shell, ActivityView view, string comment, int count = 1)
+		{
+			shell.Ui(() => Find<Control>(view, "edComment").Text = comment);
+			ClickButton(shell, view, "btnCommit");
+			return WaitForJob(shell, "Commit", count);
+		}
+
+		/// <summary>Right-clicks the grid of the view on the row of the object and clicks the item of its menu.</summary>
+		private static void PopupItem(RunningShell shell, ActivityView view, string grid, string name, string item)
+		{
+			shell.Ui(() =>
+			{
+				var control = (CustomGridControl)Find<GridControl>(view, grid);
+				DataGridViewRow row = control.Rows.Cast<DataGridViewRow>().First(r => ((ComparisonItemRow)((DevExpress.XtraGrid.Views.Grid.GridView)control.MainView).GetRow((int)r.Tag)).ObjectName == name);
+				// The grid is on the screen (its window made) before the user clicks it.
+				Assert.NotEqual(IntPtr.Zero, control.Handle);
+				control.CurrentCell = row.Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+				control.PopupMenu.ShowPopup(control, control.GetRowDisplayRectangle(row.Index, false).Location);
+				var menu = (ContextMenuStrip)typeof(DevExpress.XtraBars.PopupMenu).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(control.PopupMenu);
+				menu.Items.Cast<ToolStripItem>().First(i => i.Text == item).PerformClick();
+				menu.Close();
+			});
+		}
+
+		[Fact]
+		public void CommitWritesTheTickedObjectsScriptsIntoTheRepositoryAsARevisionWithTheCommentThatItsHistoryLists()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = Link(shell, repository);
+				WaitForJob(shell, "Refresh");
+				Execute(shell, connection, "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, CustomerId INT NOT NULL)");
+				ClickRefresh(shell, view);
+				WaitForJob(shell, "Refresh", 2);
+				Tick(shell, view, "gridCommit", "Orders");
+				Assert.EndsWith("Commit done", Commit(shell, view, "Orders table"));
+				Assert.Contains("CREATE TABLE", File.ReadAllText(Path.Combine(repository, "Table", "dbo.Orders.sql")));
+				Assert.False(File.Exists(Path.Combine(repository, "Table", "dbo.Customers.sql")));
+				ConfirmProgress(shell, view);
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
+
+				Execute(shell, connection, "ALTER TABLE dbo.Orders ADD Total INT NULL");
+				ClickRefresh(shell, view);
+				WaitForJob(shell, "Refresh", 4);
+				PopupItem(shell, view, "gridCommit", "Orders", "View Changes &History");
+				HistoryView history = shell.WaitFor(() =>
+				{
+					IDocument document = ServiceManager.Documents.FindDocument("History: [Shop].[dbo].[Orders](Shop)");
+					HistoryView found = document == null ? null : Find<HistoryView>((Control)document.Views["Design"].Control);
+					return found != null && found.Revisions.Count > 0 ? found : null;
+				});
+				Assert.Equal(new[] { "1 Orders table" }, shell.Ui(() => history.Revisions.Select(r => r.RevisionId + " " + r.Comment).ToArray()));
+			}
+		}
+
+		[Fact]
+		public void ACommitWithoutTheCommentThatTheRepositoryAsksForIsRefused()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = Link(shell, repository);
+				WaitForJob(shell, "Refresh");
+				Tick(shell, view, "gridCommit", "Customers");
+				shell.Ui(() => Find<Control>(view, "edComment").Text = string.Empty);
+				ClickButton(shell, view, "btnCommit");
+				Assert.Equal(SourceControlSR.PleaseEnterComment, shell.WaitForMessage());
+				Assert.Equal(new[] { ".revisions" }, Directory.GetFileSystemEntries(repository).Select(Path.GetFileName).ToArray());
+				Assert.Empty(Directory.GetFileSystemEntries(Path.Combine(repository, ".revisions")));
+			}
+		}
+
+		/// <summary>Links the Shop database to a repository that holds the scripts of its objects as the database has them.</summary>
+		private static ActivityView LinkToItsScripts(RunningShell shell, IDataConnection connection, string repository)
+		{
+			Directory.CreateDirectory(repository);
+			File.WriteAllText(Path.Combine(repository, "Customers.sql"), Script(shell, connection, "[Shop].[dbo].[Customers]", "Table"));
+			File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
+			ActivityView view = Link(shell, repository);
+			WaitForJob(shell, "Refresh");
+			return view;
+		}
+
+		[Fact]
+		public void GetLatestRunsTheRepositorysScriptOfAChangedProcedureOnTheServer()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = LinkToItsScripts(shell, connection, repository);
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
+				ClickRefresh(shell, view);
+				WaitForJob(shell, "Refresh", 2);
+				Tick(shell, view, "gridGetLatest", "ListCustomers");
+				ClickButton(shell, view, "btnGetLatest");
+				Assert.EndsWith("Get Latest done", WaitForJob(shell, "Get Latest"));
+				Assert.Contains("ORDER BY Name", Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
+				ConfirmProgress(shell, view);
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
+				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
+			}
+		}
+
+		[Fact]
+		public void GetLocalMakesAConflictALocalChangeAndGetRemoteARemoteOneThatGetLatestApplies()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = LinkToItsScripts(shell, connection, repository);
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
+				File.WriteAllText(Path.Combine(repository, "Customers.sql"), "CREATE TABLE dbo.Customers (CustomerId INT NOT NULL, Name NVARCHAR(100) NOT NULL, City NVARCHAR(60) NULL)");
+				Execute(shell, connection, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL");
+				Execute(shell, connection, "DROP PROCEDURE dbo.ListCustomers");
+				Execute(shell, connection, "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
+				ClickRefresh(shell, view);
+				WaitForJob(shell, "Refresh", 2);
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Conflict", "Table dbo.Customers Conflict" }, Rows(shell, view, p => p.GetConflictItems()));
+
+				Tick(shell, view, "gridConflict", "ListCustomers");
+				ClickButton(shell, view, "btnTakeMine");
+				Tick(shell, view, "gridConflict", "Customers");
+				ClickButton(shell, view, "btnTakeTheirs");
+				shell.WaitFor(() => view.GetPresenter().GetConflictItems().Count == 0 ? "resolved" : null);
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Modify" }, Rows(shell, view, p => p.GetCommitItems()));
+				Assert.Equal(new[] { "Table dbo.Customers Modify" }, Rows(shell, view, p => p.GetLatestItems()));
+
+				Tick(shell, view, "gridGetLatest", "Customers");
+				ClickButton(shell, view, "btnGetLatest");
+				Assert.Equal(SourceControlSR.WarningOperationCanCauseLossOfData, shell.WaitForMessage());
+				Assert.EndsWith("Get Latest done", WaitForJob(shell, "Get Latest"));
+				string table = Script(shell, connection, "[Shop].[dbo].[Customers]", "Table");
+				Assert.Contains("City", table);
+				Assert.DoesNotContain("Phone", table);
 			}
 		}
 
