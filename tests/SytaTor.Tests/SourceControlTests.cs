@@ -8,6 +8,7 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Wizards;
 using Devart.SytaTor;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.Controls;
 using Devart.SytaTor.SourceControl;
 using Devart.SytaTor.VersionControl;
@@ -395,6 +396,74 @@ GO";
 				string table = Script(shell, connection, "[Shop].[dbo].[Customers]", "Table");
 				Assert.Contains("City", table);
 				Assert.DoesNotContain("Phone", table);
+			}
+		}
+
+		/// <summary>The history view of the document of the moniker, once it lists the count of revisions.</summary>
+		private static HistoryView History(RunningShell shell, string moniker, int count)
+		{
+			return shell.WaitFor(() =>
+			{
+				IDocument document = ServiceManager.Documents.FindDocument(moniker);
+				HistoryView found = document == null ? null : Find<HistoryView>((Control)document.Views["Design"].Control);
+				return found != null && found.Revisions.Count == count ? found : null;
+			});
+		}
+
+		/// <summary>Selects the revisions of the history view, right-clicks them and clicks the item of the menu; the comparison document of the name that it opens, once compared.</summary>
+		private static ComparisonDocument CompareRevisions(RunningShell shell, HistoryView history, string item, string name, params string[] revisions)
+		{
+			shell.Ui(() =>
+			{
+				var grid = Find<GridControl>(history, "gcRevisions");
+				var view = (DevExpress.XtraGrid.Views.Grid.GridView)grid.MainView;
+				Assert.NotEqual(IntPtr.Zero, grid.Handle);
+				grid.ClearSelection();
+				foreach (DataGridViewRow row in grid.Rows)
+					row.Selected = revisions.Contains(((IRevision)view.GetRow((int)row.Tag)).RevisionId);
+				var menu = new DevExpress.XtraGrid.Views.Grid.PopupMenuShowingEventArgs(null, System.Drawing.Point.Empty);
+				((MulticastDelegate)typeof(DevExpress.XtraGrid.Views.Grid.GridView).GetField("PopupMenuShowing", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(view))
+					.DynamicInvoke(view, menu);
+				menu.Menu.Items.Single(i => i.Visible && i.Caption == item).PerformClick();
+			});
+			return shell.WaitFor(() => ServiceManager.Documents.Documents.OfType<ComparisonDocument>().FirstOrDefault(d => d.Name == name && d.Result.Count > 0));
+		}
+
+		private static string[] States(RunningShell shell, ComparisonDocument document)
+		{
+			return shell.Ui(() => document.Result.Select(o => (o.Source ?? o.Target).Name + " " + o.State).OrderBy(x => x).ToArray());
+		}
+
+		[Fact]
+		public void TheHistoryOfTheDatabaseComparesTwoRevisionsAndARevisionWithTheDatabase()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
+				WaitForJob(shell, "Refresh");
+				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "CommitChanges").PerformClick());
+				WaitForJob(shell, "Refresh", 2);
+				Assert.True(shell.Ui(() => view.GetPresenter().GetCommitItems().All(i => i.Checked)));
+				Assert.EndsWith("Commit done", Commit(shell, view, "First"));
+				ConfirmProgress(shell, view);
+				WaitForJob(shell, "Refresh", 3);
+				Execute(shell, connection, "DROP PROCEDURE dbo.ListCustomers");
+				Execute(shell, connection, "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
+				ClickRefresh(shell, view);
+				WaitForJob(shell, "Refresh", 4);
+				Tick(shell, view, "gridCommit", "ListCustomers");
+				Assert.EndsWith("Commit done", Commit(shell, view, "Second", 2));
+
+				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "ChangesHistory").PerformClick());
+				HistoryView history = History(shell, "History: [Shop](Shop)", 2);
+				ComparisonDocument revisions = CompareRevisions(shell, history, SourceControlSR.CompareRevisions, "1 vs 2", "1", "2");
+				Assert.Equal(new[] { "Customers Equal", "ListCustomers Different" }, States(shell, revisions));
+				Assert.Contains("CustomerId, Name", shell.Ui(() => Find<TextCompareHostControl>((Control)revisions.Views["Design"].Control).CompareControl.TargetText));
+
+				Execute(shell, connection, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL");
+				ComparisonDocument database = CompareRevisions(shell, history, SourceControlSR.CompareWithDatabase, "2 vs Shop", "2");
+				Assert.Equal(new[] { "Customers Different", "ListCustomers Equal" }, States(shell, database));
 			}
 		}
 

@@ -133,6 +133,8 @@ namespace SourceControlUi3
     {
         private bool recursive;
         private bool changed;
+        /// <summary>True while a selection named by objects waits for the lists to be rebuilt.</summary>
+        private bool named;
 
         public bool IsSelected(IComparisonItem item)
         {
@@ -153,10 +155,17 @@ namespace SourceControlUi3
             if (!Contains(key))
                 Add(key);
             changed = true;
+            named = true;
         }
 
+        /// <summary>Starts a new selection; one named by objects is kept for the rebuild of the lists that follows it.</summary>
         public void Reset()
         {
+            if (named)
+            {
+                named = false;
+                return;
+            }
             Clear();
             recursive = false;
             changed = true;

@@ -9,6 +9,8 @@ namespace Devart.SytaTor
 	{
 		private static readonly ResourceManager ResourceManager = new ResourceManager("Devart.SytaTor.CompareSR", typeof(CompareSR).Assembly);
 
+		public static string ComparisonInProgress { get { return ResourceManager.GetString("ComparisonInProgress"); } }
+		public static string ComparisonResult { get { return ResourceManager.GetString("ComparisonResult"); } }
 		public static string ObjectDoesNotExist { get { return ResourceManager.GetString("ObjectDoesNotExist"); } }
 		public static string TooltipProviderCategory { get { return ResourceManager.GetString("TooltipProviderCategory"); } }
 		public static string TooltipProviderDatabase { get { return ResourceManager.GetString("TooltipProviderDatabase"); } }

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
+using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.VersionControl;
 
@@ -103,6 +104,62 @@ namespace Devart.SytaTor.Compare
 		public void SetServerInformation(IServerInformation serverInformation)
 		{
 			ServerInformation = serverInformation;
+		}
+
+		/// <summary>
+		/// The objects of the provider: those it holds, those of its database, or of the scripts of
+		/// its folder or of its revision of a repository (written to a folder of their own to be read).
+		/// </summary>
+		public IList<IDbObject> ReadObjects(IIocContainer container, CancellationToken token)
+		{
+			if (Objects != null)
+				return Objects.Values.SelectMany(o => o).ToList();
+			if (ConnectionSupport != null)
+				return Read(container, container.Resolve<IDbObjectSourceConnection>("ServerSource", ConnectionSupport, SchemaName), "SourceControlServerMapper", ConnectionSupport.ServerInformation, token);
+			if (RepositoryInfo == null)
+				return ReadFolder(container, FolderPath, token);
+			string folder = Path.Combine(Path.GetTempPath(), "sytator-revision-" + Guid.NewGuid().ToString("N"));
+			var manager = container.Resolve<IVersionControlClientManager>();
+			IVersionControlClient client = manager.GetClient(RepositoryInfo);
+			try
+			{
+				int revision = int.Parse(RevisionId, System.Globalization.CultureInfo.InvariantCulture);
+				foreach (string path in client.GetHistory(null).Where(r => int.Parse(r.RevisionId, System.Globalization.CultureInfo.InvariantCulture) <= revision)
+					.SelectMany(r => r.Items).Select(i => i.Path).Distinct(StringComparer.OrdinalIgnoreCase))
+				{
+					string text = client.GetFileText(path, RevisionId);
+					if (text == null)
+						continue;
+					string file = Path.Combine(folder, path.Replace('/', Path.DirectorySeparatorChar));
+					Directory.CreateDirectory(Path.GetDirectoryName(file));
+					File.WriteAllText(file, text);
+				}
+				return ReadFolder(container, folder, token);
+			}
+			finally
+			{
+				manager.ReleaseClient(client);
+				if (Directory.Exists(folder))
+					Directory.Delete(folder, true);
+			}
+		}
+
+		private IList<IDbObject> ReadFolder(IIocContainer container, string folder, CancellationToken token)
+		{
+			var source = container.Resolve<IDbObjectSourceConnection>("FolderSource", new DirectoryInfo(folder));
+			// The scripts of a revision are in no database: they take the repository's name.
+			source.DefaultOwners.Add(DbObjectType.Database, SchemaName ?? RepositoryInfo.Name);
+			return Read(container, source, "FolderMapper", ServerInformation, token);
+		}
+
+		private static IList<IDbObject> Read(IIocContainer container, IDbObjectSourceConnection source, string mapper, IServerInformation serverInformation, CancellationToken token)
+		{
+			using (var repository = container.Resolve<IDbObjectRepository>(new RepositoryOptions(source) { MapperID = mapper }))
+			{
+				repository.Fill();
+				token.ThrowIfCancellationRequested();
+				return global::SourceControl.Comparison.ComparisonHelpers.GetDbObjects(repository, container, serverInformation);
+			}
 		}
 	}
 
@@ -251,6 +308,7 @@ namespace Devart.SytaTor.Compare
 			builder.Register<MetadataProvider, IScriptFolderMetadataProvider>();
 			builder.Register<MetadataProvider, IDatabaseMetadataProvider>();
 			builder.Register<MetadataProvider, ISourceControlMetadataProvider>();
+			builder.Register<ComparisonDocumentFactory, IDocumentFactory>();
 		}
 	}
 }

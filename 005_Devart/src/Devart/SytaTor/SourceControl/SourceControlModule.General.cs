@@ -111,6 +111,10 @@ namespace Devart.SytaTor.SourceControl
         [MethodImpl(MethodImplOptions.NoInlining)]
         private List<IDbObject> GetDbObjects(object instance)
         {
+            // A command of the main menu has no object: it works on the current database.
+            IDataConnection connection = instance == null ? SytaTorUtils.GetCurrentConnection(false) : null;
+            if (connection != null)
+                instance = new List<IDbObject> { connection.ConnectionSupport.CreateObjectByType(connection.ConnectionSupport.Database, true, true, true, null, new[] { "Database" }) };
             // A non-list instance throws InvalidCastException here instead of the
             // ArgumentException below.
             var result = (List<IDbObject>) instance;
