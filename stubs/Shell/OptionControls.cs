@@ -125,7 +125,8 @@ namespace Devart.Shell.Controls
 	}
 
 	/// <summary>
-	/// Lists the options of a group that its controller shows, with their captions and values; an
+	/// Lists the options of a group that its controller shows, with their captions (the controller's, else their
+	/// [StringResource]) and values; an
 	/// edited value is set through the controller (or the group, without one).
 	/// </summary>
 	public class OptionsEditControl : UserControl
@@ -180,12 +181,20 @@ namespace Devart.Shell.Controls
 			{
 				if (controller != null && !controller.IsVisible(context, group, name))
 					continue;
-				string caption = controller == null ? null : controller.GetDisplayText(context, group, name);
+				string caption = (controller == null ? null : controller.GetDisplayText(context, group, name)) ?? ResourceCaption(name);
 				object value = controller == null ? group.GetValue(name) : controller.GetValue(context, group, name);
 				int index = grid.Rows.Add(caption ?? name, Convert.ToString(value));
 				grid.Rows[index].Tag = name;
 				grid.Rows[index].Cells[1].ReadOnly = controller != null && !controller.IsEnabled(context, group, name);
 			}
+		}
+
+		/// <summary>The caption of an option that its property's [StringResource] names; null without one.</summary>
+		private string ResourceCaption(string name)
+		{
+			var property = group.GetType().GetProperty(name);
+			var attribute = property == null ? null : (StringResourceAttribute)Attribute.GetCustomAttribute(property, typeof(StringResourceAttribute), true);
+			return attribute == null ? null : WindowService.ResourceText(attribute.Resource, attribute.Name);
 		}
 
 		private void Store(int row)

@@ -17,6 +17,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Controls;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
+using CheckDependency;
 using SourceControlUi;
 using SourceControlUi3;
 using SytaTorDocumentView;
@@ -464,6 +465,85 @@ GO";
 				Execute(shell, connection, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL");
 				ComparisonDocument database = CompareRevisions(shell, history, SourceControlSR.CompareWithDatabase, "2 vs Shop", "2");
 				Assert.Equal(new[] { "Customers Different", "ListCustomers Equal" }, States(shell, database));
+			}
+		}
+
+		/// <summary>Types the value into the Value cell of the option of the caption in an options grid, as the user edits it.</summary>
+		private static void SetOption(Control grid, string caption, string value)
+		{
+			var options = (DataGridView)grid;
+			Assert.NotEqual(IntPtr.Zero, options.Handle);
+			options.CurrentCell = options.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == caption).Cells[1];
+			options.BeginEdit(true);
+			options.EditingControl.Text = value;
+			options.EndEdit();
+		}
+
+		private static string Option(Control grid, string caption)
+		{
+			return (string)((DataGridView)grid).Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == caption).Cells[1].Value;
+		}
+
+		[Fact]
+		public void TheGlobalOptionsGiveANewLinkItsSettingsWhichItsSettingsDialogChanges()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell);
+				Post(shell, () => shell.MenuItem("CRToolsMenu", "Options").PerformClick());
+				Form options = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
+				shell.Ui(() =>
+				{
+					ListBox pages = Find<ListBox>(options, "pages");
+					pages.SelectedItem = pages.Items.Cast<object>().Single(p => p.ToString() == "Source Control");
+					SetOption(Find<DataGridView>(Find<SourceControlOptionsPage>(options), "options"), SourceControlSR.Option_IncludeDependencies, "False");
+					Find<Button>(options, "close").PerformClick();
+				});
+				shell.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Options") ? null : "closed");
+				Assert.Equal(false, shell.Ui(() => ServiceManager.Options.GetValue("SourceControl", "IncludeDependencies")));
+
+				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
+				WaitForJob(shell, "Refresh");
+				Post(shell, () => Find<TransparentButton>(view.Parent.Parent, "btnSettings").PerformClick());
+				SourceControlDocumentOptionsForm settings = WaitForForm<SourceControlDocumentOptionsForm>(shell);
+				shell.Ui(() =>
+				{
+					DataGridView grid = Find<DataGridView>(settings, "options");
+					Assert.Equal("False", Option(grid, SourceControlSR.Option_IncludeDependencies));
+					Assert.Equal(Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop"), Option(grid, SourceControlSR.Option_SourceFolderPathCaption));
+					SetOption(grid, SourceControlSR.Option_IncludeDependencies, "True");
+					settings.Close();
+				});
+				IDatabaseToVersionControlLink link = ServiceManager.Container.Resolve<ISourceControlService>().Links.Single();
+				string saved = Path.Combine(shell.ConfigFolder, "SourceControl", link.Id.ToString("N"), "Options.xml");
+				shell.WaitFor(() => File.Exists(saved) ? saved : null);
+				Assert.Contains("<Option Name=\"IncludeDependencies\">True</Option>", File.ReadAllText(saved));
+			}
+		}
+
+		[Fact]
+		public void ACommitOfAnObjectAsksToIncludeTheObjectsItDependsOn()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = Link(shell, repository);
+				WaitForJob(shell, "Refresh");
+				Execute(shell, connection, "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, Total INT NULL)");
+				Execute(shell, connection, "CREATE VIEW dbo.LargeOrders AS SELECT OrderId FROM dbo.Orders WHERE Total > 100");
+				ClickRefresh(shell, view);
+				WaitForJob(shell, "Refresh", 2);
+				Tick(shell, view, "gridCommit", "LargeOrders");
+				shell.Ui(() => Find<Control>(view, "edComment").Text = "Large orders");
+				ClickButton(shell, view, "btnCommit");
+				CheckDependencyForm dependencies = WaitForForm<CheckDependencyForm>(shell);
+				Assert.Equal(new[] { "Table dbo.Orders" }, shell.Ui(() => Find<ListBox>(dependencies, "objects").Items.Cast<string>().ToArray()));
+				shell.Ui(() => Find<SimpleButton>(dependencies, "btOk").PerformClick());
+				Assert.EndsWith("Commit done", WaitForJob(shell, "Commit"));
+				Assert.True(File.Exists(Path.Combine(repository, "View", "dbo.LargeOrders.sql")));
+				Assert.True(File.Exists(Path.Combine(repository, "Table", "dbo.Orders.sql")));
+				Assert.False(File.Exists(Path.Combine(repository, "Table", "dbo.Customers.sql")));
 			}
 		}
 

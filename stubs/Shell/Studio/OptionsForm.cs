@@ -1,13 +1,15 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Studio): the options dialog. A page
 // lists an option group's values, which can be edited or reset to the group's defaults; the pages
 // that modules offer ([OptionPage] on the module) are created by the module; the Keyboard page
-// applies a shortcut scheme.
+// applies a shortcut scheme. A module's page of options is loaded as it is first shown, and keeps
+// its changes when the dialog closes with OK (Close), drops them otherwise.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using Devart.Shell.Controls;
 
 namespace Devart.Shell.Studio
 {
@@ -81,9 +83,13 @@ namespace Devart.Shell.Studio
 			page.Controls.Clear();
 			if (modulePage != null)
 			{
-				var control = (Control)modulePage.Provider.CreateOptionPage(modulePage.Id);
-				control.Dock = DockStyle.Fill;
-				page.Controls.Add(control);
+				if (modulePage.Control == null)
+				{
+					modulePage.Control = (Control)modulePage.Provider.CreateOptionPage(modulePage.Id);
+					modulePage.Control.Dock = DockStyle.Fill;
+					(modulePage.Control as BaseOptionsControl)?.LoadToControls();
+				}
+				page.Controls.Add(modulePage.Control);
 			}
 			keyboard.Visible = group == null && modulePage == null;
 			values.Visible = group != null;
@@ -101,11 +107,24 @@ namespace Devart.Shell.Studio
 			Group.SetValue(name, old == null ? text : TypeDescriptor.GetConverter(old.GetType()).ConvertFromString(text));
 		}
 
+		/// <summary>The pages shown keep their changes when the dialog closes with OK, and drop them otherwise.</summary>
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			foreach (var shown in pages.Items.OfType<ModulePage>().Select(p => p.Control).OfType<BaseOptionsControl>())
+				if (DialogResult == DialogResult.OK)
+					shown.ApplyChanges();
+				else
+					shown.DiscardChanges();
+			base.OnFormClosed(e);
+		}
+
 		private sealed class ModulePage
 		{
 			public string Id;
 			public string Caption;
 			public IOptionProvider Provider;
+			/// <summary>The page's control, made when it is first shown.</summary>
+			public Control Control;
 
 			public override string ToString()
 			{

@@ -64,6 +64,7 @@ namespace Devart.SytaTor
 		public static string SourceControlCanceled { get { return ResourceManager.GetString("SourceControlCanceled"); } }
 		public static string SourceControlDone { get { return ResourceManager.GetString("SourceControlDone"); } }
 		public static string SourceControlFailed { get { return ResourceManager.GetString("SourceControlFailed"); } }
+		public static string SourceControlOptionsPage { get { return ResourceManager.GetString("SourceControlOptionsPage"); } }
 		public static string SourceControlOutput { get { return ResourceManager.GetString("SourceControlOutput"); } }
 		public static string SourceControlStarted { get { return ResourceManager.GetString("SourceControlStarted"); } }
 		public static string TaskInfoBuildDependencies { get { return ResourceManager.GetString("TaskInfoBuildDependencies"); } }
