@@ -125,9 +125,9 @@ namespace Devart.Shell.Controls
 	}
 
 	/// <summary>
-	/// Lists the options of a group that its controller shows, with their captions (the controller's, else their
-	/// [StringResource]) and values; an
-	/// edited value is set through the controller (or the group, without one).
+	/// Lists the options of a group that its controller shows, with their captions (the controller's,
+	/// else their [StringResource]) and values; an edited value is set through the controller (or the
+	/// group, without one).
 	/// </summary>
 	public class OptionsEditControl : UserControl
 	{
