@@ -316,6 +316,24 @@ GO";
 		}
 
 		[Fact]
+		public void ACommitThatTheRepositoryRefusesRevertsTheScriptsItWroteIntoTheWorkingCopy()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = Link(shell, repository);
+				WaitForJob(shell, "Refresh");
+				Directory.Delete(Path.Combine(repository, ".revisions"), true);
+				Tick(shell, view, "gridCommit", "Customers");
+				Assert.EndsWith("Commit failed", Commit(shell, view, "Customers"));
+				string workingCopy = Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop");
+				Assert.Empty(Directory.GetFiles(workingCopy, "*", SearchOption.AllDirectories));
+				Assert.Empty(Directory.GetFiles(repository, "*", SearchOption.AllDirectories));
+			}
+		}
+
+		[Fact]
 		public void ACommitWithoutTheCommentThatTheRepositoryAsksForIsRefused()
 		{
 			using (var shell = new RunningShell(licensed: true))
