@@ -62,10 +62,20 @@ GO";
 			return shell.WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
 		}
 
-		/// <summary>Runs on the shell's thread without waiting (for what opens a modal dialog).</summary>
+		/// <summary>Runs on the shell's thread without waiting (for what opens a modal dialog); what it throws goes where the message loop sends a user's click's.</summary>
 		private static void Post(RunningShell shell, Action action)
 		{
-			shell.Form.BeginInvoke(action);
+			shell.Form.BeginInvoke((Action)(() =>
+			{
+				try
+				{
+					action();
+				}
+				catch (Exception e)
+				{
+					Application.OnThreadException(e);
+				}
+			}));
 		}
 
 		/// <summary>Database > Link Database to Source Control, with the Shop database and a new working-folder repository chosen.</summary>
@@ -261,7 +271,7 @@ GO";
 		{
 			shell.Ui(() => Find<Control>(view, "edComment").Text = comment);
 			ClickButton(shell, view, "btnCommit");
-			return WaitForJob(shell, "Commit", count);
+			return count == 0 ? null : WaitForJob(shell, "Commit", count);
 		}
 
 		/// <summary>Right-clicks the grid of the view on the row of the object and clicks the item of its menu.</summary>
@@ -562,6 +572,28 @@ GO";
 				Assert.True(File.Exists(Path.Combine(repository, "View", "dbo.LargeOrders.sql")));
 				Assert.True(File.Exists(Path.Combine(repository, "Table", "dbo.Orders.sql")));
 				Assert.False(File.Exists(Path.Combine(repository, "Table", "dbo.Customers.sql")));
+			}
+		}
+
+		[Fact]
+		public void WithoutAValidatedLicenceCommitHistoryAndTheLinksSettingsEndAtTheLicenceCheck()
+		{
+			using (var shell = new RunningShell())
+			{
+				string refusal = new System.ComponentModel.LicenseException(typeof(Branding.ProductInfoBranding)).Message;
+				Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = Link(shell, repository);
+				WaitForJob(shell, "Refresh");
+				Tick(shell, view, "gridCommit", "Customers");
+				Commit(shell, view, "Customers", 0);
+				Assert.Equal(refusal, shell.WaitForMessage());
+				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "ChangesHistory").PerformClick());
+				Assert.Equal(refusal, shell.WaitForMessage(2));
+				Post(shell, () => Find<TransparentButton>(view.Parent.Parent, "btnSettings").PerformClick());
+				Assert.Equal(refusal, shell.WaitForMessage(3));
+				Assert.Equal(new[] { "Source Control: Shop(Shop)" }, shell.Ui(() => ServiceManager.Documents.Documents.Select(d => d.Moniker).ToArray()));
+				Assert.Empty(Directory.GetFiles(repository, "*", SearchOption.AllDirectories));
 			}
 		}
 

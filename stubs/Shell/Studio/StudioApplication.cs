@@ -251,7 +251,17 @@ namespace Devart.Shell.Studio
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
 				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; };
-				Application.Run(mainForm);
+				// An exception that a part's control lets out of its event is shown as the shell shows errors.
+				System.Threading.ThreadExceptionEventHandler report = (s, e) => ServiceManager.HandleException(mainForm, e.Exception);
+				Application.ThreadException += report;
+				try
+				{
+					Application.Run(mainForm);
+				}
+				finally
+				{
+					Application.ThreadException -= report;
+				}
 			}
 			foreach (IModule module in modules.Values)
 				module.Detach();
