@@ -99,10 +99,12 @@ GO";
 			return wizard;
 		}
 
-		/// <summary>Links the Shop database to a new repository in the folder; the wizard opens the link's document.</summary>
-		private static ActivityView Link(RunningShell shell, string repositoryFolder)
+		/// <summary>Links the Shop database to a new repository in the folder (in the shared model when asked); the wizard opens the link's document.</summary>
+		private static ActivityView Link(RunningShell shell, string repositoryFolder, bool shared = false)
 		{
 			WizardForm wizard = OpenLinkWizard(shell, "Repo", repositoryFolder);
+			if (shared)
+				shell.Ui(() => Find<CheckEdit>(wizard, "rbShared").Checked = true);
 			Post(shell, () => wizard.NextButton.PerformClick());
 			shell.WaitFor(() => wizard.IsDisposed || Find<Label>(wizard, "summary") != null && Find<Label>(wizard, "summary").Visible ? "done" : null);
 			Post(shell, () => { if (!wizard.IsDisposed) ((Button)wizard.CancelButton).PerformClick(); });
@@ -340,6 +342,26 @@ GO";
 				string workingCopy = Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop");
 				Assert.Empty(Directory.GetFiles(workingCopy, "*", SearchOption.AllDirectories));
 				Assert.Empty(Directory.GetFiles(repository, "*", SearchOption.AllDirectories));
+			}
+		}
+
+		[Fact]
+		public void InTheSharedModelARefreshComparesTheDatabaseWithTheRepositoryAndACommitChecksInItsChanges()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				string repository = Path.Combine(shell.ConfigFolder, "repository");
+				ActivityView view = Link(shell, repository, true);
+				Assert.Equal(DatabaseDevelopmentModelType.Shared, shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Single().WorkflowType));
+				WaitForJob(shell, "Refresh");
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
+				Tick(shell, view, "gridCommit", "Customers");
+				Assert.EndsWith("Commit done", Commit(shell, view, "Customers"));
+				Assert.Contains("CREATE TABLE", File.ReadAllText(Path.Combine(repository, "Table", "dbo.Customers.sql")));
+				ConfirmProgress(shell, view);
+				WaitForJob(shell, "Refresh", 2);
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 			}
 		}
 
