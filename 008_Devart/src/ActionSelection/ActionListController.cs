@@ -90,7 +90,7 @@ namespace ActionSelection
     public bool HasCheckedActions()
     {            
       // Without an Actions step no action counts as chosen, even if some are checked.
-      if (!presenter.GetWizard().HasStep("Actions"))
+      if (!presenter.GetWizard().HasPageView("Actions"))
         return false;
 
       // While loading, the list is being cleared and refilled on the worker thread, so it is not
@@ -139,7 +139,7 @@ namespace ActionSelection
       if (presenter.IsTemplateActive())
       {
         UncheckAll();    
-        var el = (Devart.SytaTor.SqlServer.Trace.Template.ProfilerTemplate)presenter.GetTraceSettings().GetTemplate();
+        var el = (Devart.SytaTor.SqlServer.Trace.Template.ProfilerTemplate)presenter.GetTraceSettings().GetSelectedTemplate();
 
         foreach (var action in el.Session.Actions)
         {

@@ -10,6 +10,7 @@ using Devart.Data.SqlServer;
 using Devart.SytaTor;
 using Devart.SytaTor.Data;
 using Devart.SytaTor.Utils;
+using Devart.SytaTor.SqlServer.Trace.Data.Sql;
 using TraceFilterModels;
 using TraceFilterSources;
 
@@ -100,7 +101,7 @@ INNER JOIN sys.dm_xe_packages p
           // when another entry has the same package name and the same event name, compared
           // ordinally and case-sensitively. Both members of a repeated pair get marked, while an
           // entry that is unique stays unmarked.
-          if (events.Exists(a => string.Equals(a.PackageDescription.Name, info.PackageDescription.Name, StringComparison.Ordinal)
+          if (events.Exists(a => string.Equals(a.GetPackage().Name, info.GetPackage().Name, StringComparison.Ordinal)
             && string.Equals(a.Name, info.Name, StringComparison.Ordinal) && !ReferenceEquals(a, info)))
           {
             info.IsDuplicated = true;
@@ -170,7 +171,7 @@ OR o.object_type = 'map') xtypes
         {
           // An action is marked IsDuplicated when another action shares its package name and name,
           // matched ordinally.
-          if (result.Exists(a => string.Equals(a.PackageName(), info.PackageName(), StringComparison.Ordinal)
+          if (result.Exists(a => string.Equals(a.GetPackageName(), info.GetPackageName(), StringComparison.Ordinal)
             && string.Equals(a.Name, info.Name, StringComparison.Ordinal) && !ReferenceEquals(a, info)))
           {
             info.IsDuplicated = true;
@@ -306,7 +307,7 @@ WHERE o.object_type = 'type') types
           // than IsDuplicated. The seven built-in operators return null from PackageName() and
           // have distinct names, so they only match rows read from the server with the same null
           // package and name.
-          if (result.Exists(a => string.Equals(a.PackageName(), info.PackageName(), StringComparison.Ordinal)
+          if (result.Exists(a => string.Equals(a.PackageName, info.PackageName, StringComparison.Ordinal)
             && string.Equals(a.Name, info.Name, StringComparison.Ordinal) && !ReferenceEquals(a, info)))
           {
             info.HasModule = true;
@@ -370,7 +371,7 @@ WHERE o.object_type = 'type') types
         {
           // Repeats of the same package and name set HasModule on every matching pred_source row,
           // in the same way as for comparison operators.
-          if (sources.Exists(a => string.Equals(a.PackageName(), info.PackageName(), StringComparison.Ordinal)
+          if (sources.Exists(a => string.Equals(a.PackageName, info.PackageName, StringComparison.Ordinal)
             && string.Equals(a.Name, info.Name, StringComparison.Ordinal) && !ReferenceEquals(a, info)))
           {
             info.HasModule = true;
@@ -387,7 +388,7 @@ WHERE o.object_type = 'type') types
     internal static IEnumerable<EventTarget> GetTargets(SqlConnection connection)
     {
       List<EventTarget> result = new List<EventTarget>();
-      ReaderExecutor.ExecuteReader(connection, @"SELECT
+      SqlExecutor.ExecuteReader(connection, @"SELECT
   packages.module_guid,
   packages.name AS package,
   objects.name
@@ -407,7 +408,7 @@ OR objects.name = 'event_file')", (reader) =>
     {
       string path = string.Empty;
       // Runs on the given connection without taking the connection lock.
-      ReaderExecutor.ExecuteReader(connection, "SELECT SERVERPROPERTY('ErrorLogFileName')", (reader) =>
+      SqlExecutor.ExecuteReader(connection, "SELECT SERVERPROPERTY('ErrorLogFileName')", (reader) =>
       {
         if (reader.Read())
           path = Path.GetDirectoryName(reader.GetString(0));

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Devart;
 using Devart.Shell;
 using Devart.Shell.Wizards;
-using Devart.Shell.ServiceManager;
+using static Devart.Shell.ServiceManager;
 
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Filter;
@@ -374,7 +374,7 @@ namespace Presentation
       GetEventsPanel().ShowOnlyCheckedEvents = model.GetSession().Events.Count() > 0;
 
       foreach (KeyValuePair<string, Type> column in model.GetColumns())
-        GetOptionsPanel().TemplateColumns().Add(new ColumnKey(column.Key, this.GetTemplateCatalog()));
+        GetOptionsPanel().TemplateColumns.Add(new ColumnKey(column.Key, this.GetTemplateCatalog()));
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -401,7 +401,7 @@ namespace Presentation
 
       BindingList<Tracing.Filters.FilterPredicate> filters = this.GetFiltersPanel().GetFilters();
 
-      // Filters are grouped by the event they belong to. The group keyed by EventItem.BlankNode
+      // Filters are grouped by the event they belong to. The group keyed by EventItem.AllEvents
       // holds the filters that apply to all checked events.
       var groups = filters
           .GroupBy(filter => filter.Event)
@@ -409,7 +409,7 @@ namespace Presentation
       if (groups.Length > 0)
       {
         var commonGroup = groups
-          .FirstOrDefault(g => object.ReferenceEquals(EventItem.BlankNode, g.Key));
+          .FirstOrDefault(g => object.ReferenceEquals(EventItem.AllEvents, g.Key));
         // With no common group, each group's filters go only to its own event. Checked events that
         // have no group stay unfiltered.
         if (commonGroup == null)
@@ -441,7 +441,7 @@ namespace Presentation
 
           foreach (var group in groups)
           {
-            if (!object.ReferenceEquals(EventItem.BlankNode, group.Key))
+            if (!object.ReferenceEquals(EventItem.AllEvents, group.Key))
             {
               var eventFilter = new DefaultEventFilter();
               if (commonOperatorFirst)
@@ -539,7 +539,7 @@ namespace Presentation
 
       EventItem node; Tracing.Filters.FilterPredicate criteria;
       LogicalOperator operatorDeclaration;
-      global::FilterPredicate predicateDeclaration;
+      Devart.SytaTor.SqlServer.Trace.FilterPredicate predicateDeclaration;
       ColumnDefinition columnSource;
       SourcePredicate predicateSource;
       foreach (EventKey evt in a.Events)
@@ -560,7 +560,7 @@ namespace Presentation
             {
               // Any declaration that is not a LogicalOperator is taken to be a FilterPredicate. A
               // source that is not a ColumnDefinition is taken to be a SourcePredicate.
-              predicateDeclaration = declaration as global::FilterPredicate;
+              predicateDeclaration = declaration as Devart.SytaTor.SqlServer.Trace.FilterPredicate;
               columnSource = predicateDeclaration.Source as ColumnDefinition;
               if (columnSource == null)
               {
@@ -704,7 +704,7 @@ namespace Presentation
       // True while any part of the wizard still has background work running.
       return this.GetTraceSettings().IsBusy() || this.GetEventsPanel().IsLoading()
              || this.GetActionsPanel().IsLoading() || this.GetFiltersPanel().IsWorkerBusy()
-             || this.GetOptionsPanel().IsLoading();
+             || this.GetOptionsPanel().IsLoading;
     }
   }
 }

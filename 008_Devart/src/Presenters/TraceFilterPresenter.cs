@@ -162,7 +162,7 @@ namespace Presenters
 			{
 				GetFilters().Clear();
 				// The cast assumes that an active template is always a ProfilerTemplate.
-				ProfilerTemplate profilerTemplate = (ProfilerTemplate)controller.GetTraceSettings().GetTemplate();
+				ProfilerTemplate profilerTemplate = (ProfilerTemplate)controller.GetTraceSettings().GetSelectedTemplate();
 				foreach (XmlEvent item in profilerTemplate.Session.Events)
 				{
 					if (item.Predicates != null && item.Predicates.Count > 0)
@@ -256,7 +256,7 @@ namespace Presenters
 		{
 			// Filtering counts as enabled only when the wizard shows the Filters page and at least
 			// one filter exists.
-			return controller.GetWizard().HasPage("Filters") && GetFilters().Count > 0;
+			return controller.GetWizard().HasPageView("Filters") && GetFilters().Count > 0;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -732,7 +732,7 @@ namespace Presenters
 				{
 					return false;
 				}
-				return string.Equals(sourcePredicate.PackageName(), originalPredicateSource.PackageName(), StringComparison.Ordinal) && string.Equals(sourcePredicate.Name, originalPredicateSource.Name, StringComparison.Ordinal);
+				return string.Equals(sourcePredicate.PackageName, originalPredicateSource.PackageName, StringComparison.Ordinal) && string.Equals(sourcePredicate.Name, originalPredicateSource.Name, StringComparison.Ordinal);
 			}
 		}
 
@@ -751,7 +751,7 @@ namespace Presenters
 			public bool MatchesComparator(FilterComparator comparator)
 			{
 				ComparisonPredicate comparisonPredicate = (ComparisonPredicate)comparator;
-				return string.Equals(comparisonPredicate.PackageName(), originalComparator.PackageName(), StringComparison.Ordinal) && string.Equals(comparisonPredicate.Name, originalComparator.Name, StringComparison.Ordinal);
+				return string.Equals(comparisonPredicate.PackageName, originalComparator.PackageName, StringComparison.Ordinal) && string.Equals(comparisonPredicate.Name, originalComparator.Name, StringComparison.Ordinal);
 			}
 		}
 	}

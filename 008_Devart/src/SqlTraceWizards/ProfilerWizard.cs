@@ -11,7 +11,7 @@ using Devart.Shell.Utils;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Devart.SytaTor.Wizards;
-using Devart.Shell.ServiceManager;
+using static Devart.Shell.ServiceManager;
 using Devart.SytaTor.SqlServer;
 using Presentation;
 using Wizard;
@@ -49,8 +49,8 @@ namespace SqlTraceWizards
 
 			// A table name in the launch arguments seeds the remembered trace file name, so the
 			// first General page check can compare against it.
-			if (launchArgs != null && launchArgs.IsTableName())
-				this._traceFileName = launchArgs.GetTableName();
+			if (launchArgs != null && launchArgs.IsTraceFileUsed())
+				this._traceFileName = launchArgs.GetTraceFileName();
 
 			if (WinUtils.SystemHasLargeFonts)
 				MinimalSizeCorrection = new Point(180, 60);
@@ -187,7 +187,7 @@ namespace SqlTraceWizards
 		/// </summary>
 		protected override bool IsWizardValid()
 		{
-			if (Controller().IsConnectionBusy() || Controller().IsTraceRunning())
+			if (Controller().IsConnectionBusy() || Controller().IsRunning())
 			{
 				// While the connection or trace is busy, navigation is recorded as pending instead
 				// of proceeding.
@@ -211,7 +211,7 @@ namespace SqlTraceWizards
 		{
 			TraceWizardController par = this.Controller();
 
-			if (par.IsConnectionBusy() || par.IsTraceRunning())
+			if (par.IsConnectionBusy() || par.IsRunning())
 				return false;
 
 			// Filter and option edits are committed before the filter check so that IsValid sees
@@ -327,7 +327,7 @@ namespace SqlTraceWizards
 			{
 				return false;
 			}
-			if (Controller().IsTraceRunning())
+			if (Controller().IsRunning())
 			{
 				return true;
 			}
@@ -340,7 +340,7 @@ namespace SqlTraceWizards
 				return false;
 			}
 
-			if (Controller().GetConnection() == null || !Controller().GetTraceSettings().IsAvailable(Controller().GetConnection()))
+			if (Controller().GetConnection() == null || !Controller().GetTraceSettings().IsConnectionSupported(Controller().GetConnection()))
 				return false;
 
 			switch (pageId)

@@ -21,8 +21,8 @@ namespace TraceColumnSelection
 	using ColumnInfo = Sources.ColumnInfo;
 	using IWizardStep = Wizard.IWizardStep;
 	using TraceWizardController = Presentation.TraceWizardController;
-	using ColumnDefinition = JaSavkoOEnKlHVR8TYu.ColumnDefinition;
-	using ActionDefinition = x7mP3bogKClAeWVRwAW.ActionDefinition;
+	using ColumnDefinition = global::ColumnDefinition;
+	using ActionDefinition = global::ActionDefinition;
 
 	internal class TraceColumnSelector
 	{
@@ -48,7 +48,7 @@ namespace TraceColumnSelection
 
 			controller = presenter;
 			events = controller.GetEventsPanel().Events;
-			eventColumns = controller.GetFiltersPanel().IQwIsZx0hk();
+			eventColumns = controller.GetFiltersPanel().GetSourcesByEvent();
 			actions = controller.GetActionsPanel().Actions;
 
 			ActiveColumns = new BindingList<EventColumnModel>();
@@ -101,7 +101,7 @@ namespace TraceColumnSelection
 				// The default settings are applied in this order: clear everything, set the
 				// grouping keys, then rebuild. This lets RebuildColumns move the grouped columns
 				// into the excluded list.
-				var template = (ProfilerTemplate)controller.GetTraceSettings().c6nM1CRL6W();
+				var template = (ProfilerTemplate)controller.GetTraceSettings().GetSelectedTemplate();
 				SetTemplateColumns(template.Columns);
 				RebuildColumns(controller.GetConnection()); 
 			}
@@ -125,7 +125,7 @@ namespace TraceColumnSelection
 				// added, which leaves the grouping half-filled.
 				if (s == null)
 					throw new InvalidOperationException("The checked column must be specified.");
-				groups.Add(new ColumnKey(s.Name, controller.GetTemplateCatalog().d2w7V6Uym6(s.Name), new ColumnInfo(s.Type)));
+				groups.Add(new ColumnKey(s.Name, controller.GetTemplateCatalog().Format(s.Name), new ColumnInfo(s.Type)));
 			}
 		}
 
@@ -136,7 +136,7 @@ namespace TraceColumnSelection
 		{
 			// The filter data is fetched on a worker thread only when the filters panel asks for
 			// it. Otherwise the columns are updated at once and the step is marked ready.
-			if (controller.GetFiltersPanel().l7MHe38hyC())
+			if (controller.GetFiltersPanel().HasUncachedCheckedEvents())
 			{
 				// A second request made while a load is still running is ignored, not queued.
 				if (loadWorker.IsBusy)
@@ -158,7 +158,7 @@ namespace TraceColumnSelection
 
 		internal bool HasColumns()
 		{
-			return controller.GetWizard().Jm1LKl1djq("Columns") && (ActiveColumns.Count > 0 || TemplateColumns.Count > 0);
+			return controller.GetWizard().HasPageView("Columns") && (ActiveColumns.Count > 0 || TemplateColumns.Count > 0);
 		}
 
 		public bool IsConnectionChanged(Devart.SytaTor.IDataConnection connection)
@@ -654,7 +654,7 @@ namespace TraceColumnSelection
 
 		private void OnLoadDoWork(object sender, DoWorkEventArgs e)
 		{
-			controller.GetFiltersPanel().kCnHhTm13l(controller.GetConnection());
+			controller.GetFiltersPanel().LoadSourcesFromConnection(controller.GetConnection());
 			// Cancellation is checked only after the filter load has finished, so CancelAsync
 			// cannot interrupt the load itself. It only stops the completion handler from being
 			// used.

@@ -16,6 +16,7 @@ using Devart.Shell.Controls;
 using Devart.Shell.Utils;
 using Presentation;
 using Wizard;
+using ProfilerTemplates;
 using WnMnow4EpWClVi0McrE;
 
 namespace TraceProfiler
@@ -50,8 +51,8 @@ namespace TraceProfiler
             }
         }
 
-        private List<TraceTemplate> _templates;
-        public List<TraceTemplate> GetTemplates()
+        private List<ProfilerTemplateItem> _templates;
+        public List<ProfilerTemplateItem> GetTemplates()
         {
             return _templates;
         }
@@ -62,12 +63,12 @@ namespace TraceProfiler
             return _profilerTemplate;
         }
 
-        public TraceTemplate GetSelectedTemplate()
+        public ProfilerTemplateItem GetSelectedTemplate()
         {
             return _templateInfo;
         }
 
-        public void SetSelectedTemplate(TraceTemplate template)
+        public void SetSelectedTemplate(ProfilerTemplateItem template)
         {
             _templateInfo = template;
         }
@@ -126,7 +127,7 @@ namespace TraceProfiler
             RolloverFileEnabled = true;
             MaxRolloverFiles = 4;
 
-            _templates = new List<TraceTemplate>();
+            _templates = new List<ProfilerTemplateItem>();
             // Default stop time is ten minutes from when the model was created, not from when the
             // trace starts.
             StopTraceAt = DateTime.Now + new TimeSpan(0, 10, 0);
@@ -592,7 +593,7 @@ namespace TraceProfiler
             return true;
         }
 
-        public TraceTemplate SelectDefaultTemplate(IEnumerable<TraceTemplate> templates)
+        public ProfilerTemplateItem SelectDefaultTemplate(IEnumerable<ProfilerTemplateItem> templates)
         {
             var template = templates.Where(t => String.Equals(t.Name, GetDefaultTemplate().Name, StringComparison.Ordinal)).FirstOrDefault();
             if (template == null)
@@ -600,10 +601,10 @@ namespace TraceProfiler
             return template;
         }
 
-        public List<TraceTemplate> GetAvailableTemplates()
+        public List<ProfilerTemplateItem> GetAvailableTemplates()
         {
             if (GetConnection() == null)
-                return new List<TraceTemplate>(1);
+                return new List<ProfilerTemplateItem>(1);
             // The range is [low, high) over version numbers. For example, 11000000 <= v < 12000000
             // selects templates for major version 11, which is the default shown while the
             // connection is still closed.
@@ -613,10 +614,10 @@ namespace TraceProfiler
             else if (IsConnectionSupported(GetConnection()))
                 range = GetRangeByVersion();
             else
-                return new List<TraceTemplate>(1);
-            var result = new List<TraceTemplate>();
+                return new List<ProfilerTemplateItem>(1);
+            var result = new List<ProfilerTemplateItem>();
 
-            foreach (TraceTemplate item in GetTemplates())
+            foreach (ProfilerTemplateItem item in GetTemplates())
             {
                 int version = item.GetServerVersion();
                 if (range.Item1 <= version && version < range.Item2)
@@ -658,7 +659,7 @@ namespace TraceProfiler
                         if (profilerTemplate.ServerVersion == 1)
                             _profilerTemplate = profilerTemplate;
                         else
-                            templates.Add(new TraceTemplate(profilerTemplate));
+                            templates.Add(new ProfilerTemplateItem(profilerTemplate));
                     }
                 }
                 catch (UnauthorizedAccessException)
@@ -790,7 +791,7 @@ namespace TraceProfiler
             {
                 _activeTemplate = GetSelectedTemplate();
                 _presenter.LoadFromTemplate((ProfilerTemplate)GetSelectedTemplate());
-                _presenter.GetEventsPanel().ShowOnlyCheckedEvents = GetSelectedTemplate().GetShowOnlyCheckedEvents();
+                _presenter.GetEventsPanel().ShowOnlyCheckedEvents = GetSelectedTemplate().HasEvents();
             }
         }
 
@@ -798,7 +799,7 @@ namespace TraceProfiler
         /// Templates are matched by name and version range, so a template chosen under one server
         /// version is swapped for the one with the same name for the current server.
         /// </summary>
-        private TraceTemplate GetProfilerTemplate(string name)
+        private ProfilerTemplateItem GetProfilerTemplate(string name)
         {
             var range = GetRangeByVersion();
             return GetTemplates().FirstOrDefault(t =>
@@ -882,8 +883,8 @@ namespace TraceProfiler
         private readonly string _defaultExtension = ".pdtf";
         private string _defaultTraceDirectory;
 
-        private TraceTemplate _activeTemplate;
-        private TraceTemplate _templateInfo;
+        private ProfilerTemplateItem _activeTemplate;
+        private ProfilerTemplateItem _templateInfo;
         private IWizardStep _view;
         private volatile bool _isPendingOpenConnectionRequest;
 

@@ -52,7 +52,7 @@ namespace WizardPages
 				WaitControlExtension.BeginWaiting((IWaitContainer)adaptee);
 				controller.SetNavigationEnabled(false);
 			}
-			else if (controller.IsTraceRunning())
+			else if (controller.IsRunning())
 				return;
 			else
 				adaptee.OnEnter();

@@ -4,6 +4,8 @@ using System.Diagnostics;
 using System.IO;
 using System.Xml;
 using Devart.SytaTor.SqlServer.Trace;
+using KeyedValues;
+using PackageReferences;
 
 namespace XEventTraces
 {
@@ -66,23 +68,23 @@ namespace XEventTraces
 			_xml = value;
 		}
 
-		private IEnumerable<EventData> _data;
+		private IEnumerable<KeyedText> _data;
 
-		public IEnumerable<EventData> GetData() {
+		public IEnumerable<KeyedText> GetData() {
 			return _data;
 		}
 
-		private void SetData(IEnumerable<EventData> value) {
+		private void SetData(IEnumerable<KeyedText> value) {
 			_data = value;
 		}
 
-		private IEnumerable<EventAction> _action;
+		private IEnumerable<QualifiedName> _action;
 
-		public IEnumerable<EventAction> GetActions() {
+		public IEnumerable<QualifiedName> GetActions() {
 			return _action;
 		}
 
-		private void SetActions(IEnumerable<EventAction> value) {
+		private void SetActions(IEnumerable<QualifiedName> value) {
 			_action = value;
 		}
 
@@ -96,8 +98,8 @@ namespace XEventTraces
 				throw new XEventException("Can not deserialize the data of event. There is no xml element 'event'.");
 
 			TraceEvent eData = new TraceEvent();
-			List<EventData> tmpData = new List<EventData>();
-			List<EventAction> tmpAction = new List<EventAction>();
+			List<KeyedText> tmpData = new List<KeyedText>();
+			List<QualifiedName> tmpAction = new List<QualifiedName>();
 			eData.SetData(tmpData);
 			eData.SetActions(tmpAction);
 
@@ -123,7 +125,7 @@ namespace XEventTraces
 					// Matches by name regardless of node type, so an end tag named data or action
 					// outside the inner loops would also start a new entry.
 					if (string.Equals(xmlR.Name, "data", StringComparison.Ordinal)) {
-						EventData data = new EventData();
+						KeyedText data = new KeyedText();
 						// The first attribute is taken as the name whatever it is called.
 						if (xmlR.MoveToFirstAttribute())
 							data.Name = xmlR.Value;
@@ -147,7 +149,7 @@ namespace XEventTraces
 								// A type with a package becomes "package.name", for example
 								// "package0.int32"; without a package it is just the name, which
 								// may itself be null.
-								data.Type = (package == null ? name : string.Format("{0}.{1}", package, name));
+								data.SetKey(package == null ? name : string.Format("{0}.{1}", package, name));
 							}
 							else if (string.Equals(xmlR.Name, "value", StringComparison.Ordinal))
 								data.Value = GetXmlElementContent(xmlR);
@@ -156,12 +158,12 @@ namespace XEventTraces
 						}
 					}
 					else if (string.Equals(xmlR.Name, "action", StringComparison.Ordinal)) {
-						EventAction data = new EventAction();
+						QualifiedName data = new QualifiedName();
 						while (xmlR.MoveToNextAttribute()) {
 							if (string.Equals(xmlR.Name, "name", StringComparison.Ordinal))
 								data.Name = xmlR.Value;
 							else if (string.Equals(xmlR.Name, "package", StringComparison.Ordinal))
-								data.Package = xmlR.Value;
+								data.SetPackage(xmlR.Value);
 						}
 						tmpAction.Add(data);
 						// Same nested reading as for data: stop at the closing action tag and take
@@ -178,7 +180,7 @@ namespace XEventTraces
 									else if (string.Equals(xmlR.Name, "package", StringComparison.Ordinal))
 										package = xmlR.Value;
 								}
-								data.Type = (package == null ? name : string.Format("{0}.{1}", package, name));
+								data.SetCategory(package == null ? name : string.Format("{0}.{1}", package, name));
 							}
 							else if (string.Equals(xmlR.Name, "value", StringComparison.Ordinal))
 								data.Value = GetXmlElementContent(xmlR);

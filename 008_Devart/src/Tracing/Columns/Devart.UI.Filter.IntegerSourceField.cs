@@ -72,7 +72,7 @@ namespace Tracing.Columns
                 if (source == null)
                     return null;
 
-                return source.Target();
+                return source.Target;
             }
 
             return column.GetColumnInfo();

@@ -41,12 +41,12 @@ namespace Tracing.Comparators
 
         public bool HasColumnInfo()
         {
-            return mComparator.Target() != null;
+            return mComparator.Target != null;
         }
 
         public Sources.ColumnInfo GetColumnInfo()
         {
-            return mComparator.Target();
+            return mComparator.Target;
         }
     }
 }

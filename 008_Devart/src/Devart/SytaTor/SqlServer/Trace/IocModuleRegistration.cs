@@ -11,9 +11,9 @@ namespace Devart.SytaTor.SqlServer.Trace
 	/// Makes the profiler wizard resolvable as IWizard under the key "ServerTraceWizard", the key
 	/// Module.ShowWizard asks for.
 	/// </summary>
-	public class IocModuleRegistration : Shell.IIocModuleRegistration
+	public class IocModuleRegistration : Devart.Shell.IIocModuleRegistration
 	{
-		public void Register(Shell.IIocContainerBuilder builder)
+		public void Register(Devart.Shell.IIocContainerBuilder builder)
 		{
 			builder.Register<SqlTraceWizards.ProfilerWizard, IWizard>("ServerTraceWizard");
 		}

@@ -133,8 +133,8 @@ namespace Devart.SytaTor.SqlServer.Trace
 
 		public static void ShowWizard(ICommand command, ref CommandStatus status, object instance)
 		{
-			Shell.IIocContainer container = ServiceManager.Container[ProductInfo.ContainerKey];
-			Shell.IWizard wizard = container.Resolve<Shell.IWizard>("ServerTraceWizard", container, GetDataConnection(instance), null);
+			Devart.Shell.IIocContainer container = ServiceManager.Container[ProductInfo.ContainerKey];
+			Devart.Shell.IWizard wizard = container.Resolve<Devart.Shell.IWizard>("ServerTraceWizard", container, GetDataConnection(instance), null);
 			wizard.Execute();
 		}
 

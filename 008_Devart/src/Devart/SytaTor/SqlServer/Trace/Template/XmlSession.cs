@@ -88,9 +88,9 @@ namespace Devart.SytaTor.SqlServer.Trace.Template
                 xmlPredicate.Source = new XmlPredicateSource
                 {
                   ModuleId = rs.ModuleId,
-                  PackageName = rs.PackageName(),
+                  PackageName = rs.PackageName,
                   Name = rs.Name,
-                  Type = new XmlType { PackageName = rs.Target().GetPackageName(), Name = rs.Target().Name }
+                  Type = new XmlType { PackageName = rs.Target.GetPackageName(), Name = rs.Target.Name }
                 };
               }
               else
@@ -101,13 +101,13 @@ namespace Devart.SytaTor.SqlServer.Trace.Template
                     EventName = eventColumn.GetEventName(),
                     Name = eventColumn.Name,
                     UsageMethod = eventColumn.GetUsageMethod(),
-                    Type = new XmlType{ PackageName = eventColumn.GetColumnType().GetPackageName(), Name = eventColumn.GetColumnType().Name}
+                    Type = new XmlType{ PackageName = eventColumn.GetColumnInfo().GetPackageName(), Name = eventColumn.GetColumnInfo().Name}
                   };
               }
               var comp = ss.Comparator;
               // Comparators without a target are stored by name only; the module, package and type
               // fields are written only when a target exists.
-              if (comp.Target() == null)
+              if (comp.Target == null)
               {
                   xmlPredicate.Comparator = new XmlPredicateComparator
                   {
@@ -119,9 +119,9 @@ namespace Devart.SytaTor.SqlServer.Trace.Template
                   xmlPredicate.Comparator = new XmlPredicateComparator
                   {
                       ModuleId = comp.ModuleId,
-                      PackageName = comp.PackageName(),
+                      PackageName = comp.PackageName,
                       Name = comp.Name,
-                      Type = new XmlType { PackageName = comp.Target().GetPackageName(), Name = comp.Target().Name }
+                      Type = new XmlType { PackageName = comp.Target.GetPackageName(), Name = comp.Target.Name }
                   };
               }
               xmlPredicate.Pattern = ss.Value.Value;

@@ -386,6 +386,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
         private DevExpress.XtraEditors.SimpleButton btnMoveDown;
         private System.Windows.Forms.TableLayoutPanel tableLayoutPanel1;
         private DevExpress.XtraEditors.SimpleButton btnResetToDefault;
-        private Shell.Controls.FilterGridControl filterControl;
+        private Devart.Shell.Controls.FilterGridControl filterControl;
     }
 }

@@ -86,9 +86,9 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
                 _wizardPresenter = value;
                 _presenter = _wizardPresenter.GetOptionsPanel();
 
-                if (_presenter.WaitContainer() == null)
+                if (_presenter.WaitContainer == null)
                 {
-                    _presenter.WaitContainer(this);
+                    _presenter.WaitContainer = this;
                 }
             }
         }
@@ -138,13 +138,13 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
             // is added once; adding it twice would throw for a duplicate Enabled binding.
             if (gridControlColumns.DataSource == null)
             {
-                gridControlColumns.DataSource = _presenter.TemplateColumns();
+                gridControlColumns.DataSource = _presenter.TemplateColumns;
                 btnResetToDefault.DataBindings.Add("Enabled", _wizardPresenter.GetTraceSettings(), "UseTemplate");
             }
 
             if (gridControlEventFields.DataSource == null)
             {
-                gridControlEventFields.DataSource = _presenter.ActiveColumns();
+                gridControlEventFields.DataSource = _presenter.ActiveColumns;
 
                 // Group by Event with a custom sort (see gridViewFields_CustomColumnSort) and
                 // columns ascending within each group; BeginSort/EndSort applies the three changes
@@ -373,10 +373,10 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
             var index = gridViewColumns.GetDataSourceRowIndex(focusedRowHandle);
             // Up is disabled on the first selected column and down on the last; an invalid or
             // out-of-range handle disables both.
-            if (index >= 0 && index < _presenter.TemplateColumns().Count)
+            if (index >= 0 && index < _presenter.TemplateColumns.Count)
             {
                 btnMoveUp.Enabled = (index != 0);
-                btnMoveDown.Enabled = (index < _presenter.TemplateColumns().Count - 1);
+                btnMoveDown.Enabled = (index < _presenter.TemplateColumns.Count - 1);
             }
             else
             {

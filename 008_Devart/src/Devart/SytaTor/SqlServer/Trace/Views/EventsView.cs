@@ -104,9 +104,11 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 			Guard.ArgumentNotNull(model, "model");
 			Guard.ArgumentNotNull(model.GetConnection(), "model.Connection");
 			
-			if (model.GetTraceSettings().GetUseTemplate()) {
+			if (model.GetTraceSettings().UseTemplate) {
 				model.GetEventsPanel().CheckOwnEvents();
 			}
+			else
+				model.GetEventsPanel().LoadEvents();
 		}
 
 		void IWizardStep.OnLeave()
@@ -339,7 +341,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 					eventInfo.Checked = check.Checked;
 				}
 				model.GetEventsPanel().PerformEventGroupChecking();
-				if (!model.GetEventsPanel().ExistCheckedEvents())
+				if (!model.GetEventsPanel().HasCheckedEvents())
 				{
 					model.GetEventsPanel().ShowOnlyCheckedEvents = false;
 				}

@@ -255,7 +255,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
             editor.Properties.BeginUpdate();
             editor.Properties.Items.Clear();
 
-            if (object.ReferenceEquals(data.Event, EventItem.Common))
+            if (object.ReferenceEquals(data.Event, EventItem.AllEvents))
             {
                 foreach (FilterColumn item in this.filtersViewModel.GetSources())
                 {
@@ -273,7 +273,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
                 }
             }
 
-            if (!object.ReferenceEquals(EventItem.Common, data.Event))
+            if (!object.ReferenceEquals(EventItem.AllEvents, data.Event))
             {
                 foreach (FilterColumn item in this.filtersViewModel.GetSources())
                 {

@@ -1,0 +1,20 @@
+using Devart.Shell.Controls;
+using Presentation;
+
+namespace Wizard
+{
+	/// <summary>
+	/// The view of a page of the profiler wizard. The page calls OnEnter when it is shown and
+	/// OnLeave when it is left; the presenters call OnReady when the data the view shows is loaded.
+	/// </summary>
+	internal interface IWizardStep : IWaitContainer
+	{
+		TraceWizardController WizardPresenter { set; }
+
+		void OnEnter();
+
+		void OnLeave();
+
+		void OnReady();
+	}
+}
