@@ -37,6 +37,15 @@ namespace DevExpress.Utils
 
 	public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
 
+	public enum DefaultBoolean { Default, True, False }
+
+	/// <summary>Which of an appearance's settings are used; held only.</summary>
+	public class AppearanceOptions
+	{
+		public bool UseFont { get; set; }
+		public bool UseTextOptions { get; set; }
+	}
+
 	public class TextOptions
 	{
 		public HorzAlignment HAlignment { get; set; }
@@ -53,6 +62,7 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>
 		public void DrawString(Drawing.GraphicsCache cache, string text, Rectangle bounds)

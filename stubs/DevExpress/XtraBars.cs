@@ -31,7 +31,7 @@ namespace DevExpress.XtraBars
 	}
 
 	/// <summary>Holds the bars and items of a form and the image list their buttons draw from.</summary>
-	public class BarManager : Component, ISupportInitialize
+	public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
 	{
 		private object images;
 
@@ -116,13 +116,15 @@ namespace DevExpress.XtraBars
 
 	public class LinkPersistInfoCollection
 	{
-		private readonly Bar bar;
+		private readonly System.Action<BarItem> add;
 
-		internal LinkPersistInfoCollection(Bar bar) { this.bar = bar; }
+		internal LinkPersistInfoCollection(Bar bar) { add = item => bar.ItemLinks.Add(item); }
+
+		internal LinkPersistInfoCollection(System.Action<BarItem> add) { this.add = add; }
 
 		public void AddRange(LinkPersistInfo[] infos)
 		{
-			foreach (var info in infos) bar.ItemLinks.Add(info.Item);
+			foreach (var info in infos) add(info.Item);
 		}
 	}
 
@@ -244,6 +246,7 @@ namespace DevExpress.XtraBars
 
 		public int Id { get; set; }
 		public string Name { get; set; }
+		public string Caption { get; set; }
 		public bool Enabled { get { return enabled; } set { enabled = value; UpdateLinks(); } }
 		public string Hint { get { return hint; } set { hint = value; UpdateLinks(); } }
 		public BarItemVisibility Visibility { get { return visibility; } set { visibility = value; UpdateLinks(); } }
@@ -261,6 +264,9 @@ namespace DevExpress.XtraBars
 		}
 
 		internal void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
+
+		/// <summary>Clicks the item as a click on its link does.</summary>
+		public void PerformClick() { RaiseItemClick(Links.Count > 0 ? Links[0] : null); }
 
 		private void UpdateLinks()
 		{

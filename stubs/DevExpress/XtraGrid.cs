@@ -25,7 +25,7 @@ namespace DevExpress.XtraGrid
 		public Padding Margin { get; set; }
 	}
 
-	public class GridControl : DataGridView
+	public partial class GridControl : DataGridView
 	{
 		public const int InvalidRowHandle = int.MinValue;
 		private object dataSource;
@@ -59,24 +59,36 @@ namespace DevExpress.XtraGrid
 			get { return dataSource; }
 			set
 			{
-				if (dataSource is IBindingList old) old.ListChanged -= OnListChanged;
+				if (Bound(dataSource) is IBindingList old) old.ListChanged -= OnListChanged;
 				dataSource = value;
-				if (value is IBindingList list) list.ListChanged += OnListChanged;
-				(mainView as GridView)?.Rebuild();
+				if (Bound(value) is IBindingList list) list.ListChanged += OnListChanged;
+				var view = mainView as GridView;
+				if (view != null && view.Columns.Count == 0 && value != null) view.PopulateColumns(value);
+				else view?.Rebuild();
 			}
 		}
 
-		private void OnListChanged(object sender, ListChangedEventArgs e) { (mainView as GridView)?.Rebuild(); }
+		/// <summary>The list of a data source (a DataTable's is its default view).</summary>
+		private static object Bound(object source) { return source == null ? null : ListBindingHelper.GetList(source); }
+
+		/// <summary>A changed item updates its row; any other change rebuilds the rows.</summary>
+		private void OnListChanged(object sender, ListChangedEventArgs e)
+		{
+			var view = mainView as GridView;
+			if (view == null) return;
+			if (e.ListChangedType == ListChangedType.ItemChanged) view.RefreshRow(e.NewIndex);
+			else view.Rebuild();
+		}
 	}
 }
 
 namespace DevExpress.XtraGrid.Columns
 {
 	/// <summary>A column of a GridView, shown as a text column of its GridControl.</summary>
-	public class GridColumn : DataGridViewTextBoxColumn
+	public partial class GridColumn : DataGridViewTextBoxColumn
 	{
 		private bool visible = true;
-		internal GridView View;
+		public GridView View { get; internal set; }
 		internal PropertyDescriptor Property;
 		internal bool Grouped;
 
@@ -202,7 +214,7 @@ namespace DevExpress.XtraGrid.Views.Base
 	}
 
 	/// <summary>A view that presents the data of a GridControl.</summary>
-	public class BaseView : Component, ISupportInitialize
+	public partial class BaseView : Component, ISupportInitialize
 	{
 		private GridControl gridControl;
 
@@ -250,6 +262,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private bool showColumnHeaders = true, showIndicator = true, rowAutoHeight;
 
 		public bool ShowGroupPanel { get; set; } = true;
+		/// <summary>Held only: columns keep their widths, no filter panel shows, and nothing waits.</summary>
+		public bool ColumnAutoWidth { get; set; } = true;
+		public DevExpress.XtraGrid.Views.Base.ShowFilterPanelMode ShowFilterPanelMode { get; set; }
+		public DevExpress.XtraEditors.WaitAnimationOptions WaitAnimationOptions { get; set; }
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
@@ -261,6 +277,9 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
 		public bool Editable { get; set; } = true;
+		/// <summary>Held only: the grid adds and deletes no rows.</summary>
+		public DefaultBoolean AllowAddRows { get; set; }
+		public DefaultBoolean AllowDeleteRows { get; set; }
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
@@ -285,6 +304,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool EnableColumnMenu { get; set; } = true;
 		public bool EnableFooterMenu { get; set; } = true;
 		public bool EnableGroupPanelMenu { get; set; } = true;
+		public bool ShowGroupSortSummaryItems { get; set; } = true;
 	}
 
 	public class GridOptionsNavigation : GridOptions
@@ -297,13 +317,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 	public class GridOptionsSelection : GridOptions
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
+		public bool UseIndicatorForSelection { get; set; } = true;
 	}
 
 	/// <summary>
 	/// Shows the rows of its GridControl's data source. A data row's handle is its index in the list;
 	/// a group row's handle is negative (-1 for the first group).
 	/// </summary>
-	public class GridView : BaseView
+	public partial class GridView : BaseView
 	{
 		private static readonly IList NoRows = new object[0];
 		private readonly Dictionary<int, DataGridViewRow> rows = new Dictionary<int, DataGridViewRow>();
@@ -373,11 +394,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 				if (column.Visible) column.Width = column.GetBestWidth();
 		}
 
-		public GridHitInfo CalcHitInfo(Point point)
+		public new GridHitInfo CalcHitInfo(Point point)
 		{
 			var hit = GridControl.HitTest(point.X, point.Y);
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
-			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0);
+			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
+			{
+				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null
+			};
 		}
 
 		public int GetRowHandle(int listIndex) { return rows.ContainsKey(listIndex) ? listIndex : GridControl.InvalidRowHandle; }
@@ -389,7 +413,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public string GetRowCellDisplayText(int rowHandle, GridColumn column)
 		{
 			object row = GetRow(rowHandle);
-			return row == null || column.Property == null ? string.Empty : Convert.ToString(column.Property.GetValue(row)) ?? string.Empty;
+			return row == null || column.Property == null ? string.Empty : DisplayText(rowHandle, column, column.Property.GetValue(row));
 		}
 
 		public void SelectRow(int rowHandle)
@@ -401,7 +425,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		internal void Rebuild()
 		{
 			var grid = GridControl;
-			if (grid == null) return;
+			if (grid == null || updateCount > 0) return;
 			object focused = GetRow(focusedRowHandle);
 			rebuilding = true;
 			try
@@ -418,7 +442,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Enumerable.Range(0, list.Count);
+				var handles = Enumerable.Range(0, list.Count).Where(MatchesFindFilter);
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
@@ -467,6 +491,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
 			grid.Paint += OnPaint;
+			grid.CellFormatting += OnCellFormatting;
+			grid.CellClick += OnCellClick;
 			ApplyOptions();
 		}
 
@@ -540,7 +566,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 {
-	public class GridHitInfo
+	public partial class GridHitInfo : DevExpress.XtraGrid.Views.Base.BaseHitInfo
 	{
 		public GridHitInfo(bool inRow, bool inRowCell)
 		{

@@ -27,6 +27,8 @@ namespace Devart.Shell
 	{
 		IDocument Document { get; }
 		IDocumentView ActiveView { get; set; }
+		/// <summary>Shows the document's state (its name) again.</summary>
+		void OnDocumentStateChanged();
 	}
 
 	/// <summary>A document of SQL text.</summary>
@@ -51,8 +53,18 @@ namespace Devart.Shell
 		ISqlDocument NewSqlDocument(string moniker, string text);
 	}
 
-	internal sealed class DocumentView : IDocumentView
+	/// <summary>A named view of a document and the control that shows it.</summary>
+	public sealed class DocumentView : IDocumentView
 	{
+		public DocumentView()
+		{
+		}
+
+		public DocumentView(string name)
+		{
+			Name = name;
+		}
+
 		public string Name { get; set; }
 		public Control Control { get; set; }
 	}
@@ -97,14 +109,33 @@ namespace Devart.Shell
 			this.owner = owner;
 			Document = document;
 			Id = Guid.NewGuid();
-			Caption = document.Moniker;
 			Window = this;
-			ActiveView = document.Views.Values.First();
+			var part = document as Document;
+			Caption = part == null ? document.Moniker : part.Name;
+			ActiveView = part != null && part.InitialView != null ? document.Views[part.InitialView] : document.Views.Values.First();
 		}
 
 		public IDocument Document { get; private set; }
 		public Guid Id { get; private set; }
-		public string Caption { get; set; }
+
+		/// <summary>The text of the window's tab.</summary>
+		public string Caption
+		{
+			get { return Text; }
+			set
+			{
+				Text = value;
+				if (Parent is TabPage page)
+					page.Text = value;
+			}
+		}
+
+		public void OnDocumentStateChanged()
+		{
+			var part = Document as Document;
+			if (part != null)
+				Caption = part.Name;
+		}
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
 		bool IWindow.Visible { get { return Parent != null; } }
@@ -124,6 +155,11 @@ namespace Devart.Shell
 		public new void Show()
 		{
 			owner.Host.ShowWindow(this, false);
+		}
+
+		public void ShowNoActivate()
+		{
+			Show();
 		}
 
 		public void Activate()
@@ -176,6 +212,13 @@ namespace Devart.Shell
 		internal void Remove(IDocument document)
 		{
 			documents.Remove(document);
+		}
+
+		/// <summary>Lists a document that a window now shows.</summary>
+		internal void Add(IDocument document)
+		{
+			if (!documents.Contains(document))
+				documents.Add(document);
 		}
 	}
 }

@@ -8,7 +8,28 @@ namespace Devart.Shell
 {
 	public enum SkinColors
 	{
-		Default
+		Default,
+		GridColumnBackColor,
+		WindowBackColor,
+		DisabledDataColor,
+		GroupSeparator0BackColor,
+		HyperlinkTextColor
+	}
+
+	public enum VisualStyle
+	{
+		Default,
+		VisualStudio2010,
+		VisualStudio2012Light,
+		VisualStudio2012Dark,
+		VisualStudio2013
+	}
+
+	/// <summary>The shell's skin: its style and colours.</summary>
+	public interface IVisualStyleService
+	{
+		VisualStyle Style { get; }
+		Color GetColor(SkinColors color);
 	}
 
 	public interface IImageService

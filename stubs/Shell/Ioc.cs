@@ -68,6 +68,12 @@ namespace Devart.Shell
 			names.Add(service.FullName + "\n" + name);
 		}
 
+		/// <summary>The container of a data provider; here every provider shares this one.</summary>
+		public IIocContainer this[Guid provider]
+		{
+			get { return this; }
+		}
+
 		public bool IsRegistered<T>(string name)
 		{
 			return names.Contains(typeof(T).FullName + "\n" + name);

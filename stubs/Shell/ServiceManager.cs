@@ -30,11 +30,27 @@ namespace Devart.Shell
 		public static IOptionService Options { get; internal set; }
 		public static IImageService Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
+		public static IErrorListService ErrorList { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
 		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
+
+		/// <summary>The shell's skin; this shell has none, so it is null and controls keep the system's colours.</summary>
+		public static IVisualStyleService VisualStyle { get; internal set; }
+
+		/// <summary>Shows an exception that a part did not expect, on the UI thread; a cancellation is not shown.</summary>
+		public static void HandleExceptionThreadSafe(object sender, Exception exception)
+		{
+			if (exception is OperationCanceledException)
+				return;
+			Action show = () => Messages.ShowError(Windows == null ? null : Windows.DialogOwner, exception);
+			if (SyncInvoke != null && SyncInvoke.InvokeRequired)
+				SyncInvoke.Invoke(show, null);
+			else
+				show();
+		}
 
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
@@ -74,6 +90,7 @@ namespace Devart.Shell
 			Options = null;
 			Images = null;
 			Output = null;
+			ErrorList = null;
 			Documents = null;
 			UIShell = null;
 			Wait = null;

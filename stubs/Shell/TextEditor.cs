@@ -10,9 +10,11 @@ namespace Devart.Shell
 		SearchMatch
 	}
 
-	/// <summary>A span of text from a column of a line to a column of a line (0-based).</summary>
-	public struct TextSpan
+	/// <summary>A span of text from a column of a line to a column of a line (0-based in the editor).</summary>
+	public sealed class TextSpan
 	{
+		public static readonly TextSpan Empty = new TextSpan(0, 0, 0, 0);
+
 		public TextSpan(int startColumn, int startLine, int endColumn, int endLine)
 		{
 			StartColumn = startColumn;
@@ -25,6 +27,22 @@ namespace Devart.Shell
 		public int StartLine { get; private set; }
 		public int EndColumn { get; private set; }
 		public int EndLine { get; private set; }
+
+		public int Top
+		{
+			get { return StartLine; }
+		}
+
+		public int Left
+		{
+			get { return StartColumn; }
+		}
+
+		/// <summary>The span moved down by the lines and right by the columns.</summary>
+		public TextSpan Shift(int lines, int columns)
+		{
+			return new TextSpan(StartColumn + columns, StartLine + lines, EndColumn + columns, EndLine + lines);
+		}
 	}
 
 	public interface ITextEditor

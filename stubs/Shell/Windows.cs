@@ -25,6 +25,8 @@ namespace Devart.Shell
 		IToolWindowControl Control { get; }
 		/// <summary>The control shown in the window.</summary>
 		Control HostedControl { get; }
+		/// <summary>Shows the window and leaves the active one active.</summary>
+		void ShowNoActivate();
 	}
 
 	/// <summary>The content of a tool window.</summary>
@@ -88,6 +90,11 @@ namespace Devart.Shell
 			owner.Host.ShowWindow(this, false);
 		}
 
+		public void ShowNoActivate()
+		{
+			Show();
+		}
+
 		public void Activate()
 		{
 			owner.Host.ShowWindow(this, true);
@@ -136,6 +143,10 @@ namespace Devart.Shell
 				var sql = document as SqlDocument;
 				if (sql != null)
 					sql.Window = window;
+				var part = document as Document;
+				if (part != null)
+					part.Window = window;
+				Documents.Add(document);
 			}
 			return document.Window;
 		}
@@ -146,6 +157,13 @@ namespace Devart.Shell
 			if (sql != null)
 				sql.Window = null;
 			Documents.Remove(document);
+			var part = document as Document;
+			if (part != null)
+			{
+				part.OnClose();
+				part.Window = null;
+				part.Dispose();
+			}
 		}
 
 		public IWin32Window DialogOwner

@@ -131,6 +131,7 @@ namespace Devart.Shell.Studio
 			AddShellCommand("ShowStartPage", "&Start Page", "CRViewMenu", 10, (ICommand c, ref CommandStatus s, object i) => ShowStartPage());
 			AddShellCommand("ObjectSearch", "Object &Search", "CRViewMenu", 15, (ICommand c, ref CommandStatus s, object i) => ShowToolWindow(SqlSearchId));
 			AddShellCommand("ShowOutput", "&Output", "CRViewMenu", 20, (ICommand c, ref CommandStatus s, object i) => ServiceManager.Output.Window.Activate());
+			AddShellCommand("ShowErrorList", "&Error List", "CRViewMenu", 25, (ICommand c, ref CommandStatus s, object i) => ServiceManager.ErrorList.Window.Activate());
 			AddShellCommand("Options", "&Options...", "CRToolsMenu", 9000, (ICommand c, ref CommandStatus s, object i) => { using (var form = new OptionsForm()) form.ShowDialog(mainForm); });
 			AddShellCommand("ResetWindowsLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
 		}
@@ -195,11 +196,13 @@ namespace Devart.Shell.Studio
 			ServiceManager.Options = options;
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
+			ServiceManager.ErrorList = new ErrorListService(windows);
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
+			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
 			foreach (IModule module in modules.Values)

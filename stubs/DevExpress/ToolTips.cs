@@ -1,0 +1,64 @@
+// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' tooltip controller. A control that
+// takes a controller asks it, through GetActiveObjectInfo, for the tooltip of the point under the
+// mouse.
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.Utils
+{
+	public enum ToolTipIconType { None, Information, Warning, Error }
+
+	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
+
+	/// <summary>The tooltip of an object: its text, title and icon.</summary>
+	public class ToolTipControlInfo
+	{
+		public ToolTipControlInfo(object obj, string text) : this(obj, text, null, ToolTipIconType.None) { }
+
+		public ToolTipControlInfo(object obj, string text, string title, ToolTipIconType iconType)
+		{
+			Object = obj;
+			Text = text;
+			Title = title;
+			IconType = iconType;
+		}
+
+		public object Object { get; private set; }
+		public string Text { get; private set; }
+		public string Title { get; private set; }
+		public ToolTipIconType IconType { get; private set; }
+	}
+
+	public class ToolTipControllerGetActiveObjectInfoEventArgs : EventArgs
+	{
+		public ToolTipControllerGetActiveObjectInfoEventArgs(Control selectedControl, Point controlMousePosition)
+		{
+			SelectedControl = selectedControl;
+			ControlMousePosition = controlMousePosition;
+		}
+
+		public Control SelectedControl { get; private set; }
+		public Point ControlMousePosition { get; private set; }
+		/// <summary>Set by a handler to the tooltip to show; null shows none.</summary>
+		public ToolTipControlInfo Info { get; set; }
+	}
+
+	public class ToolTipController : Component
+	{
+		public ToolTipController() { }
+
+		public ToolTipController(IContainer container) { container.Add(this); }
+
+		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+		/// <summary>The tooltip that the handlers give for the point of the control, or null.</summary>
+		public ToolTipControlInfo GetInfo(Control control, Point point)
+		{
+			var e = new ToolTipControllerGetActiveObjectInfoEventArgs(control, point);
+			GetActiveObjectInfo?.Invoke(this, e);
+			return e.Info;
+		}
+	}
+}

@@ -1,0 +1,45 @@
+// Stand-in for the DevExpress WinForms suite: XtraBars' popup menu, a ContextMenuStrip whose entries
+// are its items (by caption) and raise their ItemClick.
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace DevExpress.XtraBars
+{
+	public class PopupMenu : Component, ISupportInitialize
+	{
+		private readonly ContextMenuStrip menu = new ContextMenuStrip();
+
+		public PopupMenu() : this(null) { }
+
+		public PopupMenu(IContainer container)
+		{
+			container?.Add(this);
+			LinksPersistInfo = new LinkPersistInfoCollection(item => ItemLinks.Add(item));
+		}
+
+		public string Name { get; set; }
+		public BarManager Manager { get; set; }
+		public System.Collections.Generic.List<BarItem> ItemLinks { get; } = new System.Collections.Generic.List<BarItem>();
+		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
+
+		/// <summary>Shows the items under the control at the point.</summary>
+		public void ShowPopup(Control control, Point point)
+		{
+			menu.Items.Clear();
+			menu.ImageList = Manager?.Images as ImageList;
+			foreach (BarItem item in ItemLinks)
+			{
+				BarItem clicked = item;
+				var entry = new ToolStripMenuItem(item.Caption) { ToolTipText = item.Hint, Enabled = item.Enabled, ImageIndex = item.ImageIndex };
+				entry.Click += (s, e) => clicked.PerformClick();
+				menu.Items.Add(entry);
+			}
+			menu.Show(control, point);
+		}
+
+		public void BeginInit() { }
+
+		public void EndInit() { }
+	}
+}
