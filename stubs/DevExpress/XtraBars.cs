@@ -10,7 +10,7 @@ namespace DevExpress.XtraBars
 {
 	public enum BarItemVisibility { Always, Never }
 
-	public enum BarItemPaintStyle { Standard, CaptionGlyph }
+	public enum BarItemPaintStyle { Standard, CaptionGlyph, CaptionInMenu }
 
 	public enum BarDockStyle { None, Standalone }
 
@@ -253,7 +253,7 @@ namespace DevExpress.XtraBars
 		public int ImageIndex { get { return imageIndex; } set { imageIndex = value; UpdateLinks(); } }
 		public BarItemPaintStyle PaintStyle { get { return paintStyle; } set { paintStyle = value; UpdateLinks(); } }
 
-		internal void Update(BarItemLink link)
+		internal virtual void Update(BarItemLink link)
 		{
 			var button = link.Button;
 			button.Enabled = enabled;
@@ -263,12 +263,12 @@ namespace DevExpress.XtraBars
 			button.DisplayStyle = paintStyle == BarItemPaintStyle.CaptionGlyph ? ToolStripItemDisplayStyle.ImageAndText : ToolStripItemDisplayStyle.Image;
 		}
 
-		internal void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
+		internal virtual void RaiseItemClick(BarItemLink link) { ItemClick?.Invoke(this, new ItemClickEventArgs(this, link)); }
 
 		/// <summary>Clicks the item as a click on its link does.</summary>
 		public void PerformClick() { RaiseItemClick(Links.Count > 0 ? Links[0] : null); }
 
-		private void UpdateLinks()
+		protected void UpdateLinks()
 		{
 			foreach (var link in Links) Update(link);
 		}

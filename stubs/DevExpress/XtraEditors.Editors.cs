@@ -172,7 +172,7 @@ namespace DevExpress.XtraEditors
 
 		public ComboBoxEdit()
 		{
-			Properties = new RepositoryItemComboBox();
+			Properties = new RepositoryItemComboBox { Owner = this };
 		}
 
 		public RepositoryItemComboBox Properties { get; private set; }
@@ -387,9 +387,59 @@ namespace DevExpress.XtraEditors.Repository
 
 	public class RepositoryItemComboBox : RepositoryItem
 	{
+		public RepositoryItemComboBox()
+		{
+			Items = new ComboBoxItemCollection(this);
+		}
+
+		/// <summary>The box this item is the settings of; its items are the box's.</summary>
+		internal ComboBox Owner;
+		internal readonly List<object> OwnItems = new List<object>();
+
+		/// <summary>Raised when an editor of these settings gets the focus; the sender is the editor.</summary>
+		public event EventHandler Enter;
+
+		public ComboBoxItemCollection Items { get; private set; }
+		public TextEditStyles TextEditStyle { get; set; }
+		/// <summary>Held only: the box completes and highlights the system's way.</summary>
+		public bool AutoComplete { get; set; }
+		public bool HotTrackItems { get; set; }
+
+		public void BeginUpdate() { Owner?.BeginUpdate(); }
+
+		public void EndUpdate() { Owner?.EndUpdate(); }
+
+		internal void OnEnter(object editor) { Enter?.Invoke(editor, EventArgs.Empty); }
+
 		/// <summary>Held only: an empty box shows nothing.</summary>
 		public string NullValuePrompt { get; set; }
 		public bool NullValuePromptShowForEmptyValue { get; set; }
+	}
+
+	/// <summary>The items of a combo box's settings: the box's items once the settings are a box's.</summary>
+	public class ComboBoxItemCollection : System.Collections.IEnumerable
+	{
+		private readonly RepositoryItemComboBox owner;
+
+		internal ComboBoxItemCollection(RepositoryItemComboBox owner) { this.owner = owner; }
+
+		private System.Collections.IList List { get { return owner.Owner != null ? (System.Collections.IList)owner.Owner.Items : owner.OwnItems; } }
+
+		public int Count { get { return List.Count; } }
+		public object this[int index] { get { return List[index]; } }
+
+		public void Add(object item) { List.Add(item); }
+
+		public void AddRange(System.Collections.IEnumerable items)
+		{
+			foreach (object item in items) List.Add(item);
+		}
+
+		public void Clear() { List.Clear(); }
+
+		public bool Contains(object item) { return item != null && List.Contains(item); }
+
+		public System.Collections.IEnumerator GetEnumerator() { return List.GetEnumerator(); }
 	}
 
 	/// <summary>A grid column's editor that shows each value by its item's description and image.</summary>

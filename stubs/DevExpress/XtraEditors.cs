@@ -20,8 +20,9 @@ namespace DevExpress.XtraEditors
 		/// <summary>With HTML allowed, the text is shown without its tags (e.g. &lt;b&gt;).</summary>
 		public bool AllowHtmlString { get; set; }
 
-		/// <summary>Held only: the label keeps its own font and layout.</summary>
+		/// <summary>Held only: the label keeps its own font and layout, and shows no tooltips.</summary>
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		public bool ShowToolTips { get; set; }
 
 		public override string Text
 		{

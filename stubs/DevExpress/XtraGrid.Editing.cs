@@ -154,6 +154,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	public class GridOptionsFind
 	{
+		/// <summary>Held only: the find filter looks in every shown column.</summary>
+		public string FindFilterColumns { get; set; }
 		/// <summary>Held only: FindFilterText filters the rows without a find panel.</summary>
 		public bool AllowFindPanel { get; set; } = true;
 	}
@@ -233,7 +235,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (row == null || column?.Property == null) return;
 			column.Property.SetValue(row, value);
 			(row as IEditableObject)?.EndEdit();
-			column.ColumnEdit?.OnEditValueChanged(this);
+			editedRowHandle = rowHandle;
+			column.ColumnEdit?.OnEditValueChanged(column.ColumnEdit is RepositoryItemCheckEdit ? new DevExpress.XtraEditors.CheckEdit { Checked = Equals(value, true) } : (object)this);
 			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
 			OnCellValueChanged(rowHandle, column, value);
 		}
@@ -301,7 +304,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			if (e.RowIndex < 0 || e.ColumnIndex < 0 || !OptionsBehavior.Editable) return;
 			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
-			if (handle < 0 || !(GridControl.Columns[e.ColumnIndex] is GridColumn column) || !(column.ColumnEdit is RepositoryItemCheckEdit)) return;
+			if (handle < 0 || !(GridControl.Columns[e.ColumnIndex] is GridColumn column) || !(column.ColumnEdit is RepositoryItemCheckEdit) || !column.OptionsColumn.AllowEdit) return;
 			var showing = new CancelEventArgs();
 			ShowingEditor?.Invoke(this, showing);
 			if (!showing.Cancel) SetRowCellValue(handle, column, !Equals(GetRowCellValue(handle, column), true));

@@ -28,6 +28,8 @@ namespace DevExpress.XtraGrid
 	public partial class GridControl : DataGridView
 	{
 		public const int InvalidRowHandle = int.MinValue;
+		/// <summary>The handle of the row that adds a row when clicked.</summary>
+		public const int NewItemRowHandle = int.MinValue + 1;
 		private object dataSource;
 		private BaseView mainView;
 
@@ -108,8 +110,8 @@ namespace DevExpress.XtraGrid.Columns
 			}
 		}
 
-		/// <summary>A width below MinWidth is taken as MinWidth.</summary>
-		public new int Width { get { return base.Width; } set { base.Width = Math.Min(65536, Math.Max(MinimumWidth, value)); } }
+		/// <summary>A width below MinWidth is taken as MinWidth, one above MaxWidth (when set) as MaxWidth.</summary>
+		public new int Width { get { return base.Width; } set { base.Width = Math.Min(maxWidth > 0 ? maxWidth : 65536, Math.Max(MinimumWidth, value)); } }
 		public int AbsoluteIndex { get { return View == null ? -1 : View.Columns.IndexOf(this); } }
 
 		/// <summary>A grouped column is not shown among the cells; its values head the groups.</summary>
@@ -269,6 +271,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
+		/// <summary>Held only: the grid draws its lines the system's way.</summary>
+		public DefaultBoolean ShowVerticalLines { get; set; }
+		public DefaultBoolean ShowHorizontalLines { get; set; }
+		/// <summary>Where AddNewRow puts the row it adds; None when the view adds none.</summary>
+		public NewItemRowPosition NewItemRowPosition { get; set; }
 	}
 
 	public class GridOptionsBehavior : GridOptions
@@ -281,6 +288,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public DefaultBoolean AllowAddRows { get; set; }
 		public DefaultBoolean AllowDeleteRows { get; set; }
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
+		/// <summary>Held only: Tab moves between the grid's cells.</summary>
+		public bool FocusLeaveOnTab { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
 
@@ -318,6 +327,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 		public bool UseIndicatorForSelection { get; set; } = true;
+		public bool EnableAppearanceHideSelection { get; set; } = true;
 	}
 
 	/// <summary>
@@ -329,6 +339,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private static readonly IList NoRows = new object[0];
 		private readonly Dictionary<int, DataGridViewRow> rows = new Dictionary<int, DataGridViewRow>();
 		private readonly Dictionary<int, string> groupTexts = new Dictionary<int, string>();
+		private readonly Dictionary<int, int> groupFirstRows = new Dictionary<int, int>();
 		private bool rebuilding;
 		private int focusedRowHandle = GridControl.InvalidRowHandle;
 
@@ -366,7 +377,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Rows measured by GetBestWidth; 0 or less measures all.</summary>
 		public int BestFitMaxRowCount { get; set; } = -1;
 
-		public int FocusedRowHandle { get { return focusedRowHandle; } }
+		/// <summary>The focused row; set, the row of the handle gets the focus.</summary>
+		public int FocusedRowHandle
+		{
+			get { return focusedRowHandle; }
+			set
+			{
+				DataGridViewRow row;
+				var column = GridControl?.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
+				if (rows.TryGetValue(value, out row) && column != null)
+					GridControl.CurrentCell = row.Cells[column.Index];
+			}
+		}
 
 		public object FocusedValue { get { return GridControl?.CurrentCell?.Value; } }
 
@@ -388,11 +410,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Nothing filters the rows of this grid, so there is no filter to clear.</summary>
 		public void ClearColumnsFilter() { }
 
-		public void BestFitColumns()
+		public virtual void BestFitColumns()
 		{
 			foreach (GridColumn column in Columns)
-				if (column.Visible) column.Width = column.GetBestWidth();
+				if (column.Visible) column.Width = CalcColumnBestWidth(column);
 		}
+
+		/// <summary>The width that fits the column's caption and texts.</summary>
+		public virtual int CalcColumnBestWidth(GridColumn column) { return column.GetBestWidth(); }
 
 		public new GridHitInfo CalcHitInfo(Point point)
 		{
@@ -400,7 +425,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
 			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
 			{
-				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null
+				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null, HitPoint = point
 			};
 		}
 
@@ -408,7 +433,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool IsValidRowHandle(int rowHandle) { return rows.ContainsKey(rowHandle); }
 
-		public object GetRow(int rowHandle) { return rowHandle >= 0 && rowHandle < List.Count ? List[rowHandle] : null; }
+		/// <summary>The item of a data row; for a group row, that of its first data row.</summary>
+		public object GetRow(int rowHandle)
+		{
+			int first;
+			if (rowHandle < 0 && groupFirstRows.TryGetValue(rowHandle, out first)) rowHandle = first;
+			return rowHandle >= 0 && rowHandle < List.Count ? List[rowHandle] : null;
+		}
 
 		public string GetRowCellDisplayText(int rowHandle, GridColumn column)
 		{
@@ -433,6 +464,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				grid.Rows.Clear();
 				rows.Clear();
 				groupTexts.Clear();
+				groupFirstRows.Clear();
 				if (!grid.Columns.Cast<DataGridViewColumn>().SequenceEqual(Columns))
 				{
 					grid.Columns.Clear();
@@ -442,19 +474,24 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Enumerable.Range(0, list.Count).Where(MatchesFindFilter);
+				var handles = Sorted(Enumerable.Range(0, list.Count).Where(h => MatchesFindFilter(h) && MatchesFilter(h)));
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
 				else
 				{
 					int groupHandle = -1;
-					foreach (var g in handles.GroupBy(h => GetRowCellDisplayText(h, group)).OrderBy(g => g.Key, StringComparer.CurrentCulture))
+					foreach (var g in handles.GroupBy(h => GetRowCellDisplayText(h, group)).OrderBy(g => g.Key, GroupComparer(group)))
 					{
+						groupFirstRows[groupHandle] = g.First();
+						bool expanded = !collapsedGroups.Contains(g.Key);
 						AddRow(grid, groupHandle--, string.Format(GroupFormat.Replace("[#image]", string.Empty), group.Caption, g.Key, "(" + g.Count() + ")").Trim());
-						foreach (int handle in g) AddRow(grid, handle, null);
+						if (expanded)
+							foreach (int handle in g) AddRow(grid, handle, null);
 					}
 				}
+				if (OptionsView.NewItemRowPosition != NewItemRowPosition.None)
+					AddRow(grid, GridControl.NewItemRowHandle, "Click here to add a new row");
 				int index = focused == null ? -1 : list.IndexOf(focused);
 				DataGridViewRow current = rows.ContainsKey(index) ? rows[index] : grid.Rows.Count > 0 ? grid.Rows[0] : null;
 				var column = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
@@ -493,6 +530,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.Paint += OnPaint;
 			grid.CellFormatting += OnCellFormatting;
 			grid.CellClick += OnCellClick;
+			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
+			grid.CellDoubleClick += OnCellDoubleClick;
 			ApplyOptions();
 		}
 
@@ -517,6 +556,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (handle == focusedRowHandle) return;
 			int previous = focusedRowHandle;
 			focusedRowHandle = handle;
+			ValidateEditedRow(previous);
 			FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, handle));
 		}
 

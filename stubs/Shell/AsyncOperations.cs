@@ -79,3 +79,65 @@ namespace Devart.Shell.Common.AsyncOperation
 		}
 	}
 }
+
+namespace Devart.Shell.Utils
+{
+	/// <summary>How an operation ended: the error its work ended with, if any, and whether it was cancelled.</summary>
+	public class AsyncOperationEventArgs : EventArgs
+	{
+		public AsyncOperationEventArgs(Exception error, bool cancelled)
+		{
+			Error = error;
+			Cancelled = cancelled;
+		}
+
+		public AsyncOperationEventArgs(AsyncOperation operation, Exception error, bool cancelled)
+			: this(error, cancelled)
+		{
+			AsyncOperation = operation;
+		}
+
+		public Exception Error { get; private set; }
+		public bool Cancelled { get; private set; }
+		/// <summary>The operation that ended.</summary>
+		public AsyncOperation AsyncOperation { get; private set; }
+	}
+
+	/// <summary>
+	/// An operation that is started on the UI thread (OnStart, which may cancel the start), does its
+	/// work on a worker thread and ends on the UI thread (OnDone, which raises Done).
+	/// </summary>
+	public abstract class AsyncOperation : Common.AsyncOperation.AsyncUIOperation
+	{
+		protected AsyncOperation(object owner)
+		{
+			Completed += (s, e) =>
+			{
+				HasCompleted = e.Error == null && !e.Cancelled;
+				OnDone(new AsyncOperationEventArgs(this, e.Error, e.Cancelled));
+			};
+		}
+
+		public event EventHandler<AsyncOperationEventArgs> Done;
+
+		/// <summary>True once the work has ended without an error and without being cancelled.</summary>
+		public bool HasCompleted { get; private set; }
+
+		public void Start()
+		{
+			var e = new CancelEventArgs();
+			OnStart(e);
+			if (!e.Cancel)
+				Start(false);
+		}
+
+		protected virtual void OnStart(CancelEventArgs e)
+		{
+		}
+
+		protected virtual void OnDone(AsyncOperationEventArgs e)
+		{
+			Done?.Invoke(this, e);
+		}
+	}
+}

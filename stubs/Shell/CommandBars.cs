@@ -69,10 +69,11 @@ namespace Devart.Shell
 
 	public interface ICommandBarService
 	{
-		void AddCommandBar(CommandBarType type, string name, string caption, string parent, int order, bool visible, string commandName, string commandGroup, Guid id);
+		void AddCommandBar(CommandBarType type, string name, string caption, string parent, int order, bool visible = true, string commandName = null, string commandGroup = null, Guid id = default(Guid));
 		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order);
 		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, string caption, CommandBarItemFlags flags = CommandBarItemFlags.None);
 		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, int imageIndex, CommandBarItemFlags flags = CommandBarItemFlags.None);
+		void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, CommandBarItemFlags flags);
 		CommandBar FindCommandBar(string name);
 		/// <summary>Shows at the screen point a popup of the commands the target handles, run on the instance.</summary>
 		void ShowPopup(Point point, object instance, ICommandTarget target);
@@ -82,7 +83,11 @@ namespace Devart.Shell
 
 	public interface IUIContextsService
 	{
+		/// <summary>Names a context by the id that documents give as theirs; a document's context is active while its window is.</summary>
+		void RegisterUIContext(string context, Guid id);
 		void BindCommandBar(string bar, string context);
+		/// <summary>The bar shows only while the context is active.</summary>
+		void SetCommandBarAutoVisibility(string bar, string context);
 		void SetContextActive(string context, bool active);
 		bool IsContextActive(string context);
 	}
@@ -91,6 +96,7 @@ namespace Devart.Shell
 	{
 		private readonly Dictionary<string, CommandBar> bars = new Dictionary<string, CommandBar>();
 		private readonly HashSet<string> activeContexts = new HashSet<string>();
+		private readonly Dictionary<Guid, string> contextIds = new Dictionary<Guid, string>();
 		private readonly CommandService commands;
 
 		public CommandBarService(CommandService commands)
@@ -149,11 +155,19 @@ namespace Devart.Shell
 			Add(type, commandName, commandGroup, bar, order, caption, -1, flags);
 		}
 
+		public void AddBarControl(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, CommandBarItemFlags flags)
+		{
+			Add(type, commandName, commandGroup, bar, order, null, -1, flags);
+		}
+
 		private void Add(CommandBarControlType type, string commandName, string commandGroup, string bar, int order, string caption, int imageIndex, CommandBarItemFlags flags)
 		{
 			// A bar that nothing created yet is made a popup; a command that no module added yet
-			// is known by name and group until one adds it.
-			GetOrAdd(bar, CommandBarType.Popup).Controls.Add(new CommandBarControl
+			// is known by name and group until one adds it. A bar holds a command once.
+			CommandBar target = GetOrAdd(bar, CommandBarType.Popup);
+			if (target.Controls.Any(c => c.Command.Name == commandName && c.Command.Group == commandGroup))
+				return;
+			target.Controls.Add(new CommandBarControl
 			{
 				Type = type,
 				Command = commands.GetOrAdd(commandName, commandGroup),
@@ -180,6 +194,27 @@ namespace Devart.Shell
 			}
 			menu.Closed += (s, e) => menu.BeginInvoke((Action)menu.Dispose);
 			menu.Show(point);
+		}
+
+		public void RegisterUIContext(string context, Guid id)
+		{
+			contextIds[id] = context;
+		}
+
+		public void SetCommandBarAutoVisibility(string bar, string context)
+		{
+			BindCommandBar(bar, context);
+		}
+
+		/// <summary>Makes the context of the active document's id the only active document context.</summary>
+		internal void SetDocumentContext(Guid id)
+		{
+			foreach (var pair in contextIds)
+				if (pair.Key != id)
+					SetContextActive(pair.Value, false);
+			string context;
+			if (contextIds.TryGetValue(id, out context))
+				SetContextActive(context, true);
 		}
 
 		public void BindCommandBar(string bar, string context)

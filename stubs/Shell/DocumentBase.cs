@@ -44,8 +44,20 @@ namespace Devart.Shell
 		/// <summary>The category of the document's connection; Guid.Empty for none.</summary>
 		public Guid CategoryId { get; set; }
 		public IDictionary<string, IDocumentView> Views { get { return views; } }
+		/// <summary>True when the document has changes it has not saved.</summary>
+		public bool IsModified { get; private set; }
 		public IDocumentWindow Window { get; internal set; }
-		internal string InitialView { get { return initialView; } }
+		internal string InitialView { get { return initialView; } set { initialView = value; } }
+		/// <summary>The UI context that is active while the document's window is; Guid.Empty for none.</summary>
+		public Guid UIContextId { get; protected set; }
+
+		/// <summary>Marks the document changed or saved; the window's caption shows a changed one with '*'.</summary>
+		public void SetModified(bool modified)
+		{
+			IsModified = modified;
+			if (Window != null)
+				Window.OnDocumentStateChanged();
+		}
 
 		protected void RegisterView(DocumentView view)
 		{

@@ -1,8 +1,10 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell): documents. A document has named
 // views and is shown in a window (a tab of the main form); the shell's own document is a plain
-// SQL document, a text editor.
+// SQL document, a text editor. Documents of the parts come from their factories, new or from the
+// files they were saved in.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell.Controls;
@@ -45,12 +47,50 @@ namespace Devart.Shell
 		event EventHandler Completed;
 	}
 
-	public interface IDocumentService
+	public interface IDocumentService : IEnumerable<IDocument>
 	{
 		IEnumerable<IDocument> Documents { get; }
 		IDocument FindDocument(string moniker);
 		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
 		ISqlDocument NewSqlDocument(string moniker, string text);
+		void RegisterDocumentFactory(Guid id, IDocumentFactory factory);
+		/// <summary>
+		/// A document of the factory with the view active once it shows: a new one, or the one saved
+		/// in the file the moniker names. The caller opens its window.
+		/// </summary>
+		IDocument CreateDocument(string moniker, string view, Guid factoryId, bool isNew, params object[] data);
+		/// <summary>Shows the document saved in the file, made by the factory of its extension; null when no factory opens it.</summary>
+		IDocument OpenDocument(string fileName);
+		/// <summary>Closes the document's window; with Yes a modified document is saved to its file first.</summary>
+		void CloseDocument(IDocument document, SaveOptions options);
+		/// <summary>The file dialog filter of the files the factories open.</summary>
+		string FileFilter { get; }
+	}
+
+	public enum SaveOptions
+	{
+		Yes,
+		No
+	}
+
+	/// <summary>A document kept in a file, which the shell's Save and Save As write.</summary>
+	public interface IPersistentDocument : IDocument
+	{
+		/// <summary>The file the document was opened from or saved to; null for a new one.</summary>
+		string FileName { get; }
+		/// <summary>True when the document has changes its file lacks.</summary>
+		bool IsModified { get; }
+		/// <summary>Writes the document to the file, which becomes its file.</summary>
+		void Save(string fileName);
+	}
+
+	/// <summary>Makes the documents of a kind: new ones, or those saved in files of its extension.</summary>
+	public interface IDocumentFactory
+	{
+		/// <summary>The files the factory opens, as a file dialog's filter, e.g. "Texts (*.txt)|*.txt".</summary>
+		string FileFilter { get; }
+		/// <summary>A new document when fileName is null, else the one saved in the file.</summary>
+		IDocument CreateDocument(string moniker, string fileName);
 	}
 
 	/// <summary>A named view of a document and the control that shows it.</summary>
@@ -99,7 +139,7 @@ namespace Devart.Shell
 	}
 
 	/// <summary>A document's window: its active view in a tab.</summary>
-	internal sealed class DocumentWindow : ToolWindowControl, IDocumentWindow, IToolWindow
+	internal sealed class DocumentWindow : ToolWindowControl, IDocumentWindow, IToolWindow, ICommandTarget
 	{
 		private readonly WindowService owner;
 		private IDocumentView activeView;
@@ -134,7 +174,7 @@ namespace Devart.Shell
 		{
 			var part = Document as Document;
 			if (part != null)
-				Caption = part.Name;
+				Caption = part.Name + (part.IsModified ? "*" : string.Empty);
 		}
 		IToolWindowControl IToolWindow.Control { get { return this; } }
 		Control IToolWindow.HostedControl { get { return this; } }
@@ -162,6 +202,33 @@ namespace Devart.Shell
 			Show();
 		}
 
+		/// <summary>The window hands the commands to its document when the document handles commands.</summary>
+		private ICommandTarget Target
+		{
+			get { return Document as ICommandTarget; }
+		}
+
+		string ICommandTarget.ShortcutContext
+		{
+			get { return Target == null ? string.Empty : Target.ShortcutContext; }
+		}
+
+		CommandStatus ICommandTarget.InvokeCommand(ICommand command, object instance)
+		{
+			return Target == null ? CommandStatus.Unsupported : Target.InvokeCommand(command, instance);
+		}
+
+		CommandStatus ICommandTarget.UpdateCommand(ICommand command, object instance)
+		{
+			return Target == null ? CommandStatus.Unsupported : Target.UpdateCommand(command, instance);
+		}
+
+		void Core.Interfaces.Services.Command.ICommandHandlerRegistrator.RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			if (Target != null)
+				Target.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+		}
+
 		public void Activate()
 		{
 			owner.Host.ShowWindow(this, true);
@@ -182,6 +249,7 @@ namespace Devart.Shell
 	internal sealed class DocumentService : IDocumentService
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
+		private readonly Dictionary<Guid, IDocumentFactory> factories = new Dictionary<Guid, IDocumentFactory>();
 		private readonly WindowService windows;
 		private int count;
 
@@ -212,6 +280,67 @@ namespace Devart.Shell
 		internal void Remove(IDocument document)
 		{
 			documents.Remove(document);
+		}
+
+		public IEnumerator<IDocument> GetEnumerator()
+		{
+			return documents.ToList().GetEnumerator();
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+
+		public void RegisterDocumentFactory(Guid id, IDocumentFactory factory)
+		{
+			factories[id] = factory;
+		}
+
+		/// <param name="isNew">False for the document saved in the file the moniker names.</param>
+		/// <param name="data">What the factory needs besides, if anything.</param>
+		public IDocument CreateDocument(string moniker, string view, Guid factoryId, bool isNew, params object[] data)
+		{
+			IDocumentFactory factory;
+			if (!factories.TryGetValue(factoryId, out factory))
+				throw new InvalidOperationException(string.Format("No document factory {0} is registered.", factoryId));
+			IDocument document = factory.CreateDocument(moniker, isNew ? null : moniker);
+			var part = document as Document;
+			if (part != null && view != null)
+				part.InitialView = view;
+			return document;
+		}
+
+		public IDocument OpenDocument(string fileName)
+		{
+			IDocument document = FindDocument(fileName);
+			if (document == null)
+			{
+				string extension = "*" + Path.GetExtension(fileName);
+				IDocumentFactory factory = factories.Values.FirstOrDefault(f => f.FileFilter.Split('|').Where((s, i) => i % 2 == 1)
+					.Any(pattern => pattern.Split(';').Any(p => string.Equals(p.Trim(), extension, StringComparison.OrdinalIgnoreCase))));
+				if (factory == null)
+					return null;
+				document = factory.CreateDocument(fileName, fileName);
+			}
+			windows.CreateDocumentWindow(document).Activate();
+			return document;
+		}
+
+		public void CloseDocument(IDocument document, SaveOptions options)
+		{
+			var persistent = document as IPersistentDocument;
+			if (options == SaveOptions.Yes && persistent != null && persistent.IsModified && persistent.FileName != null)
+				persistent.Save(persistent.FileName);
+			if (document.Window != null)
+				document.Window.Close();
+			else
+				Remove(document);
+		}
+
+		public string FileFilter
+		{
+			get { return string.Join("|", factories.Values.Select(f => f.FileFilter).Distinct()); }
 		}
 
 		/// <summary>Lists a document that a window now shows.</summary>

@@ -28,5 +28,7 @@ namespace Devart.Shell
 		public static string CsvFileFilter { get { return "CSV files (*.csv)|*.csv|All files (*.*)|*.*"; } }
 		public static string Error { get { return "Error"; } }
 		public static string Stop { get { return "&Stop"; } }
+		public static string YesButton { get { return "&Yes"; } }
+		public static string NoButton { get { return "&No"; } }
 	}
 }

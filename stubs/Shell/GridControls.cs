@@ -163,6 +163,15 @@ namespace Devart.Shell.Controls
 			BorderStyle = BorderStyle.FixedSingle;
 		}
 
+		/// <summary>A hidden box with the text in the middle of the control, shown while the control waits.</summary>
+		public static WaitControl PlaceStandardWaitControl(Control parent, string text)
+		{
+			var wait = new WaitControl { Name = "waitControl", Text = text, Caption = text, Size = new Size(200, 40), Visible = false, Anchor = AnchorStyles.None };
+			wait.Location = new Point((parent.ClientSize.Width - wait.Width) / 2, (parent.ClientSize.Height - wait.Height) / 2);
+			parent.Controls.Add(wait);
+			return wait;
+		}
+
 		/// <summary>Held only: nothing animates.</summary>
 		public bool Active { get; set; }
 		public string Caption { get; set; }

@@ -23,11 +23,15 @@ namespace Devart.Shell
 	{
 		void Register<TImplementation, TService>() where TImplementation : TService;
 		void RegisterSingletone<TImplementation, TService>() where TImplementation : TService;
+		/// <summary>Registers the implementation of the service under a name.</summary>
+		void Register<TImplementation, TService>(string name) where TImplementation : TService;
 	}
 
 	public interface IIocContainer
 	{
 		T Resolve<T>();
+		/// <summary>A new instance of the implementation registered under the name, made with the arguments.</summary>
+		T Resolve<T>(string name, params object[] arguments);
 		bool IsRegistered<T>();
 	}
 
@@ -46,6 +50,7 @@ namespace Devart.Shell
 
 		private readonly Dictionary<Type, Entry> entries = new Dictionary<Type, Entry>();
 		private readonly HashSet<string> names = new HashSet<string>();
+		private readonly Dictionary<string, Type> named = new Dictionary<string, Type>();
 
 		public void Register<TImplementation, TService>() where TImplementation : TService
 		{
@@ -55,6 +60,35 @@ namespace Devart.Shell
 		public void RegisterSingletone<TImplementation, TService>() where TImplementation : TService
 		{
 			entries[typeof(TService)] = new Entry { Implementation = typeof(TImplementation), Singleton = true };
+		}
+
+		public void Register<TImplementation, TService>(string name) where TImplementation : TService
+		{
+			named[typeof(TService).FullName + "\n" + name] = typeof(TImplementation);
+		}
+
+		/// <summary>The constructor used is the one whose parameters take the arguments (a null takes any reference).</summary>
+		public T Resolve<T>(string name, params object[] arguments)
+		{
+			Type type;
+			if (!named.TryGetValue(typeof(T).FullName + "\n" + name, out type))
+				throw new InvalidOperationException(string.Format("No '{0}' is registered as '{1}'.", typeof(T).FullName, name));
+			ConstructorInfo ctor = type.GetConstructors(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).FirstOrDefault(c =>
+			{
+				ParameterInfo[] ps = c.GetParameters();
+				return ps.Length == arguments.Length && ps.Select((p, i) => arguments[i] == null ? !p.ParameterType.IsValueType : p.ParameterType.IsInstanceOfType(arguments[i])).All(ok => ok);
+			});
+			if (ctor == null)
+				throw new InvalidOperationException(string.Format("'{0}' has no constructor for the arguments.", type.FullName));
+			try
+			{
+				return (T)ctor.Invoke(arguments);
+			}
+			catch (TargetInvocationException e)
+			{
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
+				throw;
+			}
 		}
 
 		public void RegisterInstance(Type service, object instance)

@@ -14,6 +14,19 @@ namespace Devart.Shell
 		void ShowError(IWin32Window owner, string text);
 		void ShowError(IWin32Window owner, Exception exception);
 		bool AskQuestion(IWin32Window owner, string text);
+		bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args);
+		/// <summary>Shows the text with the buttons; returns the index of the button chosen, or cancelIndex when the box is closed.</summary>
+		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int cancelIndex, MessageBoxIcon icon);
+	}
+
+	/// <summary>An error whose message the shell shows to the user as it is.</summary>
+	[Serializable]
+	public class MessageException : Exception
+	{
+		public MessageException(string message, Exception innerException)
+			: base(message, innerException)
+		{
+		}
 	}
 
 	/// <summary>A message about to be shown; a listener may answer it instead of the user.</summary>
@@ -72,6 +85,41 @@ namespace Devart.Shell
 		public bool AskQuestion(IWin32Window owner, string text)
 		{
 			return Show(owner, text, MessageBoxIcon.Question, MessageBoxButtons.YesNo);
+		}
+
+		public bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args)
+		{
+			return AskQuestion(owner, string.Format(format, args));
+		}
+
+		/// <summary>
+		/// A box with a button per text; a listener's yes chooses the first button, its no the
+		/// cancel button.
+		/// </summary>
+		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int cancelIndex, MessageBoxIcon icon)
+		{
+			var e = new MessageEventArgs { Kind = icon, Text = text };
+			Showing?.Invoke(null, e);
+			if (e.Answer.HasValue)
+				return e.Answer.Value ? 0 : cancelIndex;
+			using (var form = new Form { Text = caption ?? DefaultCaption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, MinimizeBox = false, MaximizeBox = false })
+			{
+				var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
+				int chosen = cancelIndex;
+				for (int i = buttons.Length - 1; i >= 0; i--)
+				{
+					int index = i;
+					var button = new Button { Text = buttons[i], AutoSize = true };
+					button.Click += (s, a) => { chosen = index; form.Close(); };
+					panel.Controls.Add(button);
+					if (i == defaultIndex)
+						form.AcceptButton = button;
+				}
+				form.Controls.Add(new Label { Text = text, AutoSize = true, Dock = DockStyle.Top, Padding = new Padding(12), MaximumSize = new System.Drawing.Size(500, 0) });
+				form.Controls.Add(panel);
+				form.ShowDialog(owner ?? ServiceManager.Windows.DialogOwner);
+				return chosen;
+			}
 		}
 	}
 }

@@ -52,6 +52,12 @@ namespace Devart.Shell
 				show();
 		}
 
+		/// <summary>Records an exception that was handled, for those who trace the program.</summary>
+		public static void TraceException(object sender, Exception exception)
+		{
+			System.Diagnostics.Trace.WriteLine(string.Format("{0}: {1}", sender == null ? null : sender.GetType().FullName, exception));
+		}
+
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
 		{

@@ -88,6 +88,11 @@ namespace Devart.Shell
 	/// <summary>Base of the product information that a product hands to the shell.</summary>
 	public abstract class ProductInfo : IProductInfo
 	{
+		/// <summary>The id of the SQL Server data provider.</summary>
+		public static readonly Guid SqlServer = new Guid("AA8AFE9C-7D62-4564-B477-C12E62E0F440");
+		/// <summary>The key of the product's IoC container among the shell's containers.</summary>
+		public static readonly Guid ContainerKey = SqlServer;
+
 		private Icon icon;
 		private ILicenseInfo licenseInfo;
 

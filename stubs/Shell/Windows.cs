@@ -60,7 +60,7 @@ namespace Devart.Shell
 		IToolWindow FindToolWindow(Guid id);
 		IWin32Window DialogOwner { get; }
 		IEnumerable<IToolWindow> ToolWindows { get; }
-		/// <summary>Opens a window for the document, or returns the one it has.</summary>
+		/// <summary>Opens a window for the document and shows it, or returns the one it has.</summary>
 		IDocumentWindow CreateDocumentWindow(IDocument document);
 		/// <summary>Closes every tool window and returns to the layout of the start.</summary>
 		bool ResetLayout();
@@ -147,6 +147,7 @@ namespace Devart.Shell
 				if (part != null)
 					part.Window = window;
 				Documents.Add(document);
+				window.Activate();
 			}
 			return document.Window;
 		}

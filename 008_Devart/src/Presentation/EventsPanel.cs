@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
-using Constants;
 using Devart;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Template;

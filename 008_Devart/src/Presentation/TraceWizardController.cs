@@ -15,7 +15,6 @@ using Devart.SytaTor.SqlServer.Trace.Template;
 
 using ActionMenus;
 using ActionSelection;
-using Constants;
 using Enums;
 using Models;
 using Presenters;
@@ -628,6 +627,16 @@ namespace Presentation
         ((Devart.Shell.Wizards.Wizard)this.GetWizard()).SetButtonsState(WizardButtons.Next, enabled);
         ((Devart.Shell.Wizards.Wizard)this.GetWizard()).UpdatePages();
       }
+    }
+
+    /// <summary>
+    /// The wizard's action button, which starts the trace; ignored while polling, as the other
+    /// buttons are.
+    /// </summary>
+    internal void SetStartTraceEnabled(bool enabled)
+    {
+      if (!this.IsRunning())
+        ((Devart.Shell.Wizards.Wizard)this.GetWizard()).SetButtonsState(WizardButtons.Finish, enabled);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

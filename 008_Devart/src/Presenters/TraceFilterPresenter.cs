@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Constants;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Filter;
 using Devart.SytaTor.SqlServer.Trace.Template;
@@ -174,6 +173,18 @@ namespace Presenters
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Takes the filters as they are edited now: those of events no longer traced go, and the
+		/// others are validated again.
+		/// </summary>
+		public void AcceptModelChanges()
+		{
+			RemoveStaleFilters();
+			string field, message;
+			foreach (FilterPredicate filter in GetFilters().ToList())
+				TryFormatFilter(filter, out field, out message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]

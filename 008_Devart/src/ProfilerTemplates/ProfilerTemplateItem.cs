@@ -1,4 +1,5 @@
 using System.Linq;
+using Devart;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Template;
 

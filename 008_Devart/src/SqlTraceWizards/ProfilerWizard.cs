@@ -216,12 +216,12 @@ namespace SqlTraceWizards
 
 			// Filter and option edits are committed before the filter check so that IsValid sees
 			// the current values.
-			if (par.GetEventsPanel().CheckSelectedEventsExists())
+			if (par.GetEventsPanel().HasCheckedEvents())
 			{
 				par.GetFiltersPanel().AcceptModelChanges();
 				par.GetOptionsPanel().AcceptModelChanges();
 
-				if (this.Controller().GetFiltersPanel().IsValid())
+				if (this.Controller().GetFiltersPanel().AreAllFiltersValid())
 					return true;
 				else
 				{
@@ -370,11 +370,11 @@ namespace SqlTraceWizards
 					if (!Controller().GetEventsPanel().IsActivateGroup())
 						return true;
 
-					return Controller().GetEventsPanel().CheckSelectedEventsExists();
+					return Controller().GetEventsPanel().HasCheckedEvents();
 				}
 
 				case "Filters":
-					return Controller().GetFiltersPanel().IsValid();
+					return Controller().GetFiltersPanel().AreAllFiltersValid();
 			}
 			return true;
 

@@ -16,7 +16,7 @@ namespace TraceColumnSelection
 	using Models;
 	using Tracing.Columns;
 
-	using EventItem = Constants.EventItem;
+	using EventItem = Enums.EventItem;
 	using EventKey = Enums.EventKey;
 	using ColumnInfo = Sources.ColumnInfo;
 	using IWizardStep = Wizard.IWizardStep;
@@ -643,6 +643,14 @@ namespace TraceColumnSelection
 				return MoveColumnUp(sourceIndex, destIndex);
 			}
 			return -1;
+		}
+
+		/// <summary>
+		/// Takes the columns as they are chosen now: those of events and actions no longer traced go.
+		/// </summary>
+		public void AcceptModelChanges()
+		{
+			PruneColumns();
 		}
 
 		internal void ClearColumns()

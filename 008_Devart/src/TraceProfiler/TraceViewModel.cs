@@ -217,6 +217,42 @@ namespace TraceProfiler
             return true;
         }
 
+        /// <summary>
+        /// Checks the General page before it is left: a trace file in use must be valid, and when
+        /// its name is new and the file exists, the user is asked whether to replace it. False keeps
+        /// the user on the page.
+        /// </summary>
+        public bool LoadDatabaseNames(bool tracingEvents)
+        {
+            if (!UseTraceFile)
+                return true;
+            ValidateTraceFile();
+            if (!String.IsNullOrEmpty(_traceFileErrorText))
+                return false;
+            return !tracingEvents || !File.Exists(TraceFileName) || ServiceManager.Messages.AskQuestionFormatted(null, SR.AskFileOverwrite, TraceFileName);
+        }
+
+        /// <summary>
+        /// True while the wizard runs, until it is marked loaded when it ends.
+        /// </summary>
+        public bool IsRunning()
+        {
+            return !_presenter.IsLoaded();
+        }
+
+        /// <summary>
+        /// True when the events or actions the trace collects have changed since the last call, so
+        /// that the columns they offer must be loaded again; true on the first call.
+        /// </summary>
+        public bool IsTemplateChanged()
+        {
+            string signature = string.Join("|", _presenter.GetEventsPanel().Events.Where(e => e.Checked).Select(e => e.GetPackageName() + "." + e.SystemName))
+                + "/" + string.Join("|", _presenter.GetActionsPanel().Actions.Where(a => a.Checked).Select(a => a.GetDisplayName() + "." + a.GetActionName()));
+            bool changed = !String.Equals(signature, _columnsSignature, StringComparison.Ordinal);
+            _columnsSignature = signature;
+            return changed;
+        }
+
         public bool IsCurrentConnectionSupported()
         {
             return IsConnectionSupported(GetConnection());
@@ -887,6 +923,7 @@ namespace TraceProfiler
         private ProfilerTemplateItem _templateInfo;
         private IWizardStep _view;
         private volatile bool _isPendingOpenConnectionRequest;
+        private string _columnsSignature;
 
         #endregion
     }

@@ -51,5 +51,17 @@ namespace Devart.Shell.Utils
 		{
 			return Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
 		}
+
+		/// <summary>
+		/// The folder name in baseDirectory, or in the program's folder when that is empty; created
+		/// when create is true. The stand-in keeps no folders in the registry.
+		/// </summary>
+		public static string GetDirectoryFromRegistry(string baseDirectory, string name, bool create)
+		{
+			string path = System.IO.Path.Combine(string.IsNullOrEmpty(baseDirectory) ? AppDomain.CurrentDomain.BaseDirectory : baseDirectory, name);
+			if (create)
+				System.IO.Directory.CreateDirectory(path);
+			return path;
+		}
 	}
 }

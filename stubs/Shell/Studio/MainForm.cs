@@ -29,6 +29,7 @@ namespace Devart.Shell.Studio
 			Controls.Add(toolbars);
 			Controls.Add(menu);
 			MainMenuStrip = menu;
+			tabs.SelectedIndexChanged += (s, e) => UpdateContext();
 			BuildBars();
 			bars.Changed += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)BuildBars); };
 			ServiceManager.GetService<IShortcutService>().Changed += (s, e) => BuildBars();
@@ -37,6 +38,19 @@ namespace Devart.Shell.Studio
 		IWin32Window IWindowHost.Owner
 		{
 			get { return this; }
+		}
+
+		/// <summary>The document of the active tab, if it shows one.</summary>
+		public IDocument ActiveDocument
+		{
+			get { var window = tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IDocumentWindow; return window == null ? null : window.Document; }
+		}
+
+		/// <summary>The UI context of the active document is the active document context.</summary>
+		private void UpdateContext()
+		{
+			var part = ActiveDocument as Document;
+			bars.SetDocumentContext(part == null ? Guid.Empty : part.UIContextId);
 		}
 
 		/// <summary>The control of the active tab when it handles commands.</summary>
@@ -136,6 +150,7 @@ namespace Devart.Shell.Studio
 				((ToolWindow)window).Visible = true;
 			if (activate)
 				tabs.SelectedTab = page;
+			UpdateContext();
 		}
 
 		public void HideWindow(IToolWindow window)
@@ -143,6 +158,7 @@ namespace Devart.Shell.Studio
 			var page = window.Control.Control.Parent as TabPage;
 			if (page != null)
 				tabs.TabPages.Remove(page);
+			UpdateContext();
 			if (window is ToolWindow)
 				((ToolWindow)window).Visible = false;
 		}

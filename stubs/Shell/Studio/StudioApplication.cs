@@ -127,6 +127,9 @@ namespace Devart.Shell.Studio
 			bars.AddCommandBar(CommandBarType.Menu, "TasksMenu", "&Tasks", "CRDatabaseMenu", 1000, true, null, null, Guid.Empty);
 			bars.AddCommandBar(CommandBarType.ToolBar, "ToolbarStandard", "Standard", null, 1, true, null, null, Guid.Empty);
 
+			AddShellCommand("Open", "&Open...", "CRFileMenu", 20, (ICommand c, ref CommandStatus s, object i) => OpenFile(i as string));
+			AddShellCommand("Save", "&Save", "CRFileMenu", 30, (ICommand c, ref CommandStatus s, object i) => SaveDocument(false, i as string));
+			AddShellCommand("SaveAs", "Save &As...", "CRFileMenu", 35, (ICommand c, ref CommandStatus s, object i) => SaveDocument(true, i as string));
 			AddShellCommand("Exit", "E&xit", "CRFileMenu", 9000, (ICommand c, ref CommandStatus s, object i) => mainForm.Close());
 			AddShellCommand("ShowStartPage", "&Start Page", "CRViewMenu", 10, (ICommand c, ref CommandStatus s, object i) => ShowStartPage());
 			AddShellCommand("ObjectSearch", "Object &Search", "CRViewMenu", 15, (ICommand c, ref CommandStatus s, object i) => ShowToolWindow(SqlSearchId));
@@ -298,6 +301,39 @@ namespace Devart.Shell.Studio
 		{
 			foreach (IUserSettings settings in UserSettings.Load(GetType().Assembly))
 				settings.Reset();
+		}
+
+		/// <summary>Opens the file (asked for when none is given) in a document of the factory of its extension.</summary>
+		private void OpenFile(string fileName)
+		{
+			if (fileName == null)
+				using (var dialog = new OpenFileDialog { Filter = ServiceManager.Documents.FileFilter })
+				{
+					if (dialog.ShowDialog(mainForm) != DialogResult.OK)
+						return;
+					fileName = dialog.FileName;
+				}
+			if (ServiceManager.Documents.OpenDocument(fileName) == null)
+				ServiceManager.Messages.ShowError(mainForm, string.Format("No document opens the file '{0}'.", fileName));
+		}
+
+		/// <summary>Saves the active document to the file given, to its own file, or to one asked for (always with Save As).</summary>
+		private void SaveDocument(bool saveAs, string fileName)
+		{
+			var document = mainForm.ActiveDocument as IPersistentDocument;
+			if (document == null)
+				return;
+			if (fileName == null && !saveAs)
+				fileName = document.FileName;
+			if (fileName == null)
+				using (var dialog = new SaveFileDialog { Filter = ServiceManager.Documents.FileFilter })
+				{
+					if (dialog.ShowDialog(mainForm) != DialogResult.OK)
+						return;
+					fileName = dialog.FileName;
+				}
+			document.Save(fileName);
+			document.Window.OnDocumentStateChanged();
 		}
 
 		/// <summary>The command targets in routing order: the active window, the modules, the shell.</summary>

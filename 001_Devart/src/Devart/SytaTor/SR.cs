@@ -14,5 +14,6 @@ namespace Devart.SytaTor
 		internal static string FindObjectForm_SearchStatusName { get { return ResourceManager.GetString("FindObjectForm_SearchStatusName"); } }
 		internal static string FindObjectForm_SearchStatusSource { get { return ResourceManager.GetString("FindObjectForm_SearchStatusSource"); } }
 		internal static string FindObjectForm_SearchStatusData { get { return ResourceManager.GetString("FindObjectForm_SearchStatusData"); } }
+		internal static string AskFileOverwrite { get { return ResourceManager.GetString("AskFileOverwrite"); } }
 	}
 }

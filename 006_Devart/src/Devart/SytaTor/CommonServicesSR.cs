@@ -22,5 +22,6 @@ namespace Devart.SytaTor
 		public static string SqlSearchColumnObjectType { get { return ResourceManager.GetString("SqlSearchColumnObjectType"); } }
 		public static string SqlSearchColumnMatchesCount { get { return ResourceManager.GetString("SqlSearchColumnMatchesCount"); } }
 		public static string SqlSearchColumnFoundIn { get { return ResourceManager.GetString("SqlSearchColumnFoundIn"); } }
+		public static string PleaseWait { get { return ResourceManager.GetString("PleaseWait"); } }
 	}
 }

@@ -14,5 +14,6 @@ namespace Devart.SytaTor
 		internal static string FindInDbExplorerCmdTooltip { get { return ResourceManager.GetString("FindInDbExplorerCmdTooltip"); } }
 		internal static string FindInObjectExplorerCmdTooltip { get { return ResourceManager.GetString("FindInObjectExplorerCmdTooltip"); } }
 		internal static string ButtonEdit_Hint { get { return ResourceManager.GetString("ButtonEdit_Hint"); } }
+		internal static string AbortWizard { get { return ResourceManager.GetString("AbortWizard"); } }
 	}
 }

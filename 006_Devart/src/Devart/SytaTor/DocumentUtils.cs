@@ -133,5 +133,19 @@ namespace Devart.SytaTor
     {
       return dbObject != null && ServiceManager.GetContainer(dbObject.ConnectionSupport.Provider).Resolve<IExplorerService>().Window != null;
     }
+
+    /// <summary>
+    /// The connection support of the object a command runs on: the object itself, a connection's
+    /// or a database object's; null for another object, and for a closed one unless allowClosed.
+    /// </summary>
+    public static IDataConnectionSupport GetConnectionSupportByObject(object instance, bool allowClosed)
+    {
+      IDataConnectionSupport support = instance as IDataConnectionSupport;
+      if (support == null && instance is IDataConnection)
+        support = ((IDataConnection)instance).ConnectionSupport;
+      if (support == null && instance is IDbObject)
+        support = ((IDbObject)instance).ConnectionSupport;
+      return support != null && (allowClosed || support.IsOpen) ? support : null;
+    }
   }
 }

@@ -90,6 +90,13 @@ namespace Devart.SytaTor
 			return traceFileName;
 		}
 
+		/// <summary>The events go to the file from now on.</summary>
+		public void SetTraceFile(string fileName)
+		{
+			traceFileUsed = true;
+			traceFileName = fileName;
+		}
+
 		public bool StopTraceEnabled { get; set; }
 
 		public DateTime StopTraceAt { get; set; }

@@ -19,7 +19,7 @@ namespace Tracing.Filters
 			set;
 		}
 
-		public Constants.EventItem Event
+		public Enums.EventItem Event
 		{
 			get;
 			set;

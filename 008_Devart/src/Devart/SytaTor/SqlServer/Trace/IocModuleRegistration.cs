@@ -1,4 +1,3 @@
-using Devart.Common;
 using Devart.Data.SqlServer;
 using System.Windows.Forms;
 using Devart.Shell.Utils;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
-using Devart.Common;
 using Devart.SytaTor;
 using Devart.Shell;
 using Devart.Shell.Utils;
@@ -88,11 +87,11 @@ namespace Devart.SytaTor.SqlServer.Trace
 					  0x100A, CommandBehaviour.Dynamic);
 
 			IUIContextsService uIContexts = ServiceManager.GetService<IUIContextsService>();
-			uIContexts.RegisterUIContext("Profiler", ProfilerUiContexts.ProfilerContextId);
+			uIContexts.RegisterUIContext("Profiler", UIContexts.ProfilerID);
 			uIContexts.SetCommandBarAutoVisibility("Profiler", "Profiler");
 
 			int order = 150;
-			commandBars.AddCommandBar(CommandBarType.Toolbar, "Profiler", SqlTraceSR.ToolbarProfiler,
+			commandBars.AddCommandBar(CommandBarType.ToolBar, "Profiler", SqlTraceSR.ToolbarProfiler,
 				null, order);
 
 			commandBars.AddBarControl(CommandBarControlType.Button, "ChangeTraceProperties", "ServerEventProfiler", "Profiler", 110, CommandBarItemFlags.BeginGroup);

@@ -16,7 +16,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 	using Devart.SytaTor;
 	using Devart.Shell;
 	using Devart.Shell.Controls;
-	using global::Constants;
+	using global::Enums;
 	using global::Presentation;
 	using global::Wizard;
 

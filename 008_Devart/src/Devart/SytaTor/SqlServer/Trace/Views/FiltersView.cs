@@ -12,7 +12,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
     using Devart.Shell.Controls;
-    using Constants;
     using Enums;
     using Presentation;
     using Presenters;
@@ -294,7 +293,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
         {
             // The grid can validate rows while another wizard page is current; errors are raised
             // only while the Filters page is shown.
-            if (this.viewModel.GetWizard().CurrentPage.Id != "Filters")
+            if (this.viewModel.GetWizard().CurrentPageId != "Filters")
             {
                 return;
             }

@@ -1,7 +1,6 @@
 using System.ComponentModel;
-using Enums;
 
-namespace Constants
+namespace Enums
 {
 	/// <summary>
 	/// A row of the wizard's event list: an event of the server and whether it is traced.

@@ -1,0 +1,353 @@
+// Stand-in for the DevExpress WinForms suite: XtraGrid, continued. Group rows that expand and
+// collapse, sorting (with a custom order of a column's values), rows added at the new item row,
+// rows checked by the view's ValidateRow before the focus leaves them, and column errors.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.XtraEditors.Controls;
+using DevExpress.XtraGrid.Columns;
+
+namespace DevExpress.Data
+{
+	public enum ColumnSortOrder { None, Ascending, Descending }
+
+	public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
+}
+
+namespace DevExpress.XtraGrid
+{
+	public enum ColumnSortMode { Default, Value, DisplayText, Custom }
+
+	public class GridSummaryItem
+	{
+		public GridSummaryItem(DevExpress.Data.SummaryItemType type, string fieldName, string format)
+		{
+			SummaryType = type;
+			FieldName = fieldName;
+			DisplayFormat = format;
+		}
+
+		public DevExpress.Data.SummaryItemType SummaryType { get; private set; }
+		public string FieldName { get; private set; }
+		public string DisplayFormat { get; private set; }
+	}
+
+	/// <summary>A summary of each group, shown after the group's text; the stand-in shows the count, which its groups show anyway.</summary>
+	public class GridGroupSummaryItem : GridSummaryItem
+	{
+		public GridGroupSummaryItem(DevExpress.Data.SummaryItemType type, string fieldName, GridColumn showInColumn, string format)
+			: base(type, fieldName, format)
+		{
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Base
+{
+	public delegate void RowEventHandler(object sender, RowEventArgs e);
+	public delegate void ValidateRowEventHandler(object sender, ValidateRowEventArgs e);
+	public delegate void InvalidRowExceptionEventHandler(object sender, InvalidRowExceptionEventArgs e);
+	public delegate void CustomColumnSortEventHandler(object sender, CustomColumnSortEventArgs e);
+
+	public class RowEventArgs : EventArgs
+	{
+		public RowEventArgs(int rowHandle) { RowHandle = rowHandle; }
+
+		public int RowHandle { get; private set; }
+	}
+
+	public class ValidateRowEventArgs : RowEventArgs
+	{
+		public ValidateRowEventArgs(int rowHandle, object row) : base(rowHandle) { Row = row; }
+
+		public object Row { get; private set; }
+		public bool Valid { get; set; } = true;
+		public string ErrorText { get; set; }
+	}
+
+	public class InvalidRowExceptionEventArgs : EventArgs
+	{
+		public InvalidRowExceptionEventArgs(string errorText) { ErrorText = errorText; }
+
+		public string ErrorText { get; set; }
+		public ExceptionMode ExceptionMode { get; set; } = ExceptionMode.DisplayError;
+	}
+
+	public class CustomColumnSortEventArgs : EventArgs
+	{
+		public CustomColumnSortEventArgs(GridColumn column, object value1, object value2)
+		{
+			Column = column;
+			Value1 = value1;
+			Value2 = value2;
+		}
+
+		public GridColumn Column { get; private set; }
+		public object Value1 { get; private set; }
+		public object Value2 { get; private set; }
+		public int Result { get; set; }
+		public bool Handled { get; set; }
+	}
+}
+
+namespace DevExpress.XtraGrid
+{
+	public partial class GridControl
+	{
+		/// <summary>Rows are built once EndUpdate comes.</summary>
+		public void BeginUpdate() { (MainView as Views.Grid.GridView)?.BeginUpdate(); }
+
+		public void EndUpdate() { (MainView as Views.Grid.GridView)?.EndUpdate(); }
+	}
+}
+
+namespace DevExpress.XtraGrid.Columns
+{
+	public class OptionsColumn
+	{
+		/// <summary>Whether the column's cells are edited; a check cell toggles only then.</summary>
+		public bool AllowEdit { get; set; } = true;
+		/// <summary>Held only: any cell takes the focus.</summary>
+		public bool AllowFocus { get; set; } = true;
+	}
+
+	public partial class GridColumn
+	{
+		private DevExpress.Data.ColumnSortOrder sortOrder;
+
+		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
+
+		/// <summary>0 when the rows are grouped by the column, -1 when not.</summary>
+		public int GroupIndex
+		{
+			get { return Grouped ? 0 : -1; }
+			set { if (value >= 0) Group(); else UnGroup(); }
+		}
+
+		/// <summary>The column's editor; a column of bool values gets a check editor when it has none.</summary>
+		public DevExpress.XtraEditors.Repository.RepositoryItem RealColumnEdit
+		{
+			get
+			{
+				if (ColumnEdit == null && (Property?.PropertyType == typeof(bool) || ValueType == typeof(bool)))
+					ColumnEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
+				return ColumnEdit;
+			}
+		}
+
+		/// <summary>How the values order: by value, or as the view's CustomColumnSort says.</summary>
+		public new ColumnSortMode SortMode { get; set; }
+
+		public DevExpress.Data.ColumnSortOrder SortOrder
+		{
+			get { return sortOrder; }
+			set
+			{
+				sortOrder = value;
+				View?.Rebuild();
+			}
+		}
+
+		public void BestFit()
+		{
+			if (View != null) Width = View.CalcColumnBestWidth(this);
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+	public enum NewItemRowPosition { None, Top, Bottom }
+
+	public enum RowVisibleState { Hidden, Visible, Partially }
+
+	public class GridScroller
+	{
+		private readonly GridView view;
+
+		internal GridScroller(GridView view) { this.view = view; }
+
+		/// <summary>Scrolls so that the row at the position (counted from the top, past the last for the end) is in sight.</summary>
+		public void OnVScroll(int position)
+		{
+			DataGridView grid = view.GridControl;
+			if (grid != null && grid.Rows.Count > 0)
+				grid.FirstDisplayedScrollingRowIndex = Math.Max(0, Math.Min(position, grid.Rows.Count - 1));
+		}
+	}
+
+	public partial class GridView
+	{
+		private readonly HashSet<string> collapsedGroups = new HashSet<string>();
+		private readonly Dictionary<GridColumn, string> columnErrors = new Dictionary<GridColumn, string>();
+		private int editedRowHandle = GridControl.InvalidRowHandle;
+
+		public event Base.RowEventHandler GroupRowExpanded;
+		public event Base.RowEventHandler GroupRowCollapsed;
+		public event Base.CustomColumnSortEventHandler CustomColumnSort;
+		/// <summary>Raised for a changed row as the focus leaves it; an invalid row raises InvalidRowException.</summary>
+		public event Base.ValidateRowEventHandler ValidateRow;
+		public event Base.InvalidRowExceptionEventHandler InvalidRowException;
+		public event KeyEventHandler KeyDown;
+
+		public List<GridSummaryItem> GroupSummary { get; } = new List<GridSummaryItem>();
+		/// <summary>Held only: the grid has no group panel.</summary>
+		public string GroupPanelText { get; set; }
+
+		/// <summary>True while a cell's editor is open.</summary>
+		public bool IsEditing { get { return GridControl != null && GridControl.IsCurrentCellInEditMode; } }
+
+		public object EditingValue { get { return GridControl?.CurrentCell?.EditedFormattedValue; } }
+
+		public bool HasColumnErrors { get { return columnErrors.Count > 0; } }
+
+		/// <summary>Scrolls the rows.</summary>
+		public GridScroller Scroller { get { return new GridScroller(this); } }
+
+		/// <summary>The text of the focused cell; null when no cell is focused.</summary>
+		public string GetFocusedDisplayText()
+		{
+			var column = FocusedColumn;
+			return column == null || !IsDataRow(FocusedRowHandle) ? null : GetRowCellDisplayText(FocusedRowHandle, column);
+		}
+
+		public void CloseEditor() { GridControl?.EndEdit(); }
+
+		public void BeginSort() { BeginUpdate(); }
+
+		public void EndSort() { EndUpdate(); }
+
+		public bool IsDataRow(int rowHandle) { return rowHandle >= 0 && rowHandle < List.Count; }
+
+		public bool IsGroupRow(int rowHandle) { return rowHandle < 0 && rowHandle != GridControl.NewItemRowHandle && groupTexts.ContainsKey(rowHandle); }
+
+		public RowVisibleState IsRowVisible(int rowHandle)
+		{
+			DataGridViewRow row;
+			return rows.TryGetValue(rowHandle, out row) && row.Displayed ? RowVisibleState.Visible : RowVisibleState.Hidden;
+		}
+
+		/// <summary>The index in the data source of a data row; InvalidRowHandle for any other.</summary>
+		public int GetDataSourceRowIndex(int rowHandle) { return IsDataRow(rowHandle) ? rowHandle : GridControl.InvalidRowHandle; }
+
+		public void ExpandAllGroups() { SetGroupsExpanded(true); }
+
+		public void CollapseAllGroups() { SetGroupsExpanded(false); }
+
+		/// <summary>Adds an item to the data source at the new item row and focuses its row.</summary>
+		public void AddNewRow()
+		{
+			var list = List as IBindingList;
+			if (list == null || !list.AllowNew || OptionsView.NewItemRowPosition == NewItemRowPosition.None) return;
+			object item = list.AddNew();
+			(item as IEditableObject)?.EndEdit();
+			editedRowHandle = List.IndexOf(item);
+			FocusedRowHandle = editedRowHandle;
+		}
+
+		public void DeleteRow(int rowHandle)
+		{
+			if (IsDataRow(rowHandle)) List.RemoveAt(rowHandle);
+		}
+
+		public void SetColumnError(GridColumn column, string errorText)
+		{
+			if (column == null) return;
+			columnErrors[column] = errorText;
+			if (GridControl?.CurrentRow != null) GridControl.CurrentRow.Cells[column.Index].ErrorText = errorText;
+		}
+
+		public void ClearColumnErrors()
+		{
+			columnErrors.Clear();
+			if (GridControl?.CurrentRow != null)
+				foreach (DataGridViewCell cell in GridControl.CurrentRow.Cells) cell.ErrorText = string.Empty;
+		}
+
+		private void SetGroupsExpanded(bool expanded)
+		{
+			List<int> groups = groupTexts.Keys.ToList();
+			var group = Columns.FirstOrDefault(c => c.Grouped);
+			if (group == null) return;
+			foreach (int handle in groups)
+			{
+				string key = GetRowCellDisplayText(handle, group);
+				if (expanded ? !collapsedGroups.Remove(key) : !collapsedGroups.Add(key)) continue;
+				(expanded ? GroupRowExpanded : GroupRowCollapsed)?.Invoke(this, new Base.RowEventArgs(handle));
+			}
+			Rebuild();
+		}
+
+		/// <summary>The rows in the order of the sorted column, if a column is sorted.</summary>
+		private IEnumerable<int> Sorted(IEnumerable<int> handles)
+		{
+			GridColumn column = Columns.FirstOrDefault(c => c.SortOrder != DevExpress.Data.ColumnSortOrder.None && !c.Grouped);
+			if (column == null) return handles;
+			var comparer = Comparer<string>.Create((a, b) => string.Compare(a, b, StringComparison.CurrentCulture));
+			return column.SortOrder == DevExpress.Data.ColumnSortOrder.Ascending ? handles.OrderBy(h => GetRowCellDisplayText(h, column), comparer) : handles.OrderByDescending(h => GetRowCellDisplayText(h, column), comparer);
+		}
+
+		/// <summary>The order of the groups: CustomColumnSort's for a column sorted the custom way, else the texts'.</summary>
+		private IComparer<string> GroupComparer(GridColumn group)
+		{
+			if (group.SortMode != ColumnSortMode.Custom || CustomColumnSort == null)
+				return StringComparer.CurrentCulture;
+			return Comparer<string>.Create((a, b) =>
+			{
+				var e = new Base.CustomColumnSortEventArgs(group, a, b);
+				CustomColumnSort(this, e);
+				return e.Handled ? e.Result : string.Compare(a, b, StringComparison.CurrentCulture);
+			});
+		}
+
+		/// <summary>
+		/// A double click on a cell whose column has a combo box editor opens one over the cell, with
+		/// the items the editor's Enter handlers leave; the item chosen becomes the cell's value. A
+		/// click on the new item row adds a row.
+		/// </summary>
+		private void OnCellDoubleClick(object sender, DataGridViewCellEventArgs e)
+		{
+			if (e.RowIndex < 0 || !OptionsBehavior.Editable) return;
+			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
+			if (handle == GridControl.NewItemRowHandle)
+			{
+				AddNewRow();
+				return;
+			}
+			var column = e.ColumnIndex < 0 ? null : GridControl.Columns[e.ColumnIndex] as GridColumn;
+			var item = column?.ColumnEdit as DevExpress.XtraEditors.Repository.RepositoryItemComboBox;
+			if (!IsDataRow(handle) || item == null || !column.OptionsColumn.AllowEdit) return;
+			var editor = new DevExpress.XtraEditors.ComboBoxEdit { DropDownStyle = ComboBoxStyle.DropDownList, Bounds = GridControl.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false) };
+			editor.Properties.Items.AddRange(item.Items);
+			object value = GetRowCellValue(handle, column);
+			if (editor.Properties.Items.Contains(value)) editor.SelectedItem = value;
+			item.OnEnter(editor);
+			editor.SelectionChangeCommitted += (s, a) => SetRowCellValue(handle, column, editor.SelectedItem);
+			editor.Leave += (s, a) => editor.BeginInvoke((Action)editor.Dispose);
+			GridControl.Controls.Add(editor);
+			editor.Focus();
+		}
+
+		/// <summary>Validates the changed row the focus leaves.</summary>
+		private void ValidateEditedRow(int leaving)
+		{
+			if (leaving != editedRowHandle || !IsDataRow(leaving)) return;
+			editedRowHandle = GridControl.InvalidRowHandle;
+			var e = new Base.ValidateRowEventArgs(leaving, GetRow(leaving));
+			ValidateRow?.Invoke(this, e);
+			if (!e.Valid)
+				InvalidRowException?.Invoke(this, new Base.InvalidRowExceptionEventArgs(e.ErrorText));
+		}
+	}
+}
+
+namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
+{
+	public partial class GridHitInfo
+	{
+		/// <summary>The point the hit was computed for.</summary>
+		public System.Drawing.Point HitPoint { get; internal set; }
+	}
+}
