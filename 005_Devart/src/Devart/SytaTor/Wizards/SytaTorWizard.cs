@@ -4,20 +4,25 @@ using Devart.Shell;
 namespace Devart.SytaTor.Wizards
 {
 	/// <summary>
-	/// The base of the product's wizards: a shell wizard made by the product's IoC container, whose
-	/// guarded wizards check the product's licence before they show.
+	/// A wizard of the program that works on a connection (the link, profiler and test framework
+	/// wizards).
 	/// </summary>
 	public abstract class SytaTorWizard : Devart.Shell.Wizards.Wizard
 	{
+		protected SytaTorWizard()
+		{
+		}
+
 		protected SytaTorWizard(IIocContainer container)
 		{
 			Container = container;
 		}
 
-		/// <summary>
-		/// The container the wizard was resolved from.
-		/// </summary>
+		/// <summary>The container the wizard resolves its services from, when it was given one.</summary>
 		protected IIocContainer Container { get; private set; }
+
+		/// <summary>The connection the wizard works on.</summary>
+		public virtual IDataConnectionSupport ConnectionSupport { get; set; }
 
 		/// <summary>
 		/// Throws a LicenseException unless the product holds a validated licence for the provider's
