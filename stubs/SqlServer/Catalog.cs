@@ -61,10 +61,19 @@ namespace SqlServerStandIn
             "server_event_session_actions(event_session_id INT, event_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_targets(event_session_id INT, target_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_fields(event_session_id INT, object_id INT, name SYSNAME, value SQL_VARIANT)",
+            // The events the file targets of the event sessions have written, read as the function reads them.
+            "fn_xe_file_target_read_file(module_guid UNIQUEIDENTIFIER, package_guid UNIQUEIDENTIFIER, object_name NVARCHAR(256), event_data NVARCHAR(MAX), file_name NVARCHAR(260), file_offset BIGINT)",
         };
 
         /// <summary>Table-valued catalog functions: how many leading columns their arguments filter.</summary>
         public static readonly Dictionary<string, int> FunctionArgs = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { { "fn_builtin_permissions", 1 } };
+
+        /// <summary>Table-valued catalog functions whose arguments make a condition of their own, from the arguments' SQL.</summary>
+        public static readonly Dictionary<string, Func<List<string>, string>> FunctionFilters = new Dictionary<string, Func<List<string>, string>>(StringComparer.OrdinalIgnoreCase)
+        {
+            // (path with * wildcards, metadata file, initial file, initial offset): the events of the files, after the offset given.
+            { "fn_xe_file_target_read_file", a => "file_name LIKE REPLACE(" + a[0] + ", '*', '%') AND (" + (a.Count > 3 ? a[3] : "NULL") + " IS NULL OR file_offset > " + (a.Count > 3 ? a[3] : "NULL") + ") ORDER BY file_offset" },
+        };
 
         static readonly HashSet<string> ServerScoped = new HashSet<string>(ServerViews.Select(v => v.Substring(0, v.IndexOf('('))), StringComparer.OrdinalIgnoreCase);
 

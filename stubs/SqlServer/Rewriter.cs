@@ -182,6 +182,8 @@ namespace SqlServerStandIn
                     var where = args.Take(n).Select((a, c) => a == null ? "1" : "(" + a + " IS NULL OR " + a + " = '' OR " + Token.Quote(cols[c]) + " = " + a + ")");
                     o.Add(W("(SELECT * FROM " + Session.Table(obj.Db, obj.Schema, obj.Name) + " WHERE " + string.Join(" AND ", where.DefaultIfEmpty("1")) + ")"));
                 }
+                else if (obj.Type == "SYS" && call && Catalog.FunctionFilters.TryGetValue(obj.Name, out var filter))
+                    o.Add(W("(SELECT * FROM " + Session.Table(obj.Db, obj.Schema, obj.Name) + " WHERE " + filter(args.Select(a => a ?? "NULL").ToList()) + ")"));
                 else if (obj.Type == "U" || obj.Type == "SYS")
                     o.Add(W(Session.Table(obj.Db, obj.Schema, obj.Name)));
                 else

@@ -677,6 +677,7 @@ namespace SqlServerStandIn
             }
             var args = Lexer.SplitCommas(t, i + 1, t.Count);
             if (parts.Last().Equals("sp_executesql", StringComparison.OrdinalIgnoreCase)) { ExecuteSql(args, f); return; }
+            if (parts.Last().Equals("sp_trace_generate_event", StringComparison.OrdinalIgnoreCase)) { GenerateUserEvent(args, f); return; }
             var obj = Find(parts, f.Db);
             if (obj == null || obj.Type != "P") throw new SqlException("Could not find stored procedure '" + string.Join(".", parts) + "'.", 2812);
             var m = Module.Of(obj.Definition);

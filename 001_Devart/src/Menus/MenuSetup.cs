@@ -250,8 +250,8 @@ namespace Menus
 				{
 					commandBars.AddBarControl(
 						CommandBarControlType.Menu,
-						"ProfileServerEventsMenu",
-						"Database",
+						"ProfileServerEvents",
+						"ServerEventProfiler",
 						"TasksMenu",
 						1010,
 						(string)null);

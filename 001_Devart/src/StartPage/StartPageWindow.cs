@@ -182,9 +182,9 @@ namespace StartPage
 
 		private static CommandLinkModel ProfileServerEvents()
 		{
-			// This link runs ProfileServerEventsStartPage, not the ProfileServerEventsMenu command
-			// placed in the tasks menu.
-			return new CommandLinkModel("liProfileServerEvents", SqlTraceSR.ProfileServerEventsCommandText, SqlTraceSR.ProfileServerEventsCommandDisplayText, CommandLinkModel.CreateImage(10300), "Database", "ProfileServerEventsStartPage", ServiceManager.Features.IsAvailable("EventsProfiler") ? null : "Pro", "Ent");
+			// This link runs the profiler's ProfileServerEvents command, the one the tasks menu
+			// places too.
+			return new CommandLinkModel("liProfileServerEvents", SqlTraceSR.ProfileServerEventsCommandText, SqlTraceSR.ProfileServerEventsCommandDisplayText, CommandLinkModel.CreateImage(10300), "ServerEventProfiler", "ProfileServerEvents", ServiceManager.Features.IsAvailable("EventsProfiler") ? null : "Pro", "Ent");
 		}
 		#endregion
 	}

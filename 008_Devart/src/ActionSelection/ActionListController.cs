@@ -9,7 +9,6 @@ using Devart.Shell.Controls;
 using ActionMenus;
 using ExtendedEventsCatalog;
 using Presentation;
-using Wizard;
 
 namespace ActionSelection
 {

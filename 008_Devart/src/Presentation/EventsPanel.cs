@@ -8,7 +8,6 @@ using Devart.SytaTor.SqlServer.Trace.Template;
 using Devart.Shell.Controls;
 using Enums;
 using ExtendedEventsCatalog;
-using Wizard;
 
 namespace Presentation
 {

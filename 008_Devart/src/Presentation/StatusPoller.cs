@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Devart.SytaTor;
 using Devart.Shell.Controls;
-using Wizard;
 
 namespace Presentation
 {

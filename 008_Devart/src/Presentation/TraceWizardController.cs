@@ -27,7 +27,6 @@ using TraceProfiler;
 using Tracing.Columns;
 using Tracing.Comparators;
 using Tracing.Operators;
-using Wizard;
 
 namespace Presentation
 {

@@ -17,7 +17,6 @@ using Tracing.Columns;
 using Tracing.Comparators;
 using Tracing.Filters;
 using Tracing.Operators;
-using Wizard;
 
 namespace Presenters
 {

@@ -14,7 +14,6 @@ using Devart.SytaTor.Wizards;
 using static Devart.Shell.ServiceManager;
 using Devart.SytaTor.SqlServer;
 using Presentation;
-using Wizard;
 using WizardPages;
 
 namespace SqlTraceWizards

@@ -19,7 +19,7 @@ namespace TraceColumnSelection
 	using EventItem = Enums.EventItem;
 	using EventKey = Enums.EventKey;
 	using ColumnInfo = Sources.ColumnInfo;
-	using IWizardStep = Wizard.IWizardStep;
+	using IWizardStep = Presentation.IWizardStep;
 	using TraceWizardController = Presentation.TraceWizardController;
 	using ColumnDefinition = global::ColumnDefinition;
 	using ActionDefinition = global::ActionDefinition;

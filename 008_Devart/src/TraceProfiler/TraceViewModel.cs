@@ -15,7 +15,6 @@ using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
 using Presentation;
-using Wizard;
 using ProfilerTemplates;
 using WnMnow4EpWClVi0McrE;
 
@@ -587,6 +586,11 @@ namespace TraceProfiler
                 {
                     return null;
                 }
+                catch (PlatformNotSupportedException)
+                {
+                    // A system without access control lists (Mono on Unix) can't say either.
+                    return null;
+                }
             }
             else
             {
@@ -602,6 +606,11 @@ namespace TraceProfiler
                 }
                 catch (UnauthorizedAccessException)
                 {
+                    return null;
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // A system without access control lists (Mono on Unix) can't say either.
                     return null;
                 }
             }

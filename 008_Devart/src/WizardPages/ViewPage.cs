@@ -6,7 +6,6 @@ using Devart.Shell.Controls;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Presentation;
 using SqlTraceWizards;
-using Wizard;
 
 namespace WizardPages
 {

@@ -5,7 +5,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
 using Devart.Shell.Controls;
 using Presentation;
-using Wizard;
 
 namespace Devart.SytaTor.SqlServer.Trace.Views
 {

@@ -13,7 +13,6 @@ using EventColumns;
 using Models;
 using Presentation;
 using TraceColumnSelection;
-using Wizard;
 
 namespace Devart.SytaTor.SqlServer.Trace.Views
 {

@@ -18,7 +18,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 	using Devart.Shell.Controls;
 	using global::Enums;
 	using global::Presentation;
-	using global::Wizard;
 
 	public class EventsView : ScalableControl, IWizardStep, IWaitContainer
 	{

@@ -19,7 +19,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
     using Tracing.Columns;
     using Tracing.Comparators;
     using Tracing.Filters;
-    using Wizard;
 
     public class FiltersView : ScalableControl, IWizardStep, IWaitContainer
     {

@@ -8,7 +8,6 @@ using Devart.Shell.Controls;
 using Presentation;
 using ProfilerTemplates;
 using TraceProfiler;
-using Wizard;
 
 namespace Devart.SytaTor.SqlServer.Trace.Views
 {
@@ -19,7 +18,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 	public class GeneralView : ScalableControl, IWizardStep, IWaitContainer
 	{
 		private readonly TableLayoutPanel layout = new TableLayoutPanel { Dock = DockStyle.Fill, ColumnCount = 3, AutoSize = true };
-		private readonly ComboBox cbConnection = new ComboBox { Name = "cbConnection", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
+		private readonly ComboBox cbConnection = new ComboBox { Name = "cbConnection", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill, DisplayMember = "Name" };
 		private readonly Label lblConnectionError = new Label { Name = "lblConnectionError", AutoSize = true, ForeColor = Color.Red };
 		private readonly CheckBox chkUseTemplate = new CheckBox { Name = "chkUseTemplate", AutoSize = true };
 		private readonly ComboBox cbTemplate = new ComboBox { Name = "cbTemplate", DropDownStyle = ComboBoxStyle.DropDownList, Dock = DockStyle.Fill };
@@ -148,6 +147,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 				loading = false;
 			}
 			Apply();
+			controller.SetNextButtonEnabled(settings.GetConnection() != null);
 		}
 
 		private void Change(Action change)

@@ -1,7 +1,6 @@
 using Devart.Shell.Controls;
-using Presentation;
 
-namespace Wizard
+namespace Presentation
 {
 	/// <summary>
 	/// The view of a page of the profiler wizard. The page calls OnEnter when it is shown and
