@@ -82,13 +82,15 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 		{
 			CommandLinkModel link = shell.Ui(() => ((StudioStartPageModel)typeof(StartPage.StartPageWindow).GetField("model", BindingFlags.NonPublic | BindingFlags.Instance)
 				.GetValue(ServiceManager.Windows.FindToolWindow(ToolWindows.StartPage).Control)).FindLink("liProfileServerEvents"));
-			shell.Form.BeginInvoke((Action)(() => link.Execute()));
-			System.Threading.Thread.Sleep(5000);
-			File.WriteAllText("/tmp/dbg.txt", shell.Ui(() => string.Join("\n", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text)) + "\nMSG:" + string.Join("\n", shell.Messages) + "\nOUT:" + ServiceManager.Output.Text));
-			WizardForm form = shell.WaitFor(() => Application.OpenForms.OfType<WizardForm>().FirstOrDefault());
-			File.AppendAllText("/tmp/dbg.txt", shell.Ui(() => "\nNEXT:" + form.NextButton.Enabled + " items:" + Find<ComboBox>(form, "cbTemplate")?.Items.Count + " conn:" + ((IDataConnection)Find<ComboBox>(form, "cbConnection")?.SelectedItem)?.ConnectionSupport.IsOpen + ((IDataConnection)Find<ComboBox>(form, "cbConnection")?.SelectedItem)?.ConnectionSupport.ServerInformation.ServerVersionNumber + " enabled:" + Find<GeneralView>(form).Enabled + " wait:" + Find<GeneralView>(form).WaitControl.Visible + " err:" + Find<Label>(form, "lblConnectionError")?.Text + Find<Label>(form, "lblTraceFileError")?.Text));
+			shell.Form.BeginInvoke((Action)link.Execute);
+			WizardForm form = shell.WaitFor(() => Application.OpenForms.OfType<WizardForm>().FirstOrDefault(f => !f.IsDisposed && f.Visible && !f.InvokeRequired));
 			shell.WaitFor(() => Find<ComboBox>(form, "cbTemplate")?.Items.Count > 0 && form.NextButton.Enabled ? form : null);
 			return form;
+		}
+
+		private static Wizard WizardOf(WizardForm form)
+		{
+			return (Wizard)typeof(WizardForm).GetField("wizard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
 		}
 
 		/// <summary>Clicks Next and waits until the page's view is ready: its grid bound and the wizard's buttons open.</summary>
@@ -97,44 +99,178 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			shell.Ui(() => form.NextButton.PerformClick());
 			return shell.WaitFor(() =>
 			{
-				var wizard = (Wizard)typeof(WizardForm).GetField("wizard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+				Wizard wizard = WizardOf(form);
 				GridControl grid = wizard.CurrentPageId == page ? Find<GridControl>(wizard.CurrentPage) : null;
 				return grid != null && grid.DataSource != null && wizard.CurrentPage.Enabled && (form.NextButton.Enabled || form.FinishButton.Enabled) ? grid : null;
 			});
 		}
 
+		private static void ChooseTemplate(RunningShell shell, WizardForm form, string name)
+		{
+			shell.Ui(() =>
+			{
+				ComboBox templates = Find<ComboBox>(form, "cbTemplate");
+				templates.SelectedItem = templates.Items.Cast<object>().First(t => t.ToString() == name);
+			});
+		}
+
+		/// <summary>Checks the row of the grid whose item the predicate picks, as a click on its check cell does.</summary>
+		private static void Check<T>(RunningShell shell, GridControl grid, Func<T, bool> pick)
+		{
+			shell.Ui(() =>
+			{
+				var view = (GridView)grid.MainView;
+				int handle = Enumerable.Range(0, view.RowCount + 10).First(h => view.GetRow(h) is T && pick((T)view.GetRow(h)));
+				view.FocusedRowHandle = handle;
+				view.SetRowCellValue(handle, view.Columns["Checked"], true);
+			});
+		}
+
+		/// <summary>Runs the wizard on the User Events template to its document.</summary>
+		internal static ProfilerDocument StartTrace(RunningShell shell)
+		{
+			WizardForm form = OpenWizard(shell);
+			ChooseTemplate(shell, form, "User Events");
+			shell.Ui(() => form.FinishButton.PerformClick());
+			return shell.WaitFor(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().FirstOrDefault(d => d.Window != null && d.IsTraceRunning()));
+		}
+
+		private static List<object[]> Query(IDataConnection connection, string sql)
+		{
+			var builder = new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connection.ConnectionSupport.ConnectionString };
+			using (var server = new Devart.Data.SqlServer.SqlConnection("Data Source=" + builder["Data Source"]))
+			{
+				server.Open();
+				IDbCommand command = server.CreateCommand();
+				command.CommandText = sql;
+				var rows = new List<object[]>();
+				using (IDataReader reader = command.ExecuteReader())
+					while (reader.Read())
+					{
+						var row = new object[reader.FieldCount];
+						reader.GetValues(row);
+						rows.Add(row);
+					}
+				return rows;
+			}
+		}
+
+		private static List<string> Rows(RunningShell shell, ProfilerDocument document)
+		{
+			return shell.Ui(() => document.View.Table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToList());
+		}
+
 		[Fact]
-		public void Debug()
+		public void TheWizardStartsASessionWithTheEventsActionsFilterAndColumnsChosenOnItsPages()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
 				IDataConnection connection = Connect(shell);
 				WizardForm form = OpenWizard(shell);
-				shell.Ui(() => { var cb = Find<ComboBox>(form, "cbTemplate"); cb.SelectedItem = cb.Items.Cast<object>().First(t => t.ToString() == "User Events"); });
+				ChooseTemplate(shell, form, "User Events");
+
 				GridControl events = Next(shell, form, "Events");
-				File.WriteAllText("/tmp/dbg.txt", shell.Ui(() => string.Join(",", ((IEnumerable<Enums.EventItem>)events.DataSource).Select(e => e.SystemName + "=" + e.Checked))));
+				shell.Ui(() => ((DevExpress.XtraBars.BarCheckItem)typeof(EventsView).GetField("barCheckItemShowAll", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<EventsView>(form))).PerformClick());
+				Check<Enums.EventItem>(shell, events, e => e.SystemName == "sql_batch_completed");
+				Assert.Equal(new[] { "sql_batch_completed", "user_event" }, shell.Ui(() => ((IEnumerable<Enums.EventItem>)events.DataSource).Where(e => e.Checked).Select(e => e.SystemName).ToArray()));
+
 				GridControl actions = Next(shell, form, "Actions");
-				File.AppendAllText("/tmp/dbg.txt", shell.Ui(() => "\nA:" + string.Join(",", ((IEnumerable<ActionMenus.ActionMenuItem>)actions.DataSource).Select(e => e.GetActionName() + "=" + e.Checked))));
+				Check<ActionMenus.ActionMenuItem>(shell, actions, a => a.GetActionName() == "database_name");
+
 				GridControl filters = Next(shell, form, "Filters");
-				File.AppendAllText("/tmp/dbg.txt", shell.Ui(() => "\nF:" + string.Join(",", ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Select(e => e.Event + " " + e.Source + " " + e.Comparator + " " + e.Pattern + " " + e.IsValid()))));
+				Assert.Equal("User Event event_id = 82", shell.Ui(() => string.Join(",", ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Select(f => f.Event + " " + f.Source + " " + f.Comparator + " " + f.Pattern))));
+
 				GridControl columns = Next(shell, form, "Columns");
-				File.AppendAllText("/tmp/dbg.txt", shell.Ui(() => "\nC:" + string.Join(",", Find<ColumnsView>(form).Controls.Count)));
+				Assert.Equal(new[] { "user_info" }, shell.Ui(() => ((IEnumerable<Models.ColumnKey>)Find<GridControl>(form, "gridControlColumns").DataSource).Select(c => c.GetName()).ToArray()));
+
 				shell.Ui(() => form.FinishButton.PerformClick());
 				ProfilerDocument document = shell.WaitFor(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().FirstOrDefault(d => d.Window != null));
-				File.AppendAllText("/tmp/dbg.txt", "\nMSG:" + string.Join("|", shell.Messages));
-				string dataSource = shell.Ui(() => new System.Data.Common.DbConnectionStringBuilder { ConnectionString = connection.ConnectionSupport.ConnectionString }["Data Source"].ToString());
-				using (var server = new Devart.Data.SqlServer.SqlConnection("Data Source=" + dataSource))
+
+				List<object[]> sessionEvents = Query(connection, "SELECT e.name, e.predicate, s.name FROM sys.server_event_session_events e JOIN sys.dm_xe_sessions s ON s.address IS NOT NULL JOIN sys.server_event_sessions x ON x.event_session_id = e.event_session_id AND x.name = s.name ORDER BY e.name");
+				Assert.Equal(new[] { "sql_batch_completed", "user_event" }, sessionEvents.Select(r => (string)r[0]));
+				Assert.Null(sessionEvents[0][1] as string);
+				Assert.Contains("event_id", (string)sessionEvents[1][1]);
+				Assert.Contains("82", (string)sessionEvents[1][1]);
+				Assert.Equal(new[] { "database_name", "database_name", "sql_text", "sql_text" }, Query(connection, "SELECT name FROM sys.server_event_session_actions ORDER BY name").Select(r => (string)r[0]));
+				Assert.Equal("event_file", Query(connection, "SELECT name FROM sys.server_event_session_targets").Single()[0]);
+				Assert.Equal(new[] { "Event", "TextData", "Timestamp", "user_info" }, shell.Ui(() => document.View.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
+			}
+		}
+
+		[Fact]
+		public void TheTemplatesOfferedAreThoseOfTheServersVersion()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell, "UPDATE sys.server_properties SET value = N'11.0.2100.60' WHERE name = N'ProductVersion';");
+				WizardForm form = OpenWizard(shell);
+				Assert.Equal(new[] { "Standard" }, shell.Ui(() => Find<ComboBox>(form, "cbTemplate").Items.Cast<object>().Select(t => t.ToString()).ToArray()));
+				Assert.Equal(11000000, shell.Ui(() => ((ProfilerTemplates.ProfilerTemplateItem)Find<ComboBox>(form, "cbTemplate").SelectedItem).GetServerVersion()));
+			}
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell);
+				WizardForm form = OpenWizard(shell);
+				Assert.Equal(new[] { "Standard", "User Events" }, shell.Ui(() => Find<ComboBox>(form, "cbTemplate").Items.Cast<object>().Select(t => t.ToString()).OrderBy(n => n).ToArray()));
+				Assert.Equal(12000000, shell.Ui(() => ((ProfilerTemplates.ProfilerTemplateItem)Find<ComboBox>(form, "cbTemplate").SelectedItem).GetServerVersion()));
+			}
+		}
+
+		[Fact]
+		public void AFilterWithoutAPatternIsRefusedUntilItHasOne()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell);
+				WizardForm form = OpenWizard(shell);
+				ChooseTemplate(shell, form, "User Events");
+				Next(shell, form, "Events");
+				Next(shell, form, "Actions");
+				GridControl filters = Next(shell, form, "Filters");
+				var view = (GridView)filters.MainView;
+				shell.Ui(() =>
 				{
-					server.Open();
-					var cmd = server.CreateCommand();
-					cmd.CommandText = "SELECT e.name, e.package, e.predicate, (SELECT COUNT(*) FROM sys.server_event_session_actions a WHERE a.event_session_id = e.event_session_id AND a.event_id = e.event_id) FROM sys.server_event_session_events e";
-					using (var r = cmd.ExecuteReader())
-						while (r.Read()) File.AppendAllText("/tmp/dbg.txt", "\nE:" + r.GetValue(0) + "|" + r.GetValue(1) + "|" + r.GetValue(2) + "|" + r.GetValue(3));
-					cmd.CommandText = "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'hello'";
-					cmd.ExecuteNonQuery();
-				}
-				System.Threading.Thread.Sleep(2000);
-				File.AppendAllText("/tmp/dbg.txt", shell.Ui(() => "\nROWS:" + string.Join("|", document.View.Table.Rows.Cast<DataRow>().Select(r => string.Join(";", r.ItemArray)))));
+					view.AddNewRow();
+					int row = view.FocusedRowHandle;
+					var filter = (Tracing.Filters.FilterPredicate)view.GetRow(row);
+					var presenter = Find<FiltersView>(form);
+					view.SetRowCellValue(row, view.Columns["Operator"], new Tracing.Operators.PredicateOperator(Devart.SytaTor.SqlServer.Trace.Filter.PredicateOperatorName.And));
+					view.SetRowCellValue(row, view.Columns["Event"], Enums.EventItem.AllEvents);
+					view.SetRowCellValue(row, view.Columns["Source"], ((Presenters.TraceFilterPresenter)typeof(FiltersView).GetField("filtersViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).GetSources().First());
+					view.SetRowCellValue(row, view.Columns["Comparator"], ((Presenters.TraceFilterPresenter)typeof(FiltersView).GetField("filtersViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).GetComparators().First(c => c.Name == "equal_uint64"));
+					view.FocusedRowHandle = 0;
+				});
+				Assert.True(shell.Ui(() => view.HasColumnErrors));
+				Assert.False(shell.Ui(() => form.NextButton.Enabled || form.FinishButton.Enabled));
+
+				shell.Ui(() =>
+				{
+					view.FocusedRowHandle = 1;
+					view.SetRowCellValue(1, view.Columns["Pattern"], "53");
+					view.FocusedRowHandle = 0;
+				});
+				Assert.True(shell.Ui(() => form.NextButton.Enabled && form.FinishButton.Enabled));
+			}
+		}
+
+		[Fact]
+		public void TheEventsTheServerWritesToTheSessionShowInTheDocument()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				ProfilerDocument document = StartTrace(shell);
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'hello'");
+				string row = shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.StartsWith("user_event|")));
+				Assert.StartsWith("user_event|EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'hello'|", row);
+				Assert.EndsWith("|hello", row);
+
+				// Stopped, the session keeps what it wrote and the document shows nothing more.
+				ICommand stop = shell.Ui(() => ServiceManager.Commands.FindCommand("ServerEventProfiler", "StopTrace"));
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(stop, null));
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'late'");
+				System.Threading.Thread.Sleep(1000);
+				Assert.DoesNotContain(Rows(shell, document), r => r.EndsWith("|late"));
 			}
 		}
 	}

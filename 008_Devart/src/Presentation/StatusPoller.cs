@@ -15,16 +15,13 @@ namespace Presentation
 	{
 		private readonly IWizardStep view;
 		private readonly TraceWizardController controller;
-		private readonly Timer timer = new Timer { Interval = 100 };
 		private IDataConnection connection;
-		private Exception error;
 		private bool running;
 
 		public StatusPoller(IWizardStep view, TraceWizardController controller)
 		{
 			this.view = view;
 			this.controller = controller;
-			timer.Tick += OnTick;
 		}
 
 		public bool IsRunning()
@@ -33,7 +30,8 @@ namespace Presentation
 		}
 
 		/// <summary>
-		/// Starts watching the controller's current connection, opening it when it is closed.
+		/// Starts watching the controller's current connection, opening it when it is closed; a
+		/// connection that is open already is ready at once.
 		/// </summary>
 		public void Start()
 		{
@@ -41,29 +39,30 @@ namespace Presentation
 				return;
 			controller.SetNavigationEnabled(false);
 			connection = controller.GetConnection();
-			error = null;
 			running = true;
 			view.BeginWaiting();
 			IDataConnectionSupport support = connection.ConnectionSupport;
-			if (!support.IsOpen && !support.IsBusy)
+			if (support.IsOpen)
 			{
-				support.OpenAsyncCompleted += OnOpenAsyncCompleted;
-				support.OpenAsync();
+				((Control)view).BeginInvoke((Action<Exception>)Done, (Exception)null);
+				return;
 			}
-			timer.Start();
+			support.OpenAsyncCompleted += OnOpenAsyncCompleted;
+			if (!support.IsBusy)
+				support.OpenAsync();
 		}
 
+		/// <summary>Comes on the thread that opened the connection; the rest goes on on the view's.</summary>
 		private void OnOpenAsyncCompleted(object sender, AsyncCompletedEventArgs e)
 		{
 			((IDataConnectionSupport)sender).OpenAsyncCompleted -= OnOpenAsyncCompleted;
-			error = e.Error;
+			var control = (Control)view;
+			if (!control.IsDisposed)
+				control.BeginInvoke((Action<Exception>)Done, e.Error);
 		}
 
-		private void OnTick(object sender, EventArgs e)
+		private void Done(Exception error)
 		{
-			if (connection.ConnectionSupport.IsBusy)
-				return;
-			timer.Stop();
 			running = false;
 			view.EndWaiting();
 			if (controller.IsLoaded() || ((Control)view).IsDisposed)

@@ -24,11 +24,12 @@ namespace Devart.SytaTor
 	{
 		/// <summary>The extension of saved profiler documents.</summary>
 		public const string Extension = ".xeprofile";
+		private const int PollInterval = 500;
 
 		private static int count;
 		private readonly CommandTargetHelper commands = new CommandTargetHelper();
 		private readonly ProfilerView view;
-		private readonly Timer poll = new Timer { Interval = 500 };
+		private readonly System.Threading.Timer poll;
 		private TraceWizardController controller;
 		private ProfilerLaunchArgs model;
 		private TraceSession session;
@@ -43,7 +44,7 @@ namespace Devart.SytaTor
 			view = new ProfilerView(ProfilerBootstrap.PopupProvider, this);
 			RegisterView(new DocumentView("Design") { Control = view });
 			initialView = "Design";
-			poll.Tick += OnPoll;
+			poll = new System.Threading.Timer(s => PostPoll());
 			RegisterCommandHandlers();
 		}
 
@@ -149,7 +150,7 @@ namespace Devart.SytaTor
 		public void ShowTrace()
 		{
 			AddMessage(string.Format("Trace started on {0}.", connection == null ? null : connection.Name));
-			poll.Start();
+			poll.Change(PollInterval, PollInterval);
 		}
 
 		/// <summary>Starts the trace again: the session of the document, created on its server again when the document was opened from a file.</summary>
@@ -175,7 +176,7 @@ namespace Devart.SytaTor
 			if (!IsTraceRunning())
 				return;
 			ReadEvents();
-			poll.Stop();
+			poll.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 			session.Stop();
 			AddMessage("Trace stopped.");
 		}
@@ -222,7 +223,7 @@ namespace Devart.SytaTor
 
 		public override void OnClose()
 		{
-			poll.Stop();
+			poll.Dispose();
 			if (session != null)
 			{
 				session.Dispose();
@@ -235,7 +236,22 @@ namespace Devart.SytaTor
 			}
 		}
 
-		private void OnPoll(object sender, EventArgs e)
+		/// <summary>The poll's tick goes on on the view's thread, unless the view is gone.</summary>
+		private void PostPoll()
+		{
+			try
+			{
+				if (view.IsHandleCreated && !view.IsDisposed)
+					view.BeginInvoke((Action)OnPoll);
+			}
+			catch (InvalidOperationException)
+			{
+				poll.Dispose();
+			}
+		}
+
+		/// <summary>Every half second the document reads what the session has written.</summary>
+		private void OnPoll()
 		{
 			try
 			{
@@ -245,7 +261,7 @@ namespace Devart.SytaTor
 			}
 			catch (Exception exception)
 			{
-				poll.Stop();
+				poll.Change(System.Threading.Timeout.Infinite, System.Threading.Timeout.Infinite);
 				AddMessage(exception.Message);
 				ServiceManager.Messages.ShowError(view, exception);
 			}
