@@ -15,8 +15,8 @@ namespace Devart.Shell
 		void ShowError(IWin32Window owner, Exception exception);
 		bool AskQuestion(IWin32Window owner, string text);
 		bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args);
-		/// <summary>Shows the text with the buttons; returns the index of the button chosen, or cancelIndex when the box is closed.</summary>
-		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int cancelIndex, MessageBoxIcon icon);
+		/// <summary>Shows the text with the buttons; returns the index of the button chosen, or -1 when the box is closed.</summary>
+		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int options, MessageBoxIcon icon);
 	}
 
 	/// <summary>An error whose message the shell shows to the user as it is.</summary>
@@ -93,19 +93,19 @@ namespace Devart.Shell
 		}
 
 		/// <summary>
-		/// A box with a button per text; a listener's yes chooses the first button, its no the
-		/// cancel button.
+		/// A box with a button per text; a listener's yes chooses the first button, its no the last.
+		/// The options are held only.
 		/// </summary>
-		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int cancelIndex, MessageBoxIcon icon)
+		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int options, MessageBoxIcon icon)
 		{
 			var e = new MessageEventArgs { Kind = icon, Text = text };
 			Showing?.Invoke(null, e);
 			if (e.Answer.HasValue)
-				return e.Answer.Value ? 0 : cancelIndex;
+				return e.Answer.Value ? 0 : buttons.Length - 1;
 			using (var form = new Form { Text = caption ?? DefaultCaption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, MinimizeBox = false, MaximizeBox = false })
 			{
 				var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
-				int chosen = cancelIndex;
+				int chosen = -1;
 				for (int i = buttons.Length - 1; i >= 0; i--)
 				{
 					int index = i;

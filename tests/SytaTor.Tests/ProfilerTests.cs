@@ -88,6 +88,13 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			return form;
 		}
 
+		/// <summary>Cancels the wizard, saying yes when it asks whether to.</summary>
+		private static void Cancel(RunningShell shell, WizardForm form)
+		{
+			shell.Ui(() => ((Button)form.CancelButton).PerformClick());
+			shell.WaitFor(() => form.Visible ? null : form);
+		}
+
 		private static Wizard WizardOf(WizardForm form)
 		{
 			return (Wizard)typeof(WizardForm).GetField("wizard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
@@ -126,11 +133,12 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			});
 		}
 
-		/// <summary>Runs the wizard on the User Events template to its document.</summary>
+		/// <summary>Runs the wizard on the User Events template, its events going to a trace file of the test, to its document.</summary>
 		internal static ProfilerDocument StartTrace(RunningShell shell)
 		{
 			WizardForm form = OpenWizard(shell);
 			ChooseTemplate(shell, form, "User Events");
+			shell.Ui(() => Find<TextBox>(form, "txtTraceFile").Text = Path.Combine(shell.ConfigFolder, "Trace.pdtf"));
 			shell.Ui(() => form.FinishButton.PerformClick());
 			return shell.WaitFor(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().FirstOrDefault(d => d.Window != null && d.IsTraceRunning()));
 		}
@@ -206,6 +214,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				WizardForm form = OpenWizard(shell);
 				Assert.Equal(new[] { "Standard" }, shell.Ui(() => Find<ComboBox>(form, "cbTemplate").Items.Cast<object>().Select(t => t.ToString()).ToArray()));
 				Assert.Equal(11000000, shell.Ui(() => ((ProfilerTemplates.ProfilerTemplateItem)Find<ComboBox>(form, "cbTemplate").SelectedItem).GetServerVersion()));
+				Cancel(shell, form);
 			}
 			using (var shell = new RunningShell(licensed: true))
 			{
@@ -213,6 +222,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				WizardForm form = OpenWizard(shell);
 				Assert.Equal(new[] { "Standard", "User Events" }, shell.Ui(() => Find<ComboBox>(form, "cbTemplate").Items.Cast<object>().Select(t => t.ToString()).OrderBy(n => n).ToArray()));
 				Assert.Equal(12000000, shell.Ui(() => ((ProfilerTemplates.ProfilerTemplateItem)Find<ComboBox>(form, "cbTemplate").SelectedItem).GetServerVersion()));
+				Cancel(shell, form);
 			}
 		}
 
@@ -250,6 +260,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 					view.FocusedRowHandle = 0;
 				});
 				Assert.True(shell.Ui(() => form.NextButton.Enabled && form.FinishButton.Enabled));
+				Cancel(shell, form);
 			}
 		}
 
@@ -271,6 +282,108 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'late'");
 				System.Threading.Thread.Sleep(1000);
 				Assert.DoesNotContain(Rows(shell, document), r => r.EndsWith("|late"));
+			}
+		}
+
+		[Fact]
+		public void ASavedDocumentOpensAgainWithTheEventsOfItsTraceFile()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				ProfilerDocument document = StartTrace(shell);
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'kept'");
+				shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.EndsWith("|kept")));
+
+				string file = Path.Combine(shell.ConfigFolder, "Events" + ProfilerDocument.Extension);
+				shell.Ui(() =>
+				{
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "SaveAs"), file);
+					ServiceManager.Documents.CloseDocument(document, SaveOptions.No);
+				});
+				Assert.Empty(Query(connection, "SELECT name FROM sys.server_event_sessions"));
+
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "Open"), file));
+				ProfilerDocument opened = shell.Ui(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().Single());
+				Assert.NotSame(document, opened);
+				Assert.Equal("Events", opened.Name);
+				List<string> rows = Rows(shell, opened);
+				Assert.StartsWith("Trace started on Events.", rows[0]);
+				Assert.Single(rows, r => r.StartsWith("user_event|") && r.EndsWith("|kept"));
+				Assert.Equal(new[] { "Event", "TextData", "Timestamp", "user_info" }, shell.Ui(() => opened.View.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
+
+				// Started again, the document creates its session on the server again.
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ServerEventProfiler", "StartTrace"), null));
+				Assert.True(shell.Ui(() => opened.IsTraceRunning()));
+				Assert.Equal("user_event", Query(connection, "SELECT name FROM sys.server_event_session_events").Single()[0]);
+			}
+		}
+
+		[Fact]
+		public void ChangingOrRemovingTheConnectionOfARunningTraceAsksFirst()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				ProfilerDocument document = StartTrace(shell);
+				var connections = (DataConnectionService)ServiceManager.GetService<IDataConnectionService>();
+				string question = string.Format(UISR.ConnectionIsUsedInDocument, document.Name);
+
+				// No: the connection stays as it is and the trace runs on.
+				EventHandler<MessageEventArgs> no = (s, e) => e.Answer = false;
+				MessageService.Showing += no;
+				try
+				{
+					Assert.False(shell.Ui(() => connections.Modify(connection, connection.ConnectionSupport.ConnectionString, Guid.Empty)));
+				}
+				finally
+				{
+					MessageService.Showing -= no;
+				}
+				Assert.StartsWith(question, shell.Messages.Last());
+				Assert.True(shell.Ui(() => document.IsTraceRunning()));
+
+				// Yes: the trace stops and the connection changes.
+				Assert.True(shell.Ui(() => connections.Modify(connection, connection.ConnectionSupport.ConnectionString, Guid.Empty)));
+				Assert.False(shell.Ui(() => document.IsTraceRunning()));
+				Assert.EndsWith(UISR.ContinueModifyingConnection, shell.Messages.Last());
+
+				// A connection whose trace doesn't run is changed without a question.
+				int asked = shell.Messages.Count;
+				Assert.True(shell.Ui(() => connections.Modify(connection, connection.ConnectionSupport.ConnectionString, Guid.Empty)));
+				Assert.Equal(asked, shell.Messages.Count);
+
+				// Removed while a trace runs, the connection takes its document with it.
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ServerEventProfiler", "StartTrace"), null));
+				Assert.True(shell.Ui(() => connections.Remove(connection)));
+				Assert.EndsWith(UISR.ContinueRemovingConnection, shell.Messages.Last());
+				Assert.Empty(shell.Ui(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().ToList()));
+			}
+		}
+
+		[Fact]
+		public void TheWizardNeedsAValidatedLicenceAndAServerWithExtendedEvents()
+		{
+			using (var shell = new RunningShell())
+			{
+				Connect(shell);
+				ICommand command = shell.Ui(() => ServiceManager.Commands.FindCommand("ServerEventProfiler", "ProfileServerEvents"));
+				Exception refused = Record.Exception(() => shell.Ui(() => ServiceManager.Commands.InvokeCommand(command, null)));
+				Assert.IsType<System.ComponentModel.LicenseException>(refused.GetBaseException());
+				Assert.Empty(shell.Ui(() => Application.OpenForms.OfType<WizardForm>().Where(f => f.Visible && !f.InvokeRequired).ToList()));
+			}
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection old = Connect(shell, "UPDATE sys.server_properties SET value = N'9.0.5000.0' WHERE name = N'ProductVersion';");
+				ICommand command = shell.Ui(() => ServiceManager.Commands.FindCommand("ServerEventProfiler", "ProfileServerEvents"));
+				shell.Ui(() => ServiceManager.Commands.UpdateCommand(command, old));
+				Assert.True(shell.Ui(() => command.Enabled), "A closed connection is not asked yet.");
+				shell.Ui(() => old.ConnectionSupport.Open());
+				shell.Ui(() => ServiceManager.Commands.UpdateCommand(command, old));
+				Assert.False(shell.Ui(() => command.Enabled));
+				IDataConnection current = Connect(shell);
+				shell.Ui(() => { current.ConnectionSupport.Open(); ServiceManager.Commands.UpdateCommand(command, current); });
+				Assert.True(shell.Ui(() => command.Enabled));
 			}
 		}
 	}
