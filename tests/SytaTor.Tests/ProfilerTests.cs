@@ -83,8 +83,14 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			CommandLinkModel link = shell.Ui(() => ((StudioStartPageModel)typeof(StartPage.StartPageWindow).GetField("model", BindingFlags.NonPublic | BindingFlags.Instance)
 				.GetValue(ServiceManager.Windows.FindToolWindow(ToolWindows.StartPage).Control)).FindLink("liProfileServerEvents"));
 			shell.Form.BeginInvoke((Action)link.Execute);
+			return WaitForWizard(shell);
+		}
+
+		/// <summary>Waits for the wizard's General page to be ready: its templates listed, its connection open.</summary>
+		private static WizardForm WaitForWizard(RunningShell shell)
+		{
 			WizardForm form = shell.WaitFor(() => Application.OpenForms.OfType<WizardForm>().FirstOrDefault(f => !f.IsDisposed && f.Visible && !f.InvokeRequired));
-			shell.WaitFor(() => Find<ComboBox>(form, "cbTemplate")?.Items.Count > 0 && form.NextButton.Enabled ? form : null);
+			shell.WaitFor(() => Find<ComboBox>(form, "cbTemplate")?.Items.Count > 0 && Find<GeneralView>(form).Enabled && form.NextButton.Enabled ? form : null);
 			return form;
 		}
 
@@ -384,6 +390,72 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				IDataConnection current = Connect(shell);
 				shell.Ui(() => { current.ConnectionSupport.Open(); ServiceManager.Commands.UpdateCommand(command, current); });
 				Assert.True(shell.Ui(() => command.Enabled));
+			}
+		}
+
+		[Fact]
+		public void TheDocumentsToolbarAndContextMenuRunTheTrace()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				ProfilerDocument document = StartTrace(shell);
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'one'");
+				shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.EndsWith("|one")));
+
+				// The Profiler toolbar shows while the document is active.
+				shell.WaitFor(() => Find<ToolStrip>(shell.Form, "Profiler"));
+				Func<string, ToolStripItem> button = name => shell.Ui(() => Find<ToolStrip>(shell.Form, "Profiler").Items[name]);
+				Assert.False(shell.Ui(() => button("StartTrace").Enabled));
+				shell.Ui(() => button("AutoScrollWindow").PerformClick());
+				Assert.True(shell.Ui(() => document.View.AutoScroll));
+
+				// The context menu extracts the focused event's SQL to a query.
+				shell.Ui(() =>
+				{
+					var grid = Find<GridControl>(document.View);
+					((GridView)grid.MainView).FocusedRowHandle = 1;
+					ContextMenuStrip menu = Devart.SytaTor.SqlServer.Trace.ProfilerBootstrap.PopupProvider.CreateMenu(document);
+					((ToolStripMenuItem)((ToolStripMenuItem)menu.Items["ExtractEventDataTo"]).DropDownItems["ScriptChangesToQuery"]).PerformClick();
+				});
+				Assert.Equal("EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'one'", shell.Ui(() => ServiceManager.Documents.Documents.OfType<ISqlDocument>().Single().Text));
+
+				// Stopped from the toolbar, the trace starts again from it.
+				shell.Ui(() => ServiceManager.Windows.CreateDocumentWindow(document).Activate());
+				shell.Ui(() => button("StopTrace").PerformClick());
+				Assert.False(shell.Ui(() => document.IsTraceRunning()));
+				shell.Ui(() => button("ClearTraceWindow").PerformClick());
+				Assert.Empty(Rows(shell, document));
+				shell.Ui(() => button("StartTrace").PerformClick());
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'two'");
+				Assert.EndsWith("|two", shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.StartsWith("user_event|"))));
+			}
+		}
+
+		[Fact]
+		public void ChangingTheTracesPropertiesRunsTheWizardOnItsSessionAndTheDocumentShowsTheNewOne()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				ProfilerDocument document = StartTrace(shell);
+				string before = (string)Query(connection, "SELECT name FROM sys.server_event_sessions").Single()[0];
+
+				ICommand change = shell.Ui(() => ServiceManager.Commands.FindCommand("ServerEventProfiler", "ChangeTraceProperties"));
+				shell.Form.BeginInvoke((Action)(() => ServiceManager.Commands.InvokeCommand(change, null)));
+				WizardForm form = WaitForWizard(shell);
+				GridControl events = Next(shell, form, "Events");
+				Assert.Equal(new[] { "user_event" }, shell.Ui(() => ((IEnumerable<Enums.EventItem>)events.DataSource).Where(e => e.Checked).Select(e => e.SystemName).ToArray()));
+				GridControl filters = Next(shell, form, "Actions") == null ? null : Next(shell, form, "Filters");
+				Assert.Equal("User Event event_id = 82", shell.Ui(() => string.Join(",", ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Select(f => f.Event + " " + f.Source + " " + f.Comparator + " " + f.Pattern))));
+				shell.Ui(() => form.FinishButton.PerformClick());
+				shell.WaitFor(() => form.Visible ? null : form);
+
+				string after = (string)Query(connection, "SELECT name FROM sys.server_event_sessions").Single()[0];
+				Assert.NotEqual(before, after);
+				Assert.Same(document, shell.Ui(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().Single()));
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'new'");
+				shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.EndsWith("|new")));
 			}
 		}
 	}

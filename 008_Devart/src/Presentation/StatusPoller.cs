@@ -9,7 +9,7 @@ namespace Presentation
 	/// <summary>
 	/// Watches the wizard's connection while it opens: the wizard's navigation stays off and the
 	/// General view waits until the connection is open or has failed; then the view is made ready
-	/// and what waited for the connection goes on.
+	/// (or the page shown by then is entered) and what waited for the connection goes on.
 	/// </summary>
 	internal class StatusPoller
 	{
@@ -73,8 +73,17 @@ namespace Presentation
 				controller.ShowErrorDialog(view, error);
 				return;
 			}
-			controller.GetTraceSettings().UpdateSupportState();
-			view.OnReady();
+			if (controller.GetTraceSettings().UpdateSupportState())
+				controller.SetStartTraceEnabled(controller.CanApplySettings());
+			// The user may have gone on meanwhile: the page shown then is entered now.
+			IWizardStep current = controller.GetCurrentPageView();
+			if (current == null || ReferenceEquals(current, view))
+				view.OnReady();
+			else
+			{
+				current.EndWaiting();
+				current.OnEnter();
+			}
 			controller.ApplyPendingChanges();
 		}
 	}

@@ -74,6 +74,14 @@ namespace Devart.Shell.Studio
 			}
 		}
 
+		/// <summary>The toolbars' buttons show the state their commands have now.</summary>
+		private void UpdateToolbars()
+		{
+			foreach (ToolStrip strip in toolbars.Controls.OfType<ToolStrip>())
+				foreach (ToolStripItem item in strip.Items)
+					Update(item);
+		}
+
 		/// <summary>Fills a menu or toolbar with the entries of a bar, submenus included.</summary>
 		private void Fill(ToolStripItemCollection items, CommandBar bar)
 		{
@@ -87,7 +95,11 @@ namespace Devart.Shell.Studio
 						items.Add(new ToolStripSeparator());
 					ICommand command = control.Command;
 					item = new ToolStripMenuItem(control.Caption ?? command.Text) { Name = command.Name, Tag = command, ToolTipText = command.ToolTip };
-					item.Click += (s, e) => Invoke(command);
+					item.Click += (s, e) =>
+					{
+						Invoke(command);
+						UpdateToolbars();
+					};
 					Keys keys = ServiceManager.GetService<IShortcutService>().GetShortcut(command.Group, command.Name);
 					if (ToolStripManager.IsValidShortcut(keys))
 						item.ShortcutKeys = keys;
