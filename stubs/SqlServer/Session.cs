@@ -56,7 +56,9 @@ namespace SqlServerStandIn
         public Session(Server server, string database, string login)
         {
             Server = server; Login = login; Spid = server.NextSessionId();
-            c = new SqliteConnection("Data Source=:memory:;BinaryGUID=False");
+            // The session keeps its transactions itself: an ambient System.Transactions one that a thread carries
+            // (Mono's WCF leaves them behind on its threads) is not joined.
+            c = new SqliteConnection("Data Source=:memory:;BinaryGUID=False;Enlist=False");
             c.Open();
             Sql("PRAGMA busy_timeout = 10000");
             Sql("ATTACH DATABASE @p0 AS master", server.MasterFile);
