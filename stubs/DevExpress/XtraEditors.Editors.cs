@@ -425,9 +425,6 @@ namespace DevExpress.XtraEditors.Repository
 
 		private System.Collections.IList List { get { return owner.Owner != null ? (System.Collections.IList)owner.Owner.Items : owner.OwnItems; } }
 
-		public int Count { get { return List.Count; } }
-		public object this[int index] { get { return List[index]; } }
-
 		public void Add(object item) { List.Add(item); }
 
 		public void AddRange(System.Collections.IEnumerable items)

@@ -19,14 +19,11 @@ namespace Devart.Shell.Utils
 
 		private readonly List<Entry> entries = new List<Entry>();
 
-		/// <param name="owner">The object the commands are for, if any.</param>
+		/// <param name="owner">The object the commands are for, if any; held only, as the menu is shown for an instance.</param>
 		public PopupProvider(object owner, string groupName, string displayGroupName)
 		{
-			Owner = owner;
 			Initialize(groupName, displayGroupName);
 		}
-
-		public object Owner { get; private set; }
 
 		protected virtual void Initialize(string groupName, string displayGroupName)
 		{

@@ -169,9 +169,20 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			}
 		}
 
+		private static ProfilerView View(ProfilerDocument document)
+		{
+			return (ProfilerView)document.Views["Design"].Control;
+		}
+
+		/// <summary>The rows the document's grid shows.</summary>
+		private static DataTable Table(ProfilerDocument document)
+		{
+			return (DataTable)Find<GridControl>(View(document)).DataSource;
+		}
+
 		private static List<string> Rows(RunningShell shell, ProfilerDocument document)
 		{
-			return shell.Ui(() => document.View.Table.Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToList());
+			return shell.Ui(() => Table(document).Rows.Cast<DataRow>().Select(r => string.Join("|", r.ItemArray)).ToList());
 		}
 
 		[Fact]
@@ -207,7 +218,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				Assert.Contains("82", (string)sessionEvents[1][1]);
 				Assert.Equal(new[] { "database_name", "database_name", "sql_text", "sql_text" }, Query(connection, "SELECT name FROM sys.server_event_session_actions ORDER BY name").Select(r => (string)r[0]));
 				Assert.Equal("event_file", Query(connection, "SELECT name FROM sys.server_event_session_targets").Single()[0]);
-				Assert.Equal(new[] { "Event", "TextData", "Timestamp", "user_info" }, shell.Ui(() => document.View.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
+				Assert.Equal(new[] { "Event", "TextData", "Timestamp", "user_info" }, shell.Ui(() => Table(document).Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
 			}
 		}
 
@@ -316,7 +327,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				List<string> rows = Rows(shell, opened);
 				Assert.StartsWith("Trace started on Events.", rows[0]);
 				Assert.Single(rows, r => r.StartsWith("user_event|") && r.EndsWith("|kept"));
-				Assert.Equal(new[] { "Event", "TextData", "Timestamp", "user_info" }, shell.Ui(() => opened.View.Table.Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
+				Assert.Equal(new[] { "Event", "TextData", "Timestamp", "user_info" }, shell.Ui(() => Table(opened).Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray()));
 
 				// Started again, the document creates its session on the server again.
 				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ServerEventProfiler", "StartTrace"), null));
@@ -408,12 +419,12 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				Func<string, ToolStripItem> button = name => shell.Ui(() => Find<ToolStrip>(shell.Form, "Profiler").Items[name]);
 				Assert.False(shell.Ui(() => button("StartTrace").Enabled));
 				shell.Ui(() => button("AutoScrollWindow").PerformClick());
-				Assert.True(shell.Ui(() => document.View.AutoScroll));
+				Assert.True(shell.Ui(() => View(document).AutoScroll));
 
 				// The context menu extracts the focused event's SQL to a query.
 				shell.Ui(() =>
 				{
-					var grid = Find<GridControl>(document.View);
+					var grid = Find<GridControl>(View(document));
 					((GridView)grid.MainView).FocusedRowHandle = 1;
 					ContextMenuStrip menu = Devart.SytaTor.SqlServer.Trace.ProfilerBootstrap.PopupProvider.CreateMenu(document);
 					((ToolStripMenuItem)((ToolStripMenuItem)menu.Items["ExtractEventDataTo"]).DropDownItems["ScriptChangesToQuery"]).PerformClick();
@@ -446,7 +457,8 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				WizardForm form = WaitForWizard(shell);
 				GridControl events = Next(shell, form, "Events");
 				Assert.Equal(new[] { "user_event" }, shell.Ui(() => ((IEnumerable<Enums.EventItem>)events.DataSource).Where(e => e.Checked).Select(e => e.SystemName).ToArray()));
-				GridControl filters = Next(shell, form, "Actions") == null ? null : Next(shell, form, "Filters");
+				Next(shell, form, "Actions");
+				GridControl filters = Next(shell, form, "Filters");
 				Assert.Equal("User Event event_id = 82", shell.Ui(() => string.Join(",", ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Select(f => f.Event + " " + f.Source + " " + f.Comparator + " " + f.Pattern))));
 				shell.Ui(() => form.FinishButton.PerformClick());
 				shell.WaitFor(() => form.Visible ? null : form);

@@ -99,11 +99,6 @@ namespace Devart.SytaTor
 			get { return FileName == null && session == null; }
 		}
 
-		internal ProfilerView View
-		{
-			get { return view; }
-		}
-
 		public IDataConnectionSupport GetConnectionSupport()
 		{
 			return connection == null ? null : connection.ConnectionSupport;

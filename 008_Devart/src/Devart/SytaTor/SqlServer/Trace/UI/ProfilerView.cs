@@ -18,7 +18,8 @@ namespace Devart.SytaTor.SqlServer.Trace.UI
 {
 	/// <summary>
 	/// The view of a profiler document: a row for each event (its name, SQL text, time and the
-	/// trace's columns) or message, and the data and actions of the focused event below.
+	/// trace's columns) or message, and the data and actions of the focused event below. The grid's
+	/// data source is the table of the rows.
 	/// </summary>
 	internal class ProfilerView : UserControl
 	{
@@ -49,12 +50,6 @@ namespace Devart.SytaTor.SqlServer.Trace.UI
 
 		/// <summary>Whether the newest event stays in sight.</summary>
 		public bool AutoScroll { get; set; }
-
-		/// <summary>The rows: the event's name or the message, its SQL text and time, then the trace's columns.</summary>
-		internal DataTable Table
-		{
-			get { return table; }
-		}
 
 		/// <summary>The trace's columns, after the event's name, SQL text and time.</summary>
 		public void SetColumns(IEnumerable<KeyValuePair<string, Type>> columns)
