@@ -10,6 +10,19 @@ namespace DevExpress.Utils
 {
 	public enum ToolTipIconType { None, Information, Warning, Error }
 
+	public enum ToolTipType { Default, Standard, SuperTip }
+
+	/// <summary>A tooltip of titles; held only, the tool strips show the items' hints.</summary>
+	public class SuperToolTip
+	{
+		public System.Collections.Generic.List<ToolTipTitleItem> Items { get; } = new System.Collections.Generic.List<ToolTipTitleItem>();
+	}
+
+	public class ToolTipTitleItem
+	{
+		public string Text { get; set; }
+	}
+
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
 
 	/// <summary>The tooltip of an object: its text, title and icon.</summary>
@@ -52,6 +65,9 @@ namespace DevExpress.Utils
 		public ToolTipController(IContainer container) { container.Add(this); }
 
 		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
+
+		/// <summary>Held only: the stand-in shows plain tooltips.</summary>
+		public ToolTipType ToolTipType { get; set; }
 
 		/// <summary>The tooltip that the handlers give for the point of the control, or null.</summary>
 		public ToolTipControlInfo GetInfo(Control control, Point point)

@@ -37,20 +37,18 @@ namespace DevExpress.Utils
 
 	public enum Trimming { Default, None, Character, Word, EllipsisCharacter, EllipsisWord, EllipsisPath }
 
-	public enum DefaultBoolean { Default, True, False }
-
-	/// <summary>Which of an appearance's settings are used; held only.</summary>
-	public class AppearanceOptions
-	{
-		public bool UseFont { get; set; }
-		public bool UseTextOptions { get; set; }
-	}
-
 	public class TextOptions
 	{
 		public HorzAlignment HAlignment { get; set; }
 		public VertAlignment VAlignment { get; set; }
 		public Trimming Trimming { get; set; }
+	}
+
+	public class AppearanceOptions
+	{
+		public bool UseBackColor { get; set; }
+		public bool UseFont { get; set; }
+		public bool UseTextOptions { get; set; }
 	}
 
 	/// <summary>Colours, font and text layout of a painted element.</summary>
@@ -62,6 +60,12 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+
+		public Brush GetForeBrush(Drawing.GraphicsCache cache)
+		{
+			return new SolidBrush(ForeColor.IsEmpty ? SystemColors.ControlText : ForeColor);
+		}
+		/// <summary>Held only: which settings the painter uses.</summary>
 		public AppearanceOptions Options { get; } = new AppearanceOptions();
 
 		/// <summary>Draws one line of text in the bounds with this font, colour, alignment and trimming.</summary>

@@ -23,6 +23,10 @@ namespace DevExpress.XtraBars
 		public System.Collections.Generic.List<BarItem> ItemLinks { get; } = new System.Collections.Generic.List<BarItem>();
 		public LinkPersistInfoCollection LinksPersistInfo { get; private set; }
 
+		public void AddItem(BarItem item) { ItemLinks.Add(item); }
+
+		public void ClearLinks() { ItemLinks.Clear(); }
+
 		/// <summary>Shows the items under the control at the point.</summary>
 		public void ShowPopup(Control control, Point point)
 		{
@@ -35,7 +39,16 @@ namespace DevExpress.XtraBars
 				entry.Click += (s, e) => clicked.PerformClick();
 				menu.Items.Add(entry);
 			}
-			menu.Show(control, point);
+			if (control == null)
+				menu.Show(point);
+			else
+				menu.Show(control, point);
+		}
+
+		/// <summary>Shows the items at the point of the screen.</summary>
+		public void ShowPopup(BarManager manager, Point point)
+		{
+			ShowPopup((Control)null, point);
 		}
 
 		public void BeginInit() { }

@@ -1,13 +1,10 @@
-// Stand-in for the DevExpress WinForms suite: XtraEditors' buttons and editors as thin subclasses of
-// the WinForms controls (SimpleButton → Button, CheckEdit → CheckBox, SpinEdit → NumericUpDown,
-// ComboBoxEdit → ComboBox, GroupControl → GroupBox), their Properties (repository items) and the
-// editor buttons and events they take.
+// Stand-in for the DevExpress WinForms suite: more of XtraEditors as thin subclasses of the WinForms
+// controls (DropDownButton → Button with a menu, SpinEdit → NumericUpDown, ComboBoxEdit → ComboBox,
+// GroupControl → GroupBox), their Properties (repository items) and the events they take.
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
-using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using DevExpress.Utils;
 using DevExpress.Utils.Menu;
@@ -21,41 +18,14 @@ namespace DevExpress.XtraEditors
 
 	public enum WaitAnimationOptions { Default, Panel, Indicator }
 
-	/// <summary>A push button with an image, an image location and a tooltip.</summary>
-	public class SimpleButton : Button
-	{
-		private readonly ToolTip toolTip = new ToolTip();
-		private ImageLocation imageLocation;
-
-		public string ToolTip
-		{
-			get { return toolTip.GetToolTip(this); }
-			set { toolTip.SetToolTip(this, value); }
-		}
-
-		public ImageLocation ImageLocation
-		{
-			get { return imageLocation; }
-			set
-			{
-				imageLocation = value;
-				ImageAlign = value == ImageLocation.MiddleCenter ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft;
-				TextImageRelation = value == ImageLocation.MiddleCenter ? TextImageRelation.Overlay : TextImageRelation.ImageBeforeText;
-			}
-		}
-
-		public Size CalcBestSize()
-		{
-			return GetPreferredSize(Size.Empty);
-		}
-	}
-
 	/// <summary>A button whose right end (its arrow) shows the drop-down menu; elsewhere it clicks.</summary>
 	public class DropDownButton : SimpleButton
 	{
 		private const int ArrowWidth = 16;
 
 		public PopupMenu DropDownControl { get; set; }
+		/// <summary>Held only: the arrow is always split from the button.</summary>
+		public DropDownArrowStyle DropDownArrowStyle { get; set; }
 
 		public void ShowDropDown()
 		{
@@ -68,65 +38,6 @@ namespace DevExpress.XtraEditors
 			if (DropDownControl != null && PointToClient(Cursor.Position).X >= Width - ArrowWidth && ClientRectangle.Contains(PointToClient(Cursor.Position)))
 				ShowDropDown();
 			else
-				base.OnClick(e);
-		}
-	}
-
-	/// <summary>A check box; its caption and grayed state are set through Properties.</summary>
-	public class CheckEdit : CheckBox, ISupportInitialize
-	{
-		private int initializing;
-
-		public CheckEdit()
-		{
-			Properties = new RepositoryItemCheckEdit { Owner = this };
-		}
-
-		public RepositoryItemCheckEdit Properties { get; private set; }
-
-		/// <summary>Raised before a click changes the state; cancelling keeps it.</summary>
-		public event ChangingEventHandler EditValueChanging;
-
-		/// <summary>The caption; with HTML drawing it is shown without its tags.</summary>
-		public override string Text
-		{
-			get { return base.Text; }
-			set { base.Text = Properties != null && Properties.AllowHtmlDraw == DefaultBoolean.True && value != null ? Regex.Replace(value, "<[^>]*>", string.Empty) : value; }
-		}
-
-		public Size CalcBestSize()
-		{
-			return GetPreferredSize(Size.Empty);
-		}
-
-		/// <summary>While initializing, state changes raise no events.</summary>
-		public void BeginInit()
-		{
-			initializing++;
-		}
-
-		public void EndInit()
-		{
-			initializing--;
-		}
-
-		protected override void OnCheckStateChanged(EventArgs e)
-		{
-			if (initializing == 0)
-				base.OnCheckStateChanged(e);
-		}
-
-		protected override void OnCheckedChanged(EventArgs e)
-		{
-			if (initializing == 0)
-				base.OnCheckedChanged(e);
-		}
-
-		protected override void OnClick(EventArgs e)
-		{
-			var args = new ChangingEventArgs(CheckState, Checked ? CheckState.Unchecked : CheckState.Checked);
-			EditValueChanging?.Invoke(this, args);
-			if (!args.Cancel)
 				base.OnClick(e);
 		}
 	}
@@ -172,7 +83,8 @@ namespace DevExpress.XtraEditors
 
 		public ComboBoxEdit()
 		{
-			Properties = new RepositoryItemComboBox { Owner = this };
+			Properties = new RepositoryItemComboBox(this);
+			DropDown += (s, e) => Properties.RaiseQueryPopUp(this);
 		}
 
 		public RepositoryItemComboBox Properties { get; private set; }
@@ -234,8 +146,6 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum BorderStyles { Default, NoBorder, Simple, Flat }
-
 	public enum CheckStyles { Standard, UserDefined }
 
 	public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
@@ -250,24 +160,6 @@ namespace DevExpress.XtraEditors.Controls
 
 		public object OldValue { get; private set; }
 		public object NewValue { get; set; }
-	}
-
-	/// <summary>A button at the side of an editor; held only, the editors show none.</summary>
-	public class EditorButton
-	{
-		public EditorButton() { }
-
-		public EditorButton(ButtonPredefines kind) { Kind = kind; }
-
-		public ButtonPredefines Kind { get; set; }
-	}
-
-	public class EditorButtonCollection : Collection<EditorButton>
-	{
-		public void AddRange(EditorButton[] buttons)
-		{
-			foreach (var button in buttons) Add(button);
-		}
 	}
 
 	/// <summary>An item of an image combo box: a value with a description and an image.</summary>
@@ -295,64 +187,6 @@ namespace DevExpress.XtraEditors.Controls
 
 namespace DevExpress.XtraEditors.Repository
 {
-	/// <summary>The settings of an editor, or of the editor of a grid column.</summary>
-	public class RepositoryItem : Component, ISupportInitialize
-	{
-		public string Name { get; set; }
-		public bool AutoHeight { get; set; } = true;
-		public AppearanceObject Appearance { get; } = new AppearanceObject();
-		public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
-
-		public event EventHandler EditValueChanged;
-
-		internal void OnEditValueChanged(object sender)
-		{
-			EditValueChanged?.Invoke(sender, EventArgs.Empty);
-		}
-
-		public void BeginInit() { }
-
-		public void EndInit() { }
-	}
-
-	/// <summary>A check box's settings: the caption, whether it can be grayed, its width to its text.</summary>
-	public class RepositoryItemCheckEdit : RepositoryItem
-	{
-		private string caption;
-		private bool allowGrayed, autoWidth;
-		private DefaultBoolean allowHtmlDraw;
-		internal CheckBox Owner;
-
-		public string Caption
-		{
-			get { return caption; }
-			set { caption = value; if (Owner != null) Owner.Text = value; }
-		}
-
-		public bool AllowGrayed
-		{
-			get { return allowGrayed; }
-			set { allowGrayed = value; if (Owner != null) Owner.ThreeState = value; }
-		}
-
-		public bool AutoWidth
-		{
-			get { return autoWidth; }
-			set { autoWidth = value; if (Owner != null) Owner.AutoSize = value; }
-		}
-
-		/// <summary>With True, the caption's HTML tags are not shown.</summary>
-		public DefaultBoolean AllowHtmlDraw
-		{
-			get { return allowHtmlDraw; }
-			set { allowHtmlDraw = value; if (Owner != null) Owner.Text = caption ?? Owner.Text; }
-		}
-
-		/// <summary>Held only: the check box is drawn the system's way.</summary>
-		public CheckStyles CheckStyle { get; set; }
-		public Image PictureUnchecked { get; set; }
-	}
-
 	public class MaskProperties
 	{
 		/// <summary>Held only: the box takes numbers as NumericUpDown does.</summary>
@@ -363,6 +197,9 @@ namespace DevExpress.XtraEditors.Repository
 	public class RepositoryItemSpinEdit : RepositoryItem
 	{
 		internal NumericUpDown Owner;
+
+		/// <summary>Held only: the box shows its own up and down buttons.</summary>
+		public List<EditorButton> Buttons { get; } = new List<EditorButton>();
 
 		public MaskProperties Mask { get; } = new MaskProperties();
 
@@ -383,60 +220,6 @@ namespace DevExpress.XtraEditors.Repository
 			get { return Owner.DecimalPlaces > 0; }
 			set { Owner.DecimalPlaces = value ? 2 : 0; }
 		}
-	}
-
-	public class RepositoryItemComboBox : RepositoryItem
-	{
-		public RepositoryItemComboBox()
-		{
-			Items = new ComboBoxItemCollection(this);
-		}
-
-		/// <summary>The box this item is the settings of; its items are the box's.</summary>
-		internal ComboBox Owner;
-		internal readonly List<object> OwnItems = new List<object>();
-
-		/// <summary>Raised when an editor of these settings gets the focus; the sender is the editor.</summary>
-		public event EventHandler Enter;
-
-		public ComboBoxItemCollection Items { get; private set; }
-		public TextEditStyles TextEditStyle { get; set; }
-		/// <summary>Held only: the box completes and highlights the system's way.</summary>
-		public bool AutoComplete { get; set; }
-		public bool HotTrackItems { get; set; }
-
-		public void BeginUpdate() { Owner?.BeginUpdate(); }
-
-		public void EndUpdate() { Owner?.EndUpdate(); }
-
-		internal void OnEnter(object editor) { Enter?.Invoke(editor, EventArgs.Empty); }
-
-		/// <summary>Held only: an empty box shows nothing.</summary>
-		public string NullValuePrompt { get; set; }
-		public bool NullValuePromptShowForEmptyValue { get; set; }
-	}
-
-	/// <summary>The items of a combo box's settings: the box's items once the settings are a box's.</summary>
-	public class ComboBoxItemCollection : System.Collections.IEnumerable
-	{
-		private readonly RepositoryItemComboBox owner;
-
-		internal ComboBoxItemCollection(RepositoryItemComboBox owner) { this.owner = owner; }
-
-		private System.Collections.IList List { get { return owner.Owner != null ? (System.Collections.IList)owner.Owner.Items : owner.OwnItems; } }
-
-		public void Add(object item) { List.Add(item); }
-
-		public void AddRange(System.Collections.IEnumerable items)
-		{
-			foreach (object item in items) List.Add(item);
-		}
-
-		public void Clear() { List.Clear(); }
-
-		public bool Contains(object item) { return item != null && List.Contains(item); }
-
-		public System.Collections.IEnumerator GetEnumerator() { return List.GetEnumerator(); }
 	}
 
 	/// <summary>A grid column's editor that shows each value by its item's description and image.</summary>

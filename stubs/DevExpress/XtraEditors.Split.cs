@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress WinForms suite: XtraEditors, continued. A split container (two panels
-// and a splitter between them) over the WinForms one, and the editors' enumerations the views set.
+// and a splitter between them) over the WinForms one, and what a grid does with an invalid row.
 using System.Windows.Forms;
 
 namespace DevExpress.XtraEditors
@@ -87,8 +87,6 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
-
 	/// <summary>What a grid does with a row that fails validation.</summary>
 	public enum ExceptionMode { DisplayError, ThrowException, NoAction, Ignore }
 }

@@ -57,6 +57,7 @@ namespace DevExpress.XtraGrid.Columns
 	{
 		/// <summary>Held only: the grid has no column filters.</summary>
 		public bool AllowFilter { get; set; } = true;
+		public bool AllowAutoFilter { get; set; } = true;
 	}
 
 	public partial class GridColumn
@@ -211,7 +212,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			get
 			{
 				int total = VisibleColumns.Sum(c => c.Width);
-				return new GridViewInfo(total, GridControl == null ? 0 : GridControl.ClientSize.Width - (GridControl.RowHeadersVisible ? GridControl.RowHeadersWidth : 0));
+				return new GridViewInfo(this, total, GridControl == null ? 0 : GridControl.ClientSize.Width - (GridControl.RowHeadersVisible ? GridControl.RowHeadersWidth : 0));
 			}
 		}
 
@@ -223,6 +224,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public object GetRowCellValue(int rowHandle, GridColumn column)
 		{
 			object row = GetRow(rowHandle);
+			if (row is DataRowView view && column != null) return view.Row[column.FieldName];
 			return row == null || column?.Property == null ? null : column.Property.GetValue(row);
 		}
 
@@ -231,12 +233,32 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Writes the value to the row's item, then raises the column editor's EditValueChanged and CellValueChanged.</summary>
 		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
 		{
+			if (Post(rowHandle, column, value))
+			{
+				editedRowHandle = rowHandle;
+				// The sender of a check editor's change is a check box with the new state, as an editor in place is.
+				column.ColumnEdit?.OnEditValueChanged(column.ColumnEdit is RepositoryItemCheckEdit ? new DevExpress.XtraEditors.CheckEdit { Checked = Equals(value, true) } : (object)this);
+			}
+			RaiseCellValueChanged(rowHandle, column, value);
+		}
+
+		/// <summary>Writes the value to the row's item (a table row's column); false when the row has no such value.</summary>
+		private bool Post(int rowHandle, GridColumn column, object value)
+		{
 			object row = GetRow(rowHandle);
-			if (row == null || column?.Property == null) return;
+			if (row is DataRowView view && column != null)
+			{
+				view.Row[column.FieldName] = value ?? DBNull.Value;
+				return true;
+			}
+			if (row == null || column?.Property == null) return false;
 			column.Property.SetValue(row, value);
 			(row as IEditableObject)?.EndEdit();
-			editedRowHandle = rowHandle;
-			column.ColumnEdit?.OnEditValueChanged(column.ColumnEdit is RepositoryItemCheckEdit ? new DevExpress.XtraEditors.CheckEdit { Checked = Equals(value, true) } : (object)this);
+			return true;
+		}
+
+		private void RaiseCellValueChanged(int rowHandle, GridColumn column, object value)
+		{
 			CellValueChanged?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
 			OnCellValueChanged(rowHandle, column, value);
 		}
@@ -302,12 +324,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>A click on a check cell of an editable view toggles it, unless ShowingEditor cancels.</summary>
 		private void OnCellClick(object sender, DataGridViewCellEventArgs e)
 		{
-			if (e.RowIndex < 0 || e.ColumnIndex < 0 || !OptionsBehavior.Editable) return;
-			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
-			if (handle < 0 || !(GridControl.Columns[e.ColumnIndex] is GridColumn column) || !(column.ColumnEdit is RepositoryItemCheckEdit) || !column.OptionsColumn.AllowEdit) return;
-			var showing = new CancelEventArgs();
-			ShowingEditor?.Invoke(this, showing);
-			if (!showing.Cancel) SetRowCellValue(handle, column, !Equals(GetRowCellValue(handle, column), true));
+			if (e.RowIndex >= 0 && e.ColumnIndex >= 0) ToggleCheck(e.RowIndex, e.ColumnIndex);
 		}
 	}
 }
@@ -320,22 +337,26 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 		public GridColumn Column { get; internal set; }
 	}
 
-	/// <summary>A cell of a grid row, as an editor drawing it sees it.</summary>
+	/// <summary>A cell of a grid row, as an editor drawing it sees it: where its value is and how its editor draws it.</summary>
 	public class GridCellInfo
 	{
 		public GridColumn Column { get; internal set; }
 		public int RowHandle { get; internal set; }
+		public Rectangle CellValueRect { get; internal set; }
+		public DevExpress.XtraEditors.ViewInfo.BaseEditViewInfo ViewInfo { get; internal set; }
 	}
 
-	/// <summary>The layout of a view: the widths of its shown columns and of the room for them.</summary>
+	/// <summary>The layout of a view: the widths of its shown columns and of the room for them, and its rows' cells.</summary>
 	public class GridViewInfo
 	{
-		internal GridViewInfo(int columnTotalWidth, int columnPanelWidth)
+		internal GridViewInfo(GridView view, int columnTotalWidth, int columnPanelWidth)
 		{
 			ViewRects = new GridViewRects { ColumnTotalWidth = columnTotalWidth, ColumnPanelWidth = columnPanelWidth };
+			RowsInfo = new GridRowInfoCollection(view);
 		}
 
 		public GridViewRects ViewRects { get; private set; }
+		public GridRowInfoCollection RowsInfo { get; private set; }
 	}
 
 	public class GridViewRects

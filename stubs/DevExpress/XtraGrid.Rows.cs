@@ -11,8 +11,6 @@ using DevExpress.XtraGrid.Columns;
 
 namespace DevExpress.Data
 {
-	public enum ColumnSortOrder { None, Ascending, Descending }
-
 	public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
 }
 
@@ -105,20 +103,8 @@ namespace DevExpress.XtraGrid
 
 namespace DevExpress.XtraGrid.Columns
 {
-	public class OptionsColumn
-	{
-		/// <summary>Whether the column's cells are edited; a check cell toggles only then.</summary>
-		public bool AllowEdit { get; set; } = true;
-		/// <summary>Held only: any cell takes the focus.</summary>
-		public bool AllowFocus { get; set; } = true;
-	}
-
 	public partial class GridColumn
 	{
-		private DevExpress.Data.ColumnSortOrder sortOrder;
-
-		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-
 		/// <summary>0 when the rows are grouped by the column, -1 when not.</summary>
 		public int GroupIndex
 		{
@@ -126,27 +112,19 @@ namespace DevExpress.XtraGrid.Columns
 			set { if (value >= 0) Group(); else UnGroup(); }
 		}
 
-		/// <summary>The column's editor; a column of bool values gets a check editor when it has none.</summary>
-		public DevExpress.XtraEditors.Repository.RepositoryItem RealColumnEdit
-		{
-			get
-			{
-				if (ColumnEdit == null && (Property?.PropertyType == typeof(bool) || ValueType == typeof(bool)))
-					ColumnEdit = new DevExpress.XtraEditors.Repository.RepositoryItemCheckEdit();
-				return ColumnEdit;
-			}
-		}
-
 		/// <summary>How the values order: by value, or as the view's CustomColumnSort says.</summary>
 		public new ColumnSortMode SortMode { get; set; }
 
+		/// <summary>The order the rows take by the column's values, as the view's sort list holds it.</summary>
 		public DevExpress.Data.ColumnSortOrder SortOrder
 		{
-			get { return sortOrder; }
+			get { return View?.SortInfo.FirstOrDefault(s => s.Column == this)?.SortOrder ?? DevExpress.Data.ColumnSortOrder.None; }
 			set
 			{
-				sortOrder = value;
-				View?.Rebuild();
+				if (View == null) return;
+				View.SortInfo.RemoveAll(s => s.Column == this);
+				if (value != DevExpress.Data.ColumnSortOrder.None) View.SortInfo.Add(new GridColumnSortInfo(this, value));
+				View.Rebuild();
 			}
 		}
 
@@ -190,7 +168,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Raised for a changed row as the focus leaves it; an invalid row raises InvalidRowException.</summary>
 		public event Base.ValidateRowEventHandler ValidateRow;
 		public event Base.InvalidRowExceptionEventHandler InvalidRowException;
-		public event KeyEventHandler KeyDown;
 
 		public List<GridSummaryItem> GroupSummary { get; } = new List<GridSummaryItem>();
 		/// <summary>Held only: the grid has no group panel.</summary>
@@ -198,8 +175,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		/// <summary>True while a cell's editor is open.</summary>
 		public bool IsEditing { get { return GridControl != null && GridControl.IsCurrentCellInEditMode; } }
-
-		public object EditingValue { get { return GridControl?.CurrentCell?.EditedFormattedValue; } }
 
 		public bool HasColumnErrors { get { return columnErrors.Count > 0; } }
 
@@ -278,15 +253,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 				(expanded ? GroupRowExpanded : GroupRowCollapsed)?.Invoke(this, new Base.RowEventArgs(handle));
 			}
 			Rebuild();
-		}
-
-		/// <summary>The rows in the order of the sorted column, if a column is sorted.</summary>
-		private IEnumerable<int> Sorted(IEnumerable<int> handles)
-		{
-			GridColumn column = Columns.FirstOrDefault(c => c.SortOrder != DevExpress.Data.ColumnSortOrder.None && !c.Grouped);
-			if (column == null) return handles;
-			var comparer = Comparer<string>.Create((a, b) => string.Compare(a, b, StringComparison.CurrentCulture));
-			return column.SortOrder == DevExpress.Data.ColumnSortOrder.Ascending ? handles.OrderBy(h => GetRowCellDisplayText(h, column), comparer) : handles.OrderByDescending(h => GetRowCellDisplayText(h, column), comparer);
 		}
 
 		/// <summary>The order of the groups: CustomColumnSort's for a column sorted the custom way, else the texts'.</summary>

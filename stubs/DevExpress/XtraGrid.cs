@@ -27,6 +27,12 @@ namespace DevExpress.XtraGrid
 
 	public partial class GridControl : DataGridView
 	{
+		public LookAndFeel.UserLookAndFeel LookAndFeel { get; } = new LookAndFeel.UserLookAndFeel();
+
+		public void BeginInit() { ((ISupportInitialize)this).BeginInit(); }
+
+		public void EndInit() { ((ISupportInitialize)this).EndInit(); }
+
 		public const int InvalidRowHandle = int.MinValue;
 		/// <summary>The handle of the row that adds a row when clicked.</summary>
 		public const int NewItemRowHandle = int.MinValue + 1;
@@ -156,6 +162,11 @@ namespace DevExpress.XtraGrid.Columns
 
 		public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
 
+		public void AddRange(GridColumn[] columns)
+		{
+			foreach (GridColumn column in columns) Add(column);
+		}
+
 		protected override void InsertItem(int index, GridColumn item)
 		{
 			item.View = view;
@@ -186,8 +197,13 @@ namespace DevExpress.XtraGrid.Views.Base
 		public bool Handled { get; set; }
 	}
 
+	public enum ScrollVisibility { Auto, Never, Always }
+
 	public class RowCellCustomDrawEventArgs : CustomDrawEventArgs
 	{
+		/// <summary>The cell's view information (a GridCellInfo).</summary>
+		public object Cell { get; internal set; }
+
 		public RowCellCustomDrawEventArgs(GraphicsCache cache, int rowHandle, GridColumn column, object cellValue, string displayText, Rectangle bounds, AppearanceObject appearance)
 			: base(cache, bounds, appearance)
 		{
@@ -271,6 +287,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool ShowColumnHeaders { get { return showColumnHeaders; } set { Set(ref showColumnHeaders, value); } }
 		public bool ShowIndicator { get { return showIndicator; } set { Set(ref showIndicator, value); } }
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
+		/// <summary>Shows a footer strip under the rows, painted through CustomDrawFooter.</summary>
+		public bool ShowFooter { get; set; }
 		/// <summary>Held only: the grid draws its lines the system's way.</summary>
 		public DefaultBoolean ShowVerticalLines { get; set; }
 		public DefaultBoolean ShowHorizontalLines { get; set; }
@@ -282,12 +300,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 	{
 		private bool copyToClipboardWithColumnHeaders = true;
 
-		/// <summary>Held only: the grid shows rows and does not edit them.</summary>
+		/// <summary>Whether the cells of columns with an editor (ColumnEdit) can be edited.</summary>
 		public bool Editable { get; set; } = true;
 		/// <summary>Held only: the grid adds and deletes no rows.</summary>
 		public DefaultBoolean AllowAddRows { get; set; }
 		public DefaultBoolean AllowDeleteRows { get; set; }
 		public bool KeepFocusedRowOnUpdate { get; set; } = true;
+		/// <summary>Held only: cells are edited in place, as a click shows their editor.</summary>
+		public GridEditingMode EditingMode { get; set; }
+		public EditorShowMode EditorShowMode { get; set; }
 		/// <summary>Held only: Tab moves between the grid's cells.</summary>
 		public bool FocusLeaveOnTab { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
@@ -299,6 +320,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool AllowColumnMoving { get { return allowColumnMoving; } set { Set(ref allowColumnMoving, value); } }
 		public bool AllowGroup { get; set; } = true;
+		public bool AllowFilter { get; set; } = true;
+		public bool AllowSort { get; set; } = true;
 	}
 
 	public class GridOptionsHint : GridOptions
@@ -321,12 +344,16 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private bool useTabKey = true;
 
 		public bool UseTabKey { get { return useTabKey; } set { Set(ref useTabKey, value); } }
+		public bool AutoFocusNewRow { get; set; }
 	}
 
 	public class GridOptionsSelection : GridOptions
 	{
 		public bool EnableAppearanceFocusedCell { get; set; } = true;
 		public bool UseIndicatorForSelection { get; set; } = true;
+		/// <summary>Whether more than one row can be selected.</summary>
+		public bool MultiSelect { get { return multiSelect; } set { Set(ref multiSelect, value); } }
+		private bool multiSelect;
 		public bool EnableAppearanceHideSelection { get; set; } = true;
 	}
 
@@ -377,18 +404,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Rows measured by GetBestWidth; 0 or less measures all.</summary>
 		public int BestFitMaxRowCount { get; set; } = -1;
 
-		/// <summary>The focused row; set, the row of the handle gets the focus.</summary>
-		public int FocusedRowHandle
-		{
-			get { return focusedRowHandle; }
-			set
-			{
-				DataGridViewRow row;
-				var column = GridControl?.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
-				if (rows.TryGetValue(value, out row) && column != null)
-					GridControl.CurrentCell = row.Cells[column.Index];
-			}
-		}
+		public int FocusedRowHandle { get { return focusedRowHandle; } set { FocusRow(value); } }
 
 		public object FocusedValue { get { return GridControl?.CurrentCell?.Value; } }
 
@@ -425,7 +441,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			int handle = hit.RowIndex >= 0 ? (int)GridControl.Rows[hit.RowIndex].Tag : GridControl.InvalidRowHandle;
 			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
 			{
-				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null, HitPoint = point
+				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null,
+				HitTest = hit.RowIndex >= 0 ? GridHitTest.Row : hit.Type == DataGridViewHitTestType.None ? GridHitTest.EmptyRow : GridHitTest.None, HitPoint = point
 			};
 		}
 
@@ -452,6 +469,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (rows.TryGetValue(rowHandle, out var row)) row.Selected = true;
 		}
 
+		/// <summary>The grid row of a row handle, or null.</summary>
+		internal DataGridViewRow RowOf(int rowHandle)
+		{
+			return rows.TryGetValue(rowHandle, out var row) ? row : null;
+		}
+
 		/// <summary>Fills the grid with the list's rows: in list order, or under a group row per value of the grouped column.</summary>
 		internal void Rebuild()
 		{
@@ -470,11 +493,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 					grid.Columns.Clear();
 					grid.Columns.AddRange(Columns.ToArray());
 				}
-				IList list = List;
+				IList list = Columns.Count == 0 ? NoRows : List;
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Sorted(Enumerable.Range(0, list.Count).Where(h => MatchesFindFilter(h) && MatchesFilter(h)));
+				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(h => MatchesFindFilter(h) && MatchesFilter(h)));
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
@@ -502,6 +525,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				rebuilding = false;
 			}
 			ApplyOptions();
+			ApplyEditing();
 			OnCurrentCellChanged(grid, EventArgs.Empty);
 		}
 
@@ -516,12 +540,15 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.AllowUserToOrderColumns = OptionsCustomization.AllowColumnMoving;
 			grid.ShowCellToolTips = OptionsHint.ShowCellHints;
 			grid.StandardTab = !OptionsNavigation.UseTabKey;
+			grid.MultiSelect = OptionsSelection.MultiSelect;
 		}
 
 		public override void EndInit() { ApplyOptions(); }
 
 		protected override void Attach(GridControl grid)
 		{
+			AttachEditing(grid);
+			AttachSummary(grid);
 			grid.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
 			grid.CurrentCellChanged += OnCurrentCellChanged;
@@ -530,7 +557,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.Paint += OnPaint;
 			grid.CellFormatting += OnCellFormatting;
 			grid.CellClick += OnCellClick;
-			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
 			grid.CellDoubleClick += OnCellDoubleClick;
 			ApplyOptions();
 		}
@@ -565,8 +591,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
 			int handle = (int)GridControl.Rows[e.RowIndex].Tag;
 			bool selected = (e.State & DataGridViewElementStates.Selected) != 0;
-			if (handle >= 0 && CustomDrawCell == null) return;
+			var gridColumn = (GridColumn)GridControl.Columns[e.ColumnIndex];
+			bool check = handle >= 0 && gridColumn.IsCheckColumn, picture = handle >= 0 && e.Value is Image;
+			if (handle >= 0 && CustomDrawCell == null && RowStyle == null && !check && !picture) return;
 			var appearance = new AppearanceObject { Font = e.CellStyle.Font ?? GridControl.Font, ForeColor = selected ? e.CellStyle.SelectionForeColor : e.CellStyle.ForeColor, BackColor = selected ? e.CellStyle.SelectionBackColor : e.CellStyle.BackColor };
+			if (handle >= 0 && !selected) RowStyle?.Invoke(this, new RowStyleEventArgs(handle, appearance));
 			using (var brush = new SolidBrush(appearance.BackColor))
 				e.Graphics.FillRectangle(brush, e.CellBounds);
 			e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
@@ -574,9 +603,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (handle < 0) return;
 			appearance.TextOptions.VAlignment = VertAlignment.Center;
 			string text = Convert.ToString(e.FormattedValue);
-			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, (GridColumn)GridControl.Columns[e.ColumnIndex], e.Value, text, e.CellBounds, appearance);
-			CustomDrawCell(this, args);
-			if (!args.Handled)
+			var args = new RowCellCustomDrawEventArgs(new GraphicsCache(e.Graphics), handle, gridColumn, e.Value, text, e.CellBounds, appearance);
+			if (check)
+			{
+				var cell = CellInfo(handle, gridColumn, e.CellBounds);
+				args.Cell = cell;
+				((DevExpress.XtraEditors.ViewInfo.CheckEditViewInfo)cell.ViewInfo).Draw(args.Cache, cell.CellValueRect);
+			}
+			if (picture)
+				e.Graphics.DrawImageUnscaledAndClipped((Image)e.Value, e.CellBounds);
+			CustomDrawCell?.Invoke(this, args);
+			if (!args.Handled && !check && !picture)
 				appearance.DrawString(args.Cache, args.DisplayText, Rectangle.Inflate(e.CellBounds, -2, 0));
 		}
 

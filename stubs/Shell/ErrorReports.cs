@@ -26,8 +26,11 @@ namespace Devart.Shell
 	{
 		public static string CancelButtonText { get { return "Cancel"; } }
 		public static string CsvFileFilter { get { return "CSV files (*.csv)|*.csv|All files (*.*)|*.*"; } }
+		public static string Database { get { return "Database"; } }
 		public static string Error { get { return "Error"; } }
+		public static string Name { get { return "Name"; } }
 		public static string Stop { get { return "&Stop"; } }
+		public static string User { get { return "User"; } }
 		public static string YesButton { get { return "&Yes"; } }
 		public static string NoButton { get { return "&No"; } }
 	}

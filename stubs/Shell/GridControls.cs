@@ -1,8 +1,10 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Controls): the shell's grid controls
-// (a grid control and a grid view with a check column), its filter box, wait control, line label and
-// the image text editor of grid cells.
+// (a grid control and a grid view with check columns), its wait control, line label and the image
+// text editor of grid cells.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
@@ -21,6 +23,7 @@ namespace Devart.Shell.Controls
 		public int CurrentPageOffset { get; set; }
 		public bool EditImmediatelly { get; set; }
 		public PopupMenu PopupMenu { get; set; }
+		public DevExpress.Utils.Menu.IDXMenuManager MenuManager { get; set; }
 		public bool UseDisabledStatePainter { get; set; }
 	}
 
@@ -43,16 +46,25 @@ namespace Devart.Shell.Controls
 			Check = check;
 		}
 
+		public HeaderCheckToggledEventArgs(GridColumn column, bool check)
+			: this(check)
+		{
+			Column = column;
+		}
+
 		public bool Check { get; private set; }
+		/// <summary>The column whose header check was toggled.</summary>
+		public GridColumn Column { get; private set; }
 	}
 
 	/// <summary>
-	/// A grid view with a check column: a click on a row's check cell toggles it (CheckChanged). The
-	/// column header has no check box of its own here, so its toggle events are never raised.
+	/// A grid view with check columns: a click on a row's check cell toggles it (CheckChanged), and a check box in
+	/// the column's header, checked when every row is checked and mixed when some are, checks (or, when all are
+	/// checked, clears) every row (BeforeHeaderCheckToggle, then HeaderCheckToggled).
 	/// </summary>
-	public class CheckColumnGridView : GridView
+	public class CheckColumnGridView : CustomGridView
 	{
-		private GridColumn checkColumn;
+		private readonly List<GridColumn> checkColumns = new List<GridColumn>();
 
 		public event EventHandler<CheckChangedEventArgs> CheckChanged;
 		public event EventHandler<HeaderCheckToggledEventArgs> BeforeHeaderCheckToggle;
@@ -69,12 +81,14 @@ namespace Devart.Shell.Controls
 		public bool KeepSelection { get; set; }
 		public bool UseGdiPlusPainter { get; set; }
 
-		/// <summary>Makes the column (of bool values) the check column, its cells toggled by a click.</summary>
+		/// <summary>Makes the column a check column (of bool values unless it has its own check editor), with a header check.</summary>
 		public void AddCheckColumn(GridColumn column)
 		{
-			checkColumn = column;
+			if (!checkColumns.Contains(column))
+				checkColumns.Add(column);
 			if (column.ColumnEdit == null)
 				column.ColumnEdit = new RepositoryItemCheckEdit();
+			UpdateCheckStates(column);
 		}
 
 		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)
@@ -88,69 +102,79 @@ namespace Devart.Shell.Controls
 			Rebuild();
 		}
 
+		/// <summary>Shows the column's header check as the rows now are.</summary>
+		public void UpdateCheckStates(GridColumn column)
+		{
+			if (GridControl != null && column.Index >= 0)
+				GridControl.InvalidateCell(column.Index, -1);
+		}
+
+		/// <summary>The check state of the header: that of all the rows shown.</summary>
+		public CheckState GetHeaderCheckState(GridColumn column)
+		{
+			var edit = (RepositoryItemCheckEdit)column.ColumnEdit;
+			var states = Handles().Select(h => edit.GetCheckState(GetRowCellValue(h, column))).Distinct().ToList();
+			return states.Count == 1 ? states[0] : states.Count == 0 ? CheckState.Unchecked : CheckState.Indeterminate;
+		}
+
+		/// <summary>Checks every row of the column, or clears them all when all are checked, as a click on the header does.</summary>
+		public void ToggleHeaderCheck(GridColumn column)
+		{
+			var edit = (RepositoryItemCheckEdit)column.ColumnEdit;
+			CheckState target = GetHeaderCheckState(column) == CheckState.Checked ? CheckState.Unchecked : CheckState.Checked;
+			var args = new HeaderCheckToggledEventArgs(column, target == CheckState.Checked);
+			BeforeHeaderCheckToggle?.Invoke(this, args);
+			foreach (int handle in Handles().ToList())
+			{
+				object value = GetRowCellValue(handle, column);
+				if (edit.GetCheckState(value) == target)
+					continue;
+				var checkable = value as ICheckable;
+				if (checkable != null)
+					checkable.CheckState = target;
+				else
+					SetRowCellValue(handle, column, edit.GetValue(target));
+			}
+			GridControl.Invalidate();
+			HeaderCheckToggled?.Invoke(this, args);
+		}
+
+		private IEnumerable<int> Handles()
+		{
+			return GridControl == null ? Enumerable.Empty<int>() : GridControl.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0);
+		}
+
 		protected override void OnCellValueChanged(int rowHandle, GridColumn column, object value)
 		{
-			if (column == checkColumn)
+			if (checkColumns.Contains(column))
 				CheckChanged?.Invoke(this, new CheckChangedEventArgs(rowHandle, Equals(value, true)));
 		}
-	}
 
-	public class ApplyFilterEventArgs : EventArgs
-	{
-		public ApplyFilterEventArgs(string value)
+		protected override void Attach(GridControl grid)
 		{
-			Value = value;
-		}
-
-		/// <summary>The text to filter by.</summary>
-		public string Value { get; private set; }
-		/// <summary>Set by the handler: how many items there are, and how many the filter keeps.</summary>
-		public int TotalCount { get; set; }
-		public int FilteredCount { get; set; }
-	}
-
-	/// <summary>A search box: each change of its text asks the handler to filter, and it shows the counts it reports.</summary>
-	public class FilterControl : UserControl
-	{
-		private readonly TextBox textBox = new TextBox { Name = "filterText", Dock = DockStyle.Fill };
-		private readonly Label countLabel = new Label { Name = "filterCount", Dock = DockStyle.Right, AutoSize = true, TextAlign = ContentAlignment.MiddleRight };
-
-		public FilterControl()
-		{
-			Controls.Add(textBox);
-			Controls.Add(countLabel);
-			textBox.TextChanged += (s, e) => UpdateFilter();
-		}
-
-		public event EventHandler<ApplyFilterEventArgs> ApplyFilter;
-
-		public bool ShowCount { get; set; }
-		/// <summary>Held only: the box has the system's border.</summary>
-		public BorderStyles EditorBorderStyle { get; set; }
-
-		public new bool DoubleBuffered
-		{
-			get { return base.DoubleBuffered; }
-			set { base.DoubleBuffered = value; }
-		}
-
-		public string FilterText
-		{
-			get { return textBox.Text; }
-			set { textBox.Text = value; }
-		}
-
-		/// <summary>Filters again by the text that is there.</summary>
-		public void UpdateFilter()
-		{
-			var e = new ApplyFilterEventArgs(textBox.Text);
-			ApplyFilter?.Invoke(this, e);
-			countLabel.Text = ShowCount && textBox.Text.Length > 0 ? e.FilteredCount + "/" + e.TotalCount : string.Empty;
-		}
-
-		public void ClearFilter()
-		{
-			textBox.Text = string.Empty;
+			base.Attach(grid);
+			grid.CellPainting += (s, e) =>
+			{
+				if (e.RowIndex != -1 || e.ColumnIndex < 0 || !checkColumns.Contains(grid.Columns[e.ColumnIndex]))
+					return;
+				e.PaintBackground(e.CellBounds, false);
+				e.Paint(e.CellBounds, DataGridViewPaintParts.Border);
+				var column = (GridColumn)grid.Columns[e.ColumnIndex];
+				var box = new Rectangle(e.CellBounds.Left + 3, e.CellBounds.Top + (e.CellBounds.Height - 13) / 2, 13, 13);
+				CheckState state = GetHeaderCheckState(column);
+				if (state == CheckState.Indeterminate)
+					ControlPaint.DrawMixedCheckBox(e.Graphics, box, ButtonState.Checked);
+				else
+					ControlPaint.DrawCheckBox(e.Graphics, box, state == CheckState.Checked ? ButtonState.Checked : ButtonState.Normal);
+				TextRenderer.DrawText(e.Graphics, column.OptionsColumn.ShowCaption ? column.Caption : string.Empty, e.CellStyle.Font,
+					Rectangle.FromLTRB(box.Right + 3, e.CellBounds.Top, e.CellBounds.Right, e.CellBounds.Bottom), e.CellStyle.ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.Left);
+				e.Handled = true;
+			};
+			grid.ColumnHeaderMouseClick += (s, e) =>
+			{
+				if (e.Button == MouseButtons.Left && checkColumns.Contains(grid.Columns[e.ColumnIndex]))
+					ToggleHeaderCheck((GridColumn)grid.Columns[e.ColumnIndex]);
+			};
 		}
 	}
 

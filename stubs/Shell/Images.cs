@@ -22,7 +22,16 @@ namespace Devart.Shell
 		VisualStudio2010,
 		VisualStudio2012Light,
 		VisualStudio2012Dark,
-		VisualStudio2013
+		VisualStudio2013,
+		VS2013Light,
+		VS2013Blue,
+		VS2013Dark,
+		Office2013,
+		DevExpress2012blue,
+		DevExpress2012black,
+		DevExpress2012white,
+		DevExpress2013,
+		UseSystemStyle
 	}
 
 	/// <summary>The shell's skin: its style and colours.</summary>
@@ -32,7 +41,21 @@ namespace Devart.Shell
 		Color GetColor(SkinColors color);
 	}
 
-	public interface IImageService
+	/// <summary>The shell's only skin: the default style, in the system's colours.</summary>
+	internal sealed class VisualStyleService : IVisualStyleService
+	{
+		public VisualStyle Style
+		{
+			get { return VisualStyle.Default; }
+		}
+
+		public Color GetColor(SkinColors color)
+		{
+			return color == SkinColors.HyperlinkTextColor ? SystemColors.HotTrack : SystemColors.Window;
+		}
+	}
+
+	public interface IImageRepository
 	{
 		ImageList ImageList { get; }
 		/// <summary>The index in ImageList of the image with the id.</summary>
@@ -42,7 +65,7 @@ namespace Devart.Shell
 		string GetXaml(int imageId, SkinColors colors);
 	}
 
-	internal sealed class ImageService : IImageService
+	internal sealed class ImageService : IImageRepository
 	{
 		private const string BlankXaml = "<Canvas xmlns=\"http://schemas.microsoft.com/winfx/2006/xaml/presentation\" Width=\"16\" Height=\"16\" />";
 		private readonly Dictionary<int, int> indexes = new Dictionary<int, int>();

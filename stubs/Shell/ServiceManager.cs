@@ -15,6 +15,11 @@ namespace Devart.Shell.Integration.Interfaces
 
 namespace Devart.Shell
 {
+	/// <summary>Runs delegates on the shell's UI thread.</summary>
+	public interface ISynchronizeInvokeEx : ISynchronizeInvoke
+	{
+	}
+
 	public static class ServiceManager
 	{
 		private static readonly Dictionary<Type, object> services = new Dictionary<Type, object>();
@@ -28,16 +33,18 @@ namespace Devart.Shell
 		public static IWindowService Windows { get; internal set; }
 		public static IMessageService Messages { get; internal set; }
 		public static IOptionService Options { get; internal set; }
-		public static IImageService Images { get; internal set; }
+		public static IImageRepository Images { get; internal set; }
 		public static IOutputService Output { get; internal set; }
 		public static IErrorListService ErrorList { get; internal set; }
 		public static IDocumentService Documents { get; internal set; }
 		public static IUIShell UIShell { get; internal set; }
 		public static IWaitService Wait { get; internal set; }
 		public static Form MainWindow { get; internal set; }
-		public static ISynchronizeInvoke SyncInvoke { get; internal set; }
-
-		/// <summary>The shell's skin; this shell has none, so it is null and controls keep the system's colours.</summary>
+		public static ISynchronizeInvokeEx SyncInvoke { get; internal set; }
+		public static IHelpService Help { get; internal set; }
+		public static IAsyncOperationService AsyncOperations { get; } = new AsyncOperationService();
+		public static IStatusBarService StatusBar { get; internal set; }
+		/// <summary>The shell's skin: the default style, whose colours are the system's.</summary>
 		public static IVisualStyleService VisualStyle { get; internal set; }
 
 		/// <summary>Shows an exception that a part did not expect, on the UI thread; a cancellation is not shown.</summary>
@@ -52,16 +59,22 @@ namespace Devart.Shell
 				show();
 		}
 
-		/// <summary>Records an exception that was handled, for those who trace the program.</summary>
-		public static void TraceException(object sender, Exception exception)
-		{
-			System.Diagnostics.Trace.WriteLine(string.Format("{0}: {1}", sender == null ? null : sender.GetType().FullName, exception));
-		}
-
 		/// <summary>The container of a data provider; here every provider shares the shell's container.</summary>
 		public static IIocContainer GetContainer(Guid providerId)
 		{
 			return Container;
+		}
+
+		public static void TraceException(object sender, Exception exception)
+		{
+			Common.Tracer.WriteException(exception);
+		}
+
+		/// <summary>Shows an error that a handler has caught.</summary>
+		public static void HandleException(object sender, Exception exception)
+		{
+			if (Messages != null)
+				Messages.ShowError(sender as IWin32Window, exception);
 		}
 
 		public static T GetService<T>() where T : class
@@ -74,7 +87,9 @@ namespace Devart.Shell
 			object service;
 			if (services.TryGetValue(typeof(T), out service))
 				return (T)service;
-			return Container != null && Container.IsRegistered<T>() ? Container.Resolve<T>() : null;
+			if (Container != null && Container.IsRegistered<T>())
+				return Container.Resolve<T>();
+			return Modules == null ? null : Modules.GetModuleService(typeof(T).GUID) as T;
 		}
 
 		public static void AddService<T>(T service) where T : class
@@ -102,6 +117,8 @@ namespace Devart.Shell
 			Wait = null;
 			MainWindow = null;
 			SyncInvoke = null;
+			StatusBar = null;
+			Help = null;
 		}
 	}
 }

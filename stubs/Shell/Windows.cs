@@ -25,6 +25,8 @@ namespace Devart.Shell
 		IToolWindowControl Control { get; }
 		/// <summary>The control shown in the window.</summary>
 		Control HostedControl { get; }
+		/// <summary>The object the window is shown for (e.g. the one a command was run on).</summary>
+		object SelectedObject { get; set; }
 		/// <summary>Shows the window and leaves the active one active.</summary>
 		void ShowNoActivate();
 	}
@@ -82,6 +84,7 @@ namespace Devart.Shell
 		public Guid Id { get; private set; }
 		public IToolWindowControl Control { get; private set; }
 		public Control HostedControl { get { return Control.Control; } }
+		public object SelectedObject { get; set; }
 		public string Caption { get; set; }
 		public bool Visible { get; internal set; }
 
@@ -117,6 +120,8 @@ namespace Devart.Shell
 		void ShowWindow(IToolWindow window, bool activate);
 		void HideWindow(IToolWindow window);
 		IWin32Window Owner { get; }
+		/// <summary>The window of the selected tab.</summary>
+		IWindow ActiveWindow { get; }
 	}
 
 	internal sealed class WindowService : IWindowService
@@ -196,12 +201,25 @@ namespace Devart.Shell
 				}
 			}
 			if (control == null)
-				control = modules().Select(m => m.CreateToolWindowControl(id)).FirstOrDefault(c => c != null);
+				control = modules().Select(m => CreateControl(m, id)).FirstOrDefault(c => c != null);
 			if (control == null)
 				return null;
 			window = new ToolWindow(this, id, control, caption ?? control.Control.Text);
 			windows.Add(id, window);
 			return window;
+		}
+
+		/// <summary>The module's control of the window; a module that provides no tool windows may throw NotImplementedException.</summary>
+		private static IToolWindowControl CreateControl(IModule module, Guid id)
+		{
+			try
+			{
+				return module.CreateToolWindowControl(id);
+			}
+			catch (NotImplementedException)
+			{
+				return null;
+			}
 		}
 
 		/// <summary>Adds a window that the shell itself provides.</summary>
@@ -240,6 +258,9 @@ namespace Devart.Shell.Controls
 		}
 
 		public IToolWindow Window { get; set; }
+
+		/// <summary>The help topic of the window.</summary>
+		public string HelpKeyword { get; set; }
 
 		public virtual string ShortcutContext
 		{

@@ -56,9 +56,7 @@ namespace SqlServerStandIn
         public Session(Server server, string database, string login)
         {
             Server = server; Login = login; Spid = server.NextSessionId();
-            // The session keeps its transactions itself: an ambient System.Transactions one that a thread carries
-            // (Mono's WCF leaves them behind on its threads) is not joined.
-            c = new SqliteConnection("Data Source=:memory:;BinaryGUID=False;Enlist=False");
+            c = new SqliteConnection("Data Source=:memory:;BinaryGUID=False;Enlist=N");   // a session joins no ambient transaction of the caller's thread
             c.Open();
             Sql("PRAGMA busy_timeout = 10000");
             Sql("ATTACH DATABASE @p0 AS master", server.MasterFile);
@@ -249,7 +247,8 @@ namespace SqlServerStandIn
                 case "SAVE": Sql("SAVEPOINT " + Token.Quote(t[2].Text)); savepoints.Add(t[2].Text); return Flow.Next;
                 case "OPEN": case "FETCH": case "CLOSE": case "DEALLOCATE": CursorStatement(t, f); return Flow.Next;
                 case "CREATE": case "ALTER": case "DROP": Ddl(t, f); return Flow.Next;
-                case "GRANT": case "DENY": case "REVOKE": case "GOTO": case "WAITFOR":
+                case "GRANT": case "DENY": case "REVOKE": Permission(t, f); return Flow.Next;
+                case "GOTO": case "WAITFOR":
                     throw new SqlException("The SQL Server stand-in does not carry out " + t[0].Upper + ".", 50000);
             }
             Plain(t, f);

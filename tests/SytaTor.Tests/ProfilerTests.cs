@@ -94,11 +94,11 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			return form;
 		}
 
-		/// <summary>Cancels the wizard, saying yes when it asks whether to.</summary>
+		/// <summary>Cancels the wizard, saying yes when it asks whether to, and waits until its dialog has returned.</summary>
 		private static void Cancel(RunningShell shell, WizardForm form)
 		{
 			shell.Ui(() => ((Button)form.CancelButton).PerformClick());
-			shell.WaitFor(() => form.Visible ? null : form);
+			shell.WaitFor(() => form.IsDisposed ? form : null);
 		}
 
 		private static Wizard WizardOf(WizardForm form)
@@ -461,7 +461,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				GridControl filters = Next(shell, form, "Filters");
 				Assert.Equal("User Event event_id = 82", shell.Ui(() => string.Join(",", ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Select(f => f.Event + " " + f.Source + " " + f.Comparator + " " + f.Pattern))));
 				shell.Ui(() => form.FinishButton.PerformClick());
-				shell.WaitFor(() => form.Visible ? null : form);
+				shell.WaitFor(() => form.IsDisposed ? form : null);
 
 				string after = (string)Query(connection, "SELECT name FROM sys.server_event_sessions").Single()[0];
 				Assert.NotEqual(before, after);

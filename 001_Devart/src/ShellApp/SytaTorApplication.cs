@@ -17,7 +17,7 @@ namespace ShellApp
             : base(initParameters)
         {
             IdeStarted += (s, e) => SqlServerWcfService.Instance.Open(SqlServerSytaTorService.Url);
-            IdeClosing += (s, e) => SqlServerWcfService.Instance.Close();
+            IdeClosing += (ref bool cancel) => SqlServerWcfService.Instance.Close();
         }
 
         public override void RegisterCommands(ICommandsIntegration commandsIntegration)

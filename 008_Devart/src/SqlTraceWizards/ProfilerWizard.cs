@@ -8,6 +8,7 @@ using Devart.Shell;
 using Devart.Shell.Wizards;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Devart.SytaTor.Wizards;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 
 #endregion Directives
 

@@ -14,6 +14,7 @@ using Devart.SytaTor.SqlServer.Trace.Views;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Presentation;
 using ProfilerTemplates;
 using WnMnow4EpWClVi0McrE;

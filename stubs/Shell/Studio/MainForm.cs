@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Devart.Shell.Studio
 {
-	internal sealed class MainForm : Form, IWindowHost
+	internal sealed class MainForm : Form, IWindowHost, ISynchronizeInvokeEx
 	{
 		private readonly CommandBarService bars;
 		private readonly CommandService commands;
@@ -28,6 +28,7 @@ namespace Devart.Shell.Studio
 			Controls.Add(tabs);
 			Controls.Add(toolbars);
 			Controls.Add(menu);
+			Controls.Add(((StatusBarService)ServiceManager.StatusBar).Strip);
 			MainMenuStrip = menu;
 			tabs.SelectedIndexChanged += (s, e) => UpdateContext();
 			BuildBars();
@@ -38,6 +39,11 @@ namespace Devart.Shell.Studio
 		IWin32Window IWindowHost.Owner
 		{
 			get { return this; }
+		}
+
+		public IWindow ActiveWindow
+		{
+			get { return tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IWindow; }
 		}
 
 		/// <summary>The document of the active tab, if it shows one.</summary>

@@ -53,7 +53,7 @@ namespace Devart.Shell.Studio
 			this.parameters = parameters;
 		}
 
-		public event EventHandler IdeClosing;
+		public event IdeClosingEventHandler IdeClosing;
 
 		/// <summary>Raised once the main window is shown and the start's layout applied.</summary>
 		public event EventHandler IdeStarted;
@@ -104,6 +104,11 @@ namespace Devart.Shell.Studio
 		{
 			IModule module;
 			return modules.TryGetValue(id, out module) ? module : null;
+		}
+
+		public object GetModuleService(Guid serviceId)
+		{
+			return modules.Values.Select(m => m.GetService(serviceId)).FirstOrDefault(s => s != null);
 		}
 
 		/// <summary>Installs the features of the edition.</summary>
@@ -200,16 +205,28 @@ namespace Devart.Shell.Studio
 			ServiceManager.Images = new ImageService();
 			ServiceManager.Output = new OutputService(windows);
 			ServiceManager.ErrorList = new ErrorListService(windows);
+			ServiceManager.Help = new HelpService();
 			ServiceManager.Documents = new DocumentService(windows);
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
+			ServiceManager.StatusBar = new StatusBarService();
+			ServiceManager.VisualStyle = new VisualStyleService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
 			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
-			foreach (IModule module in modules.Values)
-				module.Attach();
+			// A module that fails to attach (e.g. refused by the licence) is reported and left out.
+			foreach (KeyValuePair<Guid, IModule> module in modules.ToList())
+				try
+				{
+					module.Value.Attach();
+				}
+				catch (Exception e)
+				{
+					modules.Remove(module.Key);
+					ServiceManager.Output.OutputString(string.Format("The module {0} was not loaded: {1}{2}", module.Value.GetType().Name, e.Message, Environment.NewLine));
+				}
 			RegisterCommandHandlers();
 			foreach (IModule module in modules.Values)
 				module.SetupUI();
@@ -227,7 +244,7 @@ namespace Devart.Shell.Studio
 				ServiceManager.SyncInvoke = mainForm;
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
-				mainForm.FormClosing += (s, e) => { EventHandler h = IdeClosing; if (h != null) h(this, EventArgs.Empty); };
+				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; };
 				Application.Run(mainForm);
 			}
 			foreach (IModule module in modules.Values)
@@ -266,6 +283,12 @@ namespace Devart.Shell.Studio
 			EventHandler started = IdeStarted;
 			if (started != null)
 				started(this, EventArgs.Empty);
+			// Mono's WindowsFormsSynchronizationContext posts to the first UI thread of the process (and
+			// each new control installs it again), so once the shell has started, its UI thread posts to
+			// the shell's own main window. Set before IdeStarted, it kept the service host (opened then)
+			// from closing.
+			WindowsFormsSynchronizationContext.AutoInstall = false;
+			System.Threading.SynchronizationContext.SetSynchronizationContext(new WindowSynchronizationContext(mainForm));
 		}
 
 		private void ShowStartPage()
@@ -353,6 +376,32 @@ namespace Devart.Shell.Studio
 
 		protected virtual void Dispose(bool disposing)
 		{
+		}
+
+		/// <summary>Runs posted work on the UI thread of a window.</summary>
+		private sealed class WindowSynchronizationContext : System.Threading.SynchronizationContext
+		{
+			private readonly Control window;
+
+			public WindowSynchronizationContext(Control window)
+			{
+				this.window = window;
+			}
+
+			public override void Post(System.Threading.SendOrPostCallback d, object state)
+			{
+				window.BeginInvoke(d, state);
+			}
+
+			public override void Send(System.Threading.SendOrPostCallback d, object state)
+			{
+				window.Invoke(d, state);
+			}
+
+			public override System.Threading.SynchronizationContext CreateCopy()
+			{
+				return this;
+			}
 		}
 
 		/// <summary>The shell's target: registering a handler here defines the command.</summary>

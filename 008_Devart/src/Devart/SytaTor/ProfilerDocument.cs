@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.SqlServer.Trace;
 using Devart.SytaTor.SqlServer.Trace.Template;

@@ -6,6 +6,34 @@ using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
 using Devart.SytaTor.DbObjects;
 
+namespace Devart.Shell
+{
+	/// <summary>The objects of a connection as a tree.</summary>
+	public interface IHierarchy
+	{
+		/// <summary>Drops the object, after asking the user when confirm is true; false when the user says no.</summary>
+		bool DeleteObject(Devart.SytaTor.IDbObject dbObject, bool confirm);
+		/// <summary>The node of the path, expanded down to it; null when the tree has no such node.</summary>
+		INode ExpandPath(string path, bool select, bool expand, bool load);
+		/// <summary>The window that shows the tree, if any.</summary>
+		IHierarchyWindow HierarchyWindow { get; }
+	}
+
+	public interface INode
+	{
+		IHierarchy ParentHierarchy { get; }
+		INode ParentNode { get; }
+		/// <summary>What the node shows: an object, a collection of objects ...</summary>
+		object NodeObject { get; }
+	}
+
+	public interface IHierarchyWindow
+	{
+		void SelectNode(INode node, bool activate);
+		void ExpandNode(INode node);
+	}
+}
+
 namespace Devart.SytaTor
 {
 	/// <summary>
@@ -36,27 +64,6 @@ namespace Devart.SytaTor
 	{
 		/// <summary>The editor factory that opens the objects of the connection.</summary>
 		Guid ObjectEditorFactoryId { get; }
-	}
-
-	/// <summary>The objects of a connection as a tree.</summary>
-	public interface IHierarchy
-	{
-		/// <summary>Drops the object, after asking the user when confirm is true; false when the user says no.</summary>
-		bool DeleteObject(IDbObject dbObject, bool confirm);
-		/// <summary>The node of the path, expanded down to it; null when the tree has no such node.</summary>
-		INode ExpandPath(string path, bool select, bool expand, bool load);
-		/// <summary>The window that shows the tree, if any.</summary>
-		IHierarchyWindow HierarchyWindow { get; }
-	}
-
-	public interface INode
-	{
-		IHierarchy ParentHierarchy { get; }
-	}
-
-	public interface IHierarchyWindow
-	{
-		void SelectNode(INode node, bool activate);
 	}
 
 	internal sealed partial class DataConnectionSupport
@@ -99,6 +106,12 @@ namespace Devart.SytaTor
 
 		public int GetNodeImageIndex(string objectType)
 		{
+			return ServiceManager.Images.GetImageIndex(GetImageId(objectType));
+		}
+
+		/// <summary>The id of the type's image.</summary>
+		public int GetImageId(string objectType)
+		{
 			lock (types)
 			{
 				int index = types.IndexOf(objectType);
@@ -107,7 +120,7 @@ namespace Devart.SytaTor
 					types.Add(objectType);
 					index = types.Count - 1;
 				}
-				return ServiceManager.Images.GetImageIndex(FirstImageId + index);
+				return FirstImageId + index;
 			}
 		}
 	}

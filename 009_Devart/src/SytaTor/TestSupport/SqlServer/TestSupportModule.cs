@@ -8,8 +8,6 @@ using Devart.Shell.Controls;
 using Devart.Shell.Utils;
 using Devart.Shell.Wizards;
 using Devart.SytaTor.TestSupport.SqlServer.UI.Wizards;
-using Devart.Shell.Interfaces;
-using Devart.Shell.Interfaces.Utils;
 using ICommand = Devart.Shell.ICommand;
 
 using Devart.SytaTor.DbObjectModels;

@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using DevExpress.XtraGrid;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor.SqlServer.Trace.Template;
 using FileCache;
 using KeyedValues;
