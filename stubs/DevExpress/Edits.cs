@@ -77,6 +77,9 @@ namespace DevExpress.XtraEditors
 		{
 			return GetPreferredSize(Size.Empty);
 		}
+
+		/// <summary>Held only: the text is shown as it is given.</summary>
+		public DefaultBoolean AllowHtmlDraw { get; set; }
 	}
 
 	/// <summary>
@@ -147,8 +150,16 @@ namespace DevExpress.XtraEditors
 				base.OnCheckStateChanged(e);
 		}
 
+		/// <summary>A radio box checked unchecks the radio boxes of its group among its siblings.</summary>
 		protected override void OnCheckedChanged(EventArgs e)
 		{
+			if (Checked && Properties.CheckStyle == CheckStyles.Radio && Parent != null)
+				foreach (Control sibling in Parent.Controls)
+				{
+					var other = sibling as CheckEdit;
+					if (other != null && other != this && other.Properties.CheckStyle == CheckStyles.Radio && other.Properties.RadioGroupIndex == Properties.RadioGroupIndex)
+						other.Checked = false;
+				}
 			if (initializing == 0)
 				base.OnCheckedChanged(e);
 		}
@@ -156,6 +167,8 @@ namespace DevExpress.XtraEditors
 		/// <summary>A click moves to the next state (checked, then grayed when allowed, then unchecked) unless EditValueChanging cancels.</summary>
 		protected override void OnClick(EventArgs e)
 		{
+			if (Checked && Properties.CheckStyle == CheckStyles.Radio)
+				return;
 			CheckState next = CheckState == CheckState.Unchecked ? CheckState.Checked
 				: CheckState == CheckState.Checked && ThreeState ? CheckState.Indeterminate : CheckState.Unchecked;
 			var args = new ChangingEventArgs(CheckState, next);
@@ -239,8 +252,9 @@ namespace DevExpress.XtraEditors.Repository
 			set { allowHtmlDraw = value; if (owner != null && caption != null) owner.Text = caption; }
 		}
 
-		/// <summary>Held only: the check box is drawn the system's way.</summary>
+		/// <summary>Radio makes the box one of the radio boxes of its RadioGroupIndex; otherwise held only (drawn the system's way).</summary>
 		public CheckStyles CheckStyle { get; set; }
+		public int RadioGroupIndex { get; set; }
 		public Image PictureUnchecked { get; set; }
 		public HorzAlignment GlyphAlignment { get; set; }
 

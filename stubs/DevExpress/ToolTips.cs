@@ -1,6 +1,6 @@
-// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' tooltip controller. A control that
-// takes a controller asks it, through GetActiveObjectInfo, for the tooltip of the point under the
-// mouse.
+// Stand-in for the DevExpress WinForms suite: DevExpress.Utils' tooltip controller and super
+// tooltips. A control that takes a controller asks it, through GetActiveObjectInfo, for the tooltip
+// of the point under the mouse; a super tooltip is the text of its items.
 using System;
 using System.ComponentModel;
 using System.Drawing;
@@ -12,15 +12,32 @@ namespace DevExpress.Utils
 
 	public enum ToolTipType { Default, Standard, SuperTip }
 
-	/// <summary>A tooltip of titles; held only, the tool strips show the items' hints.</summary>
-	public class SuperToolTip
-	{
-		public System.Collections.Generic.List<ToolTipTitleItem> Items { get; } = new System.Collections.Generic.List<ToolTipTitleItem>();
-	}
-
-	public class ToolTipTitleItem
+	public abstract class BaseToolTipItem
 	{
 		public string Text { get; set; }
+		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		public int LeftIndent { get; set; }
+	}
+
+	public class ToolTipTitleItem : BaseToolTipItem
+	{
+	}
+
+	public class ToolTipItem : BaseToolTipItem
+	{
+	}
+
+	/// <summary>A tooltip of several items; its text is theirs, line after line (the tool strips show the items' hints).</summary>
+	public class SuperToolTip
+	{
+		public System.Collections.Generic.List<BaseToolTipItem> Items { get; } = new System.Collections.Generic.List<BaseToolTipItem>();
+		public DefaultBoolean AllowHtmlText { get; set; }
+		public int MaxWidth { get; set; }
+
+		public override string ToString()
+		{
+			return string.Join(Environment.NewLine, System.Linq.Enumerable.Select(Items, i => i.Text));
+		}
 	}
 
 	public delegate void ToolTipControllerGetActiveObjectInfoEventHandler(object sender, ToolTipControllerGetActiveObjectInfoEventArgs e);
@@ -63,6 +80,14 @@ namespace DevExpress.Utils
 		public ToolTipController() { }
 
 		public ToolTipController(IContainer container) { container.Add(this); }
+
+		private readonly ToolTip superTips = new ToolTip();
+
+		/// <summary>Shows the super tooltip (its items' text) over the control.</summary>
+		public void SetSuperTip(Control control, SuperToolTip tip)
+		{
+			superTips.SetToolTip(control, tip == null ? null : tip.ToString());
+		}
 
 		public event ToolTipControllerGetActiveObjectInfoEventHandler GetActiveObjectInfo;
 

@@ -49,6 +49,7 @@ namespace DevExpress.Utils
 		public bool UseBackColor { get; set; }
 		public bool UseFont { get; set; }
 		public bool UseTextOptions { get; set; }
+		public bool UseImage { get; set; }
 	}
 
 	/// <summary>Colours, font and text layout of a painted element.</summary>
@@ -60,6 +61,7 @@ namespace DevExpress.Utils
 		public Color ForeColor { get; set; }
 		public Font Font { get { return font ?? Control.DefaultFont; } set { font = value; } }
 		public TextOptions TextOptions { get; } = new TextOptions();
+		public Image Image { get; set; }
 
 		public Brush GetForeBrush(Drawing.GraphicsCache cache)
 		{

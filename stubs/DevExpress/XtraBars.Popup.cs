@@ -36,13 +36,20 @@ namespace DevExpress.XtraBars
 			{
 				BarItem clicked = item;
 				var entry = new ToolStripMenuItem(item.Caption) { ToolTipText = item.Hint, Enabled = item.Enabled, ImageIndex = item.ImageIndex };
-				entry.Click += (s, e) => clicked.PerformClick();
+				// The link tells the handler which menu the item was clicked on.
+				entry.Click += (s, e) => clicked.OnLinkClick(new BarItemLink(null, clicked, this));
 				menu.Items.Add(entry);
 			}
 			if (control == null)
 				menu.Show(point);
 			else
 				menu.Show(control, point);
+		}
+
+		/// <summary>Shows the items at the point of the screen.</summary>
+		public void ShowPopup(Point screenPoint)
+		{
+			ShowPopup((Control)null, screenPoint);
 		}
 
 		/// <summary>Shows the items at the point of the screen.</summary>

@@ -260,9 +260,18 @@ namespace DevExpress.XtraBars
 		internal readonly ToolStripItem Button;
 
 		internal BarItemLink(Bar bar, BarItem item)
+			: this(bar, item, bar)
+		{
+		}
+
+		/// <summary>A link of the item on a bar or a popup menu (the linked object).</summary>
+		internal BarItemLink(Bar bar, BarItem item, object linkedObject)
 		{
 			this.bar = bar;
+			LinkedObject = linkedObject;
 			Item = item;
+			if (bar == null)
+				return;
 			Button = item.CreateButton();
 			item.Links.Add(this);
 			item.Update(this);
@@ -271,13 +280,16 @@ namespace DevExpress.XtraBars
 
 		public BarItem Item { get; private set; }
 
+		/// <summary>The bar or popup menu the link is on.</summary>
+		public object LinkedObject { get; private set; }
+
 		public bool BeginGroup
 		{
 			get { return beginGroup; }
 			set
 			{
 				beginGroup = value;
-				bar.Sync();
+				bar?.Sync();
 			}
 		}
 	}

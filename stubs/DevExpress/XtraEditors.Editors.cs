@@ -146,7 +146,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum CheckStyles { Standard, UserDefined }
+	public enum CheckStyles { Standard, UserDefined, Radio }
 
 	public delegate void ChangingEventHandler(object sender, ChangingEventArgs e);
 
@@ -228,6 +228,23 @@ namespace DevExpress.XtraEditors.Repository
 		public List<ImageComboBoxItem> Items { get; } = new List<ImageComboBoxItem>();
 		public object SmallImages { get; set; }
 		public HorzAlignment GlyphAlignment { get; set; }
+		public List<EditorButton> Buttons { get; } = new List<EditorButton>();
+		public TextEditStyles TextEditStyle { get; set; }
+		/// <summary>Held only: an empty box shows nothing.</summary>
+		public string NullValuePrompt { get; set; }
+		public bool NullValuePromptShowForEmptyValue { get; set; }
+		public DefaultBoolean ShowToolTipForTrimmedText { get; set; }
+
+		public void BeginUpdate() { }
+
+		public void EndUpdate() { }
+
+		/// <summary>The description of the value's item, or the value's own text.</summary>
+		public string GetDisplayText(object value)
+		{
+			ImageComboBoxItem item = Items.Find(i => Equals(i.Value, value));
+			return item != null ? item.Description : Convert.ToString(value);
+		}
 	}
 }
 

@@ -24,6 +24,20 @@ namespace DevExpress.XtraEditors
 		/// <summary>Held only: the label keeps its own font and layout, and shows no tooltips.</summary>
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
 		public bool ShowToolTips { get; set; }
+		/// <summary>What shows the label's super tooltip.</summary>
+		public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
+		private DevExpress.Utils.SuperToolTip superTip;
+
+		public DevExpress.Utils.SuperToolTip SuperTip
+		{
+			get { return superTip; }
+			set
+			{
+				superTip = value;
+				if (ToolTipController != null)
+					ToolTipController.SetSuperTip(this, value);
+			}
+		}
 
 		public override string Text
 		{
@@ -35,15 +49,15 @@ namespace DevExpress.XtraEditors
 			}
 		}
 
-		/// <summary>Raised by a click on a label whose text has a link, &lt;href=target&gt;text&lt;/href&gt;.</summary>
+		/// <summary>Raised by a click on a label whose text has a link, &lt;href=target&gt;text&lt;/href&gt; (or &lt;href&gt;text&lt;/href&gt;, whose target is its text).</summary>
 		public event DevExpress.Utils.HyperlinkClickEventHandler HyperlinkClick;
 
 		protected override void OnClick(System.EventArgs e)
 		{
 			base.OnClick(e);
-			var link = System.Text.RegularExpressions.Regex.Match(markup ?? string.Empty, "<href=([^>]*)>");
+			var link = System.Text.RegularExpressions.Regex.Match(markup ?? string.Empty, "<href(?:=([^>]*))?>(.*?)</href>");
 			if (link.Success && HyperlinkClick != null)
-				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs(link.Groups[1].Value));
+				HyperlinkClick(this, new DevExpress.Utils.HyperlinkClickEventArgs(link.Groups[1].Success ? link.Groups[1].Value : link.Groups[2].Value));
 		}
 
 		public LabelAutoSizeMode AutoSizeMode
@@ -60,7 +74,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
-	public enum ButtonPredefines { Glyph, Combo, Close, Up, Down }
+	public enum ButtonPredefines { Glyph, Combo, Close, Up, Down, Right, DropDown, Plus, Ellipsis }
 }
 
 namespace DevExpress.XtraEditors.ViewInfo

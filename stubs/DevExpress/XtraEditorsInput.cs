@@ -126,12 +126,21 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>Held only: an empty editor shows nothing.</summary>
 		public string NullValuePrompt { get; set; }
 		public bool NullValuePromptShowForEmptyValue { get; set; }
+		/// <summary>Held only: a memo box shows the scroll bars its text needs.</summary>
+		public ScrollBars ScrollBars { get; set; }
 	}
 
 	public class RepositoryItemButtonEdit : RepositoryItemTextEdit
 	{
 		public List<EditorButton> Buttons { get; } = new List<EditorButton>();
 		public TextEditStyles TextEditStyle { get; set; }
+		/// <summary>Raised by the editor with the button pressed.</summary>
+		public event ButtonPressedEventHandler ButtonClick;
+
+		internal void OnButtonClick(object editor, ButtonPressedEventArgs e)
+		{
+			ButtonClick?.Invoke(editor, e);
+		}
 	}
 
 	/// <summary>A look-up editor's settings: the list it shows, the field it shows and the field that is its value.</summary>

@@ -347,10 +347,11 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 	}
 
 	/// <summary>The layout of a view: the widths of its shown columns and of the room for them, and its rows' cells.</summary>
-	public class GridViewInfo
+	public partial class GridViewInfo
 	{
 		internal GridViewInfo(GridView view, int columnTotalWidth, int columnPanelWidth)
 		{
+			View = view;
 			ViewRects = new GridViewRects { ColumnTotalWidth = columnTotalWidth, ColumnPanelWidth = columnPanelWidth };
 			RowsInfo = new GridRowInfoCollection(view);
 		}

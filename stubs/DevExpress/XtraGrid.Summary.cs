@@ -1,6 +1,6 @@
 // Stand-in for the DevExpress WinForms suite: XtraGrid, continued. The rows in the order of the
 // view's sorted columns, a footer strip under the rows that CustomDrawFooter paints, the menu that a
-// right click asks PopupMenuShowing for, and the grid's keys.
+// right click asks PopupMenuShowing for (with the items its handlers add), and the grid's keys.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -104,6 +104,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public GridHitInfo HitInfo { get; private set; }
 		public Point Point { get; private set; }
+		/// <summary>The grid's own menu: the items a handler adds show at the point.</summary>
+		public DevExpress.Utils.Menu.DXPopupMenu Menu { get; } = new DevExpress.Utils.Menu.DXPopupMenu();
 	}
 
 	public partial class GridView
@@ -139,8 +141,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.KeyDown += (s, e) => KeyDown?.Invoke(this, e);
 			grid.MouseDown += (s, e) =>
 			{
-				if (e.Button == MouseButtons.Right)
-					PopupMenuShowing?.Invoke(this, new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location));
+				if (e.Button != MouseButtons.Right || PopupMenuShowing == null)
+					return;
+				var args = new PopupMenuShowingEventArgs(CalcHitInfo(e.Location), e.Location);
+				PopupMenuShowing(this, args);
+				var strip = new ContextMenuStrip();
+				foreach (DevExpress.Utils.Menu.DXMenuItem item in args.Menu.Items.Where(i => i.Visible))
+				{
+					var shown = item;
+					strip.Items.Add(item.Caption, item.Image, (o, a) => shown.PerformClick());
+				}
+				if (strip.Items.Count > 0)
+					strip.Show(grid, e.Location);
 			};
 			grid.Paint += (s, e) =>
 			{

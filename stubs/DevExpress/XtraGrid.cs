@@ -154,23 +154,35 @@ namespace DevExpress.XtraGrid.Columns
 		}
 	}
 
-	public class GridColumnCollection : Collection<GridColumn>
+	/// <summary>The columns of a view, a CollectionBase of GridColumns.</summary>
+	public class GridColumnCollection : CollectionBase, IEnumerable<GridColumn>
 	{
 		private readonly GridView view;
 
 		internal GridColumnCollection(GridView view) { this.view = view; }
 
+		public GridColumn this[int index] { get { return (GridColumn)List[index]; } }
+
 		public GridColumn this[string fieldName] { get { return this.FirstOrDefault(c => c.FieldName == fieldName); } }
 
-		public void AddRange(GridColumn[] columns)
-		{
-			foreach (GridColumn column in columns) Add(column);
-		}
+		public void Add(GridColumn column) { List.Add(column); }
 
-		protected override void InsertItem(int index, GridColumn item)
+		public void AddRange(GridColumn[] columns) { foreach (GridColumn column in columns) Add(column); }
+
+		public void Insert(int index, GridColumn column) { List.Insert(index, column); }
+
+		public bool Contains(GridColumn column) { return List.Contains(column); }
+
+		public int IndexOf(GridColumn column) { return List.IndexOf(column); }
+
+		public void Remove(GridColumn column) { List.Remove(column); }
+
+		IEnumerator<GridColumn> IEnumerable<GridColumn>.GetEnumerator() { return InnerList.Cast<GridColumn>().GetEnumerator(); }
+
+		protected override void OnInsert(int index, object value)
 		{
-			item.View = view;
-			base.InsertItem(index, item);
+			((GridColumn)value).View = view;
+			base.OnInsert(index, value);
 		}
 	}
 }
@@ -558,6 +570,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.CellFormatting += OnCellFormatting;
 			grid.CellClick += OnCellClick;
 			grid.CellDoubleClick += OnCellDoubleClick;
+			AttachEvents(grid);
 			ApplyOptions();
 		}
 

@@ -103,22 +103,32 @@ namespace Devart.Shell.Utils
 		public AsyncOperation AsyncOperation { get; private set; }
 	}
 
+	/// <summary>The exception an operation's work ended with.</summary>
+	public class AsyncExceptionEventArgs : EventArgs
+	{
+		public AsyncExceptionEventArgs(Exception exception)
+		{
+			Exception = exception;
+		}
+
+		public Exception Exception { get; private set; }
+	}
+
 	/// <summary>
 	/// An operation that is started on the UI thread (OnStart, which may cancel the start), does its
-	/// work on a worker thread and ends on the UI thread (OnDone, which raises Done).
+	/// work on a worker thread and ends on the UI thread (OnDone, which raises Failed when the work
+	/// failed, then Done; HasCompleted is true from then on when the work neither failed nor was
+	/// cancelled).
 	/// </summary>
 	public abstract class AsyncOperation : Common.AsyncOperation.AsyncUIOperation
 	{
 		protected AsyncOperation(object owner)
 		{
-			Completed += (s, e) =>
-			{
-				HasCompleted = e.Error == null && !e.Cancelled;
-				OnDone(new AsyncOperationEventArgs(this, e.Error, e.Cancelled));
-			};
+			Completed += (s, e) => OnDone(new AsyncOperationEventArgs(this, e.Error, e.Cancelled));
 		}
 
 		public event EventHandler<AsyncOperationEventArgs> Done;
+		public event EventHandler<AsyncExceptionEventArgs> Failed;
 
 		/// <summary>True once the work has ended without an error and without being cancelled.</summary>
 		public bool HasCompleted { get; private set; }
@@ -137,6 +147,9 @@ namespace Devart.Shell.Utils
 
 		protected virtual void OnDone(AsyncOperationEventArgs e)
 		{
+			if (e.Error != null)
+				Failed?.Invoke(this, new AsyncExceptionEventArgs(e.Error));
+			HasCompleted = e.Error == null && !e.Cancelled;
 			Done?.Invoke(this, e);
 		}
 	}

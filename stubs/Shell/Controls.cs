@@ -75,10 +75,11 @@ namespace Devart.Shell.Controls
 			FlatAppearance.BorderSize = 0;
 		}
 
+		/// <summary>False keeps Tab from reaching the button; it stays selectable, as PerformClick needs.</summary>
 		public bool AllowFocus
 		{
-			get { return GetStyle(ControlStyles.Selectable); }
-			set { SetStyle(ControlStyles.Selectable, value); }
+			get { return TabStop; }
+			set { TabStop = value; }
 		}
 
 		/// <summary>Held only: the image alone shows what the button does.</summary>
@@ -116,6 +117,9 @@ namespace Devart.Shell.Controls
 			get { return toolTip.GetToolTip(this); }
 			set { toolTip.SetToolTip(this, value); }
 		}
+
+		/// <summary>Held only: the button draws as WinForms draws it.</summary>
+		public DevExpress.Utils.AppearanceObject Appearance { get; } = new DevExpress.Utils.AppearanceObject();
 	}
 
 	/// <summary>A small button that asks its owner to collapse or expand a panel; it shows the state it is in.</summary>

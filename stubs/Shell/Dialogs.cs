@@ -8,7 +8,8 @@ namespace Devart.Shell.Controls
 	{
 		None,
 		Size,
-		SizeAndLocation
+		SizeAndLocation,
+		AsGrid
 	}
 
 	/// <summary>A dialog the user can resize; its help keyword names its help topic.</summary>

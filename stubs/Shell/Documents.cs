@@ -4,8 +4,8 @@
 // files they were saved in.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
+using System.Text;
 using System.Windows.Forms;
 using Devart.Shell.Controls;
 
@@ -23,6 +23,12 @@ namespace Devart.Shell
 		string Moniker { get; }
 		IDictionary<string, IDocumentView> Views { get; }
 		IDocumentWindow Window { get; }
+		/// <summary>The caption of the document's window.</summary>
+		string Name { get; set; }
+		/// <summary>The factory that made the document.</summary>
+		Guid EditorFactoryId { get; set; }
+		/// <summary>Reads the document's data from its moniker.</summary>
+		void Load(string moniker);
 	}
 
 	public interface IDocumentWindow : IWindow
@@ -57,22 +63,20 @@ namespace Devart.Shell
 		ISqlDocument NewSqlDocument(string moniker, string text);
 		void RegisterDocumentFactory(Guid id, IDocumentFactory factory);
 		/// <summary>
-		/// A document of the factory with the view active once it shows: a new one, or the one saved
-		/// in the file the moniker names. The caller opens its window.
+		/// A document of the moniker made by the factory registered under the id, with the view active
+		/// once it shows: a new one, or the one kept in the file the moniker names. The caller opens
+		/// its window.
 		/// </summary>
-		IDocument CreateDocument(string moniker, string view, Guid factoryId, bool isNew, params object[] data);
-		/// <summary>Shows the document saved in the file, made by the factory of its extension; null when no factory opens it.</summary>
+		/// <param name="doNotAddToRecent">Held only: the stand-in keeps no recent list.</param>
+		IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding, IHierarchy hier = null, INode node = null);
+		/// <summary>True when the moniker names a file.</summary>
+		bool IsFileDocument(string moniker);
+		/// <summary>Shows the document kept in the file, made by the factory that knows its type; null when none does.</summary>
 		IDocument OpenDocument(string fileName);
-		/// <summary>Closes the document's window; with Yes a modified document is saved to its file first.</summary>
+		/// <summary>Closes the document's window; SaveIfDirty first saves a changed document kept in a file to it.</summary>
 		void CloseDocument(IDocument document, SaveOptions options);
 		/// <summary>The file dialog filter of the files the factories open.</summary>
 		string FileFilter { get; }
-	}
-
-	public enum SaveOptions
-	{
-		Yes,
-		No
 	}
 
 	/// <summary>A document kept in a file, which the shell's Save and Save As write.</summary>
@@ -81,18 +85,16 @@ namespace Devart.Shell
 		/// <summary>The file the document was opened from or saved to; null for a new one.</summary>
 		string FileName { get; }
 		/// <summary>True when the document has changes its file lacks.</summary>
-		bool IsModified { get; }
+		bool Modified { get; }
 		/// <summary>Writes the document to the file, which becomes its file.</summary>
 		void Save(string fileName);
 	}
 
-	/// <summary>Makes the documents of a kind: new ones, or those saved in files of its extension.</summary>
-	public interface IDocumentFactory
+	/// <summary>A document factory whose documents are kept in files: the files it opens.</summary>
+	public interface IFileDocumentFactory : IDocumentFactory
 	{
-		/// <summary>The files the factory opens, as a file dialog's filter, e.g. "Texts (*.txt)|*.txt".</summary>
+		/// <summary>The files, as a file dialog's filter, e.g. "Texts (*.txt)|*.txt".</summary>
 		string FileFilter { get; }
-		/// <summary>A new document when fileName is null, else the one saved in the file.</summary>
-		IDocument CreateDocument(string moniker, string fileName);
 	}
 
 	/// <summary>A named view of a document and the control that shows it.</summary>
@@ -107,8 +109,18 @@ namespace Devart.Shell
 			Name = name;
 		}
 
+		/// <param name="context">The view's shortcut and help contexts and image: held only.</param>
+		public DocumentView(string name, string caption, string context, string helpContext, int imageIndex)
+		{
+			Name = name;
+			Caption = caption;
+		}
+
 		public string Name { get; set; }
+		public string Caption { get; set; }
 		public Control Control { get; set; }
+		/// <summary>Held only: the window shows its active view.</summary>
+		public bool Visible { get; set; }
 	}
 
 	/// <summary>
@@ -129,6 +141,13 @@ namespace Devart.Shell
 		public string Moniker { get; private set; }
 		public IDictionary<string, IDocumentView> Views { get; private set; }
 		public IDocumentWindow Window { get; internal set; }
+		public string Name { get; set; }
+		public Guid EditorFactoryId { get; set; }
+
+		/// <summary>The text is given when the document is made; there is nothing to read.</summary>
+		public void Load(string moniker)
+		{
+		}
 
 		/// <summary>The plain SQL document runs no query of its own.</summary>
 		public IAsyncSqlOperation AsyncSqlOperation
@@ -202,7 +221,7 @@ namespace Devart.Shell
 		{
 			var part = Document as Document;
 			if (part != null)
-				Caption = part.Name + (part.IsModified ? "*" : string.Empty);
+				Caption = part.Name + (part.Modified ? "*" : string.Empty);
 		}
 
 		IToolWindowControl IToolWindow.Control { get { return this; } }
@@ -289,6 +308,34 @@ namespace Devart.Shell
 			windows.Documents = this;
 		}
 
+		public IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding, IHierarchy hier = null, INode node = null)
+		{
+			IDocumentFactory factory;
+			if (!factories.TryGetValue(factoryId, out factory))
+				throw new InvalidOperationException(string.Format("No document factory is registered as '{0}'.", factoryId));
+			return Create(factory, moniker, viewName, encoding, hier, node);
+		}
+
+		private static IDocument Create(IDocumentFactory factory, string moniker, string viewName, Encoding encoding, IHierarchy hier, INode node)
+		{
+			string target = moniker;
+			IDocument document = factory.CreateDocument(moniker, ref target, false, encoding, hier, node, factory.CreateDocData());
+			var part = document as Document;
+			if (part != null && viewName != null && part.Views.ContainsKey(viewName))
+				part.InitialView = viewName;
+			return document;
+		}
+
+		public void RegisterDocumentFactory(Guid id, IDocumentFactory factory)
+		{
+			factories[id] = factory;
+		}
+
+		public bool IsFileDocument(string moniker)
+		{
+			return System.IO.Path.IsPathRooted(moniker) && System.IO.File.Exists(moniker);
+		}
+
 		public IEnumerable<IDocument> Documents
 		{
 			get { return documents; }
@@ -331,36 +378,15 @@ namespace Devart.Shell
 			return GetEnumerator();
 		}
 
-		public void RegisterDocumentFactory(Guid id, IDocumentFactory factory)
-		{
-			factories[id] = factory;
-		}
-
-		/// <param name="isNew">False for the document saved in the file the moniker names.</param>
-		/// <param name="data">What the factory needs besides, if anything.</param>
-		public IDocument CreateDocument(string moniker, string view, Guid factoryId, bool isNew, params object[] data)
-		{
-			IDocumentFactory factory;
-			if (!factories.TryGetValue(factoryId, out factory))
-				throw new InvalidOperationException(string.Format("No document factory {0} is registered.", factoryId));
-			IDocument document = factory.CreateDocument(moniker, isNew ? null : moniker);
-			var part = document as Document;
-			if (part != null && view != null)
-				part.InitialView = view;
-			return document;
-		}
-
 		public IDocument OpenDocument(string fileName)
 		{
 			IDocument document = FindDocument(fileName);
 			if (document == null)
 			{
-				string extension = "*" + Path.GetExtension(fileName);
-				IDocumentFactory factory = factories.Values.FirstOrDefault(f => f.FileFilter.Split('|').Where((s, i) => i % 2 == 1)
-					.Any(pattern => pattern.Split(';').Any(p => string.Equals(p.Trim(), extension, StringComparison.OrdinalIgnoreCase))));
+				IDocumentFactory factory = factories.Values.OfType<IFileDocumentFactory>().FirstOrDefault(f => f.GetDocumentType(fileName) != null);
 				if (factory == null)
 					return null;
-				document = factory.CreateDocument(fileName, fileName);
+				document = Create(factory, fileName, null, null, null, null);
 			}
 			windows.CreateDocumentWindow(document).Activate();
 			return document;
@@ -369,7 +395,7 @@ namespace Devart.Shell
 		public void CloseDocument(IDocument document, SaveOptions options)
 		{
 			var persistent = document as IPersistentDocument;
-			if (options == SaveOptions.Yes && persistent != null && persistent.IsModified && persistent.FileName != null)
+			if (options == SaveOptions.SaveIfDirty && persistent != null && persistent.Modified && persistent.FileName != null)
 				persistent.Save(persistent.FileName);
 			if (document.Window != null)
 				document.Window.Close();
@@ -379,7 +405,7 @@ namespace Devart.Shell
 
 		public string FileFilter
 		{
-			get { return string.Join("|", factories.Values.Select(f => f.FileFilter).Distinct()); }
+			get { return string.Join("|", factories.Values.OfType<IFileDocumentFactory>().Select(f => f.FileFilter).Distinct()); }
 		}
 
 		/// <summary>Lists a document that a window now shows.</summary>

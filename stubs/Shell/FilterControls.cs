@@ -10,6 +10,7 @@ namespace Devart.Shell
 {
 	public static class VisualStyleConstants
 	{
+		public static readonly Font FontUI = SystemFonts.MessageBoxFont;
 		public static readonly Font FontUIBold = new Font(SystemFonts.MessageBoxFont, FontStyle.Bold);
 	}
 }

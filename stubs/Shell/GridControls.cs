@@ -19,6 +19,17 @@ namespace Devart.Shell.Controls
 	/// <summary>The shell's grid control.</summary>
 	public class CustomGridControl : GridControl
 	{
+		/// <summary>A right click on the rows shows the popup menu.</summary>
+		public CustomGridControl()
+		{
+			MultiSelect = true;
+			MouseUp += (s, e) =>
+			{
+				if (e.Button == MouseButtons.Right && PopupMenu != null)
+					PopupMenu.ShowPopup(this, e.Location);
+			};
+		}
+
 		/// <summary>Held only: the grid pages, edits and paints itself the plain way.</summary>
 		public int CurrentPageOffset { get; set; }
 		public bool EditImmediatelly { get; set; }
@@ -89,6 +100,11 @@ namespace Devart.Shell.Controls
 			if (column.ColumnEdit == null)
 				column.ColumnEdit = new RepositoryItemCheckEdit();
 			UpdateCheckStates(column);
+		}
+
+		public bool IsCheckColumn(GridColumn column)
+		{
+			return column != null && checkColumns.Contains(column);
 		}
 
 		public void SetCellCheckState(GridColumn column, int rowHandle, CheckState state)

@@ -13,7 +13,17 @@ namespace Devart.Shell
 		WindowBackColor,
 		DisabledDataColor,
 		GroupSeparator0BackColor,
-		HyperlinkTextColor
+		HyperlinkTextColor,
+		TSC_ToolBarBackground,
+		TSC_ToolBarText,
+		TSC_DocumentBackground,
+		TSC_DocumentText,
+		BorderLineColor,
+		TextControlBackColor,
+		TextControlForeColor,
+		ContentAreaBackColor,
+		TaskAreaBackColor,
+		ToolstripPanelColor
 	}
 
 	public enum VisualStyle
@@ -51,10 +61,30 @@ namespace Devart.Shell
 
 		public Color GetColor(SkinColors color)
 		{
-			return color == SkinColors.HyperlinkTextColor ? SystemColors.HotTrack : SystemColors.Window;
+			switch (color)
+			{
+				case SkinColors.TSC_ToolBarBackground:
+				case SkinColors.ToolstripPanelColor:
+				case SkinColors.GroupSeparator0BackColor:
+					return SystemColors.Control;
+				case SkinColors.TSC_ToolBarText:
+				case SkinColors.TSC_DocumentText:
+				case SkinColors.TextControlForeColor:
+				case SkinColors.TaskAreaBackColor:
+					return SystemColors.ControlText;
+				case SkinColors.BorderLineColor:
+					return SystemColors.ControlDark;
+				case SkinColors.HyperlinkTextColor:
+					return SystemColors.HotTrack;
+				case SkinColors.DisabledDataColor:
+					return SystemColors.GrayText;
+				default:
+					return SystemColors.Window;
+			}
 		}
 	}
 
+	/// <summary>Images by id, in an image list.</summary>
 	public interface IImageRepository
 	{
 		ImageList ImageList { get; }

@@ -25,6 +25,16 @@ namespace Devart.Shell
 		void RegisterSingletone<TImplementation, TService>() where TImplementation : TService;
 		/// <summary>Registers an implementation under a name, beside the others of the service.</summary>
 		void Register<TImplementation, TService>(string name) where TImplementation : TService;
+		bool IsRegistered<T>();
+	}
+
+	/// <summary>Resolving through a container given as an argument.</summary>
+	public static class IocContainerExtentions
+	{
+		public static T Resolve<T>(IIocContainer container, params object[] args)
+		{
+			return container.Resolve<T>(args);
+		}
 	}
 
 	public interface IIocContainer

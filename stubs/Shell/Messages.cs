@@ -2,6 +2,7 @@
 // shows for the parts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -14,19 +15,13 @@ namespace Devart.Shell
 		void ShowError(IWin32Window owner, string text);
 		void ShowError(IWin32Window owner, Exception exception);
 		bool AskQuestion(IWin32Window owner, string text);
+		/// <summary>Asks the question; the text is a format when arguments are given.</summary>
 		bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args);
-		/// <summary>Shows the text with the buttons; returns the index of the button chosen, or -1 when the box is closed.</summary>
-		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int options, MessageBoxIcon icon);
-	}
-
-	/// <summary>An error whose message the shell shows to the user as it is.</summary>
-	[Serializable]
-	public class MessageException : Exception
-	{
-		public MessageException(string message, Exception innerException)
-			: base(message, innerException)
-		{
-		}
+		/// <summary>
+		/// Shows the text with the buttons; returns the index of the button pressed, the escape
+		/// button's (or -1 when that is the default button) when the box is closed.
+		/// </summary>
+		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int escapeButton, MessageBoxIcon icon);
 	}
 
 	/// <summary>A message about to be shown; a listener may answer it instead of the user.</summary>
@@ -89,31 +84,37 @@ namespace Devart.Shell
 
 		public bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args)
 		{
-			return AskQuestion(owner, string.Format(format, args));
+			return AskQuestion(owner, args.Length == 0 ? format : string.Format(format, args));
 		}
 
 		/// <summary>
-		/// A box with a button per text; a listener's yes chooses the first button, its no the last.
-		/// The options are held only.
+		/// A box with a button per text. A listener's yes presses the default button, its no the
+		/// escape button, or the first other one when that is the default too.
 		/// </summary>
-		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultIndex, int options, MessageBoxIcon icon)
+		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int escapeButton, MessageBoxIcon icon)
 		{
 			var e = new MessageEventArgs { Kind = icon, Text = text };
 			Showing?.Invoke(null, e);
 			if (e.Answer.HasValue)
-				return e.Answer.Value ? 0 : buttons.Length - 1;
+			{
+				if (e.Answer.Value)
+					return defaultButton;
+				return escapeButton != defaultButton ? escapeButton : Enumerable.Range(0, buttons.Length).First(i => i != defaultButton);
+			}
 			using (var form = new Form { Text = caption ?? DefaultCaption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, MinimizeBox = false, MaximizeBox = false })
 			{
 				var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
-				int chosen = -1;
+				int chosen = escapeButton != defaultButton ? escapeButton : -1;
 				for (int i = buttons.Length - 1; i >= 0; i--)
 				{
 					int index = i;
 					var button = new Button { Text = buttons[i], AutoSize = true };
 					button.Click += (s, a) => { chosen = index; form.Close(); };
 					panel.Controls.Add(button);
-					if (i == defaultIndex)
+					if (i == defaultButton)
 						form.AcceptButton = button;
+					else if (i == escapeButton)
+						form.CancelButton = button;
 				}
 				form.Controls.Add(new Label { Text = text, AutoSize = true, Dock = DockStyle.Top, Padding = new Padding(12), MaximumSize = new System.Drawing.Size(500, 0) });
 				form.Controls.Add(panel);

@@ -19,6 +19,10 @@ namespace Devart.Shell
 		void StartGroup(string caption);
 		void EndGroup();
 		void SetScroll(bool scroll);
+		void StartGroup(string pane, string caption, bool activate);
+		/// <summary>Writes the closing line of the group and ends it.</summary>
+		void EndGroup(string pane, string message, bool activate);
+		void SetScroll(string pane, bool scroll);
 	}
 
 	internal sealed class OutputControl : ToolWindowControl
@@ -37,6 +41,8 @@ namespace Devart.Shell
 		/// <summary>The Output pane's id.</summary>
 		public static readonly Guid Id = new Guid("34E76E81-EE4A-11D0-AE2E-00A0C90FFFC3");
 		private readonly OutputControl control = new OutputControl();
+		// What was written: Mono's text box sometimes leaves appended text out of its Text.
+		private readonly System.Text.StringBuilder written = new System.Text.StringBuilder();
 		private bool scroll = true;
 
 		public OutputService(WindowService windows)
@@ -48,12 +54,14 @@ namespace Devart.Shell
 
 		public string Text
 		{
-			get { return control.TextBox.Text; }
+			get { return written.ToString(); }
 		}
 
 		public void OutputString(string text)
 		{
-			control.TextBox.AppendText(text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine));
+			text = text.Replace("\r\n", "\n").Replace("\n", Environment.NewLine);
+			written.Append(text);
+			control.TextBox.AppendText(text);
 			if (scroll)
 				control.TextBox.ScrollToCaret();
 		}
@@ -87,6 +95,22 @@ namespace Devart.Shell
 		public void SetScroll(bool scroll)
 		{
 			this.scroll = scroll;
+		}
+
+		public void StartGroup(string pane, string caption, bool activate)
+		{
+			StartGroup(caption);
+		}
+
+		public void EndGroup(string pane, string message, bool activate)
+		{
+			OutputString(message + Environment.NewLine);
+			EndGroup();
+		}
+
+		public void SetScroll(string pane, bool scroll)
+		{
+			SetScroll(scroll);
 		}
 	}
 }

@@ -55,14 +55,14 @@ namespace Devart.Shell
 			return null;
 		}
 
-		public void SetValue(string name, object value)
-		{
-			throw new ArgumentException(string.Format("The option '{0}' does not exist in the group '{1}'.", name, Id), "name");
-		}
-
 		public object GetDefaultValue(string name)
 		{
 			return null;
+		}
+
+		public void SetValue(string name, object value)
+		{
+			throw new ArgumentException(string.Format("The option '{0}' does not exist in the group '{1}'.", name, Id), "name");
 		}
 
 		public abstract void SetDefaults();

@@ -27,6 +27,8 @@ namespace Devart.Shell
 		string ConfigFolder { get; }
 		CultureInfo LocaleInfo { get; }
 		string GetRegistryRoot();
+		/// <summary>The key of the product's settings under the hive.</summary>
+		string GetRegistryRoot(Microsoft.Win32.RegistryHive hive);
 		event IdeClosingEventHandler IdeClosing;
 	}
 
@@ -164,6 +166,11 @@ namespace Devart.Shell.Common
 		public static void WriteLine(string message)
 		{
 			System.Diagnostics.Trace.WriteLine(message);
+		}
+
+		public static void WriteInfoLine(string format, params object[] args)
+		{
+			System.Diagnostics.Trace.WriteLine(args.Length == 0 ? format : string.Format(format, args));
 		}
 
 		public static void WriteErrorLine(string message)

@@ -166,6 +166,8 @@ namespace Devart.Shell
 			var part = document as Document;
 			if (part != null)
 			{
+				SaveOptions options = SaveOptions.None;
+				part.OnClosing(ref options);
 				part.OnClose();
 				part.Window = null;
 				part.Dispose();
@@ -265,6 +267,23 @@ namespace Devart.Shell.Controls
 		public virtual string ShortcutContext
 		{
 			get { return string.Empty; }
+		}
+
+		/// <summary>Runs a command the window handles; the base handles none.</summary>
+		public virtual CommandStatus InvokeCommand(ICommand command, object parameter)
+		{
+			return CommandStatus.Unsupported;
+		}
+
+		public virtual CommandStatus UpdateCommand(ICommand command, object parameter)
+		{
+			return CommandStatus.Unsupported;
+		}
+
+		/// <summary>Takes the colours of the style.</summary>
+		protected virtual void OnDefaultStyleChanged(IVisualStyleService visualStyleService)
+		{
+			BackColor = visualStyleService.GetColor(SkinColors.TSC_DocumentBackground);
 		}
 	}
 }

@@ -316,7 +316,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				shell.Ui(() =>
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "SaveAs"), file);
-					ServiceManager.Documents.CloseDocument(document, SaveOptions.No);
+					ServiceManager.Documents.CloseDocument(document, SaveOptions.None);
 				});
 				Assert.Empty(Query(connection, "SELECT name FROM sys.server_event_sessions"));
 

@@ -137,10 +137,10 @@ namespace ActivityUi
             scrollableControl.AlwaysScrollActiveControlIntoView = false;
             // Under VSS, the comment box and the history item are hidden.
             edComment.Visible =
-                !(documentController.GetLinkContext().GetProvider().RepositoryInfo.VersionControl == VersionControlType.VSS);
+                !(documentController.GetLinkContext().GetLinkInfo().RepositoryInfo.VersionControl == VersionControlType.VSS);
 
             barButtonItemHistory.Visibility =
-                documentController.GetLinkContext().GetProvider().RepositoryInfo.VersionControl == VersionControlType.VSS
+                documentController.GetLinkContext().GetLinkInfo().RepositoryInfo.VersionControl == VersionControlType.VSS
                 ? BarItemVisibility.Never : BarItemVisibility.Always;
 
             btnCollapseConflict.Tag = gridConflict;
@@ -1119,7 +1119,7 @@ namespace ActivityUi
 
         private void barButtonItemSettings_ItemClick(object sender, ItemClickEventArgs e)
         {
-            this.presenter.ShowSettings();
+            this.presenter.DoEditSettings();
         }
 
         /// <summary>
@@ -1178,7 +1178,7 @@ namespace ActivityUi
             if (e.Column == this.colCommitType || e.Column == this.colGetLatestType || e.Column == this.colConflictType)
             {
                 ComparisonObjectComparer comparer = new ComparisonObjectComparer(null, e.SortOrder == ColumnSortOrder.Descending);
-                int num = comparer.Compare(((ComparisonItems.IComparisonItem)e.RowObject1).GetComparisonObject(), ((ComparisonItems.IComparisonItem)e.RowObject2).GetComparisonObject());
+                int num = comparer.Compare(((ComparisonItems.IComparisonItem)e.RowObject1).Item, ((ComparisonItems.IComparisonItem)e.RowObject2).Item);
                 e.Result = num;
                 e.Handled = true;
             }

@@ -39,7 +39,7 @@ namespace DependencyComparison {
                 Context.SetIncomingDependencies(BuildFolderDependencies(Model.Container.Resolve<IDependencyBuilder>("Folder"), Model.CheckedObjects));
                 break;
             case SourceObjectKind.Database:
-                Context.SetOutgoingDependencies(BuildDatabaseDependencies(Model.Container.Resolve<IDependencyBuilder>("Database"), Model.DatabaseObjects));
+                Context.SetOutgoingDependencies(BuildDatabaseDependencies(Model.Container.Resolve<IDependencyBuilder>("Database"), Model.SourceObjects));
                 break;
             default:
                 throw new ArgumentException();
@@ -49,7 +49,7 @@ namespace DependencyComparison {
         private IDictionary<IDbObject, IList<DependencyInfo>> BuildDatabaseDependencies(IDependencyBuilder dependencyBuilder, IList<IDbObject> dbObjects)
         {
             // The connection is opened here and is not closed or disposed in this method.
-            IDataConnectionSupport connection = Context.GetLinkInfo().CreateConnection();
+            IDataConnectionSupport connection = Context.GetLinkInfo().FindConnectionSupport();
             Guard.ArgumentNotNull(connection, "connection");
             connection.Open();
             // Only the linked database name is passed as the database list.
@@ -67,7 +67,7 @@ namespace DependencyComparison {
 
         private IDictionary<IDbObject, IList<DependencyInfo>> BuildFolderDependencies(IDependencyBuilder dependencyBuilder, IList<IDbObject> dbObjects)
         {
-            IDataConnectionSupport connection = Context.GetLinkInfo().CreateConnection();
+            IDataConnectionSupport connection = Context.GetLinkInfo().FindConnectionSupport();
             Guard.ArgumentNotNull(connection, "connection");
             connection.Open();
             // The builder gets no connection, only the server information from an opened

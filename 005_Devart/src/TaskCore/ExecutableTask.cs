@@ -1,8 +1,9 @@
 namespace TaskCore {
     using System;
     using System.Threading;
+    using Devart.Shell.Common;
     using Devart.Shell.Utils;
-    using ComparisonItems;
+    using ComparisonInfos;
     using ItemStatuses;
     using SourceControl.LinkModels;
     using SourceControl.Resources;
@@ -123,7 +124,7 @@ namespace TaskCore {
         /// <param name="e">Occurred exception</param>
         protected void ReportStage(ItemStatus type, Exception e = null)
         {
-            ITaskHandler cmc = Model.VersionControlMessageController;
+            ITaskHandler cmc = Model.UserInterface;
             // Unlike TaskRunner, this does not check CurrentItem for null. It is set in Execute
             // before any report.
             if (cmc != null)

@@ -13,11 +13,16 @@ namespace Devart
 				throw new ArgumentNullException(name);
 		}
 
+		public static void ArgumentNotNull<T>(T argument, string name) where T : class
+		{
+			if (argument == null)
+				throw new ArgumentNullException(name);
+		}
+
 		public static void ArgumentNotNullOrEmpty(string argument, string name)
 		{
-			ArgumentNotNull(argument, name);
-			if (argument.Length == 0)
-				throw new ArgumentException("The value can not be empty.", name);
+			if (string.IsNullOrEmpty(argument))
+				throw new ArgumentException(string.Format("The argument '{0}' is empty.", name), name);
 		}
 	}
 

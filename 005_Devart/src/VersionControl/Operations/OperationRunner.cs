@@ -1,6 +1,7 @@
 using Devart.SytaTor;
 using Devart.SytaTor.Compare;
 using Devart.SytaTor.VersionControl;
+using Devart.Shell.Common;
 using Devart.Shell.Utils;
 using System;
 using System.Collections.Generic;
@@ -9,16 +10,16 @@ using App.CheckIn;
 using DataSourceTypes;
 using DependencyComparison;
 using InstancePools;
-using NDVQOVaRLfXpq7n78n;
+using ComparisonItems;
 using OperationKinds;
-using PxrvoaxBIPGe5o0yUeN;
+using App.LoadObjects;
 using SchemaComparison;
 using SchemaSynchronization;
 using SourceControl.Operations;
 using SourceControlTasks;
-using t8NONSddc0lB2FmOl4D;
-using TWQDdfdsbJKv6F6GRnM;
-using yUmtvKxrt0FYBdOnfqG;
+using App.Revert;
+using App.Uninitialized;
+using App.SchemaSync;
 
 namespace VersionControl.Operations
 {
@@ -179,7 +180,7 @@ namespace VersionControl.Operations
 				getObjectsWithDependenciesTask.ComparisonResult = comparisonResult;
 				// The checked items must be set before Execute, together with the result and
 				// scope.
-				getObjectsWithDependenciesTask.rOyDLjESEC(checkedObjects);
+				getObjectsWithDependenciesTask.SelectedItems(checkedObjects);
 				getObjectsWithDependenciesTask.Scope(direction);
 				getObjectsWithDependenciesTask.Execute(cancellationToken, progress);
 				// Read before release, while the task still holds its state.

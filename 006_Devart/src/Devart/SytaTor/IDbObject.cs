@@ -14,6 +14,8 @@ namespace Devart.SytaTor
     string Owner { get; }
     /// <summary>The schema of a schema-scoped object (and of its columns), else null.</summary>
     string SchemaName { get; }
+    /// <summary>True for the objects the server makes itself.</summary>
+    bool IsSystem { get; }
     /// <summary>The quoted name with its database, schema and owner, e.g. [Shop].[dbo].[Orders].</summary>
     string FullName { get; }
     /// <summary>The object that holds this one (the table of a column or trigger), or null.</summary>
@@ -28,6 +30,8 @@ namespace Devart.SytaTor
     void Describe(bool refresh, object context);
     /// <summary>The script that creates the object; empty when it has none.</summary>
     string GetDdlText(object options);
+    /// <summary>The script that creates the object, as the server of the information writes it.</summary>
+    string GetDdlText(object options, IServerInformation serverInformation);
     /// <summary>A copy of the object, held by the new owner.</summary>
     IDbObject CloneTo(IDbObject newOwner);
   }
@@ -40,6 +44,7 @@ namespace Devart.SytaTor
   /// <summary>A database of a server.</summary>
   public interface IDatabase : IDbObject
   {
+    string CollationName { get; }
   }
 
   /// <summary>A stored procedure.</summary>

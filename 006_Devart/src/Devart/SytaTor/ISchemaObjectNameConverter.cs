@@ -13,6 +13,14 @@ namespace Devart.SytaTor
     ObjectName = 1,
     TableQualifier = 2,
     Level2Qualifier = 4,
+    /// <summary>The name trimmed of white space.</summary>
+    Normalize = 8,
+    /// <summary>The name without its quotes ([name] or "name").</summary>
+    Unquote = 16,
+    /// <summary>Names compared ignoring case.</summary>
+    IgnoreCase = 32,
+    /// <summary>Quoted names compared by what they quote.</summary>
+    AllowQuotedId = 64,
     All = ObjectName | TableQualifier | Level2Qualifier
   }
 
@@ -25,6 +33,8 @@ namespace Devart.SytaTor
     string Build(params string[] names);
     /// <summary>Compares names as the server does.</summary>
     int Compare(string name1, string name2);
+    /// <summary>Compares two names as the options say: less than, equal to or greater than 0.</summary>
+    int Compare(string first, string second, ValidateOptions options);
   }
 
   /// <summary>
@@ -34,18 +44,41 @@ namespace Devart.SytaTor
   {
     public string Validate(string name, ValidateOptions options)
     {
+      if ((options & ValidateOptions.Normalize) != 0)
+        name = name.Trim();
+      if ((options & ValidateOptions.Unquote) != 0)
+        name = Unquote(name);
       return (options & ValidateOptions.ObjectName) != 0 ? "[" + name.Replace("]", "]]") + "]" : name;
-    }
-
-    public string Build(params string[] names)
-    {
-      return string.Join(".", names);
     }
 
     /// <summary>Without case, as the server's default collation.</summary>
     public int Compare(string name1, string name2)
     {
       return string.Compare(name1, name2, StringComparison.OrdinalIgnoreCase);
+    }
+
+    public int Compare(string first, string second, ValidateOptions options)
+    {
+      if ((options & ValidateOptions.AllowQuotedId) != 0)
+      {
+        first = Unquote(first);
+        second = Unquote(second);
+      }
+      return string.Compare(first, second, (options & ValidateOptions.IgnoreCase) != 0 ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+    }
+
+    private static string Unquote(string name)
+    {
+      if (name.Length > 1 && name[0] == '[' && name[name.Length - 1] == ']')
+        return name.Substring(1, name.Length - 2).Replace("]]", "]");
+      if (name.Length > 1 && name[0] == '"' && name[name.Length - 1] == '"')
+        return name.Substring(1, name.Length - 2);
+      return name;
+    }
+
+    public string Build(params string[] names)
+    {
+      return string.Join(".", names);
     }
   }
 }

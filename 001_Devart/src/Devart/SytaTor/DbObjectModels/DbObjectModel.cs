@@ -22,22 +22,59 @@ namespace Devart.SytaTor
 	public interface ILocation
 	{
 		DbObjectModels.LocationType Type { get; }
+		/// <summary>The file of a model's script; the connection string for a server.</summary>
+		string Moniker { get; }
+	}
+
+	/// <summary>Where the errors of a job go.</summary>
+	public interface IErrorTarget
+	{
+		void OnError(Exception error);
 	}
 }
 
 namespace Devart.SytaTor.DbObjectModels
 {
-	public enum DbObjectType
+	/// <summary>Types of objects; the names are the object types of IDbObject, and a mask combines them.</summary>
+	[Flags]
+	public enum DbObjectType : long
 	{
-		Server,
-		Database,
-		Schema,
-		Procedure
+		None = 0,
+		Server = 1L << 0,
+		Database = 1L << 1,
+		Schema = 1L << 2,
+		Table = 1L << 3,
+		View = 1L << 4,
+		Procedure = 1L << 5,
+		Function = 1L << 6,
+		Trigger = 1L << 7,
+		Synonym = 1L << 8,
+		Sequence = 1L << 9,
+		User = 1L << 10,
+		DatabaseRole = 1L << 11,
+		ApplicationRole = 1L << 12,
+		Assembly = 1L << 13,
+		FulltextCatalog = 1L << 14,
+		FulltextStoplist = 1L << 15,
+		MessageType = 1L << 16,
+		Queue = 1L << 17,
+		Contract = 1L << 18,
+		Service = 1L << 19,
+		Route = 1L << 20,
+		RemoteServiceBinding = 1L << 21,
+		EventNotification = 1L << 22,
+		PartitionScheme = 1L << 23,
+		PartitionFunction = 1L << 24,
+		SearchPropertyList = 1L << 25,
+		ExtendedProperty = 1L << 26,
+		All = (1L << 27) - 1
 	}
 
 	public enum LocationType
 	{
-		Server
+		Server,
+		/// <summary>A file of scripts.</summary>
+		File
 	}
 
 	public interface IServerLocation : ILocation
@@ -57,6 +94,7 @@ namespace Devart.SytaTor.DbObjectModels
 		}
 
 		public LocationType Type => LocationType.Server;
+		public string Moniker => connectionString;
 		public IDataConnectionSupport Connection { get; private set; }
 
 		public override bool Equals(object obj)
@@ -69,6 +107,39 @@ namespace Devart.SytaTor.DbObjectModels
 		{
 			return StringComparer.OrdinalIgnoreCase.GetHashCode(connectionString ?? string.Empty);
 		}
+	}
+
+	/// <summary>A file that holds a model's script.</summary>
+	public sealed class FileLocation : ILocation
+	{
+		public FileLocation(string file)
+		{
+			Moniker = file;
+		}
+
+		public LocationType Type => LocationType.File;
+		public string Moniker { get; private set; }
+
+		public override bool Equals(object obj)
+		{
+			var other = obj as FileLocation;
+			return other != null && string.Equals(other.Moniker, Moniker, StringComparison.Ordinal);
+		}
+
+		public override int GetHashCode()
+		{
+			return StringComparer.Ordinal.GetHashCode(Moniker ?? string.Empty);
+		}
+	}
+
+	/// <summary>The server a repository reads for: the collation its names follow.</summary>
+	public class ServerModel
+	{
+		public ServerModel(IDbObjectModel server)
+		{
+		}
+
+		public string CollationName { get; set; }
 	}
 
 	/// <summary>Names an object by its type and name within the object that holds it; Object is the model once found.</summary>
@@ -157,6 +228,18 @@ namespace Devart.SytaTor.DbObjectModels
 				return members.Where(m => m.Type == type).ToList();
 		}
 
+		public IList<IDbObjectModel> GetMembersOfType(DbObjectType type)
+		{
+			return GetMembers(type);
+		}
+
+		/// <summary>The members whose type is one of the types of the mask.</summary>
+		public IList<IDbObjectModel> GetMembersByMask(DbObjectType mask)
+		{
+			lock (members)
+				return members.Where(m => (m.Type & mask) != 0).ToList();
+		}
+
 		/// <summary>Adds the model, in place of one of the same type and name.</summary>
 		public void Add(IDbObjectModel model)
 		{
@@ -174,12 +257,22 @@ namespace Devart.SytaTor.DbObjectModels
 		}
 	}
 
+	/// <summary>
+	/// A model. One that a reader of whole sources makes also carries whether the server made it
+	/// and, read from a file, its script.
+	/// </summary>
 	public class DbObjectModel : IDbObjectModel
 	{
 		public DbObjectModel(DbObjectType type, ILocation location)
 		{
 			Type = type;
 			Location = location;
+		}
+
+		public DbObjectModel(DbObjectType type, string name, ILocation location)
+			: this(type, location)
+		{
+			Name = name;
 		}
 
 		public string Name { get; set; }
@@ -191,6 +284,9 @@ namespace Devart.SytaTor.DbObjectModels
 		public string UID { get; set; }
 		public string ParentUID { get; set; }
 		public string RootUID { get; set; }
+		public bool IsSystem { get; set; }
+		/// <summary>The script the model is read from; null for a server's object.</summary>
+		public string Script { get; set; }
 	}
 
 	public static class DbObjectModelExtensions

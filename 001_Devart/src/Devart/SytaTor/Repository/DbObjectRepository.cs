@@ -9,12 +9,17 @@ using Devart.SytaTor.Repository.Describe;
 namespace Devart.SytaTor
 {
 	/// <summary>
-	/// The models of the objects of one source (a server), read by the mapper that the options
-	/// name: the root objects when filled, the members of a model when they are first asked for.
+	/// The models of the objects of one source (a server, a folder of scripts), read by the mapper
+	/// that the options name: the root objects when filled, the members of a model when they are
+	/// first asked for (or at once, by a mapper that reads the whole source).
 	/// </summary>
-	public interface IDbObjectRepository
+	public interface IDbObjectRepository : IDisposable
 	{
 		Task FillAsync();
+		/// <summary>Reads the root objects again, here; an error goes to the options' error target when they have one.</summary>
+		void Fill();
+		/// <summary>The model (at any depth) whose UID is the one given, or null.</summary>
+		IDbObjectModel GetObject(string uid);
 		/// <summary>Reads the members of the model again.</summary>
 		Task<IUpdateResult> UpdateAsync(IDbObjectModel model);
 		IList<IDbObjectModel> GetRootObjects(DbObjectType type);
@@ -28,6 +33,10 @@ namespace Devart.SytaTor
 	public interface IDbObjectSourceConnection
 	{
 		ILocation Location { get; }
+		/// <summary>The names taken for a missing owner: the database, the schema of unqualified names.</summary>
+		IDictionary<DbObjectType, string> DefaultOwners { get; }
+		/// <summary>The server the models are read for (its collation).</summary>
+		ServerModel InitialServer { get; set; }
 	}
 
 	/// <summary>A database of a server, through a connection.</summary>
@@ -41,6 +50,8 @@ namespace Devart.SytaTor
 
 		public ILocation Location { get; private set; }
 		public string Database { get; private set; }
+		public IDictionary<DbObjectType, string> DefaultOwners { get; } = new Dictionary<DbObjectType, string>();
+		public ServerModel InitialServer { get; set; }
 	}
 
 	public class RepositoryOptions
@@ -53,6 +64,12 @@ namespace Devart.SytaTor
 		public IDbObjectSourceConnection SourceConnection { get; private set; }
 		/// <summary>The name under which the mapper that reads the objects is registered.</summary>
 		public string MapperID { get; set; }
+		/// <summary>Held only: the models carry no dependencies.</summary>
+		public bool DetectDependencies { get; set; }
+		/// <summary>Where Fill reports an error instead of throwing it, when set.</summary>
+		public IErrorTarget ErrorTarget { get; set; }
+		/// <summary>Whose cancellation stops Fill.</summary>
+		public IProgressTarget ProgressTarget { get; set; }
 	}
 
 	/// <summary>An update of a repository, done.</summary>
@@ -127,9 +144,11 @@ namespace Devart.SytaTor
 	{
 		private readonly IDbObjectMapper mapper;
 		private readonly DbObjectModel server;
+		private readonly RepositoryOptions options;
 
 		public DbObjectRepository(RepositoryOptions options, IIocContainer container)
 		{
+			this.options = options;
 			mapper = container.Resolve<IDbObjectMapper>(options.MapperID, container, options.SourceConnection);
 			server = new DbObjectModel(DbObjectType.Server, options.SourceConnection.Location) { Name = string.Empty };
 			server.Members.AddLoadUpType(DbObjectType.Database);
@@ -138,6 +157,32 @@ namespace Devart.SytaTor
 		public Task FillAsync()
 		{
 			return Task.Run(() => Fetch(server, DbObjectType.Database));
+		}
+
+		public void Fill()
+		{
+			try
+			{
+				Fetch(server, DbObjectType.Database);
+				if (options.ProgressTarget != null)
+					options.ProgressTarget.CancellationToken.ThrowIfCancellationRequested();
+			}
+			catch (RepositoryException e)
+			{
+				if (options.ErrorTarget == null)
+					throw;
+				options.ErrorTarget.OnError(e.InnerException);
+			}
+		}
+
+		public IDbObjectModel GetObject(string uid)
+		{
+			return Flatten(server).FirstOrDefault(m => string.Equals(m.UID, uid, StringComparison.OrdinalIgnoreCase));
+		}
+
+		private static IEnumerable<IDbObjectModel> Flatten(IDbObjectModel model)
+		{
+			return new[] { model }.Concat(model.Members.GetMembers().SelectMany(Flatten));
 		}
 
 		public Task<IUpdateResult> UpdateAsync(IDbObjectModel model)

@@ -337,9 +337,13 @@ namespace Devart.SytaTor.Security
         return null;
       }
 
-      public bool DeleteObject(IDbObject dbObject, bool confirm)
+      public bool DeleteObject(object dbObject, bool confirm)
       {
         return false;
+      }
+
+      public void UpdateNodeStatus(INode node)
+      {
       }
 
       /// <summary>Lists the securables of the database from its catalog.</summary>

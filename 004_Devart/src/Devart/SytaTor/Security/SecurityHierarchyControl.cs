@@ -248,9 +248,15 @@ namespace Devart.SytaTor.Security
         return (INode)found.Tag;
       }
 
-      /// <summary>Drops the object on the server, after asking when confirm is true.</summary>
-      public bool DeleteObject(IDbObject dbObject, bool confirm)
+      /// <summary>The tree shows no state of its nodes to update.</summary>
+      public void UpdateNodeStatus(INode node)
       {
+      }
+
+      /// <summary>Drops the object on the server, after asking when confirm is true.</summary>
+      public bool DeleteObject(object value, bool confirm)
+      {
+        var dbObject = (IDbObject)value;
         if (confirm && !ServiceManager.Messages.AskQuestion(control, string.Format(DbStringsRes.ConfirmDropObject, dbObject.Name)))
           return false;
         string script = ComparisonService.Script(null, new[] { dbObject }, null, true);

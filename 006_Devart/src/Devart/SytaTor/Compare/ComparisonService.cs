@@ -22,7 +22,7 @@ namespace Devart.SytaTor.Compare
     string GetAlterScript(IList<IDbObject> source, IList<IDbObject> target, IOptionGroup options, bool includeHeader, bool useTransaction, bool separateBatches);
   }
 
-  /// <summary>Named options of the scripts a comparison writes.</summary>
+  /// <summary>Named options of the comparisons and of the scripts they write.</summary>
   public interface ISchemaComparisonOptions : IOptionGroup
   {
     bool IsOptionSupported(string name);
@@ -148,7 +148,10 @@ namespace Devart.SytaTor.Compare
     }
   }
 
-  /// <summary>The options of the comparison scripts.</summary>
+  /// <summary>
+  /// The options of the comparison scripts, and those of the comparisons (what they ignore, what
+  /// they compare) and of the synchronizations.
+  /// </summary>
   internal sealed class SchemaComparisonOptions : OptionGroup, ISchemaComparisonOptions
   {
     public SchemaComparisonOptions()
@@ -160,6 +163,13 @@ namespace Devart.SytaTor.Compare
       AddOption("OmitIgnoreOptions", false);
       AddOption("CompareSecurityObjectPrivileges", false);
       AddOption("CompareServerObjects", false);
+      AddOption("SynchronizeType", SynchronizeType.Schema);
+      AddOption("CanSqlExecutorAddError", true);
+      AddOption("IgnoreComments", false);
+      AddOption("IgnoreCase", false);
+      AddOption("QuoteObjectNames", true);
+      AddOption("BackupDatabase", false);
+      AddOption("IgnoreObjectTypeFilter", false);
     }
 
     public bool IsOptionSupported(string name)

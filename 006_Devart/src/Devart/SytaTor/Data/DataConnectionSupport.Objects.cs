@@ -6,34 +6,6 @@ using Devart.Shell;
 using Devart.Shell.Common.AsyncOperation;
 using Devart.SytaTor.DbObjects;
 
-namespace Devart.Shell
-{
-	/// <summary>The objects of a connection as a tree.</summary>
-	public interface IHierarchy
-	{
-		/// <summary>Drops the object, after asking the user when confirm is true; false when the user says no.</summary>
-		bool DeleteObject(Devart.SytaTor.IDbObject dbObject, bool confirm);
-		/// <summary>The node of the path, expanded down to it; null when the tree has no such node.</summary>
-		INode ExpandPath(string path, bool select, bool expand, bool load);
-		/// <summary>The window that shows the tree, if any.</summary>
-		IHierarchyWindow HierarchyWindow { get; }
-	}
-
-	public interface INode
-	{
-		IHierarchy ParentHierarchy { get; }
-		INode ParentNode { get; }
-		/// <summary>What the node shows: an object, a collection of objects ...</summary>
-		object NodeObject { get; }
-	}
-
-	public interface IHierarchyWindow
-	{
-		void SelectNode(INode node, bool activate);
-		void ExpandNode(INode node);
-	}
-}
-
 namespace Devart.SytaTor
 {
 	/// <summary>
@@ -138,8 +110,13 @@ namespace Devart.SytaTor
 			return null;
 		}
 
-		public bool DeleteObject(IDbObject dbObject, bool confirm)
+		public void UpdateNodeStatus(INode node)
 		{
+		}
+
+		public bool DeleteObject(object value, bool confirm)
+		{
+			var dbObject = (IDbObject)value;
 			if (confirm && !ServiceManager.Messages.AskQuestion(null, string.Format(DbStringsRes.ConfirmDropObject, dbObject.FullName)))
 				return false;
 			((DbObject)dbObject).Drop();

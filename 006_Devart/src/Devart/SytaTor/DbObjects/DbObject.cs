@@ -82,6 +82,12 @@ namespace Devart.SytaTor.DbObjects
       }
     }
 
+    /// <summary>The object a script in a file creates: its script is the file's text (named by parts, as Create).</summary>
+    internal static DbObject FromScript(string type, List<string> parts, string script, string file, bool isSystem)
+    {
+      return new ScriptDbObject(type, parts, script, file) { IsSystem = isSystem };
+    }
+
     public IIocContainer IocContainer { get; private set; }
     public IDataConnectionSupport ConnectionSupport { get; private set; }
     public IServerInformation ServerInformation => serverInformation ?? ConnectionSupport.ServerInformation;
@@ -102,16 +108,27 @@ namespace Devart.SytaTor.DbObjects
     public long ObjectId { get; set; }
     public DbObjectState ObjectState { get; set; }
     public bool IsNotCreated => ObjectState == DbObjectState.NotCreated;
-    /// <summary>True for the objects that every server or database has (sa, dbo, public, sys ...).</summary>
-    public virtual bool IsSystem => false;
+    private bool isSystem;
+    private IDbObject database;
+
+    /// <summary>True for the objects that every server or database has (sa, dbo, public, sys ...); a reader that knows it sets it.</summary>
+    public virtual bool IsSystem
+    {
+      get { return isSystem; }
+      internal set { isSystem = value; }
+    }
     /// <summary>True when the catalog lists the object; known once it is described.</summary>
     internal bool Exists => ddl != null;
 
-    /// <summary>The database that holds the object, for the objects that have one.</summary>
-    public virtual IDbObject Database => null;
+    /// <summary>The database that holds the object, for the objects that have one (when its reader gives it).</summary>
+    public virtual IDbObject Database
+    {
+      get { return database; }
+      set { database = value; }
+    }
 
     /// <summary>The database of the object, as the first part of its name.</summary>
-    protected string DatabaseName => parts[0];
+    protected internal string DatabaseName => parts[0];
 
     public string SchemaName => owner != null ? owner.SchemaName : parts.Count >= 3 ? parts[1] : null;
 
@@ -139,6 +156,11 @@ namespace Devart.SytaTor.DbObjects
     {
       Describe(false, null);
       return ddl ?? string.Empty;
+    }
+
+    public string GetDdlText(object options, IServerInformation serverInformation)
+    {
+      return GetDdlText(options);
     }
 
     /// <summary>A copy to edit: changing it leaves this object as it is.</summary>
@@ -279,11 +301,49 @@ namespace Devart.SytaTor.DbObjects
     }
   }
 
+  /// <summary>An object read from its script in a file; its script is the file's text.</summary>
+  internal sealed class ScriptDbObject : DbObject
+  {
+    private readonly string script;
+
+    public ScriptDbObject(string type, List<string> parts, string script, string file)
+      : base(null, type, parts, null)
+    {
+      this.script = script;
+      File = file;
+    }
+
+    /// <summary>The file the script is read from.</summary>
+    public string File { get; private set; }
+
+    public override void Describe(bool refresh, object context)
+    {
+    }
+
+    public override string GetDdlText(object options)
+    {
+      return script;
+    }
+  }
+
+  /// <summary>
+  /// A database; its collation is read from the server's catalog.
+  /// </summary>
   internal sealed class DbDatabase : DbObject, IDatabase
   {
     public DbDatabase(IDataConnectionSupport connectionSupport, string type, List<string> parts, DbObject owner)
       : base(connectionSupport, type, parts, owner)
     {
+    }
+
+    public string CollationName
+    {
+      get { return (string)Query(connection => Rows(connection, "SELECT collation_name FROM sys.databases WHERE name = @p0", Name).Select(r => r[0]).FirstOrDefault()); }
+    }
+
+    protected override string ReadDdl(IDbConnection connection)
+    {
+      return Rows(connection, "SELECT name FROM sys.databases WHERE name = @p0", Name).Select(r => "CREATE DATABASE " + Quote(Name)).FirstOrDefault();
     }
   }
 

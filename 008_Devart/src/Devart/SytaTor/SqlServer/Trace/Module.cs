@@ -254,7 +254,7 @@ namespace Devart.SytaTor.SqlServer.Trace
 			if (CanContinueChangeConnection(str.ToString()))
 			{
 				for (int i = 0; i < count; i++)
-					ServiceManager.Documents.CloseDocument(documentList[i], SaveOptions.Yes);
+					ServiceManager.Documents.CloseDocument(documentList[i], SaveOptions.SaveIfDirty);
 				return;
 			}
 			e.Cancel = true;

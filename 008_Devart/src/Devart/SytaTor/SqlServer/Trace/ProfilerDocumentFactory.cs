@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using System.Runtime.InteropServices;
+using System.Text;
 using Devart.Shell;
 using QWauHm4MDiUOGxoIRgV;
 
@@ -9,16 +11,47 @@ namespace Devart.SytaTor.SqlServer.Trace
 	/// Makes profiler documents: new ones for the wizard's traces, and those saved in profiler files.
 	/// </summary>
 	[Guid("BC8D980D-7B02-493A-B551-F9D4EBD5FFC0")]
-	internal class ProfilerDocumentFactory : IDocumentFactory
+	internal class ProfilerDocumentFactory : IFileDocumentFactory
 	{
 		public string FileFilter
 		{
 			get { return "Profiler documents (*" + ProfilerDocument.Extension + ")|*" + ProfilerDocument.Extension; }
 		}
 
-		public IDocument CreateDocument(string moniker, string fileName)
+		/// <summary>A file moniker is a profiler document only with the profiler's extension; any other moniker names a new trace.</summary>
+		public Type GetDocumentType(string moniker)
 		{
-			return fileName == null ? new ProfilerDocument(moniker) : ProfilerDocument.Open(fileName);
+			if (ServiceManager.Documents.IsFileDocument(moniker))
+				return IsProfilerFile(moniker) ? typeof(ProfilerDocument) : null;
+			return typeof(ProfilerDocument);
+		}
+
+		public bool IsDocumentViewSupported(string moniker, string viewName)
+		{
+			return viewName == "Design";
+		}
+
+		public IPropertyProvider CreateDocData()
+		{
+			return new BaseDocData();
+		}
+
+		public IDocument CreateDocument(string moniker, ref string targetMoniker, bool doNotCreateData, Encoding encoding, IHierarchy hier, INode node, IPropertyProvider data)
+		{
+			IDocument document;
+			if (!ServiceManager.Documents.IsFileDocument(moniker))
+				document = new ProfilerDocument(moniker);
+			else if (IsProfilerFile(moniker))
+				document = ProfilerDocument.Open(moniker);
+			else
+				throw new NotSupportedException(string.Format(System.Globalization.CultureInfo.InvariantCulture, "The file '{0}' is not a profiler document.", moniker));
+			document.EditorFactoryId = GetType().GUID;
+			return document;
+		}
+
+		private static bool IsProfilerFile(string fileName)
+		{
+			return string.Equals(Path.GetExtension(fileName), ProfilerDocument.Extension, StringComparison.OrdinalIgnoreCase);
 		}
 	}
 
