@@ -43,16 +43,9 @@ namespace SytaTor.Tests
 						ConfigFolder = ConfigFolder,
 						CommandLine = commandLine ?? new string[0]
 					};
-					// Mono's WinForms posts every thread's work (a BackgroundWorker's end) to the first UI
-					// thread of the process; each shell's thread gets a context of its own instead.
-					WindowsFormsSynchronizationContext.AutoInstall = false;
 					using (var shell = new ShellApp.SytaTorApplication(parameters))
 					{
-						shell.IdeStarted += (s, e) =>
-						{
-							SynchronizationContext.SetSynchronizationContext(new ShellContext(ServiceManager.MainWindow));
-							started.Set();
-						};
+						shell.IdeStarted += (s, e) => started.Set();
 						shell.Start();
 						ExitCode = shell.ExitCode;
 					}
@@ -145,27 +138,6 @@ namespace SytaTor.Tests
 			Licensing.ActivationLicenseProvider.SetTestLicenseState(false);
 			if (failure != null)
 				throw new InvalidOperationException("The shell failed.", failure);
-		}
-	}
-
-	/// <summary>Runs posted work on the thread of the shell's main window.</summary>
-	internal sealed class ShellContext : SynchronizationContext
-	{
-		private readonly Form form;
-
-		public ShellContext(Form form)
-		{
-			this.form = form;
-		}
-
-		public override void Post(SendOrPostCallback d, object state)
-		{
-			form.BeginInvoke(d, state);
-		}
-
-		public override void Send(SendOrPostCallback d, object state)
-		{
-			form.Invoke(d, state);
 		}
 	}
 

@@ -43,6 +43,7 @@ namespace SytaTor.Tests
 				shell.Ui(() => ((Button)options.Controls.Find("reset", true)[0]).PerformClick());
 				Assert.Equal("True", value("UseEncodingFileDialog"));
 				shell.Ui(() => options.Close());
+				shell.WaitFor(() => Application.OpenForms.Cast<Form>().Contains(options) ? null : options);
 			}
 		}
 
