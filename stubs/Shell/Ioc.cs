@@ -80,11 +80,6 @@ namespace Devart.Shell
 			named[(typeof(TService), name)] = typeof(TImplementation);
 		}
 
-		public void RegisterInstance(Type service, object instance)
-		{
-			entries[service] = new Entry { Implementation = instance.GetType(), Singleton = true, Instance = instance };
-		}
-
 		/// <summary>Registers a name under a service, e.g. each feature of the edition under IFeature.</summary>
 		internal void RegisterName(Type service, string name)
 		{

@@ -1,5 +1,6 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell): the shell object, the IDE kinds,
-// modules and the product information that the shell is started with.
+// modules and the product information that the shell is started with; and for the embedded
+// browser runtime (Devart.Cef.Runtime), which has no browser here.
 using System;
 using System.Drawing;
 using System.Globalization;

@@ -9,17 +9,13 @@ using Devart.SytaTor.CodeAnalysis;
 using Devart.SytaTor.CodeAnalysis.SqlServer;
 using ParseTreeAnalysis;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
 	public class CodeAnalysisTests
 	{
 		private const string OneFindingPerRule = "SELECT * FROM Orders WHERE Name LIKE '%son'\nCREATE TABLE Notes (Id int, Body ntext)";
-
-		private static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
-		}
 
 		/// <summary>Opens File > New > SQL Query with the text, clicks SQL > Analyze Code and waits for the analysis to end.</summary>
 		private static List<IError> Analyze(RunningShell shell, string text)

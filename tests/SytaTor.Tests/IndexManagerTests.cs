@@ -8,6 +8,7 @@ using Devart.Shell;
 using Devart.SytaTor;
 using Devart.SytaTor.IndexManager;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
@@ -40,11 +41,6 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 		{
 			return "INSERT INTO sys.dm_db_index_physical_stats (database_id, object_id, index_id, avg_fragmentation_in_percent)\n"
 				+ "  SELECT DB_ID(), object_id, index_id, " + percent + " FROM sys.indexes WHERE name = N'" + index + "';\n";
-		}
-
-		private static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
 		/// <summary>

@@ -13,6 +13,7 @@ using SearchHistoryModel;
 using SearchResults;
 using SqlSearchViews;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
@@ -48,11 +49,6 @@ GO";
 				Assert.True(window.Visible);
 				return (SqlSearchToolWindow)window.HostedControl;
 			});
-		}
-
-		private static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
 		/// <summary>Types the text, picks the mode, clicks Search and waits for the results.</summary>

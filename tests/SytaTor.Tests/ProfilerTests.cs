@@ -14,6 +14,7 @@ using Devart.SytaTor.Shell.StartPage.Model;
 using Devart.SytaTor.SqlServer.Trace.UI;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
@@ -70,11 +71,6 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				ServiceManager.GetService<IExplorerService>().CurrentConnection = connection;
 				return connection;
 			});
-		}
-
-		internal static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
 		/// <summary>Opens the wizard from the start page's Profile Server Events link and waits for its General page.</summary>

@@ -141,6 +141,15 @@ namespace SytaTor.Tests
 		}
 	}
 
+	internal static class ControlSearch
+	{
+		/// <summary>The first control of the type (and name) in the tree of a control, the control itself first.</summary>
+		internal static T Find<T>(Control root, string name = null) where T : Control
+		{
+			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
+		}
+	}
+
 	/// <summary>The shipped product information under another edition.</summary>
 	internal sealed class EditionProductInfo : Devart.SytaTor.Trial.TrialProductInfo
 	{

@@ -15,6 +15,7 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using SqlServerSecurityManagement;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
@@ -125,11 +126,6 @@ GO";
 			{
 				Shell.Dispose();
 			}
-		}
-
-		private static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
 		/// <summary>Shows the editor's page (by its tab, or by its button when the tabs have no headers) and returns it.</summary>

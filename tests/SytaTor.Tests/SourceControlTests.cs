@@ -17,6 +17,7 @@ using SourceControlUi;
 using SourceControlUi3;
 using SytaTorDocumentView;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
@@ -45,11 +46,6 @@ GO";
 				ServiceManager.Container.Resolve<IExplorerService>().CurrentConnection = connection;
 				return connection;
 			});
-		}
-
-		private static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
 		private static T WaitForForm<T>(RunningShell shell) where T : Form

@@ -11,6 +11,7 @@ using Devart.SytaTor;
 using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.TestSupport.SqlServer;
 using Xunit;
+using static SytaTor.Tests.ControlSearch;
 
 namespace SytaTor.Tests
 {
@@ -99,11 +100,6 @@ GO
 					return values;
 				}
 			}
-		}
-
-		private static T Find<T>(Control root, string name = null) where T : Control
-		{
-			return root is T && (name == null || root.Name == name) ? (T)root : root.Controls.Cast<Control>().Select(c => Find<T>(c, name)).FirstOrDefault(c => c != null);
 		}
 
 		/// <summary>Clicks the entry of Database > Unit Tests and waits for the wizard it opens.</summary>

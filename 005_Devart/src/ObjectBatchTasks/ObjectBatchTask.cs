@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using ComparisonItems;
+using NDVQOVaRLfXpq7n78n;
 using ObjectBatches;
 
 namespace ObjectBatchTasks

@@ -47,7 +47,7 @@ namespace SqlTraceWizards
 			this.SetController(new TraceWizardController(this, launchArgs));
 			this.Controller().GetTraceSettings().SetConnection(currentDataConn);
 
-			// A table name in the launch arguments seeds the remembered trace file name, so the
+			// A trace file in the launch arguments seeds the remembered trace file name, so the
 			// first General page check can compare against it.
 			if (launchArgs != null && launchArgs.IsTraceFileUsed())
 				this._traceFileName = launchArgs.GetTraceFileName();

@@ -36,13 +36,6 @@ namespace Devart.Shell.Common
 			if (handler != null)
 				handler(this, EventArgs.Empty);
 		}
-
-		protected void OnCanExecuteChanged()
-		{
-			EventHandler handler = CanExecuteChanged;
-			if (handler != null)
-				handler(this, EventArgs.Empty);
-		}
 	}
 }
 

@@ -56,12 +56,6 @@ namespace Devart.Shell.Studio
 			get { return ServiceManager.Options.GetOptionGroup(pages.SelectedItem as string ?? string.Empty); }
 		}
 
-		/// <summary>Selects the page of an option group, or a module's page, by id.</summary>
-		public void SelectPage(string id)
-		{
-			pages.SelectedItem = (object)pages.Items.OfType<ModulePage>().FirstOrDefault(p => p.Id == id) ?? id;
-		}
-
 		private static IEnumerable<object> ModulePages()
 		{
 			foreach (Type type in AssemblyTypes.Of(ServiceManager.Shell.GetType().Assembly))

@@ -48,7 +48,7 @@ namespace Devart.SytaTor
         name = name.Trim();
       if ((options & ValidateOptions.Unquote) != 0)
         name = Unquote(name);
-      return (options & ValidateOptions.ObjectName) != 0 ? "[" + name.Replace("]", "]]") + "]" : name;
+      return (options & ValidateOptions.ObjectName) != 0 ? Devart.SytaTor.Compare.ComparisonService.Quote(name) : name;
     }
 
     /// <summary>Without case, as the server's default collation.</summary>

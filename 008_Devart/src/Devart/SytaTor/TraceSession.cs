@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using Devart.Data.SqlServer;
+using Devart.SytaTor.Compare;
 using Devart.SytaTor.SqlServer.Trace;
 using Devart.SytaTor.SqlServer.Trace.Data.Sql;
 using Enums;
@@ -96,20 +97,20 @@ namespace Devart.SytaTor
 		internal string GetCreateScript(string file, RollingFileOptions options)
 		{
 			var sql = new StringBuilder();
-			sql.Append("CREATE EVENT SESSION ").Append(Quote(Name)).Append(" ON SERVER");
+			sql.Append("CREATE EVENT SESSION ").Append(ComparisonService.Quote(Name)).Append(" ON SERVER");
 			for (int i = 0; i < events.Count; i++)
 			{
 				EventKey e = events[i];
-				sql.Append(i == 0 ? "" : ",").AppendLine().Append("ADD EVENT ").Append(Quote(e.GetPackage().Name)).Append('.').Append(Quote(e.Name));
+				sql.Append(i == 0 ? "" : ",").AppendLine().Append("ADD EVENT ").Append(ComparisonService.Quote(e.GetPackage().Name)).Append('.').Append(ComparisonService.Quote(e.Name));
 				var clauses = new List<string>();
 				if (actions.Count > 0)
-					clauses.Add("ACTION (" + string.Join(", ", actions.Select(a => Quote(a.GetPackageName()) + "." + Quote(a.Name))) + ")");
+					clauses.Add("ACTION (" + string.Join(", ", actions.Select(a => ComparisonService.Quote(a.GetPackageName()) + "." + ComparisonService.Quote(a.Name))) + ")");
 				if (e.GetPredicates() != null && e.GetPredicates().Count > 0)
 					clauses.Add("WHERE (" + e.GetPredicates() + ")");
 				if (clauses.Count > 0)
 					sql.Append(" (").Append(string.Join(" ", clauses)).Append(')');
 			}
-			sql.Append(',').AppendLine().Append("ADD TARGET ").Append(Quote(target.PackageName)).Append('.').Append(Quote(target.Name))
+			sql.Append(',').AppendLine().Append("ADD TARGET ").Append(ComparisonService.Quote(target.PackageName)).Append('.').Append(ComparisonService.Quote(target.Name))
 				.Append(" (SET filename = N'").Append(file.Replace("'", "''")).Append("', max_file_size = (").Append(options.MaxFileSize).Append(')');
 			if (options.RolloverFileEnabled)
 				sql.Append(", max_rollover_files = (").Append(options.MaxRolloverFiles).Append(')');
@@ -119,7 +120,7 @@ namespace Devart.SytaTor
 
 		public void Start()
 		{
-			SqlExecutor.ExecuteNonQuery(connection, "ALTER EVENT SESSION " + Quote(Name) + " ON SERVER STATE = START");
+			SqlExecutor.ExecuteNonQuery(connection, "ALTER EVENT SESSION " + ComparisonService.Quote(Name) + " ON SERVER STATE = START");
 			string address = null;
 			SqlExecutor.ExecuteReader(connection, "SELECT address FROM sys.dm_xe_sessions WHERE name = @name", reader =>
 			{
@@ -136,7 +137,7 @@ namespace Devart.SytaTor
 			if (!IsRunning)
 				return;
 			IsRunning = false;
-			SqlExecutor.ExecuteNonQuery(connection, "ALTER EVENT SESSION " + Quote(Name) + " ON SERVER STATE = STOP");
+			SqlExecutor.ExecuteNonQuery(connection, "ALTER EVENT SESSION " + ComparisonService.Quote(Name) + " ON SERVER STATE = STOP");
 		}
 
 		/// <summary>
@@ -175,7 +176,7 @@ namespace Devart.SytaTor
 				if (Name != null)
 				{
 					Stop();
-					SqlExecutor.ExecuteNonQuery(connection, "DROP EVENT SESSION " + Quote(Name) + " ON SERVER");
+					SqlExecutor.ExecuteNonQuery(connection, "DROP EVENT SESSION " + ComparisonService.Quote(Name) + " ON SERVER");
 				}
 			}
 			finally
@@ -185,9 +186,5 @@ namespace Devart.SytaTor
 			}
 		}
 
-		private static string Quote(string name)
-		{
-			return "[" + name.Replace("]", "]]") + "]";
-		}
 	}
 }

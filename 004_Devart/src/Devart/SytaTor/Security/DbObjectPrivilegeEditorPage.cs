@@ -86,9 +86,6 @@ namespace Devart.SytaTor.Security
       Controls.Add(left);
     }
 
-    /// <summary>The securables' tree of the page.</summary>
-    internal TreeView ObjectTree => objectTree;
-
     /// <summary>Shows the check state a cell holds (a CheckState).</summary>
     public static void QueryCheckStateByValue(object sender, QueryCheckStateByValueEventArgs e)
     {

@@ -115,9 +115,6 @@ namespace Devart.SytaTor.Security
       }
     }
 
-    /// <summary>The names of the tabs shown, in order.</summary>
-    internal IEnumerable<string> TabNames => tabControl.TabPages.Cast<XtraTabPage>().Where(tabNames.ContainsKey).Select(t => tabNames[t]);
-
     /// <summary>Shows the tab of the page name and returns its page.</summary>
     internal IEditorPage SelectTab(string name)
     {

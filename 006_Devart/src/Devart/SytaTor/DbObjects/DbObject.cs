@@ -5,6 +5,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using Devart.Shell;
+using Devart.SytaTor.Compare;
 
 namespace Devart.SytaTor.DbObjects
 {
@@ -103,7 +104,7 @@ namespace Devart.SytaTor.DbObjects
     /// <summary>The name of what holds the object: the table of a column, else the database (null for a server's object).</summary>
     public string Owner => owner != null ? owner.Name : parts.Count > 1 ? parts[0] : null;
     public IDbObject OwnerObject => owner;
-    public string FullName => string.Join(".", parts.Select(Quote));
+    public string FullName => string.Join(".", parts.Select(ComparisonService.Quote));
     /// <summary>The id the catalog gives the object (principal_id, schema_id ...); 0 while it has none.</summary>
     public long ObjectId { get; set; }
     public DbObjectState ObjectState { get; set; }
@@ -133,7 +134,7 @@ namespace Devart.SytaTor.DbObjects
     public string SchemaName => owner != null ? owner.SchemaName : parts.Count >= 3 ? parts[1] : null;
 
     /// <summary>The name within its database, e.g. [dbo].[Orders].</summary>
-    protected string LocalName => SchemaName == null ? Quote(Name) : Quote(SchemaName) + "." + Quote(Name);
+    protected string LocalName => SchemaName == null ? ComparisonService.Quote(Name) : ComparisonService.Quote(SchemaName) + "." + ComparisonService.Quote(Name);
 
     public object GetObjectId()
     {
@@ -227,13 +228,13 @@ namespace Devart.SytaTor.DbObjects
       {
         case "Schema":
           return Rows(connection, "SELECT p.name FROM sys.schemas s LEFT JOIN sys.database_principals p ON p.principal_id = s.principal_id WHERE s.name = @p0", Name)
-            .Select(r => "CREATE SCHEMA " + Quote(Name) + (r[0] is string ? " AUTHORIZATION " + Quote((string)r[0]) : string.Empty)).FirstOrDefault();
+            .Select(r => "CREATE SCHEMA " + ComparisonService.Quote(Name) + (r[0] is string ? " AUTHORIZATION " + ComparisonService.Quote((string)r[0]) : string.Empty)).FirstOrDefault();
         case "User":
           return Rows(connection, "SELECT default_schema_name FROM sys.database_principals WHERE name = @p0 AND type IN ('U', 'S', 'G', 'C', 'K')", Name)
-            .Select(r => "CREATE USER " + Quote(Name) + (r[0] is string ? " WITH DEFAULT_SCHEMA = " + Quote((string)r[0]) : string.Empty)).FirstOrDefault();
+            .Select(r => "CREATE USER " + ComparisonService.Quote(Name) + (r[0] is string ? " WITH DEFAULT_SCHEMA = " + ComparisonService.Quote((string)r[0]) : string.Empty)).FirstOrDefault();
         case "DatabaseRole":
           return Rows(connection, "SELECT name FROM sys.database_principals WHERE name = @p0 AND type = 'R'", Name)
-            .Select(r => "CREATE ROLE " + Quote(Name)).FirstOrDefault();
+            .Select(r => "CREATE ROLE " + ComparisonService.Quote(Name)).FirstOrDefault();
         case "Synonym":
           return Rows(connection, "SELECT base_object_name FROM sys.synonyms WHERE object_id = OBJECT_ID(@p0)", LocalName)
             .Select(r => "CREATE SYNONYM " + LocalName + " FOR " + r[0]).FirstOrDefault();
@@ -294,11 +295,6 @@ namespace Devart.SytaTor.DbObjects
       }
       return rows;
     }
-
-    protected static string Quote(string name)
-    {
-      return "[" + name.Replace("]", "]]") + "]";
-    }
   }
 
   /// <summary>An object read from its script in a file; its script is the file's text.</summary>
@@ -343,7 +339,7 @@ namespace Devart.SytaTor.DbObjects
 
     protected override string ReadDdl(IDbConnection connection)
     {
-      return Rows(connection, "SELECT name FROM sys.databases WHERE name = @p0", Name).Select(r => "CREATE DATABASE " + Quote(Name)).FirstOrDefault();
+      return Rows(connection, "SELECT name FROM sys.databases WHERE name = @p0", Name).Select(r => "CREATE DATABASE " + ComparisonService.Quote(Name)).FirstOrDefault();
     }
   }
 
@@ -374,7 +370,7 @@ WHERE c.object_id = OBJECT_ID(@p0)
 ORDER BY c.column_id", LocalName);
       if (columns.Count == 0)
         return null;
-      List<string> lines = columns.Select(r => "  " + Quote((string)r[0]) + " " + TypeText((string)r[1], Convert.ToInt32(r[2]), Convert.ToInt32(r[3]), Convert.ToInt32(r[4]))
+      List<string> lines = columns.Select(r => "  " + ComparisonService.Quote((string)r[0]) + " " + TypeText((string)r[1], Convert.ToInt32(r[2]), Convert.ToInt32(r[3]), Convert.ToInt32(r[4]))
         + (Convert.ToBoolean(r[6]) ? " IDENTITY" : string.Empty) + (Convert.ToBoolean(r[5]) ? " NULL" : " NOT NULL")).ToList();
       var after = new StringBuilder();
       List<object[]> indexColumns = Rows(connection, @"SELECT i.name, i.type_desc, i.is_unique, i.is_primary_key, i.is_unique_constraint, c.name, ic.is_descending_key, ic.is_included_column
@@ -386,12 +382,12 @@ ORDER BY i.index_id, ic.index_column_id", LocalName);
       foreach (IGrouping<string, object[]> index in indexColumns.GroupBy(r => (string)r[0]))
       {
         object[] first = index.First();
-        string keys = string.Join(", ", index.Where(r => !Convert.ToBoolean(r[7])).Select(r => Quote((string)r[5]) + (Convert.ToBoolean(r[6]) ? " DESC" : string.Empty)));
-        string included = string.Join(", ", index.Where(r => Convert.ToBoolean(r[7])).Select(r => Quote((string)r[5])));
+        string keys = string.Join(", ", index.Where(r => !Convert.ToBoolean(r[7])).Select(r => ComparisonService.Quote((string)r[5]) + (Convert.ToBoolean(r[6]) ? " DESC" : string.Empty)));
+        string included = string.Join(", ", index.Where(r => Convert.ToBoolean(r[7])).Select(r => ComparisonService.Quote((string)r[5])));
         if (Convert.ToBoolean(first[3]) || Convert.ToBoolean(first[4]))
-          lines.Add("  CONSTRAINT " + Quote(index.Key) + (Convert.ToBoolean(first[3]) ? " PRIMARY KEY " : " UNIQUE ") + first[1] + " (" + keys + ")");
+          lines.Add("  CONSTRAINT " + ComparisonService.Quote(index.Key) + (Convert.ToBoolean(first[3]) ? " PRIMARY KEY " : " UNIQUE ") + first[1] + " (" + keys + ")");
         else
-          after.Append("CREATE " + (Convert.ToBoolean(first[2]) ? "UNIQUE " : string.Empty) + first[1] + " INDEX " + Quote(index.Key) + " ON " + LocalName
+          after.Append("CREATE " + (Convert.ToBoolean(first[2]) ? "UNIQUE " : string.Empty) + first[1] + " INDEX " + ComparisonService.Quote(index.Key) + " ON " + LocalName
             + " (" + keys + ")" + (included.Length > 0 ? " INCLUDE (" + included + ")" : string.Empty) + Environment.NewLine + "GO" + Environment.NewLine);
       }
       foreach (object[] trigger in Rows(connection, "SELECT m.definition FROM sys.triggers t JOIN sys.sql_modules m ON m.object_id = t.object_id WHERE t.parent_id = OBJECT_ID(@p0)", LocalName))
