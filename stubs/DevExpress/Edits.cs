@@ -304,7 +304,21 @@ namespace DevExpress.XtraEditors.Repository
 		/// <summary>Raised before the list drops down.</summary>
 		public event CancelEventHandler QueryPopUp;
 
+		/// <summary>Raised when an editor of these settings gets the focus (a grid's cell editor opens); the sender is the editor.</summary>
+		public event EventHandler Enter;
+
 		public ComboBoxItemCollection Items { get; private set; }
+
+		/// <summary>Held only: the box completes and highlights the system's way.</summary>
+		public bool AutoComplete { get; set; }
+		public bool HotTrackItems { get; set; }
+
+		/// <summary>Held only: the items show as they change.</summary>
+		public void BeginUpdate() { }
+
+		public void EndUpdate() { }
+
+		internal void OnEnter(object editor) { Enter?.Invoke(editor, EventArgs.Empty); }
 
 		internal bool RaiseQueryPopUp(object editor)
 		{

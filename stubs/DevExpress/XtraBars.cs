@@ -12,7 +12,7 @@ namespace DevExpress.XtraBars
 {
 	public enum BarItemVisibility { Always, Never }
 
-	public enum BarItemPaintStyle { Standard, CaptionGlyph }
+	public enum BarItemPaintStyle { Standard, CaptionGlyph, CaptionInMenu }
 
 	public enum BarDockStyle { None, Standalone, Top }
 
@@ -358,12 +358,31 @@ namespace DevExpress.XtraBars
 	{
 	}
 
-	/// <summary>A bar item that stays down until it is clicked again.</summary>
+	public enum CheckBoxVisibility { None, BeforeText, AfterText }
+
+	/// <summary>A bar item that stays down (checked) until it is clicked again; with a check box, its button shows its caption.</summary>
 	public class BarCheckItem : BarItem
 	{
 		private bool down;
 
-		public bool Down { get { return down; } set { down = value; UpdateLinks(); } }
+		/// <summary>Raised when the item is checked or unchecked, by a click or by the program.</summary>
+		public event ItemClickEventHandler CheckedChanged;
+
+		public bool Down { get { return Checked; } set { Checked = value; } }
+
+		public bool Checked
+		{
+			get { return down; }
+			set
+			{
+				if (down == value) return;
+				down = value;
+				UpdateLinks();
+				CheckedChanged?.Invoke(this, new ItemClickEventArgs(this, null));
+			}
+		}
+
+		public CheckBoxVisibility CheckBoxVisibility { get; set; }
 
 		public void Refresh() { UpdateLinks(); }
 
@@ -377,6 +396,11 @@ namespace DevExpress.XtraBars
 		{
 			base.Update(link);
 			((ToolStripButton)link.Button).Checked = down;
+			if (CheckBoxVisibility != CheckBoxVisibility.None)
+			{
+				link.Button.Text = Caption;
+				link.Button.DisplayStyle = ToolStripItemDisplayStyle.Text;
+			}
 		}
 	}
 

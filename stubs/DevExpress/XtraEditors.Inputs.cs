@@ -1,6 +1,6 @@
 // Stand-in for the DevExpress WinForms suite: XtraEditors' memo box and containers as thin
-// subclasses of the WinForms controls (MemoEdit, PanelControl, SplitContainerControl,
-// XtraScrollableControl), and the event of an editor's pressed button.
+// subclasses of the WinForms controls (MemoEdit, PanelControl, XtraScrollableControl; the split
+// container is in XtraEditors.Split.cs), and the event of an editor's pressed button.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -12,8 +12,6 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
-	public enum SplitFixedPanel { None, Panel1, Panel2 }
-
 	public class MemoEdit : TextEdit
 	{
 		public MemoEdit()
@@ -28,29 +26,6 @@ namespace DevExpress.XtraEditors
 	public class PanelControl : Panel, ISupportInitialize
 	{
 		public new BorderStyles BorderStyle { get; set; }
-
-		public void BeginInit() { }
-
-		public void EndInit() { }
-	}
-
-	/// <summary>Two panels split across (Horizontal) or one above the other.</summary>
-	public class SplitContainerControl : SplitContainer, ISupportInitialize
-	{
-		public bool Horizontal
-		{
-			get { return Orientation == Orientation.Vertical; }
-			set { Orientation = value ? Orientation.Vertical : Orientation.Horizontal; }
-		}
-
-		public new SplitFixedPanel FixedPanel
-		{
-			get { return (SplitFixedPanel)(int)base.FixedPanel; }
-			set { base.FixedPanel = (FixedPanel)(int)value; }
-		}
-
-		/// <summary>The size of the fixed panel (Panel2 when it is fixed).</summary>
-		public int SplitterPosition { get; set; }
 
 		public void BeginInit() { }
 

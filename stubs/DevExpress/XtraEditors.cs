@@ -21,8 +21,9 @@ namespace DevExpress.XtraEditors
 		/// <summary>With HTML allowed, the text is shown without its tags (e.g. &lt;b&gt;); its links still work.</summary>
 		public bool AllowHtmlString { get; set; }
 
-		/// <summary>Held only: the label keeps its own font and layout.</summary>
+		/// <summary>Held only: the label keeps its own font and layout, and shows no tooltips.</summary>
 		public AppearanceObject Appearance { get; } = new AppearanceObject();
+		public bool ShowToolTips { get; set; }
 		/// <summary>What shows the label's super tooltip.</summary>
 		public DevExpress.Utils.ToolTipController ToolTipController { get; set; }
 		private DevExpress.Utils.SuperToolTip superTip;

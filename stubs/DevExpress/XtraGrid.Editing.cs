@@ -155,6 +155,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 	public class GridOptionsFind
 	{
+		/// <summary>Held only: the find filter looks in every shown column.</summary>
+		public string FindFilterColumns { get; set; }
 		/// <summary>Held only: FindFilterText filters the rows without a find panel.</summary>
 		public bool AllowFindPanel { get; set; } = true;
 	}
@@ -232,7 +234,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
 		{
 			if (Post(rowHandle, column, value))
-				column.ColumnEdit?.OnEditValueChanged(this);
+			{
+				editedRowHandle = rowHandle;
+				// The sender of a check editor's change is a check box with the new state, as an editor in place is.
+				column.ColumnEdit?.OnEditValueChanged(column.ColumnEdit is RepositoryItemCheckEdit ? new DevExpress.XtraEditors.CheckEdit { Checked = Equals(value, true) } : (object)this);
+			}
 			RaiseCellValueChanged(rowHandle, column, value);
 		}
 

@@ -34,6 +34,8 @@ namespace DevExpress.XtraGrid
 		public void EndInit() { ((ISupportInitialize)this).EndInit(); }
 
 		public const int InvalidRowHandle = int.MinValue;
+		/// <summary>The handle of the row that adds a row when clicked.</summary>
+		public const int NewItemRowHandle = int.MinValue + 1;
 		private object dataSource;
 		private BaseView mainView;
 
@@ -114,8 +116,8 @@ namespace DevExpress.XtraGrid.Columns
 			}
 		}
 
-		/// <summary>A width below MinWidth is taken as MinWidth.</summary>
-		public new int Width { get { return base.Width; } set { base.Width = Math.Min(65536, Math.Max(MinimumWidth, value)); } }
+		/// <summary>A width below MinWidth is taken as MinWidth, one above MaxWidth (when set) as MaxWidth.</summary>
+		public new int Width { get { return base.Width; } set { base.Width = Math.Min(maxWidth > 0 ? maxWidth : 65536, Math.Max(MinimumWidth, value)); } }
 		public int AbsoluteIndex { get { return View == null ? -1 : View.Columns.IndexOf(this); } }
 
 		/// <summary>A grouped column is not shown among the cells; its values head the groups.</summary>
@@ -299,6 +301,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 		public bool RowAutoHeight { get { return rowAutoHeight; } set { Set(ref rowAutoHeight, value); } }
 		/// <summary>Shows a footer strip under the rows, painted through CustomDrawFooter.</summary>
 		public bool ShowFooter { get; set; }
+		/// <summary>Held only: the grid draws its lines the system's way.</summary>
+		public DefaultBoolean ShowVerticalLines { get; set; }
+		public DefaultBoolean ShowHorizontalLines { get; set; }
+		/// <summary>Where AddNewRow puts the row it adds; None when the view adds none.</summary>
+		public NewItemRowPosition NewItemRowPosition { get; set; }
 	}
 
 	public class GridOptionsBehavior : GridOptions
@@ -314,6 +321,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Held only: cells are edited in place, as a click shows their editor.</summary>
 		public GridEditingMode EditingMode { get; set; }
 		public EditorShowMode EditorShowMode { get; set; }
+		/// <summary>Held only: Tab moves between the grid's cells.</summary>
+		public bool FocusLeaveOnTab { get; set; }
 		public bool CopyToClipboardWithColumnHeaders { get { return copyToClipboardWithColumnHeaders; } set { Set(ref copyToClipboardWithColumnHeaders, value); } }
 	}
 
@@ -357,6 +366,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Whether more than one row can be selected.</summary>
 		public bool MultiSelect { get { return multiSelect; } set { Set(ref multiSelect, value); } }
 		private bool multiSelect;
+		public bool EnableAppearanceHideSelection { get; set; } = true;
 	}
 
 	/// <summary>
@@ -368,6 +378,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private static readonly IList NoRows = new object[0];
 		private readonly Dictionary<int, DataGridViewRow> rows = new Dictionary<int, DataGridViewRow>();
 		private readonly Dictionary<int, string> groupTexts = new Dictionary<int, string>();
+		private readonly Dictionary<int, int> groupFirstRows = new Dictionary<int, int>();
 		private bool rebuilding;
 		private int focusedRowHandle = GridControl.InvalidRowHandle;
 
@@ -427,11 +438,14 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>Nothing filters the rows of this grid, so there is no filter to clear.</summary>
 		public void ClearColumnsFilter() { }
 
-		public void BestFitColumns()
+		public virtual void BestFitColumns()
 		{
 			foreach (GridColumn column in Columns)
-				if (column.Visible) column.Width = column.GetBestWidth();
+				if (column.Visible) column.Width = CalcColumnBestWidth(column);
 		}
+
+		/// <summary>The width that fits the column's caption and texts.</summary>
+		public virtual int CalcColumnBestWidth(GridColumn column) { return column.GetBestWidth(); }
 
 		public new GridHitInfo CalcHitInfo(Point point)
 		{
@@ -440,7 +454,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return new GridHitInfo(hit.RowIndex >= 0, hit.Type == DataGridViewHitTestType.Cell && handle >= 0)
 			{
 				View = this, RowHandle = handle, Column = hit.ColumnIndex >= 0 ? GridControl.Columns[hit.ColumnIndex] as GridColumn : null,
-				HitTest = hit.RowIndex >= 0 ? GridHitTest.Row : hit.Type == DataGridViewHitTestType.None ? GridHitTest.EmptyRow : GridHitTest.None
+				HitTest = hit.RowIndex >= 0 ? GridHitTest.Row : hit.Type == DataGridViewHitTestType.None ? GridHitTest.EmptyRow : GridHitTest.None, HitPoint = point
 			};
 		}
 
@@ -448,7 +462,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public bool IsValidRowHandle(int rowHandle) { return rows.ContainsKey(rowHandle); }
 
-		public object GetRow(int rowHandle) { return rowHandle >= 0 && rowHandle < List.Count ? List[rowHandle] : null; }
+		/// <summary>The item of a data row; for a group row, that of its first data row.</summary>
+		public object GetRow(int rowHandle)
+		{
+			int first;
+			if (rowHandle < 0 && groupFirstRows.TryGetValue(rowHandle, out first)) rowHandle = first;
+			return rowHandle >= 0 && rowHandle < List.Count ? List[rowHandle] : null;
+		}
 
 		public string GetRowCellDisplayText(int rowHandle, GridColumn column)
 		{
@@ -479,6 +499,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				grid.Rows.Clear();
 				rows.Clear();
 				groupTexts.Clear();
+				groupFirstRows.Clear();
 				if (!grid.Columns.Cast<DataGridViewColumn>().SequenceEqual(Columns))
 				{
 					grid.Columns.Clear();
@@ -488,19 +509,24 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(MatchesFindFilter));
+				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(h => MatchesFindFilter(h) && MatchesFilter(h)));
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);
 				else
 				{
 					int groupHandle = -1;
-					foreach (var g in handles.GroupBy(h => GetRowCellDisplayText(h, group)).OrderBy(g => g.Key, StringComparer.CurrentCulture))
+					foreach (var g in handles.GroupBy(h => GetRowCellDisplayText(h, group)).OrderBy(g => g.Key, GroupComparer(group)))
 					{
+						groupFirstRows[groupHandle] = g.First();
+						bool expanded = !collapsedGroups.Contains(g.Key);
 						AddRow(grid, groupHandle--, string.Format(GroupFormat.Replace("[#image]", string.Empty), group.Caption, g.Key, "(" + g.Count() + ")").Trim());
-						foreach (int handle in g) AddRow(grid, handle, null);
+						if (expanded)
+							foreach (int handle in g) AddRow(grid, handle, null);
 					}
 				}
+				if (OptionsView.NewItemRowPosition != NewItemRowPosition.None)
+					AddRow(grid, GridControl.NewItemRowHandle, "Click here to add a new row");
 				int index = focused == null ? -1 : list.IndexOf(focused);
 				DataGridViewRow current = rows.ContainsKey(index) ? rows[index] : grid.Rows.Count > 0 ? grid.Rows[0] : null;
 				var column = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
@@ -543,6 +569,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.Paint += OnPaint;
 			grid.CellFormatting += OnCellFormatting;
 			grid.CellClick += OnCellClick;
+			grid.CellDoubleClick += OnCellDoubleClick;
 			AttachEvents(grid);
 			ApplyOptions();
 		}
@@ -568,6 +595,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (handle == focusedRowHandle) return;
 			int previous = focusedRowHandle;
 			focusedRowHandle = handle;
+			ValidateEditedRow(previous);
 			FocusedRowChanged?.Invoke(this, new FocusedRowChangedEventArgs(previous, handle));
 		}
 

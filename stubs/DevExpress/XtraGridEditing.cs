@@ -115,7 +115,16 @@ namespace DevExpress.XtraGrid.Columns
 	public partial class GridColumn
 	{
 		public OptionsColumn OptionsColumn { get; } = new OptionsColumn();
-		public RepositoryItem RealColumnEdit { get { return ColumnEdit; } }
+		/// <summary>The column's editor; a column of bool values gets a check editor when it has none.</summary>
+		public RepositoryItem RealColumnEdit
+		{
+			get
+			{
+				if (ColumnEdit == null && (Property?.PropertyType == typeof(bool) || ValueType == typeof(bool)))
+					ColumnEdit = new RepositoryItemCheckEdit();
+				return ColumnEdit;
+			}
+		}
 
 		internal bool IsCheckColumn { get { return ColumnEdit is RepositoryItemCheckEdit; } }
 

@@ -91,8 +91,16 @@ namespace Devart.Shell.Utils
 			Cancelled = cancelled;
 		}
 
+		public AsyncOperationEventArgs(AsyncOperation operation, Exception error, bool cancelled)
+			: this(error, cancelled)
+		{
+			AsyncOperation = operation;
+		}
+
 		public Exception Error { get; private set; }
 		public bool Cancelled { get; private set; }
+		/// <summary>The operation that ended.</summary>
+		public AsyncOperation AsyncOperation { get; private set; }
 	}
 
 	/// <summary>The exception an operation's work ended with.</summary>
@@ -109,18 +117,20 @@ namespace Devart.Shell.Utils
 	/// <summary>
 	/// An operation that is started on the UI thread (OnStart, which may cancel the start), does its
 	/// work on a worker thread and ends on the UI thread (OnDone, which raises Failed when the work
-	/// failed, then Done; HasCompleted is true from then on).
+	/// failed, then Done; HasCompleted is true from then on when the work neither failed nor was
+	/// cancelled).
 	/// </summary>
 	public abstract class AsyncOperation : Common.AsyncOperation.AsyncUIOperation
 	{
 		protected AsyncOperation(object owner)
 		{
-			Completed += (s, e) => OnDone(new AsyncOperationEventArgs(e.Error, e.Cancelled));
+			Completed += (s, e) => OnDone(new AsyncOperationEventArgs(this, e.Error, e.Cancelled));
 		}
 
 		public event EventHandler<AsyncOperationEventArgs> Done;
 		public event EventHandler<AsyncExceptionEventArgs> Failed;
 
+		/// <summary>True once the work has ended without an error and without being cancelled.</summary>
 		public bool HasCompleted { get; private set; }
 
 		public void Start()
@@ -139,7 +149,7 @@ namespace Devart.Shell.Utils
 		{
 			if (e.Error != null)
 				Failed?.Invoke(this, new AsyncExceptionEventArgs(e.Error));
-			HasCompleted = true;
+			HasCompleted = e.Error == null && !e.Cancelled;
 			Done?.Invoke(this, e);
 		}
 	}

@@ -87,14 +87,18 @@ namespace Devart.Shell
 		/// <summary>The factory that made the document.</summary>
 		public Guid EditorFactoryId { get; set; }
 
+		/// <summary>True when the document has changes it has not saved.</summary>
 		public virtual bool Modified
 		{
 			get { return modified; }
 		}
 
+		/// <summary>Marks the document changed or saved; the window's caption shows a changed one with '*'.</summary>
 		public void SetModified(bool value)
 		{
 			modified = value;
+			if (Window != null)
+				Window.OnDocumentStateChanged();
 		}
 
 		/// <summary>Reads the document's data from its moniker; the base has none.</summary>
@@ -115,7 +119,9 @@ namespace Devart.Shell
 		public Guid CategoryId { get; set; }
 		public IDictionary<string, IDocumentView> Views { get { return views; } }
 		public IDocumentWindow Window { get; internal set; }
-		internal string InitialView { get { return initialView; } }
+		internal string InitialView { get { return initialView; } set { initialView = value; } }
+		/// <summary>The UI context that is active while the document's window is; Guid.Empty for none.</summary>
+		public Guid UIContextId { get; protected set; }
 
 		protected void RegisterView(DocumentView view)
 		{

@@ -1,6 +1,7 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell): documents. A document has named
 // views and is shown in a window (a tab of the main form); the shell's own document is a plain
-// SQL document, a text editor.
+// SQL document, a text editor. Documents of the parts come from their factories, new or from the
+// files they were saved in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -52,7 +53,7 @@ namespace Devart.Shell
 		event EventHandler Completed;
 	}
 
-	public interface IDocumentService
+	public interface IDocumentService : IEnumerable<IDocument>
 	{
 		IEnumerable<IDocument> Documents { get; }
 		IDocument FindDocument(string moniker);
@@ -60,11 +61,40 @@ namespace Devart.Shell
 		IDocument ActiveDocument { get; }
 		/// <summary>Opens a new SQL document with the text, named "SQLn.sql" when no name is given.</summary>
 		ISqlDocument NewSqlDocument(string moniker, string text);
-		/// <summary>Makes a document of the moniker with the factory registered under the id; a window shows it then.</summary>
-		IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding);
 		void RegisterDocumentFactory(Guid id, IDocumentFactory factory);
+		/// <summary>
+		/// A document of the moniker made by the factory registered under the id, with the view active
+		/// once it shows: a new one, or the one kept in the file the moniker names. The caller opens
+		/// its window.
+		/// </summary>
+		/// <param name="doNotAddToRecent">Held only: the stand-in keeps no recent list.</param>
+		IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding, IHierarchy hier = null, INode node = null);
 		/// <summary>True when the moniker names a file.</summary>
 		bool IsFileDocument(string moniker);
+		/// <summary>Shows the document kept in the file, made by the factory that knows its type; null when none does.</summary>
+		IDocument OpenDocument(string fileName);
+		/// <summary>Closes the document's window; SaveIfDirty first saves a changed document kept in a file to it.</summary>
+		void CloseDocument(IDocument document, SaveOptions options);
+		/// <summary>The file dialog filter of the files the factories open.</summary>
+		string FileFilter { get; }
+	}
+
+	/// <summary>A document kept in a file, which the shell's Save and Save As write.</summary>
+	public interface IPersistentDocument : IDocument
+	{
+		/// <summary>The file the document was opened from or saved to; null for a new one.</summary>
+		string FileName { get; }
+		/// <summary>True when the document has changes its file lacks.</summary>
+		bool Modified { get; }
+		/// <summary>Writes the document to the file, which becomes its file.</summary>
+		void Save(string fileName);
+	}
+
+	/// <summary>A document factory whose documents are kept in files: the files it opens.</summary>
+	public interface IFileDocumentFactory : IDocumentFactory
+	{
+		/// <summary>The files, as a file dialog's filter, e.g. "Texts (*.txt)|*.txt".</summary>
+		string FileFilter { get; }
 	}
 
 	/// <summary>A named view of a document and the control that shows it.</summary>
@@ -156,7 +186,7 @@ namespace Devart.Shell
 	}
 
 	/// <summary>A document's window: its active view in a tab.</summary>
-	internal sealed class DocumentWindow : ToolWindowControl, IDocumentWindow, IToolWindow
+	internal sealed class DocumentWindow : ToolWindowControl, IDocumentWindow, IToolWindow, ICommandTarget
 	{
 		private readonly WindowService owner;
 		private IDocumentView activeView;
@@ -191,7 +221,7 @@ namespace Devart.Shell
 		{
 			var part = Document as Document;
 			if (part != null)
-				Caption = part.Name;
+				Caption = part.Name + (part.Modified ? "*" : string.Empty);
 		}
 
 		IToolWindowControl IToolWindow.Control { get { return this; } }
@@ -221,6 +251,33 @@ namespace Devart.Shell
 			Show();
 		}
 
+		/// <summary>The window hands the commands to its document when the document handles commands.</summary>
+		private ICommandTarget Target
+		{
+			get { return Document as ICommandTarget; }
+		}
+
+		string ICommandTarget.ShortcutContext
+		{
+			get { return Target == null ? string.Empty : Target.ShortcutContext; }
+		}
+
+		CommandStatus ICommandTarget.InvokeCommand(ICommand command, object instance)
+		{
+			return Target == null ? CommandStatus.Unsupported : Target.InvokeCommand(command, instance);
+		}
+
+		CommandStatus ICommandTarget.UpdateCommand(ICommand command, object instance)
+		{
+			return Target == null ? CommandStatus.Unsupported : Target.UpdateCommand(command, instance);
+		}
+
+		void Core.Interfaces.Services.Command.ICommandHandlerRegistrator.RegisterCommandHandlers(string commandName, string commandGroup, CommandHandler invoke, CommandHandler update)
+		{
+			if (Target != null)
+				Target.RegisterCommandHandlers(commandName, commandGroup, invoke, update);
+		}
+
 		public void Activate()
 		{
 			owner.Host.ShowWindow(this, true);
@@ -241,10 +298,9 @@ namespace Devart.Shell
 	internal sealed class DocumentService : IDocumentService
 	{
 		private readonly List<IDocument> documents = new List<IDocument>();
+		private readonly Dictionary<Guid, IDocumentFactory> factories = new Dictionary<Guid, IDocumentFactory>();
 		private readonly WindowService windows;
 		private int count;
-
-		private readonly Dictionary<Guid, IDocumentFactory> factories = new Dictionary<Guid, IDocumentFactory>();
 
 		public DocumentService(WindowService windows)
 		{
@@ -252,13 +308,22 @@ namespace Devart.Shell
 			windows.Documents = this;
 		}
 
-		public IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding)
+		public IDocument CreateDocument(string moniker, string viewName, Guid factoryId, bool doNotAddToRecent, Encoding encoding, IHierarchy hier = null, INode node = null)
 		{
 			IDocumentFactory factory;
 			if (!factories.TryGetValue(factoryId, out factory))
 				throw new InvalidOperationException(string.Format("No document factory is registered as '{0}'.", factoryId));
+			return Create(factory, moniker, viewName, encoding, hier, node);
+		}
+
+		private static IDocument Create(IDocumentFactory factory, string moniker, string viewName, Encoding encoding, IHierarchy hier, INode node)
+		{
 			string target = moniker;
-			return factory.CreateDocument(moniker, ref target, false, encoding, null, null, factory.CreateDocData());
+			IDocument document = factory.CreateDocument(moniker, ref target, false, encoding, hier, node, factory.CreateDocData());
+			var part = document as Document;
+			if (part != null && viewName != null && part.Views.ContainsKey(viewName))
+				part.InitialView = viewName;
+			return document;
 		}
 
 		public void RegisterDocumentFactory(Guid id, IDocumentFactory factory)
@@ -301,6 +366,46 @@ namespace Devart.Shell
 		internal void Remove(IDocument document)
 		{
 			documents.Remove(document);
+		}
+
+		public IEnumerator<IDocument> GetEnumerator()
+		{
+			return documents.ToList().GetEnumerator();
+		}
+
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+		{
+			return GetEnumerator();
+		}
+
+		public IDocument OpenDocument(string fileName)
+		{
+			IDocument document = FindDocument(fileName);
+			if (document == null)
+			{
+				IDocumentFactory factory = factories.Values.OfType<IFileDocumentFactory>().FirstOrDefault(f => f.GetDocumentType(fileName) != null);
+				if (factory == null)
+					return null;
+				document = Create(factory, fileName, null, null, null, null);
+			}
+			windows.CreateDocumentWindow(document).Activate();
+			return document;
+		}
+
+		public void CloseDocument(IDocument document, SaveOptions options)
+		{
+			var persistent = document as IPersistentDocument;
+			if (options == SaveOptions.SaveIfDirty && persistent != null && persistent.Modified && persistent.FileName != null)
+				persistent.Save(persistent.FileName);
+			if (document.Window != null)
+				document.Window.Close();
+			else
+				Remove(document);
+		}
+
+		public string FileFilter
+		{
+			get { return string.Join("|", factories.Values.OfType<IFileDocumentFactory>().Select(f => f.FileFilter).Distinct()); }
 		}
 
 		/// <summary>Lists a document that a window now shows.</summary>

@@ -75,6 +75,8 @@ namespace Devart.Shell
 		public static string CancelButton { get { return "Cancel"; } }
 		public static string Design { get { return "Design"; } }
 		public static string User { get { return "User"; } }
+		public static string YesButton { get { return "&Yes"; } }
+		public static string NoButton { get { return "&No"; } }
 	}
 }
 

@@ -2,6 +2,7 @@
 // shows for the parts.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace Devart.Shell
@@ -14,8 +15,12 @@ namespace Devart.Shell
 		void ShowError(IWin32Window owner, string text);
 		void ShowError(IWin32Window owner, Exception exception);
 		bool AskQuestion(IWin32Window owner, string text);
-		bool AskQuestionFormatted(IWin32Window owner, string text);
-		/// <summary>Asks with the buttons; the index of the button pressed (the escape button's when the box is closed).</summary>
+		/// <summary>Asks the question; the text is a format when arguments are given.</summary>
+		bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args);
+		/// <summary>
+		/// Shows the text with the buttons; returns the index of the button pressed, the escape
+		/// button's (or -1 when that is the default button) when the box is closed.
+		/// </summary>
 		int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int escapeButton, MessageBoxIcon icon);
 	}
 
@@ -77,15 +82,45 @@ namespace Devart.Shell
 			return Show(owner, text, MessageBoxIcon.Question, MessageBoxButtons.YesNo);
 		}
 
-		public bool AskQuestionFormatted(IWin32Window owner, string text)
+		public bool AskQuestionFormatted(IWin32Window owner, string format, params object[] args)
 		{
-			return AskQuestion(owner, text);
+			return AskQuestion(owner, args.Length == 0 ? format : string.Format(format, args));
 		}
 
-		/// <summary>A box of two buttons: the first as OK, the second as Cancel; a yes answer of a listener is the default button.</summary>
+		/// <summary>
+		/// A box with a button per text. A listener's yes presses the default button, its no the
+		/// escape button, or the first other one when that is the default too.
+		/// </summary>
 		public int ShowCustomMessage(IWin32Window owner, string text, string caption, string[] buttons, int defaultButton, int escapeButton, MessageBoxIcon icon)
 		{
-			return Show(owner, text, icon, MessageBoxButtons.OKCancel) ? defaultButton : escapeButton;
+			var e = new MessageEventArgs { Kind = icon, Text = text };
+			Showing?.Invoke(null, e);
+			if (e.Answer.HasValue)
+			{
+				if (e.Answer.Value)
+					return defaultButton;
+				return escapeButton != defaultButton ? escapeButton : Enumerable.Range(0, buttons.Length).First(i => i != defaultButton);
+			}
+			using (var form = new Form { Text = caption ?? DefaultCaption, FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, MinimizeBox = false, MaximizeBox = false })
+			{
+				var panel = new FlowLayoutPanel { Dock = DockStyle.Bottom, AutoSize = true, FlowDirection = FlowDirection.RightToLeft };
+				int chosen = escapeButton != defaultButton ? escapeButton : -1;
+				for (int i = buttons.Length - 1; i >= 0; i--)
+				{
+					int index = i;
+					var button = new Button { Text = buttons[i], AutoSize = true };
+					button.Click += (s, a) => { chosen = index; form.Close(); };
+					panel.Controls.Add(button);
+					if (i == defaultButton)
+						form.AcceptButton = button;
+					else if (i == escapeButton)
+						form.CancelButton = button;
+				}
+				form.Controls.Add(new Label { Text = text, AutoSize = true, Dock = DockStyle.Top, Padding = new Padding(12), MaximumSize = new System.Drawing.Size(500, 0) });
+				form.Controls.Add(panel);
+				form.ShowDialog(owner ?? ServiceManager.Windows.DialogOwner);
+				return chosen;
+			}
 		}
 	}
 }

@@ -71,10 +71,19 @@ namespace SqlServerStandIn
             "server_event_session_fields(event_session_id INT, object_id INT, name SYSNAME, value SQL_VARIANT)",
             // The fragmentation of each index partition is what a seed sets here; the stand-in has none of its own.
             "dm_db_index_physical_stats(database_id INT, object_id INT, index_id INT, partition_number INT DEFAULT 1, alloc_unit_type_desc NVARCHAR(60) DEFAULT 'IN_ROW_DATA', avg_fragmentation_in_percent FLOAT)",
+            // The events the file targets of the event sessions have written, read as the function reads them.
+            "fn_xe_file_target_read_file(module_guid UNIQUEIDENTIFIER, package_guid UNIQUEIDENTIFIER, object_name NVARCHAR(256), event_data NVARCHAR(MAX), file_name NVARCHAR(260), file_offset BIGINT)",
         };
 
         /// <summary>Table-valued catalog functions: how many leading columns their arguments filter.</summary>
         public static readonly Dictionary<string, int> FunctionArgs = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { { "fn_builtin_permissions", 1 }, { "dm_db_index_physical_stats", 4 } };
+
+        /// <summary>Table-valued catalog functions whose arguments make a condition of their own, from the arguments' SQL.</summary>
+        public static readonly Dictionary<string, Func<List<string>, string>> FunctionFilters = new Dictionary<string, Func<List<string>, string>>(StringComparer.OrdinalIgnoreCase)
+        {
+            // (path with * wildcards, metadata file, initial file, initial offset): the events of the files, after the offset given.
+            { "fn_xe_file_target_read_file", a => "file_name LIKE REPLACE(" + a[0] + ", '*', '%') AND (" + (a.Count > 3 ? a[3] : "NULL") + " IS NULL OR file_offset > " + (a.Count > 3 ? a[3] : "NULL") + ") ORDER BY file_offset" },
+        };
 
         static readonly HashSet<string> ServerScoped = new HashSet<string>(ServerViews.Select(v => v.Substring(0, v.IndexOf('('))), StringComparer.OrdinalIgnoreCase);
 

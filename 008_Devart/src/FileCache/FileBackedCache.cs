@@ -5,6 +5,7 @@ using System.IO.Packaging;
 using Devart;
 using Devart.Shell;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using CacheExceptions;
 
 namespace FileCache

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using Devart;
 using Devart.Shell;
 using Devart.Shell.Wizards;
-using Devart.Shell.ServiceManager;
+using static Devart.Shell.ServiceManager;
 
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Filter;
@@ -15,7 +15,6 @@ using Devart.SytaTor.SqlServer.Trace.Template;
 
 using ActionMenus;
 using ActionSelection;
-using Constants;
 using Enums;
 using Models;
 using Presenters;
@@ -28,7 +27,6 @@ using TraceProfiler;
 using Tracing.Columns;
 using Tracing.Comparators;
 using Tracing.Operators;
-using Wizard;
 
 namespace Presentation
 {
@@ -374,7 +372,7 @@ namespace Presentation
       GetEventsPanel().ShowOnlyCheckedEvents = model.GetSession().Events.Count() > 0;
 
       foreach (KeyValuePair<string, Type> column in model.GetColumns())
-        GetOptionsPanel().TemplateColumns().Add(new ColumnKey(column.Key, this.GetTemplateCatalog()));
+        GetOptionsPanel().TemplateColumns.Add(new ColumnKey(column.Key, this.GetTemplateCatalog()));
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -401,7 +399,7 @@ namespace Presentation
 
       BindingList<Tracing.Filters.FilterPredicate> filters = this.GetFiltersPanel().GetFilters();
 
-      // Filters are grouped by the event they belong to. The group keyed by EventItem.BlankNode
+      // Filters are grouped by the event they belong to. The group keyed by EventItem.AllEvents
       // holds the filters that apply to all checked events.
       var groups = filters
           .GroupBy(filter => filter.Event)
@@ -409,7 +407,7 @@ namespace Presentation
       if (groups.Length > 0)
       {
         var commonGroup = groups
-          .FirstOrDefault(g => object.ReferenceEquals(EventItem.BlankNode, g.Key));
+          .FirstOrDefault(g => object.ReferenceEquals(EventItem.AllEvents, g.Key));
         // With no common group, each group's filters go only to its own event. Checked events that
         // have no group stay unfiltered.
         if (commonGroup == null)
@@ -441,7 +439,7 @@ namespace Presentation
 
           foreach (var group in groups)
           {
-            if (!object.ReferenceEquals(EventItem.BlankNode, group.Key))
+            if (!object.ReferenceEquals(EventItem.AllEvents, group.Key))
             {
               var eventFilter = new DefaultEventFilter();
               if (commonOperatorFirst)
@@ -539,7 +537,7 @@ namespace Presentation
 
       EventItem node; Tracing.Filters.FilterPredicate criteria;
       LogicalOperator operatorDeclaration;
-      global::FilterPredicate predicateDeclaration;
+      Devart.SytaTor.SqlServer.Trace.FilterPredicate predicateDeclaration;
       ColumnDefinition columnSource;
       SourcePredicate predicateSource;
       foreach (EventKey evt in a.Events)
@@ -560,7 +558,7 @@ namespace Presentation
             {
               // Any declaration that is not a LogicalOperator is taken to be a FilterPredicate. A
               // source that is not a ColumnDefinition is taken to be a SourcePredicate.
-              predicateDeclaration = declaration as global::FilterPredicate;
+              predicateDeclaration = declaration as Devart.SytaTor.SqlServer.Trace.FilterPredicate;
               columnSource = predicateDeclaration.Source as ColumnDefinition;
               if (columnSource == null)
               {
@@ -628,6 +626,16 @@ namespace Presentation
         ((Devart.Shell.Wizards.Wizard)this.GetWizard()).SetButtonsState(WizardButtons.Next, enabled);
         ((Devart.Shell.Wizards.Wizard)this.GetWizard()).UpdatePages();
       }
+    }
+
+    /// <summary>
+    /// The wizard's action button, which starts the trace; ignored while polling, as the other
+    /// buttons are.
+    /// </summary>
+    internal void SetStartTraceEnabled(bool enabled)
+    {
+      if (!this.IsRunning())
+        ((Devart.Shell.Wizards.Wizard)this.GetWizard()).SetButtonsState(WizardButtons.Finish, enabled);
     }
 
     [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -704,7 +712,7 @@ namespace Presentation
       // True while any part of the wizard still has background work running.
       return this.GetTraceSettings().IsBusy() || this.GetEventsPanel().IsLoading()
              || this.GetActionsPanel().IsLoading() || this.GetFiltersPanel().IsWorkerBusy()
-             || this.GetOptionsPanel().IsLoading();
+             || this.GetOptionsPanel().IsLoading;
     }
   }
 }

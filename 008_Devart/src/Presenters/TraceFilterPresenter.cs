@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
-using Constants;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Filter;
 using Devart.SytaTor.SqlServer.Trace.Template;
@@ -18,7 +17,6 @@ using Tracing.Columns;
 using Tracing.Comparators;
 using Tracing.Filters;
 using Tracing.Operators;
-using Wizard;
 
 namespace Presenters
 {
@@ -162,7 +160,7 @@ namespace Presenters
 			{
 				GetFilters().Clear();
 				// The cast assumes that an active template is always a ProfilerTemplate.
-				ProfilerTemplate profilerTemplate = (ProfilerTemplate)controller.GetTraceSettings().GetTemplate();
+				ProfilerTemplate profilerTemplate = (ProfilerTemplate)controller.GetTraceSettings().GetSelectedTemplate();
 				foreach (XmlEvent item in profilerTemplate.Session.Events)
 				{
 					if (item.Predicates != null && item.Predicates.Count > 0)
@@ -174,6 +172,18 @@ namespace Presenters
 					}
 				}
 			}
+		}
+
+		/// <summary>
+		/// Takes the filters as they are edited now: those of events no longer traced go, and the
+		/// others are validated again.
+		/// </summary>
+		public void AcceptModelChanges()
+		{
+			RemoveStaleFilters();
+			string field, message;
+			foreach (FilterPredicate filter in GetFilters().ToList())
+				TryFormatFilter(filter, out field, out message);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -256,7 +266,7 @@ namespace Presenters
 		{
 			// Filtering counts as enabled only when the wizard shows the Filters page and at least
 			// one filter exists.
-			return controller.GetWizard().HasPage("Filters") && GetFilters().Count > 0;
+			return controller.GetWizard().HasPageView("Filters") && GetFilters().Count > 0;
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -732,7 +742,7 @@ namespace Presenters
 				{
 					return false;
 				}
-				return string.Equals(sourcePredicate.PackageName(), originalPredicateSource.PackageName(), StringComparison.Ordinal) && string.Equals(sourcePredicate.Name, originalPredicateSource.Name, StringComparison.Ordinal);
+				return string.Equals(sourcePredicate.PackageName, originalPredicateSource.PackageName, StringComparison.Ordinal) && string.Equals(sourcePredicate.Name, originalPredicateSource.Name, StringComparison.Ordinal);
 			}
 		}
 
@@ -751,7 +761,7 @@ namespace Presenters
 			public bool MatchesComparator(FilterComparator comparator)
 			{
 				ComparisonPredicate comparisonPredicate = (ComparisonPredicate)comparator;
-				return string.Equals(comparisonPredicate.PackageName(), originalComparator.PackageName(), StringComparison.Ordinal) && string.Equals(comparisonPredicate.Name, originalComparator.Name, StringComparison.Ordinal);
+				return string.Equals(comparisonPredicate.PackageName, originalComparator.PackageName, StringComparison.Ordinal) && string.Equals(comparisonPredicate.Name, originalComparator.Name, StringComparison.Ordinal);
 			}
 		}
 	}

@@ -8,13 +8,13 @@ using Devart.Shell;
 using Devart.Shell.Wizards;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Devart.SytaTor.Wizards;
-using Devart.Shell.ServiceManager;
+using static Devart.Shell.ServiceManager;
 using Devart.SytaTor.SqlServer;
 using Presentation;
-using Wizard;
 using WizardPages;
 
 namespace SqlTraceWizards
@@ -47,10 +47,10 @@ namespace SqlTraceWizards
 			this.SetController(new TraceWizardController(this, launchArgs));
 			this.Controller().GetTraceSettings().SetConnection(currentDataConn);
 
-			// A table name in the launch arguments seeds the remembered trace file name, so the
+			// A trace file in the launch arguments seeds the remembered trace file name, so the
 			// first General page check can compare against it.
-			if (launchArgs != null && launchArgs.IsTableName())
-				this._traceFileName = launchArgs.GetTableName();
+			if (launchArgs != null && launchArgs.IsTraceFileUsed())
+				this._traceFileName = launchArgs.GetTraceFileName();
 
 			if (WinUtils.SystemHasLargeFonts)
 				MinimalSizeCorrection = new Point(180, 60);
@@ -187,7 +187,7 @@ namespace SqlTraceWizards
 		/// </summary>
 		protected override bool IsWizardValid()
 		{
-			if (Controller().IsConnectionBusy() || Controller().IsTraceRunning())
+			if (Controller().IsConnectionBusy() || Controller().IsRunning())
 			{
 				// While the connection or trace is busy, navigation is recorded as pending instead
 				// of proceeding.
@@ -211,17 +211,17 @@ namespace SqlTraceWizards
 		{
 			TraceWizardController par = this.Controller();
 
-			if (par.IsConnectionBusy() || par.IsTraceRunning())
+			if (par.IsConnectionBusy() || par.IsRunning())
 				return false;
 
 			// Filter and option edits are committed before the filter check so that IsValid sees
 			// the current values.
-			if (par.GetEventsPanel().CheckSelectedEventsExists())
+			if (par.GetEventsPanel().HasCheckedEvents())
 			{
 				par.GetFiltersPanel().AcceptModelChanges();
 				par.GetOptionsPanel().AcceptModelChanges();
 
-				if (this.Controller().GetFiltersPanel().IsValid())
+				if (this.Controller().GetFiltersPanel().AreAllFiltersValid())
 					return true;
 				else
 				{
@@ -327,7 +327,7 @@ namespace SqlTraceWizards
 			{
 				return false;
 			}
-			if (Controller().IsTraceRunning())
+			if (Controller().IsRunning())
 			{
 				return true;
 			}
@@ -340,7 +340,7 @@ namespace SqlTraceWizards
 				return false;
 			}
 
-			if (Controller().GetConnection() == null || !Controller().GetTraceSettings().IsAvailable(Controller().GetConnection()))
+			if (Controller().GetConnection() == null || !Controller().GetTraceSettings().IsConnectionSupported(Controller().GetConnection()))
 				return false;
 
 			switch (pageId)
@@ -370,11 +370,11 @@ namespace SqlTraceWizards
 					if (!Controller().GetEventsPanel().IsActivateGroup())
 						return true;
 
-					return Controller().GetEventsPanel().CheckSelectedEventsExists();
+					return Controller().GetEventsPanel().HasCheckedEvents();
 				}
 
 				case "Filters":
-					return Controller().GetFiltersPanel().IsValid();
+					return Controller().GetFiltersPanel().AreAllFiltersValid();
 			}
 			return true;
 

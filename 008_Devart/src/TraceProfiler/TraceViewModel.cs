@@ -14,8 +14,9 @@ using Devart.SytaTor.SqlServer.Trace.Views;
 using Devart.Shell;
 using Devart.Shell.Controls;
 using Devart.Shell.Utils;
+using Devart.Shell.Common.Utils;
 using Presentation;
-using Wizard;
+using ProfilerTemplates;
 using WnMnow4EpWClVi0McrE;
 
 namespace TraceProfiler
@@ -50,8 +51,8 @@ namespace TraceProfiler
             }
         }
 
-        private List<TraceTemplate> _templates;
-        public List<TraceTemplate> GetTemplates()
+        private List<ProfilerTemplateItem> _templates;
+        public List<ProfilerTemplateItem> GetTemplates()
         {
             return _templates;
         }
@@ -62,12 +63,12 @@ namespace TraceProfiler
             return _profilerTemplate;
         }
 
-        public TraceTemplate GetSelectedTemplate()
+        public ProfilerTemplateItem GetSelectedTemplate()
         {
             return _templateInfo;
         }
 
-        public void SetSelectedTemplate(TraceTemplate template)
+        public void SetSelectedTemplate(ProfilerTemplateItem template)
         {
             _templateInfo = template;
         }
@@ -126,7 +127,7 @@ namespace TraceProfiler
             RolloverFileEnabled = true;
             MaxRolloverFiles = 4;
 
-            _templates = new List<TraceTemplate>();
+            _templates = new List<ProfilerTemplateItem>();
             // Default stop time is ten minutes from when the model was created, not from when the
             // trace starts.
             StopTraceAt = DateTime.Now + new TimeSpan(0, 10, 0);
@@ -214,6 +215,42 @@ namespace TraceProfiler
             }
 
             return true;
+        }
+
+        /// <summary>
+        /// Checks the General page before it is left: a trace file in use must be valid, and when
+        /// its name is new and the file exists, the user is asked whether to replace it. False keeps
+        /// the user on the page.
+        /// </summary>
+        public bool LoadDatabaseNames(bool tracingEvents)
+        {
+            if (!UseTraceFile)
+                return true;
+            ValidateTraceFile();
+            if (!String.IsNullOrEmpty(_traceFileErrorText))
+                return false;
+            return !tracingEvents || !File.Exists(TraceFileName) || ServiceManager.Messages.AskQuestionFormatted(null, SR.AskFileOverwrite, TraceFileName);
+        }
+
+        /// <summary>
+        /// True while the wizard runs, until it is marked loaded when it ends.
+        /// </summary>
+        public bool IsRunning()
+        {
+            return !_presenter.IsLoaded();
+        }
+
+        /// <summary>
+        /// True when the events or actions the trace collects have changed since the last call, so
+        /// that the columns they offer must be loaded again; true on the first call.
+        /// </summary>
+        public bool IsTemplateChanged()
+        {
+            string signature = string.Join("|", _presenter.GetEventsPanel().Events.Where(e => e.Checked).Select(e => e.GetPackageName() + "." + e.SystemName))
+                + "/" + string.Join("|", _presenter.GetActionsPanel().Actions.Where(a => a.Checked).Select(a => a.GetDisplayName() + "." + a.GetActionName()));
+            bool changed = !String.Equals(signature, _columnsSignature, StringComparison.Ordinal);
+            _columnsSignature = signature;
+            return changed;
         }
 
         public bool IsCurrentConnectionSupported()
@@ -550,6 +587,11 @@ namespace TraceProfiler
                 {
                     return null;
                 }
+                catch (PlatformNotSupportedException)
+                {
+                    // A system without access control lists (Mono on Unix) can't say either.
+                    return null;
+                }
             }
             else
             {
@@ -565,6 +607,11 @@ namespace TraceProfiler
                 }
                 catch (UnauthorizedAccessException)
                 {
+                    return null;
+                }
+                catch (PlatformNotSupportedException)
+                {
+                    // A system without access control lists (Mono on Unix) can't say either.
                     return null;
                 }
             }
@@ -592,7 +639,7 @@ namespace TraceProfiler
             return true;
         }
 
-        public TraceTemplate SelectDefaultTemplate(IEnumerable<TraceTemplate> templates)
+        public ProfilerTemplateItem SelectDefaultTemplate(IEnumerable<ProfilerTemplateItem> templates)
         {
             var template = templates.Where(t => String.Equals(t.Name, GetDefaultTemplate().Name, StringComparison.Ordinal)).FirstOrDefault();
             if (template == null)
@@ -600,10 +647,10 @@ namespace TraceProfiler
             return template;
         }
 
-        public List<TraceTemplate> GetAvailableTemplates()
+        public List<ProfilerTemplateItem> GetAvailableTemplates()
         {
             if (GetConnection() == null)
-                return new List<TraceTemplate>(1);
+                return new List<ProfilerTemplateItem>(1);
             // The range is [low, high) over version numbers. For example, 11000000 <= v < 12000000
             // selects templates for major version 11, which is the default shown while the
             // connection is still closed.
@@ -613,10 +660,10 @@ namespace TraceProfiler
             else if (IsConnectionSupported(GetConnection()))
                 range = GetRangeByVersion();
             else
-                return new List<TraceTemplate>(1);
-            var result = new List<TraceTemplate>();
+                return new List<ProfilerTemplateItem>(1);
+            var result = new List<ProfilerTemplateItem>();
 
-            foreach (TraceTemplate item in GetTemplates())
+            foreach (ProfilerTemplateItem item in GetTemplates())
             {
                 int version = item.GetServerVersion();
                 if (range.Item1 <= version && version < range.Item2)
@@ -658,7 +705,7 @@ namespace TraceProfiler
                         if (profilerTemplate.ServerVersion == 1)
                             _profilerTemplate = profilerTemplate;
                         else
-                            templates.Add(new TraceTemplate(profilerTemplate));
+                            templates.Add(new ProfilerTemplateItem(profilerTemplate));
                     }
                 }
                 catch (UnauthorizedAccessException)
@@ -790,7 +837,7 @@ namespace TraceProfiler
             {
                 _activeTemplate = GetSelectedTemplate();
                 _presenter.LoadFromTemplate((ProfilerTemplate)GetSelectedTemplate());
-                _presenter.GetEventsPanel().ShowOnlyCheckedEvents = GetSelectedTemplate().GetShowOnlyCheckedEvents();
+                _presenter.GetEventsPanel().ShowOnlyCheckedEvents = GetSelectedTemplate().HasEvents();
             }
         }
 
@@ -798,7 +845,7 @@ namespace TraceProfiler
         /// Templates are matched by name and version range, so a template chosen under one server
         /// version is swapped for the one with the same name for the current server.
         /// </summary>
-        private TraceTemplate GetProfilerTemplate(string name)
+        private ProfilerTemplateItem GetProfilerTemplate(string name)
         {
             var range = GetRangeByVersion();
             return GetTemplates().FirstOrDefault(t =>
@@ -882,10 +929,11 @@ namespace TraceProfiler
         private readonly string _defaultExtension = ".pdtf";
         private string _defaultTraceDirectory;
 
-        private TraceTemplate _activeTemplate;
-        private TraceTemplate _templateInfo;
+        private ProfilerTemplateItem _activeTemplate;
+        private ProfilerTemplateItem _templateInfo;
         private IWizardStep _view;
         private volatile bool _isPendingOpenConnectionRequest;
+        private string _columnsSignature;
 
         #endregion
     }

@@ -6,7 +6,6 @@ using Devart.Shell.Controls;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Presentation;
 using SqlTraceWizards;
-using Wizard;
 
 namespace WizardPages
 {
@@ -52,7 +51,7 @@ namespace WizardPages
 				WaitControlExtension.BeginWaiting((IWaitContainer)adaptee);
 				controller.SetNavigationEnabled(false);
 			}
-			else if (controller.IsTraceRunning())
+			else if (controller.IsRunning())
 				return;
 			else
 				adaptee.OnEnter();

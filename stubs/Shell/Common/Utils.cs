@@ -1,5 +1,6 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Common.Utils and Devart.Shell.Common):
-// file name and search pattern helpers, images of an assembly's resources, and the help keyword tables.
+// file name, file and folder and search pattern helpers, images of an assembly's resources, and the help
+// keyword tables.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -16,6 +17,36 @@ namespace Devart.Shell.Common.Utils
 		{
 			char[] invalid = Path.GetInvalidFileNameChars();
 			return new string(name.Select(c => invalid.Contains(c) ? '_' : c).ToArray());
+		}
+
+		/// <summary>The first of "path1ext", "path2ext" … that does not exist, e.g. Trace1.pdtf.</summary>
+		public static string GetUniqueFileName(string path, string extension)
+		{
+			for (int i = 1; ; i++)
+			{
+				string name = path + i + extension;
+				if (!File.Exists(name) && !Directory.Exists(name))
+					return name;
+			}
+		}
+
+		/// <summary>A path in the temporary folder where nothing is yet.</summary>
+		public static string GenerateTempDirectoryPath()
+		{
+			return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+		}
+
+		public static void CreateFolder(string path, bool hidden)
+		{
+			var folder = Directory.CreateDirectory(path);
+			if (hidden)
+				folder.Attributes |= FileAttributes.Hidden;
+		}
+
+		public static void DeleteTemporaryDirectory(string path)
+		{
+			if (Directory.Exists(path))
+				Directory.Delete(path, true);
 		}
 	}
 

@@ -30,6 +30,7 @@ namespace Devart.Shell.Studio
 			Controls.Add(menu);
 			Controls.Add(((StatusBarService)ServiceManager.StatusBar).Strip);
 			MainMenuStrip = menu;
+			tabs.SelectedIndexChanged += (s, e) => UpdateContext();
 			BuildBars();
 			bars.Changed += (s, e) => { if (IsHandleCreated) BeginInvoke((Action)BuildBars); };
 			ServiceManager.GetService<IShortcutService>().Changed += (s, e) => BuildBars();
@@ -43,6 +44,19 @@ namespace Devart.Shell.Studio
 		public IWindow ActiveWindow
 		{
 			get { return tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IWindow; }
+		}
+
+		/// <summary>The document of the active tab, if it shows one.</summary>
+		public IDocument ActiveDocument
+		{
+			get { var window = tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IDocumentWindow; return window == null ? null : window.Document; }
+		}
+
+		/// <summary>The UI context of the active document is the active document context.</summary>
+		private void UpdateContext()
+		{
+			var part = ActiveDocument as Document;
+			bars.SetDocumentContext(part == null ? Guid.Empty : part.UIContextId);
 		}
 
 		/// <summary>The control of the active tab when it handles commands.</summary>
@@ -66,6 +80,14 @@ namespace Devart.Shell.Studio
 			}
 		}
 
+		/// <summary>The toolbars' buttons show the state their commands have now.</summary>
+		private void UpdateToolbars()
+		{
+			foreach (ToolStrip strip in toolbars.Controls.OfType<ToolStrip>())
+				foreach (ToolStripItem item in strip.Items)
+					Update(item);
+		}
+
 		/// <summary>Fills a menu or toolbar with the entries of a bar, submenus included.</summary>
 		private void Fill(ToolStripItemCollection items, CommandBar bar)
 		{
@@ -79,7 +101,11 @@ namespace Devart.Shell.Studio
 						items.Add(new ToolStripSeparator());
 					ICommand command = control.Command;
 					item = new ToolStripMenuItem(control.Caption ?? command.Text) { Name = command.Name, Tag = command, ToolTipText = command.ToolTip };
-					item.Click += (s, e) => Invoke(command);
+					item.Click += (s, e) =>
+					{
+						Invoke(command);
+						UpdateToolbars();
+					};
 					Keys keys = ServiceManager.GetService<IShortcutService>().GetShortcut(command.Group, command.Name);
 					if (ToolStripManager.IsValidShortcut(keys))
 						item.ShortcutKeys = keys;
@@ -142,6 +168,7 @@ namespace Devart.Shell.Studio
 				((ToolWindow)window).Visible = true;
 			if (activate)
 				tabs.SelectedTab = page;
+			UpdateContext();
 		}
 
 		public void HideWindow(IToolWindow window)
@@ -149,6 +176,7 @@ namespace Devart.Shell.Studio
 			var page = window.Control.Control.Parent as TabPage;
 			if (page != null)
 				tabs.TabPages.Remove(page);
+			UpdateContext();
 			if (window is ToolWindow)
 				((ToolWindow)window).Visible = false;
 		}

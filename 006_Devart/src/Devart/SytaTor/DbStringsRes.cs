@@ -14,6 +14,7 @@ namespace Devart.SytaTor
 		internal static string FindInDbExplorerCmdTooltip { get { return ResourceManager.GetString("FindInDbExplorerCmdTooltip"); } }
 		internal static string FindInObjectExplorerCmdTooltip { get { return ResourceManager.GetString("FindInObjectExplorerCmdTooltip"); } }
 		internal static string ButtonEdit_Hint { get { return ResourceManager.GetString("ButtonEdit_Hint"); } }
+		internal static string AbortWizard { get { return ResourceManager.GetString("AbortWizard"); } }
 		internal static string FinishPage_Description { get { return ResourceManager.GetString("FinishPage_Description"); } }
 		internal static string ObjectsNumber { get { return ResourceManager.GetString("ObjectsNumber"); } }
 		internal static string SecurityManager { get { return ResourceManager.GetString("SecurityManager"); } }

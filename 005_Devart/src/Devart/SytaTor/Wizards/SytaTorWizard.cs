@@ -1,5 +1,5 @@
+using System;
 using Devart.Shell;
-using Devart.Shell.Wizards;
 
 namespace Devart.SytaTor.Wizards
 {
@@ -7,7 +7,7 @@ namespace Devart.SytaTor.Wizards
 	/// A wizard of the program that works on a connection (the link, profiler and test framework
 	/// wizards).
 	/// </summary>
-	public abstract class SytaTorWizard : Wizard
+	public abstract class SytaTorWizard : Devart.Shell.Wizards.Wizard
 	{
 		protected SytaTorWizard()
 		{
@@ -23,5 +23,16 @@ namespace Devart.SytaTor.Wizards
 
 		/// <summary>The connection the wizard works on.</summary>
 		public virtual IDataConnectionSupport ConnectionSupport { get; set; }
+
+		/// <summary>
+		/// Throws a LicenseException unless the product holds a validated licence for the provider's
+		/// jobs.
+		/// </summary>
+		protected void ValidateLaysense(Guid provider)
+		{
+			var info = ServiceManager.Shell.ProductInfo as ILaysenseInfo;
+			if (info != null)
+				info.ValidateLaysense(0);
+		}
 	}
 }

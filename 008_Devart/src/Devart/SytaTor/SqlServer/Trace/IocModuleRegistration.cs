@@ -1,4 +1,3 @@
-using Devart.Common;
 using Devart.Data.SqlServer;
 using System.Windows.Forms;
 using Devart.Shell.Utils;
@@ -11,9 +10,9 @@ namespace Devart.SytaTor.SqlServer.Trace
 	/// Makes the profiler wizard resolvable as IWizard under the key "ServerTraceWizard", the key
 	/// Module.ShowWizard asks for.
 	/// </summary>
-	public class IocModuleRegistration : Shell.IIocModuleRegistration
+	public class IocModuleRegistration : Devart.Shell.IIocModuleRegistration
 	{
-		public void Register(Shell.IIocContainerBuilder builder)
+		public void Register(Devart.Shell.IIocContainerBuilder builder)
 		{
 			builder.Register<SqlTraceWizards.ProfilerWizard, IWizard>("ServerTraceWizard");
 		}

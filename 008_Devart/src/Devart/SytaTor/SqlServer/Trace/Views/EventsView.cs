@@ -16,9 +16,8 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 	using Devart.SytaTor;
 	using Devart.Shell;
 	using Devart.Shell.Controls;
-	using global::Constants;
+	using global::Enums;
 	using global::Presentation;
-	using global::Wizard;
 
 	public class EventsView : ScalableControl, IWizardStep, IWaitContainer
 	{
@@ -104,9 +103,11 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 			Guard.ArgumentNotNull(model, "model");
 			Guard.ArgumentNotNull(model.GetConnection(), "model.Connection");
 			
-			if (model.GetTraceSettings().GetUseTemplate()) {
+			if (model.GetTraceSettings().UseTemplate) {
 				model.GetEventsPanel().CheckOwnEvents();
 			}
+			else
+				model.GetEventsPanel().LoadEvents();
 		}
 
 		void IWizardStep.OnLeave()
@@ -339,7 +340,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 					eventInfo.Checked = check.Checked;
 				}
 				model.GetEventsPanel().PerformEventGroupChecking();
-				if (!model.GetEventsPanel().ExistCheckedEvents())
+				if (!model.GetEventsPanel().HasCheckedEvents())
 				{
 					model.GetEventsPanel().ShowOnlyCheckedEvents = false;
 				}

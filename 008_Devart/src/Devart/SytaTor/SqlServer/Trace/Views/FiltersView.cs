@@ -12,7 +12,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
     using DevExpress.XtraGrid.Views.Base;
     using DevExpress.XtraGrid.Views.Grid;
     using Devart.Shell.Controls;
-    using Constants;
     using Enums;
     using Presentation;
     using Presenters;
@@ -20,7 +19,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
     using Tracing.Columns;
     using Tracing.Comparators;
     using Tracing.Filters;
-    using Wizard;
 
     public class FiltersView : ScalableControl, IWizardStep, IWaitContainer
     {
@@ -255,7 +253,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
             editor.Properties.BeginUpdate();
             editor.Properties.Items.Clear();
 
-            if (object.ReferenceEquals(data.Event, EventItem.Common))
+            if (object.ReferenceEquals(data.Event, EventItem.AllEvents))
             {
                 foreach (FilterColumn item in this.filtersViewModel.GetSources())
                 {
@@ -273,7 +271,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
                 }
             }
 
-            if (!object.ReferenceEquals(EventItem.Common, data.Event))
+            if (!object.ReferenceEquals(EventItem.AllEvents, data.Event))
             {
                 foreach (FilterColumn item in this.filtersViewModel.GetSources())
                 {
@@ -294,7 +292,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
         {
             // The grid can validate rows while another wizard page is current; errors are raised
             // only while the Filters page is shown.
-            if (this.viewModel.GetWizard().CurrentPage.Id != "Filters")
+            if (this.viewModel.GetWizard().CurrentPageId != "Filters")
             {
                 return;
             }
