@@ -30,8 +30,12 @@ namespace Devart.Shell.Utils
 			using (Stream stream = assembly.GetManifestResourceStream(resource))
 				description = XDocument.Load(stream);
 			foreach (XElement command in description.Root.Elements("Command"))
+			{
+				// The groups of its commands are the module's: it is asked first for them.
+				ServiceManager.Commands.RegisterCommandGroup((string)command.Attribute("Group"), moduleId);
 				ServiceManager.Commands.AddCommand((string)command.Attribute("Name"), (string)command.Attribute("Group"), (string)command.Attribute("Category"),
 					(string)command.Attribute("Text"), (string)command.Attribute("ToolTip"), (int?)command.Attribute("Image") ?? -1);
+			}
 			foreach (XElement control in description.Root.Elements("BarControl"))
 				ServiceManager.CommandBars.AddBarControl(CommandBarControlType.Menu, (string)control.Attribute("Command"), (string)control.Attribute("Group"),
 					(string)control.Attribute("Bar"), (int)control.Attribute("Order"));

@@ -171,6 +171,25 @@ GO";
 			shell.Ui(() => Find<TransparentButton>(view.Parent.Parent, "btnRefresh").PerformClick());
 		}
 
+		/// <summary>Runs the statements on the Shop database, then Refresh; the line of that (count-th) refresh.</summary>
+		private static string ChangeAndRefresh(RunningShell shell, ActivityView view, IDataConnection connection, int count, params string[] statements)
+		{
+			foreach (string statement in statements)
+				Execute(shell, connection, statement);
+			ClickRefresh(shell, view);
+			return WaitForJob(shell, "Refresh", count);
+		}
+
+		/// <summary>Links the Shop database to a new repository in the folder "repository" of the test; its document, once refreshed.</summary>
+		private static ActivityView LinkToNewRepository(RunningShell shell, out IDataConnection connection, out string repository, bool shared = false)
+		{
+			connection = Connect(shell);
+			repository = Path.Combine(shell.ConfigFolder, "repository");
+			ActivityView view = Link(shell, repository, shared);
+			WaitForJob(shell, "Refresh");
+			return view;
+		}
+
 		[Fact]
 		public void ALinkedDatabaseOpensItsDocumentWhoseRefreshListsItsObjectsAsLocalChanges()
 		{
@@ -205,10 +224,7 @@ GO";
 
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
 				File.WriteAllText(Path.Combine(repository, "Customers.sql"), "CREATE TABLE dbo.Customers (CustomerId INT NOT NULL, Name NVARCHAR(100) NOT NULL, City NVARCHAR(60) NULL)");
-				Execute(shell, connection, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL");
-				Execute(shell, connection, "CREATE VIEW dbo.Names AS SELECT Name FROM dbo.Customers");
-				ClickRefresh(shell, view);
-				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
+				Assert.EndsWith("Refresh done", ChangeAndRefresh(shell, view, connection, 2, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL", "CREATE VIEW dbo.Names AS SELECT Name FROM dbo.Customers"));
 
 				Assert.Equal(new[] { "View dbo.Names Add" }, Rows(shell, view, p => p.GetCommitItems()));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Modify" }, Rows(shell, view, p => p.GetLatestItems()));
@@ -294,13 +310,10 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository);
-				WaitForJob(shell, "Refresh");
-				Execute(shell, connection, "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, CustomerId INT NOT NULL)");
-				ClickRefresh(shell, view);
-				WaitForJob(shell, "Refresh", 2);
+				IDataConnection connection;
+				string repository;
+				ActivityView view = LinkToNewRepository(shell, out connection, out repository);
+				ChangeAndRefresh(shell, view, connection, 2, "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, CustomerId INT NOT NULL)");
 				Tick(shell, view, "gridCommit", "Orders");
 				Assert.EndsWith("Commit done", Commit(shell, view, "Orders table"));
 				Assert.Contains("CREATE TABLE", File.ReadAllText(Path.Combine(repository, "Table", "dbo.Orders.sql")));
@@ -309,9 +322,7 @@ GO";
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 
-				Execute(shell, connection, "ALTER TABLE dbo.Orders ADD Total INT NULL");
-				ClickRefresh(shell, view);
-				WaitForJob(shell, "Refresh", 4);
+				ChangeAndRefresh(shell, view, connection, 4, "ALTER TABLE dbo.Orders ADD Total INT NULL");
 				PopupItem(shell, view, "gridCommit", "Orders", "View Changes &History");
 				HistoryView history = shell.WaitFor(() =>
 				{
@@ -328,10 +339,9 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				Connect(shell);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository);
-				WaitForJob(shell, "Refresh");
+				IDataConnection connection;
+				string repository;
+				ActivityView view = LinkToNewRepository(shell, out connection, out repository);
 				Directory.Delete(Path.Combine(repository, ".revisions"), true);
 				Tick(shell, view, "gridCommit", "Customers");
 				Assert.EndsWith("Commit failed", Commit(shell, view, "Customers"));
@@ -346,11 +356,10 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository, true);
+				IDataConnection connection;
+				string repository;
+				ActivityView view = LinkToNewRepository(shell, out connection, out repository, true);
 				Assert.Equal(DatabaseDevelopmentModelType.Shared, shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Single().WorkflowType));
-				WaitForJob(shell, "Refresh");
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 				Tick(shell, view, "gridCommit", "Customers");
 				Assert.EndsWith("Commit done", Commit(shell, view, "Customers"));
@@ -366,10 +375,9 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				Connect(shell);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository);
-				WaitForJob(shell, "Refresh");
+				IDataConnection connection;
+				string repository;
+				ActivityView view = LinkToNewRepository(shell, out connection, out repository);
 				Tick(shell, view, "gridCommit", "Customers");
 				shell.Ui(() => Find<Control>(view, "edComment").Text = string.Empty);
 				ClickButton(shell, view, "btnCommit");
@@ -421,11 +429,7 @@ GO";
 				ActivityView view = LinkToItsScripts(shell, connection, repository);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
 				File.WriteAllText(Path.Combine(repository, "Customers.sql"), "CREATE TABLE dbo.Customers (CustomerId INT NOT NULL, Name NVARCHAR(100) NOT NULL, City NVARCHAR(60) NULL)");
-				Execute(shell, connection, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL");
-				Execute(shell, connection, "DROP PROCEDURE dbo.ListCustomers");
-				Execute(shell, connection, "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
-				ClickRefresh(shell, view);
-				WaitForJob(shell, "Refresh", 2);
+				ChangeAndRefresh(shell, view, connection, 2, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL", "DROP PROCEDURE dbo.ListCustomers", "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Conflict", "Table dbo.Customers Conflict" }, Rows(shell, view, p => p.GetConflictItems()));
 
 				Tick(shell, view, "gridConflict", "ListCustomers");
@@ -495,10 +499,7 @@ GO";
 				Assert.EndsWith("Commit done", Commit(shell, view, "First"));
 				ConfirmProgress(shell, view);
 				WaitForJob(shell, "Refresh", 3);
-				Execute(shell, connection, "DROP PROCEDURE dbo.ListCustomers");
-				Execute(shell, connection, "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
-				ClickRefresh(shell, view);
-				WaitForJob(shell, "Refresh", 4);
+				ChangeAndRefresh(shell, view, connection, 4, "DROP PROCEDURE dbo.ListCustomers", "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
 				Tick(shell, view, "gridCommit", "ListCustomers");
 				Assert.EndsWith("Commit done", Commit(shell, view, "Second", 2));
 
@@ -572,14 +573,10 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository);
-				WaitForJob(shell, "Refresh");
-				Execute(shell, connection, "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, Total INT NULL)");
-				Execute(shell, connection, "CREATE VIEW dbo.LargeOrders AS SELECT OrderId FROM dbo.Orders WHERE Total > 100");
-				ClickRefresh(shell, view);
-				WaitForJob(shell, "Refresh", 2);
+				IDataConnection connection;
+				string repository;
+				ActivityView view = LinkToNewRepository(shell, out connection, out repository);
+				ChangeAndRefresh(shell, view, connection, 2, "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, Total INT NULL)", "CREATE VIEW dbo.LargeOrders AS SELECT OrderId FROM dbo.Orders WHERE Total > 100");
 				Tick(shell, view, "gridCommit", "LargeOrders");
 				shell.Ui(() => Find<Control>(view, "edComment").Text = "Large orders");
 				ClickButton(shell, view, "btnCommit");
@@ -599,10 +596,9 @@ GO";
 			using (var shell = new RunningShell())
 			{
 				string refusal = new System.ComponentModel.LicenseException(typeof(Branding.ProductInfoBranding)).Message;
-				Connect(shell);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository);
-				WaitForJob(shell, "Refresh");
+				IDataConnection connection;
+				string repository;
+				ActivityView view = LinkToNewRepository(shell, out connection, out repository);
 				Tick(shell, view, "gridCommit", "Customers");
 				Commit(shell, view, "Customers", 0);
 				Assert.Equal(refusal, shell.WaitForMessage());
