@@ -52,10 +52,3 @@ namespace DevExpress.XtraEditors.Controls
 		public EditorButton Button { get; private set; }
 	}
 }
-
-namespace DevExpress.XtraEditors.Repository
-{
-	public class RepositoryItemCollection : List<RepositoryItem>
-	{
-	}
-}

@@ -1,5 +1,5 @@
 // Stand-in for the DevExpress WinForms suite: XtraGrid's focus movement, cell values of the focused
-// row, data updates, custom column sorting (of rows and of groups), the view's measurements and its
+// row, data updates, custom column sorting of groups, the view's measurements and its
 // focus event; group rows that expand and collapse, rows added at the new item row, rows checked by
 // the view's ValidateRow before the focus leaves them, and column errors.
 using System;
@@ -16,16 +16,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
 using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
-
-namespace DevExpress.XtraGrid
-{
-	public partial class GridControl
-	{
-		/// <summary>The view whose grid this is.</summary>
-		internal GridView GridView { get { return MainView as GridView; } }
-	}
-}
-
 
 namespace DevExpress.XtraGrid.Views.Base
 {
@@ -126,20 +116,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
 		}
 
-		/// <summary>Raises CustomColumnSort for the two rows; 0 when nobody sorts them.</summary>
-		internal int CompareRows(GridColumn column, object first, object second, DevExpress.Data.ColumnSortOrder order)
-		{
-			var e = new CustomColumnSortEventArgs { Column = column, RowObject1 = first, RowObject2 = second, SortOrder = order };
-			if (column.Property != null)
-			{
-				e.Value1 = column.Property.GetValue(first);
-				e.Value2 = column.Property.GetValue(second);
-			}
-			CustomColumnSort?.Invoke(this, e);
-			return e.Handled ? e.Result : 0;
-		}
-
-		internal void RaiseColumnFilterChanged() { ColumnFilterChanged?.Invoke(this, EventArgs.Empty); }
 	}
 }
 
