@@ -169,8 +169,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return GridControl.SelectedRows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0).OrderBy(h => h).ToArray();
 		}
 
-		public GridViewInfo GetViewInfo() { return ViewInfo; }
-
 		/// <summary>Makes the row with the handle the current row.</summary>
 		public void FocusRow(int rowHandle)
 		{
