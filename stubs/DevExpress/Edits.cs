@@ -326,9 +326,5 @@ namespace DevExpress.XtraEditors.Repository
 			QueryPopUp?.Invoke(editor, e);
 			return !e.Cancel;
 		}
-
-		/// <summary>Held only: an empty box shows nothing.</summary>
-		public string NullValuePrompt { get; set; }
-		public bool NullValuePromptShowForEmptyValue { get; set; }
 	}
 }
