@@ -47,8 +47,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 {
 	public partial class GridView
 	{
-		private bool attachedRows;
-
 		public event EventHandler ColumnFilterChanged;
 		public event CustomColumnSortEventHandler CustomColumnSort;
 		public event EventHandler GotFocus;
@@ -106,16 +104,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			return GridControl == null ? Enumerable.Empty<int>() : GridControl.Rows.Cast<DataGridViewRow>().Select(r => (int)r.Tag).Where(h => h >= 0);
 		}
-
-		/// <summary>Passes the grid's focus event on as the view's.</summary>
-		internal void AttachEvents(GridControl grid)
-		{
-			if (attachedRows)
-				return;
-			attachedRows = true;
-			grid.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
-		}
-
 	}
 }
 

@@ -563,6 +563,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 			AttachSummary(grid);
 			grid.MouseUp += (s, e) => MouseUp?.Invoke(this, e);
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
+			grid.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
 			grid.CurrentCellChanged += OnCurrentCellChanged;
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
@@ -570,7 +571,6 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.CellFormatting += OnCellFormatting;
 			grid.CellClick += OnCellClick;
 			grid.CellDoubleClick += OnCellDoubleClick;
-			AttachEvents(grid);
 			ApplyOptions();
 		}
 
