@@ -243,20 +243,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (cancel.Cancel) return;
 			var check = (RepositoryItemCheckEdit)column.ColumnEdit;
 			object newValue = check.NextValue(GetRowCellValue(handle, column));
-			try
+			PostEdit(handle, column, newValue, () =>
 			{
-				EditingValue = newValue;
 				var editor = new CheckEdit();
 				editor.EditValue = newValue;
 				check.OnEditValueChanged(editor);
 				check.RaiseCheckedChanged(editor);
-				Post(handle, column, newValue);
-			}
-			finally
-			{
-				EditingValue = null;
-			}
-			RaiseCellValueChanged(handle, column, newValue);
+			});
 			grid.Invalidate();
 		}
 
@@ -266,11 +259,17 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (GetRow(handle) == null) return;
 			var row = RowOf(handle);
 			if (row != null) GridControl.CurrentCell = row.Cells[column.Index];
+			PostEdit(handle, column, value, () => column.ColumnEdit.OnEditValueChanged(
+				column.ColumnEdit is RepositoryItemComboBox ? (Control)new ComboBoxEdit { Text = Convert.ToString(value) } : new TextEdit { Text = Convert.ToString(value) }));
+		}
+
+		/// <summary>Runs the editor's events with the value as EditingValue, writes the value to the row, then raises CellValueChanged.</summary>
+		private void PostEdit(int handle, GridColumn column, object value, Action raiseEditorEvents)
+		{
 			try
 			{
 				EditingValue = value;
-				var editor = column.ColumnEdit is RepositoryItemComboBox ? (Control)new ComboBoxEdit { Text = Convert.ToString(value) } : new TextEdit { Text = Convert.ToString(value) };
-				column.ColumnEdit.OnEditValueChanged(editor);
+				raiseEditorEvents();
 				Post(handle, column, value);
 			}
 			finally
