@@ -528,9 +528,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				if (OptionsView.NewItemRowPosition != NewItemRowPosition.None)
 					AddRow(grid, GridControl.NewItemRowHandle, "Click here to add a new row");
 				int index = focused == null ? -1 : list.IndexOf(focused);
-				DataGridViewRow current = rows.ContainsKey(index) ? rows[index] : grid.Rows.Count > 0 ? grid.Rows[0] : null;
-				var column = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).FirstOrDefault();
-				if (current != null && column != null) grid.CurrentCell = current.Cells[column.Index];
+				FocusRow(rows.ContainsKey(index) ? index : grid.Rows.Count > 0 ? (int)grid.Rows[0].Tag : GridControl.InvalidRowHandle);
 			}
 			finally
 			{
