@@ -194,7 +194,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		/// <summary>The number of data rows shown.</summary>
 		public int RowCount
 		{
-			get { return GridControl == null ? 0 : GridControl.Rows.Cast<DataGridViewRow>().Count(r => (int)r.Tag >= 0); }
+			get { return DataHandles().Count(); }
 		}
 
 		public IEnumerable<GridColumn> VisibleColumns
