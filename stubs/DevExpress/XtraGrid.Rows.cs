@@ -77,11 +77,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public void MoveLastVisible() { FocusRow(DataHandles().LastOrDefault()); }
 
-		public object GetFocusedRowCellValue(GridColumn column)
-		{
-			object row = GetRow(FocusedRowHandle);
-			return row == null || column.Property == null ? null : column.Property.GetValue(row);
-		}
+		public object GetFocusedRowCellValue(GridColumn column) { return GetRowCellValue(FocusedRowHandle, column); }
 
 		public void SetFocusedRowCellValue(GridColumn column, object value)
 		{
