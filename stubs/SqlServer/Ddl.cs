@@ -594,14 +594,12 @@ namespace SqlServerStandIn
             if (Scalar("SELECT 1 FROM " + Sys(f.Db, "database_principals") + " WHERE name = @p0", name) != null)
                 throw new SqlException("User, group, or role '" + name + "' already exists in the current database.", 15023);
             string login = i + 3 < t.Count && t[i + 1].Is("FOR", "FROM") && t[i + 2].Is("LOGIN") ? t[i + 3].Text : null;
-            if (login != null && Scalar("SELECT 1 FROM " + Sys("master", "server_principals") + " WHERE name = @p0", login) == null)
-                throw new SqlException("'" + login + "' is not a valid login or you do not have permission.", 15007);
             bool windows = (login ?? name).Contains("\\"), without = t.Exists(x => x.Is("WITHOUT"));
             bool password = Option(t, "PASSWORD") != null;
-            object sid = login != null ? Scalar("SELECT sid FROM " + Sys("master", "server_principals") + " WHERE name = @p0", login)
-                : what == "USER" && !without && !password && !windows ? Scalar("SELECT sid FROM " + Sys("master", "server_principals") + " WHERE name = @p0", name) : null;
-            if (what == "USER" && sid == null && !without && !password && !windows && login == null)
-                throw new SqlException("'" + name + "' is not a valid login or you do not have permission.", 15007);
+            // The login the principal maps to: the one it names, else (for a user with no password, not WITHOUT LOGIN nor Windows) the login of its own name.
+            string mapped = login ?? (what == "USER" && !without && !password && !windows ? name : null);
+            object sid = mapped == null ? null : Scalar("SELECT sid FROM " + Sys("master", "server_principals") + " WHERE name = @p0", mapped)
+                ?? throw new SqlException("'" + mapped + "' is not a valid login or you do not have permission.", 15007);
             string type = what == "ROLE" ? "R" : what == "USER" ? (windows ? "U" : "S") : "A";
             string desc = what == "ROLE" ? "DATABASE_ROLE" : what == "USER" ? (windows ? "WINDOWS_USER" : "SQL_USER") : "APPLICATION_ROLE";
             object owner = what == "ROLE" ? Scalar("SELECT principal_id FROM " + Sys(f.Db, "database_principals") + " WHERE name = @p0", i + 2 < t.Count && t[i + 1].Is("AUTHORIZATION") ? t[i + 2].Text : "dbo") : null;
