@@ -63,6 +63,9 @@ namespace SqlServerStandIn
 
         object PrincipalId(string db, string name) => Scalar("SELECT principal_id FROM " + Sys(db, "database_principals") + " WHERE name = @p0", name);
 
+        object CredentialId(string name) => Scalar("SELECT credential_id FROM " + Sys("master", "credentials") + " WHERE name = @p0", name)
+            ?? throw new SqlException("Cannot find the credential '" + name + "', because it does not exist or you do not have permission.", 15151);
+
         /// <summary>CREATE LOGIN name { WITH PASSWORD = ... [, options] | FROM WINDOWS [WITH options] | FROM CERTIFICATE c | FROM ASYMMETRIC KEY k }</summary>
         void CreateLogin(List<Token> t, int i)
         {
@@ -80,8 +83,7 @@ namespace SqlServerStandIn
             if (type == "S" && !options.ContainsKey("PASSWORD"))
                 throw new SqlException("Incorrect syntax near '" + name + "'. A SQL Server login needs a password.", 102);
             int id = NewId("master", "server_principals", "principal_id", 256);
-            object credential = options.TryGetValue("CREDENTIAL", out var c) ? Scalar("SELECT credential_id FROM " + Sys("master", "credentials") + " WHERE name = @p0", c.Text)
-                ?? throw new SqlException("Cannot find the credential '" + c.Text + "', because it does not exist or you do not have permission.", 15151) : null;
+            object credential = options.TryGetValue("CREDENTIAL", out var c) ? CredentialId(c.Text) : null;
             Sql("INSERT INTO " + Sys("master", "server_principals") + " VALUES (@p0, @p1, @p2, @p3, @p4, 0, @p5, @p5, @p6, @p7, @p8)",
                 name, id, BitConverter.GetBytes(id), type, desc, Now(), options.TryGetValue("DEFAULT_DATABASE", out var db) ? db.Text : "master",
                 options.TryGetValue("DEFAULT_LANGUAGE", out var language) ? language.Text : "us_english", credential);
@@ -113,9 +115,7 @@ namespace SqlServerStandIn
             if (options.TryGetValue("CHECK_EXPIRATION", out var expiration)) Sql("UPDATE " + sqlLogins + " SET is_expiration_checked = @p0 WHERE principal_id = @p1", On(expiration), id);
             if (options.TryGetValue("DEFAULT_DATABASE", out var db)) Sql("UPDATE " + logins + " SET default_database_name = @p0 WHERE principal_id = @p1", db.Text, id);
             if (options.TryGetValue("DEFAULT_LANGUAGE", out var language)) Sql("UPDATE " + logins + " SET default_language_name = @p0 WHERE principal_id = @p1", language.Text, id);
-            if (options.TryGetValue("CREDENTIAL", out var credential))
-                Sql("UPDATE " + logins + " SET credential_id = @p0 WHERE principal_id = @p1", Scalar("SELECT credential_id FROM " + Sys("master", "credentials") + " WHERE name = @p0", credential.Text)
-                    ?? throw new SqlException("Cannot find the credential '" + credential.Text + "', because it does not exist or you do not have permission.", 15151), id);
+            if (options.TryGetValue("CREDENTIAL", out var credential)) Sql("UPDATE " + logins + " SET credential_id = @p0 WHERE principal_id = @p1", CredentialId(credential.Text), id);
             if (t.Exists(x => x.Is("NO")) && t.Exists(x => x.Is("CREDENTIAL"))) Sql("UPDATE " + logins + " SET credential_id = NULL WHERE principal_id = @p0", id);
             if (options.TryGetValue("NAME", out var newName))
             {
