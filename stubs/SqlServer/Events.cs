@@ -17,20 +17,10 @@ namespace SqlServerStandIn
         /// <summary>sp_trace_generate_event @eventid, @userinfo, @userdata</summary>
         void GenerateUserEvent(List<List<Token>> args, Frame f)
         {
-            string[] names = { "@eventid", "@userinfo", "@userdata" };
-            var values = new object[3];
-            for (int i = 0; i < args.Count && i < 3; i++)
-            {
-                var a = args[i];
-                int k = i;
-                if (a.Count > 2 && a[0].Kind == TokenKind.Variable && a[1].IsSym("="))
-                {
-                    k = Array.FindIndex(names, n => n.Equals(a[0].Text, StringComparison.OrdinalIgnoreCase));
-                    if (k < 0) throw new SqlException(a[0].Text + " is not a parameter for procedure sp_trace_generate_event.", 8145);
-                    a = a.GetRange(2, a.Count - 2);
-                }
-                values[k] = Eval(a, f);
-            }
+            var declared = Lexer.Tokenize("@eventid INT = NULL, @userinfo NVARCHAR(128) = NULL, @userdata VARBINARY(8000) = NULL");
+            var call = new Frame { Db = f.Db, Results = f.Results, Source = f.Source };
+            BindArguments(Module.ReadParams(declared, 0, declared.Count), args, f, call, "sp_trace_generate_event");
+            object[] values = { call.Vars["@eventid"].Value, call.Vars["@userinfo"].Value, call.Vars["@userdata"].Value };
             int eventId = Convert.ToInt32(values[0], CultureInfo.InvariantCulture);
             if (eventId < 82 || eventId > 91)
                 throw new SqlException("Event IDs 82 through 91 are the user-configurable events.", 19064);
