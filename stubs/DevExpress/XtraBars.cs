@@ -221,11 +221,6 @@ namespace DevExpress.XtraBars
 			return link;
 		}
 
-		internal void Sync()
-		{
-			bar.Sync();
-		}
-
 		public void AddRange(BarItem[] items)
 		{
 			foreach (var item in items) Add(item);
@@ -234,21 +229,21 @@ namespace DevExpress.XtraBars
 		protected override void InsertItem(int index, BarItemLink item)
 		{
 			base.InsertItem(index, item);
-			Sync();
+			bar.Sync();
 		}
 
 		protected override void RemoveItem(int index)
 		{
 			this[index].Item.Links.Remove(this[index]);
 			base.RemoveItem(index);
-			Sync();
+			bar.Sync();
 		}
 
 		protected override void ClearItems()
 		{
 			foreach (var link in this) link.Item.Links.Remove(link);
 			base.ClearItems();
-			Sync();
+			bar.Sync();
 		}
 	}
 
