@@ -26,28 +26,13 @@ namespace Devart.SytaTor.SqlServer.Trace.Template
     }
   }
 
+  /// <summary>
+  /// The comparator of a condition, written as a predicate source is: module, package, name and
+  /// type. The plain operators such as "=" have a name only.
+  /// </summary>
   [Serializable]
-  public class XmlPredicateComparator
+  public class XmlPredicateComparator : XmlPredicateSource
   {
-    [XmlAttribute("module")]
-    public string ModuleId { get; set; }
-
-    [XmlAttribute("package")]
-    public string PackageName { get; set; }
-
-    [XmlAttribute("name")]
-    public string Name { get; set; }
-
-    /// <summary>
-    /// Absent for the plain operators such as "=".
-    /// </summary>
-    [XmlElement("type")]
-    public XmlType Type { get; set; }
-
-    public override string ToString()
-    {
-      return PackageName == null ? Name : string.Format("{0}.{1}", PackageName, Name);
-    }
   }
 
   /// <summary>
