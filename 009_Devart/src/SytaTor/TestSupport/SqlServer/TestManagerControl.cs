@@ -147,9 +147,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 		/// <summary>Runs the unit test command on the instance through the shell's commands.</summary>
 		private static void Run(string commandName, object instance)
 		{
-			ICommand command = ServiceManager.Commands.FindCommand(CommandGroup, commandName)
-				?? ServiceManager.Commands.AddCommand(commandName, CommandGroup, "UnitTests", commandName, null, -1);
-			ServiceManager.Commands.InvokeCommand(command, instance);
+			ServiceManager.Commands.InvokeCommand(commandName, CommandGroup, instance);
 		}
 
 		/// <summary>A database, test class or test; its object is the one its connection makes for the model.</summary>
