@@ -31,7 +31,6 @@ namespace Devart.SytaTor
 		private readonly CommandTargetHelper commands = new CommandTargetHelper();
 		private readonly ProfilerView view;
 		private readonly System.Threading.Timer poll;
-		private TraceWizardController controller;
 		private ProfilerLaunchArgs model;
 		private TraceSession session;
 		private FileBackedCache cache;
@@ -110,9 +109,12 @@ namespace Devart.SytaTor
 			return session != null && session.IsRunning;
 		}
 
+		/// <summary>
+		/// Nothing is kept from the controller here: SetCurrentWorkArea, which the wizard calls next,
+		/// takes its settings.
+		/// </summary>
 		public void UpdateController(TraceWizardController value)
 		{
-			controller = value;
 		}
 
 		/// <summary>
@@ -126,7 +128,6 @@ namespace Devart.SytaTor
 			if (session != null && !ReferenceEquals(session, newSession))
 				session.Dispose();
 			session = newSession;
-			controller = newController;
 			connection = newController.GetConnection();
 			model = ProfilerLaunchArgs.Create(newSession, newController);
 			string traceFile = model.IsTraceFileUsed() ? model.GetTraceFileName() : null;
