@@ -7,7 +7,7 @@ namespace Devart.SytaTor.Security
 {
   /// <summary>
   /// The editor of a security object in a Security Manager: its General page is the principal's name and password
-  /// unless a subclass gives it another, and its changes are reported to the manager.
+  /// unless a subclass gives it another.
   /// </summary>
   public class DbSecurityEditor : DbObjectEditor
   {
@@ -23,13 +23,6 @@ namespace Devart.SytaTor.Security
     public DbSecurityEditorControl EditorControl { get; set; }
 
     public override IHierarchy Hierarchy => SecurityManager == null ? null : SecurityManager.Hierarchy;
-
-    public override void OnPageChanged(IEditorPage page)
-    {
-      base.OnPageChanged(page);
-      if (SecurityManager != null)
-        SecurityManager.EditorChanged();
-    }
 
     /// <summary>The pages shown must accept their changes.</summary>
     public override bool ConfirmApplyChanges()

@@ -278,11 +278,6 @@ namespace Devart.SytaTor.Security
       }
     }
 
-    public void EditorChanged()
-    {
-      UpdateControls();
-    }
-
     /// <summary>
     /// Asks whether to apply the changes of the edited object: yes applies them (and throws
     /// OperationCanceledException when they can't be), no drops them.

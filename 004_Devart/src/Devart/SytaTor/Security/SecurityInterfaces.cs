@@ -6,15 +6,13 @@ using Devart.SytaTor.Security;
 
 namespace Devart.SytaTor
 {
-  /// <summary>The Security Manager as its editors see it: the connection, the tree, and news of their changes.</summary>
+  /// <summary>The Security Manager as its editors see it: the connection and the tree.</summary>
   public interface ISecurityManager
   {
     IDataConnectionSupport ConnectionSupport { get; }
     /// <summary>The database that new database objects go to.</summary>
     string DatabaseName { get; }
     ISecurityDataConnectionHierarchy Hierarchy { get; }
-    /// <summary>Tells the manager that the edited object has changed (or its changes were applied or dropped).</summary>
-    void EditorChanged();
   }
 
   /// <summary>Finds the objects that depend on others; a Security Manager shows no editor for such dependencies.</summary>
