@@ -1,5 +1,7 @@
 using System;
 using System.Data.Common;
+using System.Linq;
+using System.Windows.Forms;
 using Devart.Shell;
 
 namespace Devart.SytaTor
@@ -52,6 +54,19 @@ namespace Devart.SytaTor
 			if (open && connection != null)
 				connection.ConnectionSupport.Open();
 			return connection;
+		}
+
+		/// <summary>Lists the user's connections in the box; the one chosen stays chosen, else the explorer's current one (else the first) is chosen.</summary>
+		public static void FillConnections(ComboBox box)
+		{
+			object selected = box.SelectedItem;
+			box.Items.Clear();
+			var connections = ServiceManager.GetService<IDataConnectionService>();
+			if (connections != null)
+				box.Items.AddRange(connections.Cast<object>().ToArray());
+			if (selected == null)
+				selected = GetCurrentConnection(false) ?? (connections != null && connections.Count > 0 ? connections[0] : null);
+			box.SelectedItem = selected;
 		}
 	}
 }

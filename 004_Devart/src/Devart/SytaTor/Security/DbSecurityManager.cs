@@ -528,20 +528,10 @@ namespace Devart.SytaTor.Security
     /// <summary>Lists the user's connections; the explorer's current one (else the first) is chosen at first.</summary>
     private void FillConnections()
     {
-      object selected = connectionBox.SelectedItem;
       changingConnection = true;
       try
       {
-        connectionBox.Items.Clear();
-        var connections = ServiceManager.GetService<IDataConnectionService>();
-        if (connections != null)
-          connectionBox.Items.AddRange(connections.Cast<object>().ToArray());
-        if (selected == null)
-        {
-          var explorer = ServiceManager.GetService<IExplorerService>();
-          selected = explorer != null && explorer.CurrentConnection != null ? explorer.CurrentConnection : connections != null && connections.Count > 0 ? connections[0] : null;
-        }
-        connectionBox.SelectedItem = selected;
+        SytaTorUtils.FillConnections(connectionBox.ComboBox);
       }
       finally
       {

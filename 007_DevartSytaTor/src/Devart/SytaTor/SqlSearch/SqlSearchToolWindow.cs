@@ -112,29 +112,13 @@ namespace Devart.SytaTor.SqlSearch
       };
       detailsView.DetailsHeightChanged += (s, e) => split.SplitterDistance = Math.Max(split.Panel1MinSize, split.Height - split.SplitterWidth - e.Value);
       connectionBox.ComboBox.DisplayMember = "Name";
-      connectionBox.DropDown += (s, e) => FillConnections();
+      connectionBox.DropDown += (s, e) => SytaTorUtils.FillConnections(connectionBox.ComboBox);
       connectionBox.SelectedIndexChanged += (s, e) => OnConnectionChanged();
 
       FillHistory();
-      FillConnections();
+      SytaTorUtils.FillConnections(connectionBox.ComboBox);
       OnConnectionChanged();
       resultsModel.SetUpdateSuspended(groupButton.Checked);
-    }
-
-    /// <summary>Lists the user's connections; the explorer's current one (else the first) is chosen at first.</summary>
-    private void FillConnections()
-    {
-      object selected = connectionBox.SelectedItem;
-      connectionBox.Items.Clear();
-      var connections = ServiceManager.GetService<IDataConnectionService>();
-      if (connections != null)
-        connectionBox.Items.AddRange(connections.Cast<object>().ToArray());
-      if (selected == null)
-      {
-        var explorer = ServiceManager.GetService<IExplorerService>();
-        selected = explorer != null && explorer.CurrentConnection != null ? explorer.CurrentConnection : connections != null && connections.Count > 0 ? connections[0] : null;
-      }
-      connectionBox.SelectedItem = selected;
     }
 
     /// <summary>Lists the databases of the chosen connection and shows no results of another.</summary>
