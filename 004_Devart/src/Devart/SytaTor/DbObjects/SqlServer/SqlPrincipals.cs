@@ -127,7 +127,7 @@ WHERE p.type IN ('S', 'U', 'G', 'C', 'K')";
 
     public override void Describe(bool refresh, object context)
     {
-      object[] row = Query(c => Rows(c, LoginQuery + (ObjectId > 0 ? " AND p.principal_id = @p0" : " AND p.name = @p0"), ObjectId > 0 ? (object)(int)ObjectId : Name)).FirstOrDefault();
+      object[] row = ReadRows(LoginQuery + (ObjectId > 0 ? " AND p.principal_id = @p0" : " AND p.name = @p0"), ObjectId > 0 ? (object)(int)ObjectId : Name).FirstOrDefault();
       if (row != null)
       {
         Read(row);
@@ -261,7 +261,7 @@ WHERE p.type IN ('S', 'U', 'G', 'C', 'K')";
 
     public override void Describe(bool refresh, object context)
     {
-      object[] row = Query(c => Rows(c, SqlDatabaseSecurity.SchemaQuery + (ObjectId > 0 ? " WHERE s.schema_id = @p0" : " WHERE s.name = @p0"), ObjectId > 0 ? (object)(int)ObjectId : Name)).FirstOrDefault();
+      object[] row = ReadRows(SqlDatabaseSecurity.SchemaQuery + (ObjectId > 0 ? " WHERE s.schema_id = @p0" : " WHERE s.name = @p0"), ObjectId > 0 ? (object)(int)ObjectId : Name).FirstOrDefault();
       if (row != null)
         Read(row);
     }
@@ -304,7 +304,7 @@ WHERE p.type IN ('S', 'U', 'G', 'C', 'K')";
     /// <summary>True for a contained database (sys.databases.containment), whose users may have passwords.</summary>
     public bool Containment
     {
-      get { return Query(c => Rows(c, "SELECT containment FROM sys.databases WHERE name = @p0", Name)).Select(r => SqlLogin.Flag(r[0])).FirstOrDefault(); }
+      get { return ReadRows("SELECT containment FROM sys.databases WHERE name = @p0", Name).Select(r => SqlLogin.Flag(r[0])).FirstOrDefault(); }
     }
 
     internal override string ScriptDatabase => Name;

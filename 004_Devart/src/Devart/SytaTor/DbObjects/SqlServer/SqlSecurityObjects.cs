@@ -66,7 +66,7 @@ WHERE p.grantee_principal_id = @p0";
         if (schemaOwnerMap == null)
         {
           schemaOwnerMap = new Dictionary<string, long>(StringComparer.OrdinalIgnoreCase);
-          foreach (object[] row in Query(c => Rows(c, "SELECT name, principal_id FROM sys.schemas ORDER BY name")))
+          foreach (object[] row in ReadRows("SELECT name, principal_id FROM sys.schemas ORDER BY name"))
             schemaOwnerMap[(string)row[0]] = row[1] is DBNull ? -1 : Convert.ToInt64(row[1]);
         }
         return schemaOwnerMap;
@@ -131,8 +131,8 @@ WHERE p.grantee_principal_id = @p0";
     private List<DbObject> ReadPrincipals()
     {
       var result = new List<DbObject>();
-      List<object[]> members = Query(c => Rows(c, "SELECT rm.role_principal_id, m.principal_id, m.name FROM sys.database_role_members rm JOIN sys.database_principals m ON m.principal_id = rm.member_principal_id"));
-      foreach (object[] row in Query(c => Rows(c, PrincipalQuery + " ORDER BY p.name")))
+      List<object[]> members = ReadRows("SELECT rm.role_principal_id, m.principal_id, m.name FROM sys.database_role_members rm JOIN sys.database_principals m ON m.principal_id = rm.member_principal_id");
+      foreach (object[] row in ReadRows(PrincipalQuery + " ORDER BY p.name"))
       {
         string type = ((string)row[2]).Trim();
         if (type == "R" || type == "A")
@@ -154,7 +154,7 @@ WHERE p.grantee_principal_id = @p0";
 
     private IEnumerable<DbObject> ReadSchemas()
     {
-      return Query(c => Rows(c, SchemaQuery + " ORDER BY s.name")).Select(row =>
+      return ReadRows(SchemaQuery + " ORDER BY s.name").Select(row =>
       {
         var schema = new SqlSchema(IocContainer, (string)row[0], Name, null, ConnectionSupport, ServerInformation);
         schema.Read(row);
@@ -164,7 +164,7 @@ WHERE p.grantee_principal_id = @p0";
 
     private List<string> Names(string sql)
     {
-      return Query(c => Rows(c, sql)).Select(r => (string)r[0]).ToList();
+      return ReadRows(sql).Select(r => (string)r[0]).ToList();
     }
 
     /// <summary>The row of a database principal (by id when it has one, else by name), or null.</summary>
@@ -238,7 +238,7 @@ WHERE p.grantee_principal_id = @p0";
     {
       get
       {
-        return languages ?? (languages = Query(c => Rows(c, "SELECT name FROM sys.syslanguages ORDER BY name"))
+        return languages ?? (languages = ReadRows("SELECT name FROM sys.syslanguages ORDER BY name")
           .Select(r => new KeyValuePair<string, string>((string)r[0], (string)r[0])).ToList());
       }
     }
@@ -278,7 +278,7 @@ WHERE p.grantee_principal_id = @p0";
 
     private IEnumerable<DbObject> ReadLogins()
     {
-      return Query(c => Rows(c, SqlLogin.LoginQuery + " ORDER BY p.name")).Select(row =>
+      return ReadRows(SqlLogin.LoginQuery + " ORDER BY p.name").Select(row =>
       {
         var login = new SqlLogin(IocContainer, (string)row[0], ConnectionSupport, ServerInformation);
         login.Read(row);
@@ -288,8 +288,8 @@ WHERE p.grantee_principal_id = @p0";
 
     private IEnumerable<DbObject> ReadServerRoles()
     {
-      List<object[]> members = Query(c => Rows(c, "SELECT rm.role_principal_id, m.principal_id, m.name FROM sys.server_role_members rm JOIN sys.server_principals m ON m.principal_id = rm.member_principal_id"));
-      return Query(c => Rows(c, "SELECT name, principal_id FROM sys.server_principals WHERE type = 'R' ORDER BY name")).Select(row =>
+      List<object[]> members = ReadRows("SELECT rm.role_principal_id, m.principal_id, m.name FROM sys.server_role_members rm JOIN sys.server_principals m ON m.principal_id = rm.member_principal_id");
+      return ReadRows("SELECT name, principal_id FROM sys.server_principals WHERE type = 'R' ORDER BY name").Select(row =>
       {
         var role = new SqlServerRole(IocContainer, (string)row[0], ConnectionSupport, ServerInformation) { ObjectId = Convert.ToInt64(row[1]) };
         role.RoleMembers.AddRange(members.Where(m => Convert.ToInt64(m[0]) == role.ObjectId).Select(m => new RoleMember(Convert.ToInt32(m[1]), (string)m[2])));
@@ -299,7 +299,7 @@ WHERE p.grantee_principal_id = @p0";
 
     private List<string> Names(string sql)
     {
-      return Query(c => Rows(c, sql)).Select(r => (string)r[0]).ToList();
+      return ReadRows(sql).Select(r => (string)r[0]).ToList();
     }
 
     /// <summary>The server permissions a login (or server role) holds.</summary>

@@ -141,7 +141,7 @@ namespace Devart.SytaTor.Security.Sql
       Read(row);
       ResetRead();
       RoleMembers.Clear();
-      foreach (object[] member in Query(c => Rows(c, "SELECT m.principal_id, m.name FROM sys.database_role_members rm JOIN sys.database_principals m ON m.principal_id = rm.member_principal_id WHERE rm.role_principal_id = @p0", (int)ObjectId)))
+      foreach (object[] member in ReadRows("SELECT m.principal_id, m.name FROM sys.database_role_members rm JOIN sys.database_principals m ON m.principal_id = rm.member_principal_id WHERE rm.role_principal_id = @p0", (int)ObjectId))
         RoleMembers.Add(new RoleMember(Convert.ToInt32(member[0]), (string)member[1]));
     }
 
