@@ -271,6 +271,12 @@ namespace Devart.SytaTor.DbObjects
       return Query(connection => Rows(connection, sql, values));
     }
 
+    /// <summary>The first row of the query with the condition on the object's id when it has one (byId), else on its name (byName); null when none.</summary>
+    internal object[] ReadRow(string sql, string byId, string byName)
+    {
+      return ObjectId > 0 ? ReadRows(sql + byId, (int)ObjectId).FirstOrDefault() : ReadRows(sql + byName, Name).FirstOrDefault();
+    }
+
     /// <summary>The rows of a query whose values are @p0, @p1 ...</summary>
     protected static List<object[]> Rows(IDbConnection connection, string sql, params object[] values)
     {

@@ -127,7 +127,7 @@ WHERE p.type IN ('S', 'U', 'G', 'C', 'K')";
 
     public override void Describe(bool refresh, object context)
     {
-      object[] row = ReadRows(LoginQuery + (ObjectId > 0 ? " AND p.principal_id = @p0" : " AND p.name = @p0"), ObjectId > 0 ? (object)(int)ObjectId : Name).FirstOrDefault();
+      object[] row = ReadRow(LoginQuery, " AND p.principal_id = @p0", " AND p.name = @p0");
       if (row != null)
       {
         Read(row);
@@ -261,7 +261,7 @@ WHERE p.type IN ('S', 'U', 'G', 'C', 'K')";
 
     public override void Describe(bool refresh, object context)
     {
-      object[] row = ReadRows(SqlDatabaseSecurity.SchemaQuery + (ObjectId > 0 ? " WHERE s.schema_id = @p0" : " WHERE s.name = @p0"), ObjectId > 0 ? (object)(int)ObjectId : Name).FirstOrDefault();
+      object[] row = ReadRow(SqlDatabaseSecurity.SchemaQuery, " WHERE s.schema_id = @p0", " WHERE s.name = @p0");
       if (row != null)
         Read(row);
     }

@@ -170,8 +170,7 @@ WHERE p.grantee_principal_id = @p0";
     /// <summary>The row of a database principal (by id when it has one, else by name), or null.</summary>
     internal static object[] ReadPrincipal(DbPrincipal principal)
     {
-      return principal.ReadRows(PrincipalQuery + (principal.ObjectId > 0 ? " WHERE p.principal_id = @p0" : " WHERE p.name = @p0"),
-        principal.ObjectId > 0 ? (object)(int)principal.ObjectId : principal.Name).FirstOrDefault();
+      return principal.ReadRow(PrincipalQuery, " WHERE p.principal_id = @p0", " WHERE p.name = @p0");
     }
 
     /// <summary>The permissions a database principal holds on its database, its schemas, objects and columns.</summary>
