@@ -215,20 +215,10 @@ namespace Devart.SytaTor.Security
     /// <summary>Selects the object's node in the tree.</summary>
     public void SelectObject(IDbObject dbObject)
     {
-      TreeNode node = Nodes(objectTree.Nodes).FirstOrDefault(n => n.Tag is IDbObject && ((IDbObject)n.Tag).ObjectType == dbObject.ObjectType
+      TreeNode node = SecurityHierarchyControl.Nodes(objectTree.Nodes).FirstOrDefault(n => n.Tag is IDbObject && ((IDbObject)n.Tag).ObjectType == dbObject.ObjectType
         && string.Equals(((IDbObject)n.Tag).Name, dbObject.Name, StringComparison.OrdinalIgnoreCase));
       if (node != null)
         objectTree.SelectedNode = node;
-    }
-
-    private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
-    {
-      foreach (TreeNode node in nodes)
-      {
-        yield return node;
-        foreach (TreeNode child in Nodes(node.Nodes))
-          yield return child;
-      }
     }
 
     private IDbObject SelectedObject => objectTree.SelectedNode == null ? null : objectTree.SelectedNode.Tag as IDbObject;

@@ -122,6 +122,17 @@ namespace Devart.SytaTor.Security
       return ((SecurityNode)node).TreeNode.FullPath;
     }
 
+    /// <summary>The nodes of the collection and all their descendants, each before its children.</summary>
+    internal static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
+    {
+      foreach (TreeNode node in nodes)
+      {
+        yield return node;
+        foreach (TreeNode child in Nodes(node.Nodes))
+          yield return child;
+      }
+    }
+
     internal SecurityNode AddNode(TreeNodeCollection nodes, string text, object nodeObject, SecurityNode parent)
     {
       var treeNode = new TreeNode(text);
@@ -214,16 +225,6 @@ namespace Devart.SytaTor.Security
       public INode FindFirstObject()
       {
         return Nodes(control.tree.Nodes).Select(n => (INode)n.Tag).FirstOrDefault(n => n.NodeObject is DbObject);
-      }
-
-      private static IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
-      {
-        foreach (TreeNode node in nodes)
-        {
-          yield return node;
-          foreach (TreeNode child in Nodes(node.Nodes))
-            yield return child;
-        }
       }
 
       public INode ExpandPath(string path, bool select, bool expand, bool load)
