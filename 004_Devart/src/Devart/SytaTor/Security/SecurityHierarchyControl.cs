@@ -197,7 +197,7 @@ namespace Devart.SytaTor.Security
           }
           databases.TreeNode.Expand();
           foreach (TreeNode node in databases.TreeNode.Nodes)
-            if (string.Equals(((SecurityNode)node.Tag).NodeObject is DbObject ? ((DbObject)((SecurityNode)node.Tag).NodeObject).Name : null, ConnectionSupport.Database, StringComparison.OrdinalIgnoreCase))
+            if (string.Equals(node.Text, ConnectionSupport.Database, StringComparison.OrdinalIgnoreCase))
               node.Expand();
         }
         finally
