@@ -53,7 +53,7 @@ GO";
 					Assert.True(window.Visible);
 					return (SqlServerSecurityManager)window.HostedControl;
 				});
-				try { Shell.WaitFor(() => Tree.Nodes.Count > 0 ? Tree : null); } catch (Exception e) { System.Threading.Thread.Sleep(1000); throw new Exception("failure=" + typeof(RunningShell).GetField("failure", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(Shell) + " form disposed=" + Shell.Form.IsDisposed + " handle=" + Shell.Form.IsHandleCreated + " msgs=" + string.Join("|", Shell.Messages), e); }
+				Shell.WaitFor(() => Tree.Nodes.Count > 0 ? Tree : null);
 			}
 
 			public TreeView Tree => Find<TreeView>(Window, "securityTree");
