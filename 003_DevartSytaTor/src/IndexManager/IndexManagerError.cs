@@ -20,34 +20,17 @@ namespace Devart.SytaTor.IndexManager
 	}
 
 	/// <summary>
-	/// An error of the index manager in the Error List; it leads back to its index.
+	/// An error of the index manager in the Error List (an index has no place in a text); it leads
+	/// back to its index.
 	/// </summary>
-	class IndexManagerError : IError
+	class IndexManagerError : Devart.Shell.Utils.Error
 	{
 		public IndexManagerError(IErrorProvider provider, ErrorCategory category, string text, string moniker, IndexItem indexItem)
+			: base(provider, category, text, moniker, null)
 		{
-			Provider = provider;
-			Category = category;
-			Text = text;
-			Moniker = moniker;
 			IndexItem = indexItem;
 		}
 
-		public IErrorProvider Provider { get; private set; }
-		public ErrorCategory Category { get; private set; }
-		public string Text { get; private set; }
-		public string Moniker { get; private set; }
 		public IndexItem IndexItem { get; private set; }
-
-		/// <summary>An index has no place in a text.</summary>
-		public int Line
-		{
-			get { return 0; }
-		}
-
-		public int Column
-		{
-			get { return 0; }
-		}
 	}
 }
