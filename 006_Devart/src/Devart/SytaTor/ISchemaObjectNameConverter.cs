@@ -67,7 +67,8 @@ namespace Devart.SytaTor
       return string.Compare(first, second, (options & ValidateOptions.IgnoreCase) != 0 ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
     }
 
-    private static string Unquote(string name)
+    /// <summary>The name without the quotes around it ([name] or "name"); a name without them as it is.</summary>
+    internal static string Unquote(string name)
     {
       if (name.Length > 1 && name[0] == '[' && name[name.Length - 1] == ']')
         return name.Substring(1, name.Length - 2).Replace("]]", "]");

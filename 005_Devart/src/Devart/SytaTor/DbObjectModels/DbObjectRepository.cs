@@ -184,8 +184,8 @@ namespace Devart.SytaTor.DbObjectModels
 					continue;
 				string kind = Regex.Replace(match.Groups[1].Value, @"\s+", " ");
 				DbObjectType type = kind.StartsWith("APPLICATION", StringComparison.OrdinalIgnoreCase) ? DbObjectType.ApplicationRole : Kinds[kind];
-				string first = Unquote(match.Groups[2].Value);
-				string second = match.Groups[3].Success ? Unquote(match.Groups[3].Value) : null;
+				string first = SchemaObjectNameConverter.Unquote(match.Groups[2].Value);
+				string second = match.Groups[3].Success ? SchemaObjectNameConverter.Unquote(match.Groups[3].Value) : null;
 				string schema = second != null ? first : IsSchemaObject(type) ? DefaultOwner(DbObjectType.Schema) ?? "dbo" : null;
 				AddObject(database, type, schema, second ?? first, new FileLocation(file.FullName)).Script = script;
 			}
@@ -201,13 +201,6 @@ namespace Devart.SytaTor.DbObjectModels
 		private static bool IsSchemaObject(DbObjectType type)
 		{
 			return (type & (DbObjectType.Table | DbObjectType.View | DbObjectType.Procedure | DbObjectType.Function | DbObjectType.Synonym | DbObjectType.Sequence)) != 0;
-		}
-
-		private static string Unquote(string name)
-		{
-			if (name.StartsWith("[", StringComparison.Ordinal))
-				return name.Substring(1, name.Length - 2).Replace("]]", "]");
-			return name.Trim('"');
 		}
 	}
 }
