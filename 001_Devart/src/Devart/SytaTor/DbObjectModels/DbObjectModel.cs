@@ -222,15 +222,10 @@ namespace Devart.SytaTor.DbObjectModels
 				return members.ToList();
 		}
 
-		public IList<IDbObjectModel> GetMembers(DbObjectType type)
+		public IList<IDbObjectModel> GetMembersOfType(DbObjectType type)
 		{
 			lock (members)
 				return members.Where(m => m.Type == type).ToList();
-		}
-
-		public IList<IDbObjectModel> GetMembersOfType(DbObjectType type)
-		{
-			return GetMembers(type);
 		}
 
 		/// <summary>The members whose type is one of the types of the mask.</summary>

@@ -196,7 +196,7 @@ namespace Devart.SytaTor
 
 		public IList<IDbObjectModel> GetRootObjects(DbObjectType type)
 		{
-			return type == DbObjectType.Server ? new List<IDbObjectModel> { server } : server.Members.GetMembers(type);
+			return type == DbObjectType.Server ? new List<IDbObjectModel> { server } : server.Members.GetMembersOfType(type);
 		}
 
 		public Task<IList<IDbObjectModel>> GetMembersAsync(IDbObjectReference reference, DbObjectType type)
@@ -208,7 +208,7 @@ namespace Devart.SytaTor
 					return (IList<IDbObjectModel>)new List<IDbObjectModel>();
 				if (model.Members.IsLoadUpType(type))
 					Fetch(model, type);
-				return model.Members.GetMembers(type);
+				return model.Members.GetMembersOfType(type);
 			});
 		}
 
@@ -255,7 +255,7 @@ namespace Devart.SytaTor
 			if (reference.Type == DbObjectType.Server)
 				return server;
 			IDbObjectModel parent = reference.Type == DbObjectType.Database ? server : Find(reference.Parent);
-			return parent == null ? null : parent.Members.GetMembers(reference.Type).FirstOrDefault(m => m.Name == reference.Name);
+			return parent == null ? null : parent.Members.GetMembersOfType(reference.Type).FirstOrDefault(m => m.Name == reference.Name);
 		}
 
 		public void Dispose()
