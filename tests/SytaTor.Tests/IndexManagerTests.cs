@@ -50,13 +50,9 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 		/// </summary>
 		private static IndexManagerView Open(RunningShell shell, Action<IndexManagerOptions> setOptions = null)
 		{
-			string script = Path.Combine(shell.ConfigFolder, "seed.sql");
-			File.WriteAllText(script, Seed);
+			shell.Connect(Seed);
 			shell.Ui(() =>
 			{
-				IDataConnection connection = SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, "Shop", null,
-					"Data Source=indexes-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script, null, ConnectionCreationOptions.None, false);
-				ServiceManager.GetService<IExplorerService>().CurrentConnection = connection;
 				var options = (IndexManagerOptions)ServiceManager.Options.GetOptionGroup("SqlIndexManagerOptions");
 				options.MinimumIndexSize = 2;
 				setOptions?.Invoke(options);
@@ -248,10 +244,9 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 			using (var shell = new RunningShell())
 			{
 				string refusal = new System.ComponentModel.LicenseException(typeof(TrialChecks)).Message;
+				shell.Connect(string.Empty, database: null);
 				shell.Ui(() =>
 				{
-					ServiceManager.GetService<IExplorerService>().CurrentConnection = SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, "Shop", null,
-						"Data Source=indexes-" + Guid.NewGuid().ToString("N"), null, ConnectionCreationOptions.None, false);
 					shell.MenuItem("CRDatabaseMenu").ShowDropDown();
 					shell.MenuItem("CRDatabaseMenu", "TasksMenu").ShowDropDown();
 					shell.MenuItem("CRDatabaseMenu", "TasksMenu", "ShowIndexManagerDatabaseMenu").PerformClick();

@@ -38,12 +38,9 @@ GO";
 		/// <summary>Adds a connection to a server seeded with the script, then opens the search window from the View menu.</summary>
 		private static SqlSearchToolWindow Open(RunningShell shell)
 		{
-			string script = Path.Combine(shell.ConfigFolder, "seed.sql");
-			File.WriteAllText(script, Seed);
+			shell.Connect(Seed, current: false);
 			return shell.Ui(() =>
 			{
-				SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, "Shop", null,
-					"Data Source=search-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script, null, ConnectionCreationOptions.None, false);
 				shell.MenuItem("CRViewMenu", "ObjectSearch").PerformClick();
 				IToolWindow window = ServiceManager.Windows.FindToolWindow(ToolWindows.SqlSearch);
 				Assert.True(window.Visible);

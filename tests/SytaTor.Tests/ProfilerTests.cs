@@ -62,15 +62,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 		/// <summary>A server seeded with the script (and the extended events), made the current connection.</summary>
 		internal static IDataConnection Connect(RunningShell shell, string script = "")
 		{
-			string file = Path.Combine(shell.ConfigFolder, "seed.sql");
-			File.WriteAllText(file, Seed + script);
-			return shell.Ui(() =>
-			{
-				IDataConnection connection = SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, "Events", null,
-					"Data Source=profiler-" + Guid.NewGuid().ToString("N") + ";Seed Script=" + file, null, ConnectionCreationOptions.None, false);
-				ServiceManager.GetService<IExplorerService>().CurrentConnection = connection;
-				return connection;
-			});
+			return shell.Connect(Seed + script, "Events", null);
 		}
 
 		/// <summary>Opens the wizard from the start page's Profile Server Events link and waits for its General page.</summary>

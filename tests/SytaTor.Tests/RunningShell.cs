@@ -6,6 +6,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Devart.Shell;
 using Devart.Shell.Studio;
+using Devart.SytaTor;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -73,6 +74,29 @@ namespace SytaTor.Tests
 		public List<string> Messages { get; } = new List<string>();
 
 		public Form Form { get; private set; }
+
+		/// <summary>A connection string of a server of its own, which the script (written into the test's folder)
+		/// seeds when the server is first opened; the string opens the database when one is named.</summary>
+		public string SeededServer(string seed, string database = "Shop")
+		{
+			string script = Path.Combine(ConfigFolder, "seed.sql");
+			File.WriteAllText(script, seed);
+			return "Data Source=tests-" + Guid.NewGuid().ToString("N") + (database == null ? string.Empty : ";Initial Catalog=" + database) + ";Seed Script=" + script;
+		}
+
+		/// <summary>Adds the connection of the name to a server of its own seeded with the script (see
+		/// SeededServer) and, unless asked not to, makes it the explorer's current one.</summary>
+		public IDataConnection Connect(string seed, string name = "Shop", string database = "Shop", bool open = false, bool current = true)
+		{
+			string connectionString = SeededServer(seed, database);
+			return Ui(() =>
+			{
+				IDataConnection connection = SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, name, null, connectionString, null, ConnectionCreationOptions.None, open);
+				if (current)
+					ServiceManager.GetService<IExplorerService>().CurrentConnection = connection;
+				return connection;
+			});
+		}
 
 		/// <summary>Runs a function on the shell's UI thread.</summary>
 		public T Ui<T>(Func<T> function)

@@ -42,10 +42,7 @@ GO";
 
 			public Manager()
 			{
-				string script = Path.Combine(Shell.ConfigFolder, "seed.sql");
-				File.WriteAllText(script, Seed);
-				Connection = Shell.Ui(() => SytaTorUtils.CreateConnection(Devart.Shell.Constants.SqlProviderId, Guid.Empty, "Shop", null,
-					"Data Source=security-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script, null, ConnectionCreationOptions.None, false).ConnectionSupport);
+				Connection = Shell.Connect(Seed, current: false).ConnectionSupport;
 				Window = Shell.Ui(() =>
 				{
 					Shell.MenuItem("CRDatabaseMenu", "SecurityManager").PerformClick();

@@ -12,20 +12,12 @@ namespace SytaTor.Tests
 {
 	public class ServiceTests
 	{
-		/// <summary>A connection string of a server of its own, seeded with the object search tests' script.</summary>
-		private static string Connection(RunningShell shell)
-		{
-			string script = Path.Combine(shell.ConfigFolder, "seed.sql");
-			File.WriteAllText(script, ObjectSearchTests.Seed);
-			return "Data Source=service-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script;
-		}
-
 		[Fact]
 		public void AClientRunsAParameterisedCommandInTheRunningProgram()
 		{
 			using (var shell = new RunningShell())
 			{
-				CommandResult result = new SqlServerSytaTorService().ExecuteCommand(Connection(shell),
+				CommandResult result = new SqlServerSytaTorService().ExecuteCommand(shell.SeededServer(ObjectSearchTests.Seed),
 					"SELECT Name FROM dbo.Customers WHERE City = @city ORDER BY Name; SELECT @count = COUNT(*) FROM dbo.Customers WHERE City = @city",
 					new[]
 					{
@@ -44,7 +36,7 @@ namespace SytaTor.Tests
 		{
 			using (var shell = new RunningShell())
 			{
-				new SqlServerSytaTorService().OpenObject(Connection(shell), "Procedure", "[Shop].[dbo].[ListCustomers]");
+				new SqlServerSytaTorService().OpenObject(shell.SeededServer(ObjectSearchTests.Seed), "Procedure", "[Shop].[dbo].[ListCustomers]");
 
 				var document = shell.Ui(() => ServiceManager.Documents.FindDocument("[Shop].[dbo].[ListCustomers].sql") as ISqlDocument);
 				Assert.Contains("SELECT Name FROM dbo.Customers", shell.Ui(() => document.Text));

@@ -39,20 +39,6 @@ AS
 SELECT Name FROM dbo.Customers;
 GO";
 
-		/// <summary>Adds the connection "Shop" to a server seeded with the script and makes it the current one.</summary>
-		private static IDataConnection Connect(RunningShell shell)
-		{
-			string script = Path.Combine(shell.ConfigFolder, "seed.sql");
-			File.WriteAllText(script, Seed);
-			return shell.Ui(() =>
-			{
-				IDataConnection connection = SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, "Shop", null,
-					"Data Source=sc-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script, null, ConnectionCreationOptions.None, true);
-				ServiceManager.Container.Resolve<IExplorerService>().CurrentConnection = connection;
-				return connection;
-			});
-		}
-
 		private static T WaitForForm<T>(RunningShell shell) where T : Form
 		{
 			return shell.WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
@@ -183,7 +169,7 @@ GO";
 		/// <summary>Links the Shop database to a new repository in the folder "repository" of the test; its document, once refreshed.</summary>
 		private static ActivityView LinkToNewRepository(RunningShell shell, out IDataConnection connection, out string repository, bool shared = false)
 		{
-			connection = Connect(shell);
+			connection = shell.Connect(Seed, open: true);
 			repository = Path.Combine(shell.ConfigFolder, "repository");
 			ActivityView view = Link(shell, repository, shared);
 			WaitForJob(shell, "Refresh");
@@ -195,7 +181,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				Connect(shell);
+				shell.Connect(Seed, open: true);
 				string repository = Path.Combine(shell.ConfigFolder, "repository");
 				ActivityView view = Link(shell, repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
@@ -213,7 +199,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				IDataConnection connection = Connect(shell);
+				IDataConnection connection = shell.Connect(Seed, open: true);
 				string repository = Path.Combine(shell.ConfigFolder, "repository");
 				Directory.CreateDirectory(repository);
 				File.WriteAllText(Path.Combine(repository, "Customers.sql"), Script(shell, connection, "[Shop].[dbo].[Customers]", "Table"));
@@ -240,7 +226,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				Connect(shell);
+				shell.Connect(Seed, open: true);
 				Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
 				WaitForJob(shell, "Refresh");
 				WizardForm wizard = OpenLinkWizard(shell, "Other", Path.Combine(shell.ConfigFolder, "other"));
@@ -403,7 +389,7 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell);
+				IDataConnection connection = shell.Connect(Seed, open: true);
 				string repository = Path.Combine(shell.ConfigFolder, "repository");
 				ActivityView view = LinkToItsScripts(shell, connection, repository);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
@@ -424,7 +410,7 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell);
+				IDataConnection connection = shell.Connect(Seed, open: true);
 				string repository = Path.Combine(shell.ConfigFolder, "repository");
 				ActivityView view = LinkToItsScripts(shell, connection, repository);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
@@ -490,7 +476,7 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell);
+				IDataConnection connection = shell.Connect(Seed, open: true);
 				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
 				WaitForJob(shell, "Refresh");
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "CommitChanges").PerformClick());
@@ -536,7 +522,7 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				Connect(shell);
+				shell.Connect(Seed, open: true);
 				Post(shell, () => shell.MenuItem("CRToolsMenu", "Options").PerformClick());
 				Form options = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
 				shell.Ui(() =>
@@ -616,7 +602,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				Connect(shell);
+				shell.Connect(Seed, open: true);
 				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
 				WaitForJob(shell, "Refresh");
 				shell.Ui(() => ServiceManager.Documents.FindDocument("Source Control: Shop(Shop)").Window.Close());

@@ -69,20 +69,6 @@ GO
 				return reader.ReadToEnd();
 		}
 
-		/// <summary>Adds the connection Shop to a server seeded with the script and makes it the current one.</summary>
-		private static IDataConnection Connect(RunningShell shell, string seed)
-		{
-			string script = Path.Combine(shell.ConfigFolder, "seed.sql");
-			File.WriteAllText(script, seed);
-			return shell.Ui(() =>
-			{
-				IDataConnection connection = SytaTorUtils.CreateConnection(Constants.SqlProviderId, Guid.Empty, "Shop", null,
-					"Data Source=tests-" + Guid.NewGuid().ToString("N") + ";Initial Catalog=Shop;Seed Script=" + script, null, ConnectionCreationOptions.None, false);
-				ServiceManager.GetService<IExplorerService>().CurrentConnection = connection;
-				return connection;
-			});
-		}
-
 		/// <summary>The first column of the rows of a query, read on a connection of its own.</summary>
 		private static List<string> Query(IDataConnection connection, string database, string sql)
 		{
@@ -190,7 +176,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				Connect(shell, ShopWithTests + "CREATE DATABASE Plain;\nGO\n");
+				shell.Connect(ShopWithTests + "CREATE DATABASE Plain;\nGO\n");
 				Assert.Equal(new[] { "InstallTestingFramework", "InstallSampleDatabase", "ManageTests", "AddTest" },
 					shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "UnitTests").DropDownItems.Cast<ToolStripItem>().Select(i => i.Name).ToArray()));
 				TreeView tree = OpenManager(shell);
@@ -206,7 +192,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell, ShopWithTests);
+				IDataConnection connection = shell.Connect(ShopWithTests);
 				TreeView tree = OpenManager(shell);
 				shell.Ui(() =>
 				{
@@ -236,7 +222,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				Connect(shell, ShopWithTests);
+				shell.Connect(ShopWithTests);
 				TreeView tree = OpenManager(shell);
 				TreeNode orders = Node(shell, tree, "Shop", "OrderTests");
 
@@ -253,7 +239,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell, Shop);
+				IDataConnection connection = shell.Connect(Shop);
 				WizardForm wizard = OpenWizard(shell, "InstallTestingFramework");
 				shell.Ui(() => Find<ComboBox>(wizard, "database").Text = "Shop");
 
@@ -270,7 +256,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				Connect(shell, ShopWithTests + @"CREATE DATABASE Legacy;
+				shell.Connect(ShopWithTests + @"CREATE DATABASE Legacy;
 GO
 USE Legacy;
 GO
@@ -295,7 +281,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell, Shop);
+				IDataConnection connection = shell.Connect(Shop);
 				WizardForm wizard = OpenWizard(shell, "AddTest");
 				shell.Ui(() =>
 				{
@@ -322,7 +308,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell, Shop);
+				IDataConnection connection = shell.Connect(Shop);
 				WizardForm wizard = OpenWizard(shell, "InstallSampleDatabase");
 
 				Assert.Equal(TestSupportSR.SampleDatabaseInstalled + " " + string.Format(TestSupportSR.SampleDatabaseInstalledDescription, "tSQLt_Example"), Finish(shell, wizard));
@@ -341,7 +327,7 @@ GO
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = Connect(shell, ShopWithTests);
+				IDataConnection connection = shell.Connect(ShopWithTests);
 				TreeView tree = OpenManager(shell);
 				shell.Form.BeginInvoke((Action)(() => RunFromMenu(shell, tree, tree.Nodes[0], "UninstallTestingFramework")));
 
@@ -357,7 +343,7 @@ GO
 		{
 			using (var shell = new RunningShell())
 			{
-				Connect(shell, ShopWithTests);
+				shell.Connect(ShopWithTests);
 				Assert.Contains("The module TestSupportModule was not loaded", ServiceManager.Output.Text);
 
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "UnitTests", "ManageTests").PerformClick());
