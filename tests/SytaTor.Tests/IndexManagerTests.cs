@@ -253,8 +253,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 				});
 				Assert.Equal(refusal, shell.WaitForMessage());
 
-				var startPage = shell.Ui(() => (Devart.SytaTor.Shell.StartPage.Model.StudioStartPageModel)typeof(StartPage.StartPageWindow)
-					.GetField("model", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ServiceManager.Windows.FindToolWindow(ToolWindows.StartPage).Control));
+				var startPage = StartPageTests.Model(shell);
 				// The link runs the same command; the start page leaves its error to whoever clicked.
 				Exception failure = Assert.ThrowsAny<Exception>(() => shell.Ui(() => startPage.FindLink("liManageIndexFragmentation").Execute()));
 				Assert.Equal(refusal, Assert.IsType<System.ComponentModel.LicenseException>(failure.GetBaseException()).Message);

@@ -68,8 +68,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 		/// <summary>Opens the wizard from the start page's Profile Server Events link and waits for its General page.</summary>
 		internal static WizardForm OpenWizard(RunningShell shell)
 		{
-			CommandLinkModel link = shell.Ui(() => ((StudioStartPageModel)typeof(StartPage.StartPageWindow).GetField("model", BindingFlags.NonPublic | BindingFlags.Instance)
-				.GetValue(ServiceManager.Windows.FindToolWindow(ToolWindows.StartPage).Control)).FindLink("liProfileServerEvents"));
+			CommandLinkModel link = shell.Ui(() => StartPageTests.Model(shell).FindLink("liProfileServerEvents"));
 			shell.Form.BeginInvoke((Action)link.Execute);
 			return WaitForWizard(shell);
 		}

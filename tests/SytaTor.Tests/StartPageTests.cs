@@ -10,7 +10,8 @@ namespace SytaTor.Tests
 {
 	public class StartPageTests
 	{
-		private static StudioStartPageModel Model(RunningShell shell)
+		/// <summary>The model of the start page, which the program shows at its start.</summary>
+		internal static StudioStartPageModel Model(RunningShell shell)
 		{
 			return shell.Ui(() =>
 			{
