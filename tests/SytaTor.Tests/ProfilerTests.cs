@@ -142,17 +142,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			using (var server = new Devart.Data.SqlServer.SqlConnection("Data Source=" + builder["Data Source"]))
 			{
 				server.Open();
-				IDbCommand command = server.CreateCommand();
-				command.CommandText = sql;
-				var rows = new List<object[]>();
-				using (IDataReader reader = command.ExecuteReader())
-					while (reader.Read())
-					{
-						var row = new object[reader.FieldCount];
-						reader.GetValues(row);
-						rows.Add(row);
-					}
-				return rows;
+				return Devart.SytaTor.DbObjects.DbObject.Rows(server, sql);
 			}
 		}
 

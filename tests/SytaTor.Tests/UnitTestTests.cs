@@ -76,15 +76,7 @@ GO
 			{
 				db.Open();
 				db.ChangeDatabase(database);
-				using (IDbCommand command = db.CreateCommand())
-				{
-					command.CommandText = sql;
-					var values = new List<string>();
-					using (IDataReader reader = command.ExecuteReader())
-						while (reader.Read())
-							values.Add(Convert.ToString(reader.GetValue(0)));
-					return values;
-				}
+				return Devart.SytaTor.DbObjects.DbObject.Rows(db, sql).Select(row => Convert.ToString(row[0])).ToList();
 			}
 		}
 
