@@ -201,10 +201,7 @@ GO";
 			{
 				IDataConnection connection = shell.Connect(Seed, open: true);
 				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				Directory.CreateDirectory(repository);
-				File.WriteAllText(Path.Combine(repository, "Customers.sql"), Script(shell, connection, "[Shop].[dbo].[Customers]", "Table"));
-				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
-				ActivityView view = Link(shell, repository);
+				ActivityView view = LinkToItsScripts(shell, connection, repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
 
