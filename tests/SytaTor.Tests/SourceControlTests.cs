@@ -307,12 +307,7 @@ GO";
 
 				ChangeAndRefresh(shell, view, connection, 4, "ALTER TABLE dbo.Orders ADD Total INT NULL");
 				PopupItem(shell, view, "gridCommit", "Orders", "View Changes &History");
-				HistoryView history = shell.WaitFor(() =>
-				{
-					IDocument document = ServiceManager.Documents.FindDocument("History: [Shop].[dbo].[Orders](Shop)");
-					HistoryView found = document == null ? null : Find<HistoryView>((Control)document.Views["Design"].Control);
-					return found != null && found.Revisions.Count > 0 ? found : null;
-				});
+				HistoryView history = History(shell, "History: [Shop].[dbo].[Orders](Shop)", 1);
 				Assert.Equal(new[] { "1 Orders table" }, shell.Ui(() => history.Revisions.Select(r => r.RevisionId + " " + r.Comment).ToArray()));
 			}
 		}
