@@ -181,9 +181,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				shell.Connect(Seed, open: true);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = Link(shell, repository);
+				ActivityView view = LinkToNewRepository(shell, out _, out string repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 				Assert.Empty(Rows(shell, view, p => p.GetLatestItems()));
@@ -223,9 +221,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				shell.Connect(Seed, open: true);
-				Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
-				WaitForJob(shell, "Refresh");
+				LinkToNewRepository(shell, out _, out _);
 				WizardForm wizard = OpenLinkWizard(shell, "Other", Path.Combine(shell.ConfigFolder, "other"));
 				Post(shell, () => wizard.NextButton.PerformClick());
 				Assert.Equal(SourceControlSR.DatabaseAlreadyLinked, shell.WaitForMessage());
@@ -468,9 +464,7 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = shell.Connect(Seed, open: true);
-				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
-				WaitForJob(shell, "Refresh");
+				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out _);
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "CommitChanges").PerformClick());
 				WaitForJob(shell, "Refresh", 2);
 				Assert.True(shell.Ui(() => view.GetPresenter().GetCommitItems().All(i => i.Checked)));
@@ -594,9 +588,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				shell.Connect(Seed, open: true);
-				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
-				WaitForJob(shell, "Refresh");
+				LinkToNewRepository(shell, out _, out _);
 				shell.Ui(() => ServiceManager.Documents.FindDocument("Source Control: Shop(Shop)").Window.Close());
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "NewSourceControlDocument").PerformClick());
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
