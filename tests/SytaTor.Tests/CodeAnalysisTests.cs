@@ -95,7 +95,7 @@ namespace SytaTor.Tests
 					Button edit = Find<Button>(options, "btEdit");
 					shell.Form.BeginInvoke((Action)edit.PerformClick);
 				});
-				var dialog = shell.WaitFor(() => Application.OpenForms.OfType<CodeAnalysisProfileEditDialog>().FirstOrDefault());
+				var dialog = shell.WaitForForm<CodeAnalysisProfileEditDialog>();
 				shell.Ui(() =>
 				{
 					TreeView rules = Find<TreeView>(dialog, "nodes");

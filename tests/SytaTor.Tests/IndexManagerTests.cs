@@ -195,7 +195,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 			{
 				IndexManagerView view = Open(shell);
 				shell.Form.BeginInvoke((Action)Find<Button>(view, "btOptions").PerformClick);
-				var dialog = shell.WaitFor(() => Application.OpenForms.OfType<SqlIndexManagerOptionsForm>().FirstOrDefault());
+				var dialog = shell.WaitForForm<SqlIndexManagerOptionsForm>();
 				shell.Ui(() =>
 				{
 					// A reorganize threshold at the rebuild threshold pushes that one up.

@@ -147,6 +147,12 @@ namespace SytaTor.Tests
 			throw new TimeoutException("The shell did not get there.");
 		}
 
+		/// <summary>Waits for a shown form of the type, such as the dialog that a click opens.</summary>
+		public T WaitForForm<T>() where T : Form
+		{
+			return WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
+		}
+
 		/// <summary>Waits for the next message the shell shows.</summary>
 		public string WaitForMessage(int count = 1)
 		{

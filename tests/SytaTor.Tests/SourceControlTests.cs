@@ -39,11 +39,6 @@ AS
 SELECT Name FROM dbo.Customers;
 GO";
 
-		private static T WaitForForm<T>(RunningShell shell) where T : Form
-		{
-			return shell.WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
-		}
-
 		/// <summary>Runs on the shell's thread without waiting (for what opens a modal dialog); what it throws goes where the message loop sends a user's click's.</summary>
 		private static void Post(RunningShell shell, Action action)
 		{
@@ -64,11 +59,11 @@ GO";
 		private static WizardForm OpenLinkWizard(RunningShell shell, string repositoryName, string repositoryFolder)
 		{
 			Post(shell, () => shell.MenuItem("CRDatabaseMenu", "LinkDatabaseMenu").PerformClick());
-			WizardForm wizard = WaitForForm<WizardForm>(shell);
+			WizardForm wizard = shell.WaitForForm<WizardForm>();
 			ImageComboBoxWithActiveItem selector = shell.WaitFor(() => Find<ImageComboBoxWithActiveItem>(wizard, "versionControlSelectorControl"));
 			shell.Ui(() => Find<DatabaseComboBox>(wizard).Text = "Shop");
 			Post(shell, () => selector.PressButton(ButtonPredefines.Plus));
-			RepositoryEditorForm editor = WaitForForm<RepositoryEditorForm>(shell);
+			RepositoryEditorForm editor = shell.WaitForForm<RepositoryEditorForm>();
 			shell.Ui(() =>
 			{
 				Find<TextEdit>(editor, "edName").Text = repositoryName;
@@ -524,7 +519,7 @@ GO";
 				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
 				WaitForJob(shell, "Refresh");
 				Post(shell, () => Find<TransparentButton>(view.Parent.Parent, "btnSettings").PerformClick());
-				SourceControlDocumentOptionsForm settings = WaitForForm<SourceControlDocumentOptionsForm>(shell);
+				SourceControlDocumentOptionsForm settings = shell.WaitForForm<SourceControlDocumentOptionsForm>();
 				shell.Ui(() =>
 				{
 					DataGridView grid = Find<DataGridView>(settings, "options");
@@ -552,7 +547,7 @@ GO";
 				Tick(shell, view, "gridCommit", "LargeOrders");
 				shell.Ui(() => Find<Control>(view, "edComment").Text = "Large orders");
 				ClickButton(shell, view, "btnCommit");
-				CheckDependencyForm dependencies = WaitForForm<CheckDependencyForm>(shell);
+				CheckDependencyForm dependencies = shell.WaitForForm<CheckDependencyForm>();
 				Assert.Equal(new[] { "Table dbo.Orders" }, shell.Ui(() => Find<ListBox>(dependencies, "objects").Items.Cast<string>().ToArray()));
 				shell.Ui(() => Find<SimpleButton>(dependencies, "btOk").PerformClick());
 				Assert.EndsWith("Commit done", WaitForJob(shell, "Commit"));
@@ -594,7 +589,7 @@ GO";
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
 
 				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "UnlinkDatabase").PerformClick());
-				UnlinkDialogForm dialog = WaitForForm<UnlinkDialogForm>(shell);
+				UnlinkDialogForm dialog = shell.WaitForForm<UnlinkDialogForm>();
 				shell.Ui(() => Find<SimpleButton>(dialog, "btYes").PerformClick());
 				shell.WaitFor(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Any() ? null : "unlinked");
 				Assert.DoesNotContain("Link", File.ReadAllText(Path.Combine(shell.ConfigFolder, "SourceControl", "Links.xml")).Replace("Links", string.Empty));

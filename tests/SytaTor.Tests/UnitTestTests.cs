@@ -84,7 +84,7 @@ GO
 		private static WizardForm OpenWizard(RunningShell shell, string entry)
 		{
 			shell.Form.BeginInvoke((Action)shell.MenuItem("CRDatabaseMenu", "UnitTests", entry).PerformClick);
-			return shell.WaitFor(() => Application.OpenForms.OfType<WizardForm>().FirstOrDefault(f => f.Visible));
+			return shell.WaitForForm<WizardForm>();
 		}
 
 		/// <summary>Clicks the wizard's action and waits for the result on its finish page.</summary>
