@@ -86,8 +86,7 @@ namespace SytaTor.Tests
 		{
 			using (var shell = new RunningShell())
 			{
-				shell.Ui(() => shell.Form.BeginInvoke((Action)(() => shell.MenuItem("CRToolsMenu", "Options").PerformClick())));
-				Form options = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
+				Form options = shell.OpenOptions();
 				shell.Ui(() =>
 				{
 					ListBox pages = Find<ListBox>(options, "pages");
@@ -106,7 +105,7 @@ namespace SytaTor.Tests
 					Find<Button>(dialog, "btOk").PerformClick();
 					options.Close();
 				});
-				shell.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Options") ? null : "closed");
+				shell.WaitUntilClosed(options);
 
 				Assert.Equal(new[]
 				{

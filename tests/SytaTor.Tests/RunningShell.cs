@@ -153,6 +153,19 @@ namespace SytaTor.Tests
 			return WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
 		}
 
+		/// <summary>Waits until the form has closed.</summary>
+		public void WaitUntilClosed(Form form)
+		{
+			WaitFor(() => Application.OpenForms.Cast<Form>().Contains(form) ? null : form);
+		}
+
+		/// <summary>Clicks Tools > Options without waiting (the dialog is modal) and waits for the dialog.</summary>
+		public Form OpenOptions()
+		{
+			Form.BeginInvoke((Action)MenuItem("CRToolsMenu", "Options").PerformClick);
+			return WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
+		}
+
 		/// <summary>Waits for the next message the shell shows.</summary>
 		public string WaitForMessage(int count = 1)
 		{

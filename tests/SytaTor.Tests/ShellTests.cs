@@ -29,8 +29,7 @@ namespace SytaTor.Tests
 		{
 			using (var shell = new RunningShell())
 			{
-				shell.Form.BeginInvoke((Action)shell.MenuItem("CRToolsMenu", "Options").PerformClick);
-				Form options = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
+				Form options = shell.OpenOptions();
 				Func<string, string> value = name => shell.Ui(() => ((DataGridView)options.Controls["values"]).Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == name).Cells[1].Value as string);
 
 				Assert.Equal("ShowStartPage", value("StartupAction"));
@@ -43,7 +42,7 @@ namespace SytaTor.Tests
 				shell.Ui(() => ((Button)options.Controls.Find("reset", true)[0]).PerformClick());
 				Assert.Equal("True", value("UseEncodingFileDialog"));
 				shell.Ui(() => options.Close());
-				shell.WaitFor(() => Application.OpenForms.Cast<Form>().Contains(options) ? null : options);
+				shell.WaitUntilClosed(options);
 			}
 		}
 

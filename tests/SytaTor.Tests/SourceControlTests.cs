@@ -70,7 +70,7 @@ GO";
 				Find<TextEdit>(editor, "edRepositoryFolder").Text = repositoryFolder;
 				Find<SimpleButton>(editor, "btOk").PerformClick();
 			});
-			shell.WaitFor(() => Application.OpenForms.OfType<RepositoryEditorForm>().Any() ? null : "closed");
+			shell.WaitUntilClosed(editor);
 			// Next ignores a click until the page has taken the new repository in.
 			shell.WaitFor(() => wizard.NextButton.Enabled ? "ready" : null);
 			return wizard;
@@ -504,8 +504,7 @@ GO";
 			using (var shell = new RunningShell(licensed: true))
 			{
 				shell.Connect(Seed, open: true);
-				Post(shell, () => shell.MenuItem("CRToolsMenu", "Options").PerformClick());
-				Form options = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
+				Form options = shell.OpenOptions();
 				shell.Ui(() =>
 				{
 					ListBox pages = Find<ListBox>(options, "pages");
@@ -513,7 +512,7 @@ GO";
 					SetOption(Find<DataGridView>(Find<SourceControlOptionsPage>(options), "options"), SourceControlSR.Option_IncludeDependencies, "False");
 					Find<Button>(options, "close").PerformClick();
 				});
-				shell.WaitFor(() => Application.OpenForms.Cast<Form>().Any(f => f.Text == "Options") ? null : "closed");
+				shell.WaitUntilClosed(options);
 				Assert.Equal(false, shell.Ui(() => ServiceManager.Options.GetValue("SourceControl", "IncludeDependencies")));
 
 				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
