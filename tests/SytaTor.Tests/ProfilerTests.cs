@@ -236,12 +236,11 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				{
 					view.AddNewRow();
 					int row = view.FocusedRowHandle;
-					var filter = (Tracing.Filters.FilterPredicate)view.GetRow(row);
-					var presenter = Find<FiltersView>(form);
+					var presenter = (Presenters.TraceFilterPresenter)typeof(FiltersView).GetField("filtersViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<FiltersView>(form));
 					view.SetRowCellValue(row, view.Columns["Operator"], new Tracing.Operators.PredicateOperator(Devart.SytaTor.SqlServer.Trace.Filter.PredicateOperatorName.And));
 					view.SetRowCellValue(row, view.Columns["Event"], Enums.EventItem.AllEvents);
-					view.SetRowCellValue(row, view.Columns["Source"], ((Presenters.TraceFilterPresenter)typeof(FiltersView).GetField("filtersViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).GetSources().First());
-					view.SetRowCellValue(row, view.Columns["Comparator"], ((Presenters.TraceFilterPresenter)typeof(FiltersView).GetField("filtersViewModel", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter)).GetComparators().First(c => c.Name == "equal_uint64"));
+					view.SetRowCellValue(row, view.Columns["Source"], presenter.GetSources().First());
+					view.SetRowCellValue(row, view.Columns["Comparator"], presenter.GetComparators().First(c => c.Name == "equal_uint64"));
 					view.FocusedRowHandle = 0;
 				});
 				Assert.True(shell.Ui(() => view.HasColumnErrors));
