@@ -161,11 +161,18 @@ GO";
 			return WaitForJob(shell, "Refresh", count);
 		}
 
-		/// <summary>Links the Shop database to a new repository in the folder "repository" of the test; its document, once refreshed.</summary>
-		private static ActivityView LinkToNewRepository(RunningShell shell, out IDataConnection connection, out string repository, bool shared = false)
+		/// <summary>Links the Shop database to a new repository in the folder "repository" of the test (which holds the scripts of
+		/// its objects as the database has them when asked); its document, once refreshed.</summary>
+		private static ActivityView LinkToNewRepository(RunningShell shell, out IDataConnection connection, out string repository, bool shared = false, bool withItsScripts = false)
 		{
 			connection = shell.Connect(Seed, open: true);
 			repository = Path.Combine(shell.ConfigFolder, "repository");
+			if (withItsScripts)
+			{
+				Directory.CreateDirectory(repository);
+				File.WriteAllText(Path.Combine(repository, "Customers.sql"), Script(shell, connection, "[Shop].[dbo].[Customers]", "Table"));
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
+			}
 			ActivityView view = Link(shell, repository, shared);
 			WaitForJob(shell, "Refresh");
 			return view;
@@ -192,9 +199,7 @@ GO";
 		{
 			using (var shell = new RunningShell())
 			{
-				IDataConnection connection = shell.Connect(Seed, open: true);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = LinkToItsScripts(shell, connection, repository);
+				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
 
@@ -356,25 +361,12 @@ GO";
 			}
 		}
 
-		/// <summary>Links the Shop database to a repository that holds the scripts of its objects as the database has them.</summary>
-		private static ActivityView LinkToItsScripts(RunningShell shell, IDataConnection connection, string repository)
-		{
-			Directory.CreateDirectory(repository);
-			File.WriteAllText(Path.Combine(repository, "Customers.sql"), Script(shell, connection, "[Shop].[dbo].[Customers]", "Table"));
-			File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
-			ActivityView view = Link(shell, repository);
-			WaitForJob(shell, "Refresh");
-			return view;
-		}
-
 		[Fact]
 		public void GetLatestRunsTheRepositorysScriptOfAChangedProcedureOnTheServer()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = shell.Connect(Seed, open: true);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = LinkToItsScripts(shell, connection, repository);
+				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
 				ClickRefresh(shell, view);
 				WaitForJob(shell, "Refresh", 2);
@@ -393,9 +385,7 @@ GO";
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
-				IDataConnection connection = shell.Connect(Seed, open: true);
-				string repository = Path.Combine(shell.ConfigFolder, "repository");
-				ActivityView view = LinkToItsScripts(shell, connection, repository);
+				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
 				File.WriteAllText(Path.Combine(repository, "Customers.sql"), "CREATE TABLE dbo.Customers (CustomerId INT NOT NULL, Name NVARCHAR(100) NOT NULL, City NVARCHAR(60) NULL)");
 				ChangeAndRefresh(shell, view, connection, 2, "ALTER TABLE dbo.Customers ADD Phone NVARCHAR(20) NULL", "DROP PROCEDURE dbo.ListCustomers", "CREATE PROCEDURE dbo.ListCustomers AS SELECT CustomerId, Name FROM dbo.Customers;");
