@@ -69,14 +69,19 @@ GO
 				return reader.ReadToEnd();
 		}
 
-		/// <summary>The first column of the rows of a query, read on a connection of its own.</summary>
-		private static List<string> Query(IDataConnection connection, string database, string sql)
+		/// <summary>The names of the objects of the schema.</summary>
+		private static List<string> SchemaObjects(IDataConnection connection, string schema)
+		{
+			return Query(connection, "SELECT o.name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE s.name = @p0", schema);
+		}
+
+		/// <summary>The first column of the rows of a query (whose values are @p0, @p1 ...), read in Shop on a connection of its own.</summary>
+		private static List<string> Query(IDataConnection connection, string sql, params object[] values)
 		{
 			using (IDbConnection db = connection.ConnectionSupport.CreateIDbConnection())
 			{
 				db.Open();
-				db.ChangeDatabase(database);
-				return Devart.SytaTor.DbObjects.DbObject.Rows(db, sql).Select(row => Convert.ToString(row[0])).ToList();
+				return Devart.SytaTor.DbObjects.DbObject.Rows(db, sql, values).Select(row => Convert.ToString(row[0])).ToList();
 			}
 		}
 
@@ -200,7 +205,7 @@ GO
 					"[x]|" + TestSupportSR.StatusError + "| orders can be locked|OrderTests|Orders are locked."
 				}, Results(shell));
 				// Each test ran in a transaction that was rolled back.
-				Assert.Empty(Query(connection, "Shop", "SELECT OrderId FROM dbo.Orders"));
+				Assert.Empty(Query(connection, "SELECT OrderId FROM dbo.Orders"));
 
 				// Run Checked Tests runs again the two that did not pass.
 				Control results = ServiceManager.Windows.FindToolWindow(ToolWindows.TestResults).HostedControl;
@@ -236,7 +241,7 @@ GO
 				shell.Ui(() => Find<ComboBox>(wizard, "database").Text = "Shop");
 
 				Assert.Equal(TestSupportSR.InstallTestFrameworkSucceded + " " + string.Format(TestSupportSR.InstallTestFrameworkDescription, "1.0.5873.27393"), Finish(shell, wizard));
-				Assert.Subset(new HashSet<string>(Query(connection, "Shop", "SELECT o.name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE s.name = 'tSQLt'")),
+				Assert.Subset(new HashSet<string>(SchemaObjects(connection, "tSQLt")),
 					new HashSet<string> { "Info", "TestClasses", "Tests", "NewTestClass", "DropClass", "Fail", "RunWithXmlResults" });
 				TreeView tree = OpenManager(shell);
 				Assert.Equal(new[] { "Shop" }, shell.Ui(() => tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
@@ -286,7 +291,7 @@ GO
 				ISqlDocument document = shell.WaitFor(() => ServiceManager.Documents.Documents.OfType<ISqlDocument>().FirstOrDefault());
 				Assert.Equal(TestSupportSR.AskInstallFramework, shell.WaitForMessage());
 				Assert.Contains("CREATE PROCEDURE [SalesTests].[test TotalIsSum]", shell.Ui(() => document.Text));
-				Assert.Equal(new[] { "SalesTests.test TotalIsSum" }, Query(connection, "Shop", "SELECT TestClassName + '.' + Name FROM tSQLt.Tests"));
+				Assert.Equal(new[] { "SalesTests.test TotalIsSum" }, Query(connection, "SELECT TestClassName + '.' + Name FROM tSQLt.Tests"));
 
 				TreeView tree = OpenManager(shell);
 				Assert.Equal(new[] { "test TotalIsSum" }, Texts(shell, Node(shell, tree, "Shop", "SalesTests")));
@@ -324,8 +329,8 @@ GO
 				shell.Form.BeginInvoke((Action)(() => RunFromMenu(shell, tree, tree.Nodes[0], "UninstallTestingFramework")));
 
 				Assert.Equal(string.Format(TestSupportSR.ConfirmUninstall, "1.0.5873.27393"), shell.WaitForMessage());
-				shell.WaitFor(() => Query(connection, "Shop", "SELECT o.name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE s.name = 'tSQLt'").Count == 0 ? tree : null);
-				Assert.Equal(new[] { "test a customer is kept" }, Query(connection, "Shop", "SELECT o.name FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE s.name = 'CustomerTests'"));
+				shell.WaitFor(() => SchemaObjects(connection, "tSQLt").Count == 0 ? tree : null);
+				Assert.Equal(new[] { "test a customer is kept" }, SchemaObjects(connection, "CustomerTests"));
 				shell.WaitFor(() => tree.Nodes.Count == 0 ? tree : null);
 			}
 		}
