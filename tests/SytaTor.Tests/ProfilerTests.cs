@@ -81,13 +81,6 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			return form;
 		}
 
-		/// <summary>Cancels the wizard, saying yes when it asks whether to, and waits until its dialog has returned.</summary>
-		private static void Cancel(RunningShell shell, WizardForm form)
-		{
-			shell.Ui(() => ((Button)form.CancelButton).PerformClick());
-			shell.WaitFor(() => form.IsDisposed ? form : null);
-		}
-
 		private static Wizard WizardOf(WizardForm form)
 		{
 			return (Wizard)typeof(WizardForm).GetField("wizard", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
@@ -208,7 +201,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				WizardForm form = OpenWizard(shell);
 				Assert.Equal(new[] { "Standard" }, shell.Ui(() => Find<ComboBox>(form, "cbTemplate").Items.Cast<object>().Select(t => t.ToString()).ToArray()));
 				Assert.Equal(11000000, shell.Ui(() => ((ProfilerTemplates.ProfilerTemplateItem)Find<ComboBox>(form, "cbTemplate").SelectedItem).GetServerVersion()));
-				Cancel(shell, form);
+				shell.CloseWizard(form);
 			}
 			using (var shell = new RunningShell(licensed: true))
 			{
@@ -216,7 +209,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				WizardForm form = OpenWizard(shell);
 				Assert.Equal(new[] { "Standard", "User Events" }, shell.Ui(() => Find<ComboBox>(form, "cbTemplate").Items.Cast<object>().Select(t => t.ToString()).OrderBy(n => n).ToArray()));
 				Assert.Equal(12000000, shell.Ui(() => ((ProfilerTemplates.ProfilerTemplateItem)Find<ComboBox>(form, "cbTemplate").SelectedItem).GetServerVersion()));
-				Cancel(shell, form);
+				shell.CloseWizard(form);
 			}
 		}
 
@@ -253,7 +246,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 					view.FocusedRowHandle = 0;
 				});
 				Assert.True(shell.Ui(() => form.NextButton.Enabled && form.FinishButton.Enabled));
-				Cancel(shell, form);
+				shell.CloseWizard(form);
 			}
 		}
 

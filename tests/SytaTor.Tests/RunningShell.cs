@@ -166,6 +166,14 @@ namespace SytaTor.Tests
 			return WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text == "Options"));
 		}
 
+		/// <summary>Clicks the wizard's Cancel (Close on its finish page; the shell says yes when it asks whether to
+		/// cancel) and waits for the wizard to end.</summary>
+		public void CloseWizard(Devart.Shell.Wizards.WizardForm wizard)
+		{
+			Ui(() => ((Button)wizard.CancelButton).PerformClick());
+			WaitFor(() => wizard.IsDisposed ? wizard : null);
+		}
+
 		/// <summary>Waits for the next message the shell shows.</summary>
 		public string WaitForMessage(int count = 1)
 		{

@@ -97,15 +97,8 @@ GO
 		{
 			shell.Ui(() => wizard.FinishButton.PerformClick());
 			string result = shell.WaitFor(() => Find<Label>(wizard, "summary") is Label summary && summary.Text.Length > 0 ? summary.Text + " " + Find<Label>(wizard, "description").Text : null);
-			Close(shell, wizard);
+			shell.CloseWizard(wizard);
 			return result;
-		}
-
-		/// <summary>Clicks Cancel (Close on the finish page) and waits for the wizard to end.</summary>
-		private static void Close(RunningShell shell, WizardForm wizard)
-		{
-			shell.Ui(() => ((Button)wizard.CancelButton).PerformClick());
-			shell.WaitFor(() => wizard.IsDisposed ? wizard : null);
 		}
 
 		/// <summary>Opens the Test Manager from the menu and waits for its databases.</summary>
@@ -269,7 +262,7 @@ GO
 				shell.WaitFor(() => message.Visible && message.Text == TestSupportSR.FrameworkAlreadyInstalled ? message : null);
 				shell.Ui(() => Find<ComboBox>(wizard, "database").Text = "Legacy");
 				shell.WaitFor(() => message.Visible && message.Text == TestSupportSR.VersionConflict ? message : null);
-				Close(shell, wizard);
+				shell.CloseWizard(wizard);
 			}
 		}
 
