@@ -219,10 +219,8 @@ namespace Devart.Shell.Studio
 			ServiceManager.UIShell = new UIShell(assembly);
 			ServiceManager.Wait = new WaitService();
 			ServiceManager.StatusBar = new StatusBarService();
-			ServiceManager.VisualStyle = new VisualStyleService();
 			var shortcuts = new ShortcutService(assembly);
 			ServiceManager.AddService<IShortcutService>(shortcuts);
-			ServiceManager.AddService<IErrorReportService>(new ErrorReportService());
 
 			RegisterCommands(commands);
 			// A module that fails to attach (e.g. refused by the licence) is reported and left out.
