@@ -202,39 +202,33 @@ namespace Devart.Shell
 			return (first == null ? targets() : targets().Where(t => t != first).Prepend(first));
 		}
 
+		/// <summary>The status of the first of the targets that handles the command (neither Unsupported nor ShowPassive); Unsupported when none does.</summary>
+		private static CommandStatus FirstHandled(IEnumerable<ICommandTarget> targets, Func<ICommandTarget, CommandStatus> call)
+		{
+			foreach (ICommandTarget target in targets)
+			{
+				CommandStatus status = call(target);
+				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
+					return status;
+			}
+			return CommandStatus.Unsupported;
+		}
+
 		public CommandStatus InvokeCommand(ICommand command, object instance)
 		{
 			if (command == null)
 				throw new ArgumentNullException("command");
-			foreach (ICommandTarget target in Route(command))
-			{
-				CommandStatus status = target.InvokeCommand(command, instance);
-				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
-					return status;
-			}
-			return CommandStatus.Unsupported;
+			return FirstHandled(Route(command), t => t.InvokeCommand(command, instance));
 		}
 
 		public CommandStatus InvokeCommand(ICommand command, object instance, ICommandTarget[] targets)
 		{
-			foreach (ICommandTarget target in targets)
-			{
-				CommandStatus status = target.InvokeCommand(command, instance);
-				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
-					return status;
-			}
-			return CommandStatus.Unsupported;
+			return FirstHandled(targets, t => t.InvokeCommand(command, instance));
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance, ICommandTarget[] targets)
 		{
-			foreach (ICommandTarget target in targets)
-			{
-				CommandStatus status = target.UpdateCommand(command, instance);
-				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
-					return status;
-			}
-			return CommandStatus.Unsupported;
+			return FirstHandled(targets, t => t.UpdateCommand(command, instance));
 		}
 
 		public CommandStatus InvokeCommand(string name, string group, object instance)
@@ -249,15 +243,11 @@ namespace Devart.Shell
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)
 		{
-			foreach (ICommandTarget target in Route(command))
-			{
-				CommandStatus status = target.UpdateCommand(command, instance);
-				if (status != CommandStatus.Unsupported && status != CommandStatus.ShowPassive)
-					return status;
-			}
+			CommandStatus status = FirstHandled(Route(command), t => t.UpdateCommand(command, instance));
 			// No target knows the command: it is shown but can't be run.
-			command.Enabled = false;
-			return CommandStatus.Unsupported;
+			if (status == CommandStatus.Unsupported)
+				command.Enabled = false;
+			return status;
 		}
 	}
 }
