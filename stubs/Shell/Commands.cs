@@ -67,7 +67,6 @@ namespace Devart.Shell
 		CommandStatus UpdateCommand(ICommand command, object instance);
 		/// <summary>Runs the command of the group by its name.</summary>
 		CommandStatus InvokeCommand(string name, string group, object instance);
-		CommandStatus UpdateCommand(string name, string group, object instance);
 		/// <summary>Routes the command to the targets only, in their order.</summary>
 		CommandStatus InvokeCommand(ICommand command, object instance, ICommandTarget[] targets);
 		CommandStatus UpdateCommand(ICommand command, object instance, ICommandTarget[] targets);
@@ -234,11 +233,6 @@ namespace Devart.Shell
 		public CommandStatus InvokeCommand(string name, string group, object instance)
 		{
 			return InvokeCommand(GetOrAdd(name, group), instance);
-		}
-
-		public CommandStatus UpdateCommand(string name, string group, object instance)
-		{
-			return UpdateCommand(GetOrAdd(name, group), instance);
 		}
 
 		public CommandStatus UpdateCommand(ICommand command, object instance)
