@@ -358,8 +358,7 @@ namespace Devart.Shell
 		public ISqlDocument NewSqlDocument(string moniker, string text)
 		{
 			var document = new SqlDocument(moniker ?? "SQL" + (++count) + ".sql", text);
-			documents.Add(document);
-			windows.CreateDocumentWindow(document).Activate();
+			windows.CreateDocumentWindow(document);
 			return document;
 		}
 
