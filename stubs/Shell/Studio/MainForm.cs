@@ -41,15 +41,21 @@ namespace Devart.Shell.Studio
 			get { return this; }
 		}
 
+		/// <summary>The control that the active tab shows, if any.</summary>
+		private Control SelectedControl
+		{
+			get { return tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0]; }
+		}
+
 		public IWindow ActiveWindow
 		{
-			get { return tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IWindow; }
+			get { return SelectedControl as IWindow; }
 		}
 
 		/// <summary>The document of the active tab, if it shows one.</summary>
 		public IDocument ActiveDocument
 		{
-			get { var window = tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as IDocumentWindow; return window == null ? null : window.Document; }
+			get { var window = SelectedControl as IDocumentWindow; return window == null ? null : window.Document; }
 		}
 
 		/// <summary>The UI context of the active document is the active document context.</summary>
@@ -62,7 +68,7 @@ namespace Devart.Shell.Studio
 		/// <summary>The control of the active tab when it handles commands.</summary>
 		public ICommandTarget ActiveTarget
 		{
-			get { return tabs.SelectedTab == null || tabs.SelectedTab.Controls.Count == 0 ? null : tabs.SelectedTab.Controls[0] as ICommandTarget; }
+			get { return SelectedControl as ICommandTarget; }
 		}
 
 		private void BuildBars()
