@@ -439,9 +439,15 @@ namespace Devart.Shell.Wizards
 		/// <summary>Whether the page may be left forward: the page and the wizard say so.</summary>
 		private bool ValidateCurrent()
 		{
+			return Check(() => current.Page.Continue && IsPageValid(current.Id));
+		}
+
+		/// <summary>The check's answer; false when it is cancelled, or fails (the error shown).</summary>
+		private bool Check(Func<bool> check)
+		{
 			try
 			{
-				return current.Page.Continue && IsPageValid(current.Id);
+				return check();
 			}
 			catch (OperationCanceledException)
 			{
@@ -493,23 +499,8 @@ namespace Devart.Shell.Wizards
 		/// <summary>The action: the wizard runs once the page and the wizard are valid.</summary>
 		internal void Run()
 		{
-			if (!ValidateCurrent())
-				return;
-			try
-			{
-				if (!PreExecute() || !IsWizardValid())
-					return;
-			}
-			catch (OperationCanceledException)
-			{
-				return;
-			}
-			catch (Exception e)
-			{
-				ServiceManager.Messages.ShowError(Form, e);
-				return;
-			}
-			DoExecute();
+			if (ValidateCurrent() && Check(() => PreExecute() && IsWizardValid()))
+				DoExecute();
 		}
 
 		internal void Cancel()
