@@ -21,6 +21,9 @@ namespace SqlServerStandIn
 
         static Server()
         {
+            // A folder left by an earlier process of the same id (one that was killed) holds its databases: they go.
+            if (Directory.Exists(Root))
+                Directory.Delete(Root, true);
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(Root, true); } catch (IOException) { } catch (UnauthorizedAccessException) { } };
         }
 
