@@ -109,20 +109,20 @@ namespace Devart.SytaTor.DbObjectModels
 			IDbConnection connection = connectionSupport.LockIDbConnection(source.Database);
 			try
 			{
-				foreach (object[] row in Rows(connection, "SELECT name, schema_id FROM sys.schemas"))
+				foreach (object[] row in DbObjects.DbObject.Rows(connection, "SELECT name, schema_id FROM sys.schemas"))
 				{
 					int id = Convert.ToInt32(row[1], CultureInfo.InvariantCulture);
 					Add(model, DbObjectType.Schema, null, (string)row[0], id == 3 || id == 4 || id >= 16384);
 				}
-				foreach (object[] row in Rows(connection, "SELECT o.name, s.name, o.type, o.is_ms_shipped FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE o.parent_object_id = 0 OR o.parent_object_id IS NULL"))
+				foreach (object[] row in DbObjects.DbObject.Rows(connection, "SELECT o.name, s.name, o.type, o.is_ms_shipped FROM sys.objects o JOIN sys.schemas s ON s.schema_id = o.schema_id WHERE o.parent_object_id = 0 OR o.parent_object_id IS NULL"))
 				{
 					DbObjectType type;
 					if (ObjectTypes.TryGetValue(((string)row[2]).Trim(), out type))
 						Add(model, type, (string)row[1], (string)row[0], Convert.ToBoolean(row[3] is DBNull ? 0 : row[3], CultureInfo.InvariantCulture));
 				}
-				foreach (object[] row in Rows(connection, "SELECT name FROM sys.triggers WHERE parent_class = 0"))
+				foreach (object[] row in DbObjects.DbObject.Rows(connection, "SELECT name FROM sys.triggers WHERE parent_class = 0"))
 					Add(model, DbObjectType.Trigger, null, (string)row[0], false);
-				foreach (object[] row in Rows(connection, "SELECT name, type, principal_id, is_fixed_role FROM sys.database_principals"))
+				foreach (object[] row in DbObjects.DbObject.Rows(connection, "SELECT name, type, principal_id, is_fixed_role FROM sys.database_principals"))
 				{
 					string type = ((string)row[1]).Trim();
 					bool system = Convert.ToInt32(row[2], CultureInfo.InvariantCulture) < 5 || (row[3] is DBNull ? false : Convert.ToBoolean(row[3], CultureInfo.InvariantCulture)) || (string)row[0] == "public";
@@ -144,23 +144,6 @@ namespace Devart.SytaTor.DbObjectModels
 		private void Add(DbObjectModel database, DbObjectType type, string schema, string name, bool system)
 		{
 			AddObject(database, type, schema, name, source.Location).IsSystem = system;
-		}
-
-		private static List<object[]> Rows(IDbConnection connection, string sql)
-		{
-			var rows = new List<object[]>();
-			using (IDbCommand command = connection.CreateCommand())
-			{
-				command.CommandText = sql;
-				using (IDataReader reader = command.ExecuteReader())
-					while (reader.Read())
-					{
-						var row = new object[reader.FieldCount];
-						reader.GetValues(row);
-						rows.Add(row);
-					}
-			}
-			return rows;
 		}
 	}
 

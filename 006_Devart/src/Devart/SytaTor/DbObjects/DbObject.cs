@@ -272,7 +272,7 @@ namespace Devart.SytaTor.DbObjects
     }
 
     /// <summary>The rows of a query whose values are @p0, @p1 ...</summary>
-    protected static List<object[]> Rows(IDbConnection connection, string sql, params object[] values)
+    protected internal static List<object[]> Rows(IDbConnection connection, string sql, params object[] values)
     {
       var rows = new List<object[]>();
       using (IDbCommand command = connection.CreateCommand())
