@@ -176,27 +176,20 @@ namespace OperationsBase
                 links.GetResultItems().Remove(item);
             var local = new List<ComparisonItem>();
             var remote = new List<ComparisonItem>();
+            ISchemaComparisonOptions options = links.Options.SchemaComparisonOptions;
             foreach (ComparisonItem item in links.GetResultItems())
             {
                 IDbObject dbObject = item.Source() ?? item.Destination();
                 IDbObject baseObject = baseObjects.FirstOrDefault(o => SchemaComparison.SameName(o, dbObject));
                 if (baseObject == null)
                     continue;
-                if (item.Source() != null && SameScript(item.Source(), baseObject))
+                if (item.Source() != null && SchemaComparison.SameScript(item.Source(), baseObject, options))
                     remote.Add(item);
-                else if (item.Destination() != null && SameScript(item.Destination(), baseObject))
+                else if (item.Destination() != null && SchemaComparison.SameScript(item.Destination(), baseObject, options))
                     local.Add(item);
             }
             IncludeObjects(local);
             InvertObjects(remote);
-        }
-
-        private bool SameScript(IDbObject first, IDbObject second)
-        {
-            ISchemaComparisonOptions options = links.Options.SchemaComparisonOptions;
-            bool ignoreCase = options != null && Equals(options.GetValue("IgnoreCase"), true);
-            return string.Equals(SchemaComparison.Normalize(first.GetDdlText(options)), SchemaComparison.Normalize(second.GetDdlText(options)),
-                ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
         }
     }
 }

@@ -130,7 +130,6 @@ namespace Devart.SytaTor.Compare
 
 		public IComparisonResult Compare(IDictionary<string, IList<IDbObject>> source, IDictionary<string, IList<IDbObject>> target, CancellationToken cancellationToken)
 		{
-			bool ignoreCase = Options != null && Equals(Options.GetValue("IgnoreCase"), true);
 			var objects = new List<IComparisonObject>();
 			foreach (string type in source.Keys.Union(target.Keys))
 			{
@@ -146,9 +145,7 @@ namespace Devart.SytaTor.Compare
 						continue;
 					}
 					targets.Remove(targetObject);
-					bool equal = string.Equals(Normalize(sourceObject.GetDdlText(Options)), Normalize(targetObject.GetDdlText(Options)),
-						ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
-					objects.Add(new ComparisonObject(sourceObject, targetObject, equal ? ComparisonState.Equal : ComparisonState.Different));
+					objects.Add(new ComparisonObject(sourceObject, targetObject, SameScript(sourceObject, targetObject, Options) ? ComparisonState.Equal : ComparisonState.Different));
 				}
 				objects.AddRange(targets.Select(t => new ComparisonObject(null, t, ComparisonState.OnlyInTarget)));
 			}
@@ -161,8 +158,16 @@ namespace Devart.SytaTor.Compare
 				&& string.Equals(first.SchemaName, second.SchemaName, StringComparison.OrdinalIgnoreCase);
 		}
 
+		/// <summary>True when the scripts of the objects are the same but for white space (and case, when the options ignore it).</summary>
+		internal static bool SameScript(IDbObject first, IDbObject second, ISchemaComparisonOptions options)
+		{
+			bool ignoreCase = options != null && Equals(options.GetValue("IgnoreCase"), true);
+			return string.Equals(Normalize(first.GetDdlText(options)), Normalize(second.GetDdlText(options)),
+				ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+		}
+
 		/// <summary>A script with its line ends and runs of white space made one space, trimmed.</summary>
-		internal static string Normalize(string script)
+		private static string Normalize(string script)
 		{
 			return Regex.Replace(script ?? string.Empty, @"\s+", " ").Trim();
 		}
