@@ -6,6 +6,7 @@ namespace SourceControl.LinkWizard
     using System.Linq;
     using DatabaseLinks;
     using Devart.Shell;
+    using Devart.Shell.Common.Utils;
     using Devart.SytaTor.SourceControl;
     using Devart.SytaTor.VersionControl;
     using Devart.SytaTor.VersionControl.ViewModels;
@@ -121,10 +122,7 @@ namespace SourceControl.LinkWizard
 
         private static string FolderName(string name)
         {
-            name = name ?? string.Empty;
-            foreach (char c in Path.GetInvalidFileNameChars())
-                name = name.Replace(c, '_');
-            return name;
+            return FileUtils.ValidateDocumentName(name ?? string.Empty);
         }
 
         private void Set(ref string field, string value, string name)

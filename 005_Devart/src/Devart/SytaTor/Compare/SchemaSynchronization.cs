@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.VersionControl;
@@ -118,7 +119,7 @@ namespace Devart.SytaTor.Compare
 				return Read(container, container.Resolve<IDbObjectSourceConnection>("ServerSource", ConnectionSupport, SchemaName), "SourceControlServerMapper", ConnectionSupport.ServerInformation, token);
 			if (RepositoryInfo == null)
 				return ReadFolder(container, FolderPath, token);
-			string folder = Path.Combine(Path.GetTempPath(), "sytator-revision-" + Guid.NewGuid().ToString("N"));
+			string folder = FileUtils.GenerateTempDirectoryPath();
 			var manager = container.Resolve<IVersionControlClientManager>();
 			IVersionControlClient client = manager.GetClient(RepositoryInfo);
 			try
@@ -139,8 +140,7 @@ namespace Devart.SytaTor.Compare
 			finally
 			{
 				manager.ReleaseClient(client);
-				if (Directory.Exists(folder))
-					Directory.Delete(folder, true);
+				FileUtils.DeleteTemporaryDirectory(folder);
 			}
 		}
 
@@ -248,9 +248,7 @@ namespace Devart.SytaTor.Compare
 		internal static string FileName(IDbObject dbObject)
 		{
 			string name = dbObject.SchemaName == null ? dbObject.Name : dbObject.SchemaName + "." + dbObject.Name;
-			foreach (char c in Path.GetInvalidFileNameChars())
-				name = name.Replace(c, '_');
-			return Path.Combine(dbObject.ObjectType, name + ".sql");
+			return Path.Combine(dbObject.ObjectType, FileUtils.ValidateDocumentName(name) + ".sql");
 		}
 
 		internal static string RelativePath(string folder, string file)
