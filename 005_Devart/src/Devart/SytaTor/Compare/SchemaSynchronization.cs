@@ -226,6 +226,7 @@ namespace Devart.SytaTor.Compare
 		public IDictionary<string, int> Synchronize(IList<IComparisonObject> objects, IMetadataProvider target, CancellationToken cancellationToken)
 		{
 			string folder = ((IScriptFolderMetadataProvider)target).FolderPath;
+			IVersionControlPath paths = VersionControlFactory.CreatePath(null, folder);
 			var files = new Dictionary<string, int>();
 			foreach (IComparisonObject item in objects)
 			{
@@ -234,13 +235,13 @@ namespace Devart.SytaTor.Compare
 				if (item.Source == null)
 				{
 					File.Delete(file);
-					files[RelativePath(folder, file)] = 2;
+					files[paths.TranslatePath(file, RepositoryPathType.Repository)] = 2;
 					continue;
 				}
 				Directory.CreateDirectory(Path.GetDirectoryName(file));
 				bool exists = File.Exists(file);
 				File.WriteAllText(file, item.Source.GetDdlText(null));
-				files[RelativePath(folder, file)] = exists ? 3 : 1;
+				files[paths.TranslatePath(file, RepositoryPathType.Repository)] = exists ? 3 : 1;
 			}
 			return files;
 		}
@@ -249,13 +250,6 @@ namespace Devart.SytaTor.Compare
 		{
 			string name = dbObject.SchemaName == null ? dbObject.Name : dbObject.SchemaName + "." + dbObject.Name;
 			return Path.Combine(dbObject.ObjectType, FileUtils.ValidateDocumentName(name) + ".sql");
-		}
-
-		internal static string RelativePath(string folder, string file)
-		{
-			string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-			string full = Path.GetFullPath(file);
-			return full.StartsWith(root, StringComparison.Ordinal) ? full.Substring(root.Length).Replace(Path.DirectorySeparatorChar, '/') : full;
 		}
 	}
 
