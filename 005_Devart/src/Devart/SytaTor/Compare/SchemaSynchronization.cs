@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Devart.Shell;
+using Devart.Shell.Common.Utils;
 using Devart.SytaTor.DbObjectModels;
 using Devart.SytaTor.DbObjects;
 using Devart.SytaTor.VersionControl;
@@ -118,7 +119,7 @@ namespace Devart.SytaTor.Compare
 				return Read(container, container.Resolve<IDbObjectSourceConnection>("ServerSource", ConnectionSupport, SchemaName), "SourceControlServerMapper", ConnectionSupport.ServerInformation, token);
 			if (RepositoryInfo == null)
 				return ReadFolder(container, FolderPath, token);
-			string folder = Path.Combine(Path.GetTempPath(), "sytator-revision-" + Guid.NewGuid().ToString("N"));
+			string folder = FileUtils.GenerateTempDirectoryPath();
 			var manager = container.Resolve<IVersionControlClientManager>();
 			IVersionControlClient client = manager.GetClient(RepositoryInfo);
 			try
@@ -139,8 +140,7 @@ namespace Devart.SytaTor.Compare
 			finally
 			{
 				manager.ReleaseClient(client);
-				if (Directory.Exists(folder))
-					Directory.Delete(folder, true);
+				FileUtils.DeleteTemporaryDirectory(folder);
 			}
 		}
 
@@ -226,6 +226,7 @@ namespace Devart.SytaTor.Compare
 		public IDictionary<string, int> Synchronize(IList<IComparisonObject> objects, IMetadataProvider target, CancellationToken cancellationToken)
 		{
 			string folder = ((IScriptFolderMetadataProvider)target).FolderPath;
+			IVersionControlPath paths = VersionControlFactory.CreatePath(null, folder);
 			var files = new Dictionary<string, int>();
 			foreach (IComparisonObject item in objects)
 			{
@@ -234,13 +235,13 @@ namespace Devart.SytaTor.Compare
 				if (item.Source == null)
 				{
 					File.Delete(file);
-					files[RelativePath(folder, file)] = 2;
+					files[paths.TranslatePath(file, RepositoryPathType.Repository)] = 2;
 					continue;
 				}
 				Directory.CreateDirectory(Path.GetDirectoryName(file));
 				bool exists = File.Exists(file);
 				File.WriteAllText(file, item.Source.GetDdlText(null));
-				files[RelativePath(folder, file)] = exists ? 3 : 1;
+				files[paths.TranslatePath(file, RepositoryPathType.Repository)] = exists ? 3 : 1;
 			}
 			return files;
 		}
@@ -248,16 +249,7 @@ namespace Devart.SytaTor.Compare
 		internal static string FileName(IDbObject dbObject)
 		{
 			string name = dbObject.SchemaName == null ? dbObject.Name : dbObject.SchemaName + "." + dbObject.Name;
-			foreach (char c in Path.GetInvalidFileNameChars())
-				name = name.Replace(c, '_');
-			return Path.Combine(dbObject.ObjectType, name + ".sql");
-		}
-
-		internal static string RelativePath(string folder, string file)
-		{
-			string root = Path.GetFullPath(folder).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-			string full = Path.GetFullPath(file);
-			return full.StartsWith(root, StringComparison.Ordinal) ? full.Substring(root.Length).Replace(Path.DirectorySeparatorChar, '/') : full;
+			return Path.Combine(dbObject.ObjectType, FileUtils.ValidateDocumentName(name) + ".sql");
 		}
 	}
 
