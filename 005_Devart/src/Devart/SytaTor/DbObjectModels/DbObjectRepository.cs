@@ -164,10 +164,12 @@ namespace Devart.SytaTor.DbObjectModels
 			{ "ROLE", DbObjectType.DatabaseRole }, { "SYNONYM", DbObjectType.Synonym }, { "SEQUENCE", DbObjectType.Sequence }
 		};
 		private readonly FolderSourceConnection source;
+		private readonly ISchemaObjectNameConverter names;
 
 		public FolderMapper(IIocContainer container, IDbObjectSourceConnection source)
 		{
 			this.source = (FolderSourceConnection)source;
+			names = container.Resolve<ISchemaObjectNameConverter>();
 		}
 
 		protected override DbObjectModel ReadDatabase()
@@ -183,8 +185,8 @@ namespace Devart.SytaTor.DbObjectModels
 					continue;
 				string kind = Regex.Replace(match.Groups[1].Value, @"\s+", " ");
 				DbObjectType type = kind.StartsWith("APPLICATION", StringComparison.OrdinalIgnoreCase) ? DbObjectType.ApplicationRole : Kinds[kind];
-				string first = Unquote(match.Groups[2].Value);
-				string second = match.Groups[3].Success ? Unquote(match.Groups[3].Value) : null;
+				string first = names.Validate(match.Groups[2].Value, ValidateOptions.Unquote);
+				string second = match.Groups[3].Success ? names.Validate(match.Groups[3].Value, ValidateOptions.Unquote) : null;
 				string schema = second != null ? first : IsSchemaObject(type) ? DefaultOwner(DbObjectType.Schema) ?? "dbo" : null;
 				AddObject(database, type, schema, second ?? first, new FileLocation(file.FullName)).Script = script;
 			}
@@ -200,13 +202,6 @@ namespace Devart.SytaTor.DbObjectModels
 		private static bool IsSchemaObject(DbObjectType type)
 		{
 			return (type & (DbObjectType.Table | DbObjectType.View | DbObjectType.Procedure | DbObjectType.Function | DbObjectType.Synonym | DbObjectType.Sequence)) != 0;
-		}
-
-		private static string Unquote(string name)
-		{
-			if (name.StartsWith("[", StringComparison.Ordinal))
-				return name.Substring(1, name.Length - 2).Replace("]]", "]");
-			return name.Trim('"');
 		}
 	}
 }
