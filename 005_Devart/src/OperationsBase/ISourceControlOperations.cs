@@ -179,7 +179,7 @@ namespace OperationsBase
             ISchemaComparisonOptions options = links.Options.SchemaComparisonOptions;
             foreach (ComparisonItem item in links.GetResultItems())
             {
-                IDbObject dbObject = item.Source() ?? item.Destination();
+                IDbObject dbObject = item.GetDbObject();
                 IDbObject baseObject = baseObjects.FirstOrDefault(o => SchemaComparison.SameName(o, dbObject));
                 if (baseObject == null)
                     continue;

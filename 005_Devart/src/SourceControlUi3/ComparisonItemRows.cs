@@ -45,7 +45,7 @@ namespace SourceControlUi3
 
         private IDbObject DbObject
         {
-            get { return Item.Source() ?? Item.Destination(); }
+            get { return Item.GetDbObject(); }
         }
 
         public string Type
