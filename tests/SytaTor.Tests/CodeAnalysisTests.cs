@@ -151,6 +151,9 @@ namespace SytaTor.Tests
 			Assert.Contains("SyntaxError 0,9-0,13", findings);
 			Assert.Contains("SyntaxError 1,48-1,48", findings);
 			Assert.Equal(new[] { "SyntaxError 0,7-0,11" }, Findings("SELECT FROM Orders"));
+			Assert.Equal(new[] { "SyntaxError 0,16-0,16" }, Findings("SELECT Id, Name,"));
+			Assert.Equal(new[] { "SyntaxError 1,0-1,2" }, Findings("SELECT Id,\nGO"));
+			Assert.Equal(new[] { "SyntaxError 0,7-0,8" }, Findings("SELECT ;"));
 		}
 
 		private sealed class FindingList : ICodeAnalysisContext

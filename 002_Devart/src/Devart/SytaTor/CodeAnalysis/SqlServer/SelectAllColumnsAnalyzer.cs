@@ -7,7 +7,7 @@ namespace Devart.SytaTor.CodeAnalysis.SqlServer
     {
         public override void EnterSelectListElement(TSqlParser.SelectListElementContext context)
         {
-            if (context.expression() == null)
+            if (context.star != null)
                 Report(context);
         }
     }

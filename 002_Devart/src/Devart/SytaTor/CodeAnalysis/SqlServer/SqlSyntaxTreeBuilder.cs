@@ -57,8 +57,8 @@ namespace Devart.SytaTor.CodeAnalysis.SqlServer
         }
 
         /// <summary>
-        /// Creates its tokens through <see cref="TextTokenFactory"/> with the span of the text they
-        /// cover.
+        /// Creates its tokens, the end of the text's too, through <see cref="TextTokenFactory"/> with
+        /// the span of the text they cover.
         /// </summary>
         private sealed class TextTokenLexer : TSqlLexer
         {
@@ -74,6 +74,14 @@ namespace Devart.SytaTor.CodeAnalysis.SqlServer
             {
                 var span = new TextSpan(_tokenStartCharPositionInLine, _tokenStartLine - 1, Column, Line - 1);
                 IToken token = factory.Create(_tokenFactorySourcePair, _type, _channel, _tokenStartCharIndex, CharIndex - 1, span);
+                Emit(token);
+                return token;
+            }
+
+            public override IToken EmitEOF()
+            {
+                var span = new TextSpan(Column, Line - 1, Column, Line - 1);
+                IToken token = factory.Create(_tokenFactorySourcePair, TokenConstants.Eof, TokenConstants.DefaultChannel, CharIndex, CharIndex - 1, span);
                 Emit(token);
                 return token;
             }

@@ -20,7 +20,7 @@ selectStatement
     ;
 
 selectListElement
-    : (fullName '.')? '*'
+    : (fullName '.')? star='*'
     | expression (AS? identifier)?
     ;
 
