@@ -74,6 +74,22 @@ namespace DevExpress.XtraEditors
 		public void BeginInit() { }
 
 		public void EndInit() { }
+
+		/// <summary>
+		/// The size that its controls prefer, with its frame. (Mono's group box measures its controls'
+		/// current sizes, so one that is auto-sized around a docked control grew with each layout.)
+		/// </summary>
+		public override Size GetPreferredSize(Size proposedSize)
+		{
+			Size frame = Size - DisplayRectangle.Size;
+			Size content = Size.Empty;
+			foreach (Control control in Controls)
+			{
+				Size size = control.GetPreferredSize(proposedSize - frame) + control.Margin.Size;
+				content = new Size(Math.Max(content.Width, size.Width), Math.Max(content.Height, size.Height));
+			}
+			return content + frame;
+		}
 	}
 
 	/// <summary>A combo box whose EditValue is the selected item, or the typed text when no item is selected.</summary>

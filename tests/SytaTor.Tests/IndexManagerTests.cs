@@ -80,7 +80,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 		/// <summary>Raises a protected event method of a control, as the user's click or double-click does.</summary>
 		private static void Raise(Control control, string method)
 		{
-			typeof(Control).GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+			control.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
 		}
 
 		/// <summary>Clicks the "Action required" box, which checks every index that needs action.</summary>
@@ -118,6 +118,18 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 				Assert.Equal(new[] { "PK_Notes Rebuild", "IX_Orders_CustomerId Reorganize", "PK_Orders Rebuild" }, Rows(shell, view, "gcAction", IndexManagerPresenter.ColActionType));
 				Assert.Equal(new[] { "IX_Orders_Total Fragmentation < 10%", "PK_Tiny Size < 2 pages" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColReason));
 				Assert.Equal(new[] { "PK_Notes 10", "IX_Orders_CustomerId 2000", "PK_Orders 2000" }, Rows(shell, view, "gcAction", IndexManagerPresenter.ColPartitionRowCount));
+			}
+		}
+
+		[Fact]
+		public void OpeningTheDatabaseListStartsNoAnalysisAndKeepsTheDocumentsName()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IndexManagerView view = Open(shell);
+				shell.Ui(() => Raise(Find<Devart.SytaTor.Controls.DatabaseComboBox>(view, "cbDatabase"), "OnDropDown"));
+				Assert.False(shell.Ui(() => view.Presenter.IsBusy));
+				Assert.Equal(new[] { "Index Manager: Shop (Shop)" }, shell.Ui(() => ServiceManager.Documents.Select(d => d.Moniker).Where(m => m.StartsWith("Index Manager")).ToArray()));
 			}
 		}
 

@@ -43,6 +43,7 @@ namespace Devart.SytaTor.Controls
 	public class DatabaseComboBox : ComboBoxEdit
 	{
 		private IDataConnectionSupport connectionSupport;
+		private bool listing;
 
 		public bool CanBeEmpty { get; set; }
 		/// <summary>True once the databases are listed.</summary>
@@ -71,9 +72,18 @@ namespace Devart.SytaTor.Controls
 					connectionSupport.Open();
 				Items.AddRange((ObjectsGetter != null ? ObjectsGetter() : connectionSupport.GetDatabaseNames(false)).ToArray<object>());
 				Initialized = true;
+				listing = true;
 				Text = text;
+				listing = false;
 			}
 			base.OnDropDown(e);
+		}
+
+		/// <summary>Listing the databases keeps the chosen one: the selection that puts its text back is no change.</summary>
+		protected override void OnSelectedIndexChanged(EventArgs e)
+		{
+			if (!listing)
+				base.OnSelectedIndexChanged(e);
 		}
 	}
 }
