@@ -1,5 +1,5 @@
 // Stands in for SQL Server's built-in functions that SQLite lacks (DB_NAME, OBJECT_ID, SCHEMA_NAME, SERVERPROPERTY,
-// QUOTENAME, CHARINDEX, LEN, GETDATE, NEWID, ERROR_MESSAGE, ...), string +, and calls of scalar user functions;
+// QUOTENAME, CHARINDEX, LEN, GETDATE, NEWID, ERROR_MESSAGE, ...), string +, division by zero, and calls of scalar user functions;
 // registered as SQLite functions that read the running session's catalog.
 using System.Collections.Generic;
 using System.Globalization;
@@ -47,6 +47,9 @@ namespace SqlServerStandIn
                 return Convert.ToDouble(a[0], CultureInfo.InvariantCulture) + Convert.ToDouble(a[1], CultureInfo.InvariantCulture);
             }
         }
+
+        [SqliteFunction(Name = "__divisor", Arguments = 1, FuncType = FunctionType.Scalar)]
+        sealed class Divisor : Fn { protected override object Call(object[] a) => a[0] is long l && l == 0 || a[0] is double d && d == 0 ? throw new SqlException("Divide by zero error encountered.", 8134) : a[0]; }
 
         [SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
         sealed class DateDiff : Fn

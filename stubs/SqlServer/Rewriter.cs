@@ -1,6 +1,6 @@
 // Stands in for SQL Server's query compiler: rewrites one T-SQL statement into the SQLite statement that runs it
 // on the databases' SQLite files (object names, views and inline functions, TOP, table hints, N'' literals,
-// [names], alias = expr, CAST/CONVERT, ISNULL, string +, @@ variables).
+// [names], alias = expr, CAST/CONVERT, ISNULL, string +, divisors of / and %, @@ variables).
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -56,7 +56,7 @@ namespace SqlServerStandIn
                     if (i >= t.Count || !t[i].IsSym(",")) break;
                 }
             Emit(t, 0, t.Count);
-            return Lexer.Join(Plus(o, 0, o.Count));
+            return Lexer.Join(Divisors(Plus(o, 0, o.Count)));
         }
 
         string Sub(List<Token> t, string database = null) => new Rewriter(s, f, database ?? db, this).Rewrite(t);
@@ -293,6 +293,29 @@ namespace SqlServerStandIn
                     if (t[j].IsSym("(")) depth++; else if (t[j].IsSym(")")) depth--;
                 }
                 i = j - 1;
+            }
+            return r;
+        }
+
+        /// <summary>SQL Server raises error 8134 for / and % by zero, where SQLite gives NULL: every divisor becomes __divisor(divisor).</summary>
+        static List<Token> Divisors(List<Token> t)
+        {
+            var r = new List<Token>();
+            for (int i = 0; i < t.Count; i++)
+            {
+                r.Add(t[i]);
+                if (!t[i].IsSym("/") && !t[i].IsSym("%") || i + 1 == t.Count) continue;
+                int j = i + 1;
+                while (t[j].IsSym("-") || t[j].IsSym("+") || t[j].IsSym("~")) j++;
+                if (t[j].IsSym("(")) j = Lexer.Close(t, j);
+                else if (t[j].Is("CASE")) for (int d = 1; !t[j].Is("END") || --d > 0; ) { if (t[++j].Is("CASE")) d++; }
+                else
+                {
+                    while (j + 2 < t.Count && t[j + 1].IsSym(".")) j += 2;
+                    if (j + 1 < t.Count && t[j + 1].IsSym("(")) j = Lexer.Close(t, j + 1);
+                }
+                r.Add(W("__divisor")); r.Add(Sym("(")); r.AddRange(Divisors(t.GetRange(i + 1, j - i))); r.Add(Sym(")"));
+                i = j;
             }
             return r;
         }

@@ -225,6 +225,27 @@ GO
 		}
 
 		[Fact]
+		public void ATestThatDividesByZeroIsInError()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				shell.Connect(ShopWithTests + @"CREATE PROCEDURE CustomerTests.[test the average order]
+AS
+  SELECT 100 / COUNT(*) FROM dbo.Orders;
+GO
+");
+				TreeView tree = OpenManager(shell);
+				RunFromMenu(shell, tree, Node(shell, tree, "Shop", "CustomerTests"), "RunTestClass");
+
+				Assert.Equal(new[]
+				{
+					"[ ]|" + TestSupportSR.StatusSucceded + "| a customer is kept|CustomerTests|",
+					"[x]|" + TestSupportSR.StatusError + "| the average order|CustomerTests|Divide by zero error encountered."
+				}, Results(shell));
+			}
+		}
+
+		[Fact]
 		public void InstallingTheFrameworkPutsItsObjectsInTheChosenDatabase()
 		{
 			using (var shell = new RunningShell(licensed: true))
