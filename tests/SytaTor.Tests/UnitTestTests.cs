@@ -330,6 +330,8 @@ GO
 					"[ ]|" + TestSupportSR.StatusSucceded + "| ParticleCount counts the particles|AcceleratorTests|",
 					"[ ]|" + TestSupportSR.StatusSucceded + "| ParticleCount is 0 when the accelerator is empty|AcceleratorTests|"
 				}, Results(shell));
+				// The sample's tests keep the lines of its script, as Open Test shows them.
+				Assert.Contains("BEGIN\n  DELETE FROM dbo.Accelerator;\n", string.Concat(Query(connection, "SELECT definition FROM tSQLt_Example.sys.sql_modules")));
 			}
 		}
 
