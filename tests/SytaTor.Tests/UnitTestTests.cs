@@ -167,8 +167,8 @@ GO
 			using (var shell = new RunningShell(licensed: true))
 			{
 				shell.Connect(ShopWithTests + "CREATE DATABASE Plain;\nGO\n");
-				Assert.Equal(new[] { "InstallTestingFramework", "InstallSampleDatabase", "ManageTests", "AddTest" },
-					shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "UnitTests").DropDownItems.Cast<ToolStripItem>().Select(i => i.Name).ToArray()));
+				Assert.Equal(new[] { "&Install tSQLt Framework...", "Install &Sample Database...", "&Manage Tests", "&Add New Test..." },
+					shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "UnitTests").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
 				TreeView tree = OpenManager(shell);
 
 				Assert.Equal(new[] { "Shop" }, shell.Ui(() => tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
@@ -197,6 +197,7 @@ GO
 					"[x]|" + TestSupportSR.StatusFailed + "| no order is free|OrderTests|An order is free.",
 					"[x]|" + TestSupportSR.StatusError + "| orders can be locked|OrderTests|Orders are locked."
 				}, Results(shell));
+				Assert.Equal("Test Results", ServiceManager.Windows.FindToolWindow(ToolWindows.TestResults).Caption);
 				// Each test ran in a transaction that was rolled back.
 				Assert.Empty(Query(connection, "SELECT OrderId FROM dbo.Orders"));
 

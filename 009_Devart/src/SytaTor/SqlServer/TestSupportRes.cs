@@ -15,6 +15,7 @@ namespace Devart.SytaTor.SqlServer
 		internal static string AddTestPage_lbTestName_Text { get { return ResourceManager.GetString("AddTestPage_lbTestName_Text"); } }
 		internal static string ConnectionErrorBox_lbError_Text { get { return ResourceManager.GetString("ConnectionErrorBox_lbError_Text"); } }
 		internal static string InstallSampleDatabaseTargetPage_lbDatabase_Text { get { return ResourceManager.GetString("InstallSampleDatabaseTargetPage_lbDatabase_Text"); } }
+		internal static string TestResultsControl_Caption { get { return ResourceManager.GetString("TestResultsControl_Caption"); } }
 		internal static string TestResultsControl_btOpenTest_Caption { get { return ResourceManager.GetString("TestResultsControl_btOpenTest_Caption"); } }
 		internal static string TestResultsControl_btRunAllTests_Caption { get { return ResourceManager.GetString("TestResultsControl_btRunAllTests_Caption"); } }
 		internal static string TestResultsControl_btRunAllTests_Hint { get { return ResourceManager.GetString("TestResultsControl_btRunAllTests_Hint"); } }

@@ -410,6 +410,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 
         void InitializeStrings()
         {
+            this.Text = TestSupportRes.TestResultsControl_Caption;
             this.btRunCheckedTests.Caption = TestSupportRes.TestResultsControl_btRunCheckedTests_Caption;
             this.statusColumn.Caption = TestSupportRes.TestResultsControl_statusColumn_Caption;
             this.nameColumn.Caption = TestSupportRes.TestResultsControl_nameColumn_Caption;

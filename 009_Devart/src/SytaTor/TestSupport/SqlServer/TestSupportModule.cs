@@ -308,6 +308,7 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 
     public void SetupUI()
     {
+      UiRegistrar.Register(this.GetType().GUID);
     }
 
     public string ShortcutContext
