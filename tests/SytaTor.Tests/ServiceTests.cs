@@ -6,6 +6,7 @@ using Devart.Data.SqlServer;
 using Devart.Shell;
 using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.Wcf;
+using Devart.SytaTor.Wcf.SqlServer;
 using Xunit;
 
 namespace SytaTor.Tests
@@ -40,6 +41,19 @@ namespace SytaTor.Tests
 
 				var document = shell.Ui(() => ServiceManager.Documents.FindDocument("[Shop].[dbo].[ListCustomers].sql") as ISqlDocument);
 				Assert.Contains("SELECT Name FROM dbo.Customers", shell.Ui(() => document.Text));
+			}
+		}
+
+		[Fact]
+		public void WhenTheAddressIsTakenTheProgramSaysSoOnALineOfItsOwn()
+		{
+			using (var shell = new RunningShell())
+			{
+				shell.Ui(() => SqlServerWcfService.Instance.Open(SqlServerSytaTorService.Url));
+
+				string output = shell.Ui(() => ServiceManager.Output.Text);
+				Assert.Contains(SqlServerSytaTorService.Url + ": ", output);
+				Assert.EndsWith(Environment.NewLine, output);
 			}
 		}
 

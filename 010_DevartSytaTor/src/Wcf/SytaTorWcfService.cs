@@ -73,7 +73,7 @@ namespace Devart.SytaTor.Wcf
 			catch (Exception e) when (e is SocketException || e is CommunicationException)
 			{
 				serviceHost.Abort();
-				ServiceManager.Output.OutputErrorString(url + ": " + e.Message);
+				ServiceManager.Output.OutputErrorString(url + ": " + e.Message + Environment.NewLine);
 			}
 		}
 
