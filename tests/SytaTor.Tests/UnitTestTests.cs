@@ -167,8 +167,8 @@ GO
 			using (var shell = new RunningShell(licensed: true))
 			{
 				shell.Connect(ShopWithTests + "CREATE DATABASE Plain;\nGO\n");
-				Assert.Equal(new[] { "InstallTestingFramework", "InstallSampleDatabase", "ManageTests", "AddTest" },
-					shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "UnitTests").DropDownItems.Cast<ToolStripItem>().Select(i => i.Name).ToArray()));
+				Assert.Equal(new[] { "&Install tSQLt Framework...", "Install &Sample Database...", "&Manage Tests", "&Add New Test..." },
+					shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "UnitTests").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text).ToArray()));
 				TreeView tree = OpenManager(shell);
 
 				Assert.Equal(new[] { "Shop" }, shell.Ui(() => tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray()));
@@ -197,6 +197,7 @@ GO
 					"[x]|" + TestSupportSR.StatusFailed + "| no order is free|OrderTests|An order is free.",
 					"[x]|" + TestSupportSR.StatusError + "| orders can be locked|OrderTests|Orders are locked."
 				}, Results(shell));
+				Assert.Equal("Test Results", ServiceManager.Windows.FindToolWindow(ToolWindows.TestResults).Caption);
 				// Each test ran in a transaction that was rolled back.
 				Assert.Empty(Query(connection, "SELECT OrderId FROM dbo.Orders"));
 
@@ -221,6 +222,27 @@ GO
 
 				RunFromMenu(shell, tree, shell.Ui(() => orders.Nodes[1]), "RunTest");
 				Assert.Equal(new[] { "[x]|" + TestSupportSR.StatusFailed + "| no order is free|OrderTests|An order is free." }, Results(shell));
+			}
+		}
+
+		[Fact]
+		public void ATestThatDividesByZeroIsInError()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				shell.Connect(ShopWithTests + @"CREATE PROCEDURE CustomerTests.[test the average order]
+AS
+  SELECT 100 / COUNT(*) FROM dbo.Orders;
+GO
+");
+				TreeView tree = OpenManager(shell);
+				RunFromMenu(shell, tree, Node(shell, tree, "Shop", "CustomerTests"), "RunTestClass");
+
+				Assert.Equal(new[]
+				{
+					"[ ]|" + TestSupportSR.StatusSucceded + "| a customer is kept|CustomerTests|",
+					"[x]|" + TestSupportSR.StatusError + "| the average order|CustomerTests|Divide by zero error encountered."
+				}, Results(shell));
 			}
 		}
 
@@ -309,6 +331,8 @@ GO
 					"[ ]|" + TestSupportSR.StatusSucceded + "| ParticleCount counts the particles|AcceleratorTests|",
 					"[ ]|" + TestSupportSR.StatusSucceded + "| ParticleCount is 0 when the accelerator is empty|AcceleratorTests|"
 				}, Results(shell));
+				// The sample's tests keep the lines of its script, as Open Test shows them.
+				Assert.Contains("BEGIN\n  DELETE FROM dbo.Accelerator;\n", string.Concat(Query(connection, "SELECT definition FROM tSQLt_Example.sys.sql_modules")));
 			}
 		}
 
