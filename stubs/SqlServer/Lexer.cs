@@ -93,6 +93,8 @@ namespace SqlServerStandIn
                         if (s[i] == close) { if (i + 1 < n && s[i + 1] == close) { sb.Append(close); i++; continue; } i++; break; }
                         sb.Append(s[i]);
                     }
+                    if (c != '\'' && sb.Length == 0)
+                        throw new SqlException("An object or column name is missing or empty. For SELECT INTO statements, verify each column has a name. For other statements, look for empty alias names. Aliases defined as \"\" or [] are not allowed. Change the alias to a valid name.", 1038);
                     list.Add(new Token(c == '\'' ? TokenKind.String : TokenKind.Quoted, sb.ToString(), start, i));
                     continue;
                 }

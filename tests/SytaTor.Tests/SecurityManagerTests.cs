@@ -254,6 +254,19 @@ GO
 		}
 
 		[Fact]
+		public void ALoginIsRenamedOnItsGeneralPage()
+		{
+			using (var manager = new Manager())
+			{
+				Control general = SelectTab(manager.Shell, manager.Select("Logins", "clerk"), "General");
+				Assert.Equal("clerk", manager.Shell.Ui(() => Find<Control>(general, "edPrivilegeGroupName").Text));
+				SetText(manager.Shell, general, "edPrivilegeGroupName", "cashier");
+				manager.Click("Apply Changes");
+				Assert.Single(manager.Query("SELECT name FROM sys.server_principals WHERE name = 'cashier'"));
+			}
+		}
+
+		[Fact]
 		public void TheServerPermissionsGridGrantsAndDenies()
 		{
 			using (var manager = new Manager())
@@ -358,18 +371,32 @@ GO
 			}
 		}
 
-		[Fact]
-		public void ShowAllObjectsShowsTheSystemPrincipalsAndSchemas()
+		/// <summary>Whether the system principals and schemas are shown, and the "Show all objects" button.</summary>
+		private static Func<bool> ShowAll(Manager manager, out ToolStripButton button)
 		{
+			button = manager.Shell.Ui(() => Find<ToolStrip>(Find<Control>(manager.Window, "barDock")).Items.OfType<ToolStripButton>().Single(i => i.Text == "Show all objects"));
+			return () => manager.Children("Logins").Contains("sa") && manager.Children("Databases", "Shop", "Users").Contains("dbo");
+		}
+
+		[Fact]
+		public void ShowAllObjectsShowsTheSystemPrincipalsAndSchemasAndIsKeptWhenTheProgramCloses()
+		{
+			ToolStripButton showAll;
+			bool before;
 			using (var manager = new Manager())
 			{
-				Func<bool> shown = () => manager.Children("Logins").Contains("sa") && manager.Children("Databases", "Shop", "Users").Contains("dbo");
-				ToolStripButton showAll = manager.Shell.Ui(() => Find<ToolStrip>(Find<Control>(manager.Window, "barDock")).Items.OfType<ToolStripButton>().Single(i => i.Text == "Show all objects"));
-				bool before = shown();
+				Func<bool> shown = ShowAll(manager, out showAll);
+				before = shown();
 				Assert.Equal(before, manager.Shell.Ui(() => showAll.Checked));
 				manager.Shell.Ui(() => showAll.PerformClick());
 				Assert.Equal(!before, shown());
 				Assert.Contains("clerk", manager.Children("Logins"));
+				Assert.Equal(!before, manager.Shell.Ui(() => showAll.Checked));
+			}
+			using (var manager = new Manager())
+			{
+				Func<bool> shown = ShowAll(manager, out showAll);
+				Assert.Equal(!before, shown());
 				Assert.Equal(!before, manager.Shell.Ui(() => showAll.Checked));
 				manager.Shell.Ui(() => showAll.PerformClick());
 				Assert.Equal(before, shown());
@@ -400,6 +427,19 @@ GO
 				Assert.Contains("already exists", manager.Shell.WaitForMessage());
 				Assert.Single(manager.Query("SELECT name FROM sys.database_principals WHERE name = 'clerk'"));
 				Assert.Equal("guest", manager.Shell.Ui(() => ((SqlUserSecurityEditorControl)editor).DbObjectEditor.LocalObject.Name));
+			}
+		}
+
+		[Fact]
+		public void ARoleWithoutANameIsRefusedByTheServer()
+		{
+			using (var manager = new Manager())
+			{
+				manager.Select("Databases", "Shop");
+				SetText(manager.Shell, SelectTab(manager.Shell, manager.New("New Role"), "General"), "edPrivilegeGroupName", "");
+				manager.Click("Apply Changes");
+				Assert.Contains("name is missing or empty", manager.Shell.WaitForMessage());
+				Assert.DoesNotContain("", manager.Children("Databases", "Shop", "Database Roles"));
 			}
 		}
 

@@ -53,7 +53,7 @@ protected override void LoadToControlsInternal(DbObject dbObject)
  // The lists are filled before any value is assigned, so the default database and language editors
  // have items to match against.
  this.FillLists(security);
- this.edPrivilegeGroupName.Text = base.NameConverter.Validate(dbObject.Name, Devart.SytaTor.ValidateOptions.All);
+ this.edPrivilegeGroupName.Text = dbObject.Name;
  this.cbType.Capture = false;
  IList<KeyValuePair<SqlLoginType, string>> loginTypes = this.GetLoginTypes(login.ServerInformation);
  this.cbType.Properties.DataSource = loginTypes;

@@ -590,11 +590,11 @@ namespace Devart.SytaTor.Security
       }
     }
 
-    protected override void Dispose(bool disposing)
+    /// <summary>The settings are saved as the window goes, which is before it is disposed when the program closes.</summary>
+    protected override void OnHandleDestroyed(EventArgs e)
     {
-      if (disposing && IsHandleCreated)
-        SaveRegistryInfo();
-      base.Dispose(disposing);
+      SaveRegistryInfo();
+      base.OnHandleDestroyed(e);
     }
   }
 }
