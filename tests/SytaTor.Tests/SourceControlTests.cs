@@ -409,6 +409,29 @@ GO";
 			}
 		}
 
+		[Fact]
+		public void ADropOnTheServerIsALocalRemoveThatCommitTakesOutOfTheRepositoryAndADeletedScriptARemoteOneThatGetLatestDrops()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
+				File.Delete(Path.Combine(repository, "ListCustomers.sql"));
+				ChangeAndRefresh(shell, view, connection, 2, "DROP TABLE dbo.Customers");
+				Assert.Equal(new[] { "Table dbo.Customers Remove" }, Rows(shell, view, p => p.GetCommitItems()));
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Remove" }, Rows(shell, view, p => p.GetLatestItems()));
+
+				Tick(shell, view, "gridCommit", "Customers");
+				Assert.EndsWith("Commit done", Commit(shell, view, "No customers"));
+				Assert.False(File.Exists(Path.Combine(repository, "Customers.sql")));
+				ConfirmProgress(shell, view);
+				WaitForJob(shell, "Refresh", 3);
+				Tick(shell, view, "gridGetLatest", "ListCustomers");
+				ClickButton(shell, view, "btnGetLatest");
+				Assert.EndsWith("Get Latest done", WaitForJob(shell, "Get Latest"));
+				Assert.ThrowsAny<Exception>(() => Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
+			}
+		}
+
 		/// <summary>The history view of the document of the moniker, once it lists the count of revisions.</summary>
 		private static HistoryView History(RunningShell shell, string moniker, int count)
 		{

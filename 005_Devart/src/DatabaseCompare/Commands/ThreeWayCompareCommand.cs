@@ -126,8 +126,8 @@ namespace DatabaseCompare.Commands
 
         /// <summary>
         /// Returns true when the object has been placed in the list. Either it exists only on the
-        /// first side and has no counterpart, or the counterpart exists only in the base while the
-        /// first side still has it (Equal or Different).
+        /// first side and has no counterpart, or the first side has removed it (it exists only in
+        /// the base) while the counterpart still has it (Equal or Different).
         /// </summary>
         private bool ProceedAddRemove(IComparisonObject firstObject, IComparisonObject secondObject,
                 IList<ComparisonItem> comparisonObjects)
@@ -138,9 +138,9 @@ namespace DatabaseCompare.Commands
                 return true;
             }
             
-            if (secondObject != null && secondObject.State == ComparisonState.OnlyInTarget)
+            if (secondObject != null && firstObject.State == ComparisonState.OnlyInTarget)
             {
-                if (firstObject.State == ComparisonState.Equal || firstObject.State == ComparisonState.Different)
+                if (secondObject.State == ComparisonState.Equal || secondObject.State == ComparisonState.Different)
                 {
                     comparisonObjects.Add(new ComparisonItem(firstObject));
                     return true;
