@@ -405,13 +405,14 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
 	{
 		internal GridView View { get; private set; }
 
-		/// <summary>The height of the headers and every row, within the bounds' height.</summary>
+		/// <summary>The height of the headers and every data row that the filters let through (the rows shown once
+		/// an open update ends), within the bounds' height.</summary>
 		public int CalcRealViewHeight(Rectangle bounds)
 		{
 			GridControl grid = View.GridControl;
 			if (grid == null)
 				return 0;
-			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + grid.Rows.Cast<DataGridViewRow>().Sum(r => r.Height) + 2;
+			int height = (grid.ColumnHeadersVisible ? grid.ColumnHeadersHeight : 0) + Enumerable.Range(0, View.DataRowCount).Count(View.IsShown) * grid.RowTemplate.Height + 2;
 			return Math.Min(height, bounds.Height);
 		}
 

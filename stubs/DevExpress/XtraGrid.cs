@@ -487,6 +487,12 @@ namespace DevExpress.XtraGrid.Views.Grid
 			return rows.TryGetValue(rowHandle, out var row) ? row : null;
 		}
 
+		/// <summary>True when the find text and the filters let the row of the list index through.</summary>
+		internal bool IsShown(int rowHandle)
+		{
+			return MatchesFindFilter(rowHandle) && MatchesFilter(rowHandle);
+		}
+
 		/// <summary>Fills the grid with the list's rows: in list order, or under a group row per value of the grouped column.</summary>
 		internal void Rebuild()
 		{
@@ -509,7 +515,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var properties = grid.DataSource == null ? null : ListBindingHelper.GetListItemProperties(grid.DataSource);
 				foreach (GridColumn c in Columns)
 					c.Property = properties?.Find(c.FieldName ?? string.Empty, false);
-				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(h => MatchesFindFilter(h) && MatchesFilter(h)));
+				var handles = Sorted(list, Enumerable.Range(0, list.Count).Where(IsShown));
 				GridColumn group = Columns.FirstOrDefault(c => c.Grouped);
 				if (group == null)
 					foreach (int handle in handles) AddRow(grid, handle, null);

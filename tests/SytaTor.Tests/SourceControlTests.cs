@@ -186,6 +186,7 @@ GO";
 				ActivityView view = LinkToNewRepository(shell, out _, out string repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
+				Assert.Equal(2, shell.Ui(() => Find<GridControl>(view, "gridCommit").DisplayedRowCount(false)));
 				Assert.Empty(Rows(shell, view, p => p.GetLatestItems()));
 				Assert.Empty(Rows(shell, view, p => p.GetConflictItems()));
 				IDatabaseToVersionControlLink link = ServiceManager.Container.Resolve<ISourceControlService>().Links.Single();
