@@ -363,21 +363,24 @@ GO";
 		}
 
 		[Fact]
-		public void GetLatestRunsTheRepositorysScriptOfAChangedProcedureOnTheServer()
+		public void GetLatestRunsTheRepositorysScriptsOfAChangedProcedureAndAHandWrittenTableOnTheServer()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
 				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
+				File.WriteAllText(Path.Combine(repository, "Orders.sql"), "CREATE TABLE [dbo].[Orders]([OrderId] INT NOT NULL, [Total] INT NULL)");
 				ClickRefresh(shell, view);
 				WaitForJob(shell, "Refresh", 2);
 				Tick(shell, view, "gridGetLatest", "ListCustomers");
+				Tick(shell, view, "gridGetLatest", "Orders");
 				ClickButton(shell, view, "btnGetLatest");
 				Assert.EndsWith("Get Latest done", WaitForJob(shell, "Get Latest"));
 				Assert.Contains("ORDER BY Name", Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
 				ConfirmProgress(shell, view);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
 				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
+				Assert.Single(Directory.GetFiles(Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop"), "*Orders.sql", SearchOption.AllDirectories));
 			}
 		}
 

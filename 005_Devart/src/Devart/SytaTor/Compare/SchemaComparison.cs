@@ -166,10 +166,12 @@ namespace Devart.SytaTor.Compare
 				ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
 		}
 
-		/// <summary>A script with its line ends and runs of white space made one space, trimmed.</summary>
+		/// <summary>A script with its line ends and runs of white space made one space, none next to punctuation,
+		/// trimmed and without a closing GO.</summary>
 		private static string Normalize(string script)
 		{
-			return Regex.Replace(script ?? string.Empty, @"\s+", " ").Trim();
+			string text = Regex.Replace(Regex.Replace(script ?? string.Empty, @"\s+", " ").Trim(), @" ?([^\w ]) ?", "$1");
+			return Regex.Replace(text, @" ?\bGO$", string.Empty, RegexOptions.IgnoreCase);
 		}
 
 		public void Dispose()
