@@ -76,10 +76,10 @@ GO";
 			return wizard;
 		}
 
-		/// <summary>Links the Shop database to a new repository in the folder (in the shared model when asked); the wizard opens the link's document.</summary>
-		private static ActivityView Link(RunningShell shell, string repositoryFolder, bool shared = false)
+		/// <summary>Links the Shop database to a new repository of the name in the folder (in the shared model when asked); the wizard opens the link's document.</summary>
+		private static ActivityView Link(RunningShell shell, string repositoryFolder, bool shared = false, string repositoryName = "Repo")
 		{
-			WizardForm wizard = OpenLinkWizard(shell, "Repo", repositoryFolder);
+			WizardForm wizard = OpenLinkWizard(shell, repositoryName, repositoryFolder);
 			if (shared)
 				shell.Ui(() => Find<CheckEdit>(wizard, "rbShared").Checked = true);
 			Post(shell, () => wizard.NextButton.PerformClick());
@@ -595,20 +595,27 @@ GO";
 		}
 
 		[Fact]
-		public void UnlinkRemovesTheLinkOfTheCurrentDatabase()
+		public void UnlinkRemovesTheLinkOfTheCurrentDatabaseAndClosesItsDocumentSoThatLinkingAgainOpensANewOne()
 		{
 			using (var shell = new RunningShell())
 			{
 				LinkToNewRepository(shell, out _, out _);
+				Guid removed = shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Single().Id);
 				shell.Ui(() => ServiceManager.Documents.FindDocument("Source Control: Shop(Shop)").Window.Close());
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "NewSourceControlDocument").PerformClick());
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
+				ActivityView linked = ActivityView(shell, "Source Control: Shop(Shop)");
 
 				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "UnlinkDatabase").PerformClick());
 				UnlinkDialogForm dialog = shell.WaitForForm<UnlinkDialogForm>();
 				shell.Ui(() => Find<SimpleButton>(dialog, "btYes").PerformClick());
 				shell.WaitFor(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Any() ? null : "unlinked");
 				Assert.DoesNotContain("Link", File.ReadAllText(Path.Combine(shell.ConfigFolder, "SourceControl", "Links.xml")).Replace("Links", string.Empty));
+				Assert.Empty(shell.Ui(() => ServiceManager.Documents.Documents.ToList()));
+
+				Assert.NotSame(linked, Link(shell, Path.Combine(shell.ConfigFolder, "other"), repositoryName: "Other"));
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
+				Assert.False(Directory.Exists(Path.Combine(shell.ConfigFolder, "SourceControl", removed.ToString("N"))));
 			}
 		}
 	}

@@ -47,11 +47,12 @@ namespace Devart.SytaTor.SourceControl
             var link = PopupProviderUtils.GetLinkToVersionControl((IDatabase)instance);
             Guard.ArgumentNotNull(link, "link");
             var form = new UnlinkDialogForm(link);
-            // The link is removed only when the user answers Yes.
+            // The link is removed, and its document closed, only when the user answers Yes.
             if (form.ShowDialog() == System.Windows.Forms.DialogResult.Yes)
             {
                 var service = ServiceManager.Container.Resolve<ISourceControlService>();
                 service.RemoveLink(link);
+                ServiceManager.Documents.FindDocument(GenerateSourceControlDocumentMoniker(link))?.Window.Close();
             }
         }
 
