@@ -187,6 +187,7 @@ GO";
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 				Assert.Equal(2, shell.Ui(() => Find<GridControl>(view, "gridCommit").DisplayedRowCount(false)));
+				Assert.StartsWith("tests-", shell.Ui(() => Find<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>(view.Parent.Parent).SourceLine1));
 				Assert.Empty(Rows(shell, view, p => p.GetLatestItems()));
 				Assert.Empty(Rows(shell, view, p => p.GetConflictItems()));
 				IDatabaseToVersionControlLink link = ServiceManager.Container.Resolve<ISourceControlService>().Links.Single();

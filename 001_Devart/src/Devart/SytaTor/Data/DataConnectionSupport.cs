@@ -169,6 +169,12 @@ namespace Devart.SytaTor
 			return names.ToArray();
 		}
 
+		/// <summary>The name of the server.</summary>
+		public override string ToString()
+		{
+			return connection.DataSource;
+		}
+
 		public bool IsFatalError(Exception exception)
 		{
 			return !IsOpen;
