@@ -1,4 +1,6 @@
 // Stand-in for the maker's IDE shell framework (Devart.Shell.Controls): the shell's resizable dialog.
+using System;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace Devart.Shell.Controls
@@ -15,6 +17,8 @@ namespace Devart.Shell.Controls
 	/// <summary>A dialog the user can resize; its help keyword names its help topic.</summary>
 	public class SizeableDialog : Form
 	{
+		private Size designedSize;
+
 		public SizeableDialog()
 		{
 			FormBorderStyle = FormBorderStyle.Sizable;
@@ -29,6 +33,19 @@ namespace Devart.Shell.Controls
 		protected virtual string HelpKeyword
 		{
 			get { return null; }
+		}
+
+		protected override void OnLoad(EventArgs e)
+		{
+			designedSize = ClientSize;
+			base.OnLoad(e);
+		}
+
+		/// <summary>Once loaded, the dialog keeps at least its designed client size: under Mono a layout panel's
+		/// PreferredSize, which a dialog may fit itself to, can report less than its contents take.</summary>
+		protected override void SetClientSizeCore(int x, int y)
+		{
+			base.SetClientSizeCore(Math.Max(x, designedSize.Width), Math.Max(y, designedSize.Height));
 		}
 	}
 }

@@ -609,6 +609,8 @@ GO";
 
 				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "UnlinkDatabase").PerformClick());
 				UnlinkDialogForm dialog = shell.WaitForForm<UnlinkDialogForm>();
+				Control no = shell.Ui(() => Find<SimpleButton>(dialog, "btNo"));
+				Assert.True(shell.Ui(() => dialog.ClientRectangle.Contains(dialog.RectangleToClient(no.RectangleToScreen(no.ClientRectangle)))), "No is outside the window");
 				shell.Ui(() => Find<SimpleButton>(dialog, "btYes").PerformClick());
 				shell.WaitFor(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Any() ? null : "unlinked");
 				Assert.DoesNotContain("Link", File.ReadAllText(Path.Combine(shell.ConfigFolder, "SourceControl", "Links.xml")).Replace("Links", string.Empty));
