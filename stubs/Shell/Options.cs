@@ -113,7 +113,6 @@ namespace Devart.Shell
 	{
 		IOptionGroup GetOptionGroup(string id);
 		object GetValue(string group, string name);
-		IEnumerable<IOptionGroup> Groups { get; }
 		/// <summary>The group, whose values FinishEditGroup keeps or puts back.</summary>
 		IOptionGroup StartEditGroup(string id);
 		void FinishEditGroup(string id, bool apply);
@@ -125,15 +124,12 @@ namespace Devart.Shell
 		private readonly Dictionary<string, IOptionGroup> groups = new Dictionary<string, IOptionGroup>(StringComparer.OrdinalIgnoreCase);
 		private readonly Func<IEnumerable<IOptionProvider>> providers;
 		private readonly Dictionary<string, Dictionary<string, object>> edited = new Dictionary<string, Dictionary<string, object>>(StringComparer.OrdinalIgnoreCase);
+		/// <summary>The provider that made each group it made, by the id the group is held under.</summary>
+		private readonly Dictionary<string, IOptionProvider> makers = new Dictionary<string, IOptionProvider>(StringComparer.OrdinalIgnoreCase);
 
 		public OptionService(Func<IEnumerable<IOptionProvider>> providers)
 		{
 			this.providers = providers;
-		}
-
-		public IEnumerable<IOptionGroup> Groups
-		{
-			get { return groups.Values; }
 		}
 
 		internal void Add(IOptionGroup group)
@@ -141,17 +137,25 @@ namespace Devart.Shell
 			groups[group.Id] = group;
 		}
 
+		/// <summary>The ids of the groups held that have options, but for those that one of the providers made.</summary>
+		internal IEnumerable<string> GroupIdsNotMadeBy(ICollection<IOptionProvider> providers)
+		{
+			return groups.Keys.Where(id => groups[id].Names.Any() && !(makers.TryGetValue(id, out IOptionProvider maker) && providers.Contains(maker)));
+		}
+
 		public IOptionGroup GetOptionGroup(string id)
 		{
 			IOptionGroup group;
 			if (!groups.TryGetValue(id, out group))
 			{
-				group = providers().Select(p => Create(p, id)).FirstOrDefault(g => g != null);
-				if (group != null)
-				{
-					group.SetDefaults();
-					groups[id] = group;
-				}
+				foreach (IOptionProvider provider in providers())
+					if ((group = Create(provider, id)) != null)
+					{
+						group.SetDefaults();
+						groups[id] = group;
+						makers[id] = provider;
+						break;
+					}
 			}
 			return group;
 		}

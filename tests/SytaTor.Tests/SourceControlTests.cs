@@ -532,6 +532,10 @@ GO";
 				});
 				shell.WaitUntilClosed(options);
 				Assert.Equal(false, shell.Ui(() => ServiceManager.Options.GetValue("SourceControl", "IncludeDependencies")));
+				// The group, made now, is on its page only.
+				options = shell.OpenOptions();
+				Assert.Equal(new[] { "Shell", "Source Control", "Code Analysis", "Keyboard" }, shell.Ui(() => Find<ListBox>(options, "pages").Items.Cast<object>().Select(p => p.ToString()).ToArray()));
+				shell.Ui(() => options.Close());
 
 				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
 				WaitForJob(shell, "Refresh");

@@ -45,8 +45,10 @@ namespace Devart.Shell.Studio
 			buttons.Controls.AddRange(new Control[] { close, reset });
 			Controls.AddRange(new Control[] { values, keyboard, page, pages, buttons });
 			AcceptButton = close;
-			pages.Items.AddRange(ServiceManager.Options.Groups.Where(g => g.Names.Any()).Select(g => g.Id).Cast<object>().ToArray());
-			pages.Items.AddRange(ModulePages().ToArray());
+			// A group that a module with a page made is shown on that page.
+			ModulePage[] modulePages = ModulePages().ToArray();
+			pages.Items.AddRange(((OptionService)ServiceManager.Options).GroupIdsNotMadeBy(modulePages.Select(p => p.Provider).ToList()).Cast<object>().ToArray());
+			pages.Items.AddRange(modulePages);
 			pages.Items.Add(KeyboardPage);
 			pages.SelectedIndexChanged += (s, e) => ShowGroup();
 			pages.SelectedIndex = 0;
@@ -58,7 +60,7 @@ namespace Devart.Shell.Studio
 			get { return ServiceManager.Options.GetOptionGroup(pages.SelectedItem as string ?? string.Empty); }
 		}
 
-		private static IEnumerable<object> ModulePages()
+		private static IEnumerable<ModulePage> ModulePages()
 		{
 			foreach (Type type in AssemblyTypes.Of(ServiceManager.Shell.GetType().Assembly))
 				foreach (OptionPageAttribute attribute in type.GetCustomAttributes(typeof(OptionPageAttribute), false))
