@@ -257,6 +257,7 @@ namespace LinkWizardPages {
             // cbConnection
             //
             cbConnection.CanBeEmpty = false;
+            cbConnection.ClearOnActiveItem = true;
             cbConnection.Dock = DockStyle.Fill;
             cbConnection.Initialized = false;
             cbConnection.Location = new Point(0, 17);
@@ -267,6 +268,7 @@ namespace LinkWizardPages {
             cbConnection.Provider = new Guid("00000000-0000-0000-0000-000000000000");
             cbConnection.Size = new Size(177, 20);
             cbConnection.TabIndex = 1;
+            cbConnection.UseBinding = true;
             //
             // lbDatabase
             //
@@ -280,6 +282,7 @@ namespace LinkWizardPages {
             // cbDatabase
             //
             cbDatabase.CanBeEmpty = true;
+            cbDatabase.ClearOnActiveItem = true;
             cbDatabase.ConnectionSupport = null;
             cbDatabase.Dock = DockStyle.Fill;
             cbDatabase.Initialized = false;
@@ -291,6 +294,7 @@ namespace LinkWizardPages {
             cbDatabase.Properties.TextEditStyle = TextEditStyles.HideTextEditor;
             cbDatabase.Size = new Size(177, 20);
             cbDatabase.TabIndex = 3;
+            cbDatabase.UseBinding = true;
             //
             // lbSourceControlRepository
             //

@@ -19,6 +19,10 @@ namespace Devart.SytaTor.Controls
 		}
 
 		public bool CanBeEmpty { get; set; }
+		/// <summary>Held only: the box lists no active item to clear the choice on.</summary>
+		public bool ClearOnActiveItem { get; set; }
+		/// <summary>Held only: the page that holds the box binds its value.</summary>
+		public bool UseBinding { get; set; }
 		/// <summary>True once the connections are listed.</summary>
 		public bool Initialized { get; set; }
 		public Guid Provider { get; set; }
@@ -45,6 +49,10 @@ namespace Devart.SytaTor.Controls
 		private IDataConnectionSupport connectionSupport;
 
 		public bool CanBeEmpty { get; set; }
+		/// <summary>Held only: the box lists no active item to clear the choice on.</summary>
+		public bool ClearOnActiveItem { get; set; }
+		/// <summary>Held only: the page that holds the box binds its value.</summary>
+		public bool UseBinding { get; set; }
 		/// <summary>True once the databases are listed.</summary>
 		public bool Initialized { get; set; }
 		/// <summary>Gives the databases to list instead of the server's, when set.</summary>
