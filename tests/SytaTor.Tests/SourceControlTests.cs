@@ -76,10 +76,10 @@ GO";
 			return wizard;
 		}
 
-		/// <summary>Links the Shop database to a new repository in the folder (in the shared model when asked); the wizard opens the link's document.</summary>
-		private static ActivityView Link(RunningShell shell, string repositoryFolder, bool shared = false)
+		/// <summary>Links the Shop database to a new repository of the name in the folder (in the shared model when asked); the wizard opens the link's document.</summary>
+		private static ActivityView Link(RunningShell shell, string repositoryFolder, bool shared = false, string repositoryName = "Repo")
 		{
-			WizardForm wizard = OpenLinkWizard(shell, "Repo", repositoryFolder);
+			WizardForm wizard = OpenLinkWizard(shell, repositoryName, repositoryFolder);
 			if (shared)
 				shell.Ui(() => Find<CheckEdit>(wizard, "rbShared").Checked = true);
 			Post(shell, () => wizard.NextButton.PerformClick());
@@ -186,6 +186,8 @@ GO";
 				ActivityView view = LinkToNewRepository(shell, out _, out string repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
+				Assert.Equal(2, shell.Ui(() => Find<GridControl>(view, "gridCommit").DisplayedRowCount(false)));
+				Assert.StartsWith("tests-", shell.Ui(() => Find<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>(view.Parent.Parent).SourceLine1));
 				Assert.Empty(Rows(shell, view, p => p.GetLatestItems()));
 				Assert.Empty(Rows(shell, view, p => p.GetConflictItems()));
 				IDatabaseToVersionControlLink link = ServiceManager.Container.Resolve<ISourceControlService>().Links.Single();
@@ -362,21 +364,24 @@ GO";
 		}
 
 		[Fact]
-		public void GetLatestRunsTheRepositorysScriptOfAChangedProcedureOnTheServer()
+		public void GetLatestRunsTheRepositorysScriptsOfAChangedProcedureAndAHandWrittenTableOnTheServer()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
 				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
 				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
+				File.WriteAllText(Path.Combine(repository, "Orders.sql"), "CREATE TABLE [dbo].[Orders]([OrderId] INT NOT NULL, [Total] INT NULL)");
 				ClickRefresh(shell, view);
 				WaitForJob(shell, "Refresh", 2);
 				Tick(shell, view, "gridGetLatest", "ListCustomers");
+				Tick(shell, view, "gridGetLatest", "Orders");
 				ClickButton(shell, view, "btnGetLatest");
 				Assert.EndsWith("Get Latest done", WaitForJob(shell, "Get Latest"));
 				Assert.Contains("ORDER BY Name", Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
 				ConfirmProgress(shell, view);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
 				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
+				Assert.Single(Directory.GetFiles(Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop"), "*Orders.sql", SearchOption.AllDirectories));
 			}
 		}
 
@@ -406,6 +411,29 @@ GO";
 				string table = Script(shell, connection, "[Shop].[dbo].[Customers]", "Table");
 				Assert.Contains("City", table);
 				Assert.DoesNotContain("Phone", table);
+			}
+		}
+
+		[Fact]
+		public void ADropOnTheServerIsALocalRemoveThatCommitTakesOutOfTheRepositoryAndADeletedScriptARemoteOneThatGetLatestDrops()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
+				File.Delete(Path.Combine(repository, "ListCustomers.sql"));
+				ChangeAndRefresh(shell, view, connection, 2, "DROP TABLE dbo.Customers");
+				Assert.Equal(new[] { "Table dbo.Customers Remove" }, Rows(shell, view, p => p.GetCommitItems()));
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Remove" }, Rows(shell, view, p => p.GetLatestItems()));
+
+				Tick(shell, view, "gridCommit", "Customers");
+				Assert.EndsWith("Commit done", Commit(shell, view, "No customers"));
+				Assert.False(File.Exists(Path.Combine(repository, "Customers.sql")));
+				ConfirmProgress(shell, view);
+				WaitForJob(shell, "Refresh", 3);
+				Tick(shell, view, "gridGetLatest", "ListCustomers");
+				ClickButton(shell, view, "btnGetLatest");
+				Assert.EndsWith("Get Latest done", WaitForJob(shell, "Get Latest"));
+				Assert.ThrowsAny<Exception>(() => Script(shell, connection, "[Shop].[dbo].[ListCustomers]", "Procedure"));
 			}
 		}
 
@@ -504,6 +532,10 @@ GO";
 				});
 				shell.WaitUntilClosed(options);
 				Assert.Equal(false, shell.Ui(() => ServiceManager.Options.GetValue("SourceControl", "IncludeDependencies")));
+				// The group, made now, is on its page only.
+				options = shell.OpenOptions();
+				Assert.Equal(new[] { "Shell", "Source Control", "Code Analysis", "Keyboard" }, shell.Ui(() => Find<ListBox>(options, "pages").Items.Cast<object>().Select(p => p.ToString()).ToArray()));
+				shell.Ui(() => options.Close());
 
 				ActivityView view = Link(shell, Path.Combine(shell.ConfigFolder, "repository"));
 				WaitForJob(shell, "Refresh");
@@ -568,20 +600,29 @@ GO";
 		}
 
 		[Fact]
-		public void UnlinkRemovesTheLinkOfTheCurrentDatabase()
+		public void UnlinkRemovesTheLinkOfTheCurrentDatabaseAndClosesItsDocumentSoThatLinkingAgainOpensANewOne()
 		{
 			using (var shell = new RunningShell())
 			{
 				LinkToNewRepository(shell, out _, out _);
+				Guid removed = shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Single().Id);
 				shell.Ui(() => ServiceManager.Documents.FindDocument("Source Control: Shop(Shop)").Window.Close());
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "NewSourceControlDocument").PerformClick());
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
+				ActivityView linked = ActivityView(shell, "Source Control: Shop(Shop)");
 
 				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "UnlinkDatabase").PerformClick());
 				UnlinkDialogForm dialog = shell.WaitForForm<UnlinkDialogForm>();
+				Control no = shell.Ui(() => Find<SimpleButton>(dialog, "btNo"));
+				Assert.True(shell.Ui(() => dialog.ClientRectangle.Contains(dialog.RectangleToClient(no.RectangleToScreen(no.ClientRectangle)))), "No is outside the window");
 				shell.Ui(() => Find<SimpleButton>(dialog, "btYes").PerformClick());
 				shell.WaitFor(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.Any() ? null : "unlinked");
 				Assert.DoesNotContain("Link", File.ReadAllText(Path.Combine(shell.ConfigFolder, "SourceControl", "Links.xml")).Replace("Links", string.Empty));
+				Assert.Empty(shell.Ui(() => ServiceManager.Documents.Documents.ToList()));
+
+				Assert.NotSame(linked, Link(shell, Path.Combine(shell.ConfigFolder, "other"), repositoryName: "Other"));
+				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
+				Assert.False(Directory.Exists(Path.Combine(shell.ConfigFolder, "SourceControl", removed.ToString("N"))));
 			}
 		}
 	}
