@@ -1,7 +1,7 @@
 // Stand-in for the DevExpress WinForms suite: more editing in XtraGrid. A column with a check editor shows check
 // boxes that a click (or Space) toggles, raising the editor's events and posting the value to the row; a column
-// with a text or combo box editor is edited as text. Also the row styles, the cells' view information and the
-// skins that custom-draw handlers read.
+// with a text or combo box editor, or with none, is edited as text. Also the row styles, the cells' view
+// information and the skins that custom-draw handlers read.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -128,7 +128,7 @@ namespace DevExpress.XtraGrid.Columns
 
 		internal bool IsCheckColumn { get { return ColumnEdit is RepositoryItemCheckEdit; } }
 
-		internal bool IsTextColumn { get { return ColumnEdit is RepositoryItemTextEdit && View != null && View.OptionsBehavior.Editable && OptionsColumn.AllowEdit; } }
+		internal bool IsTextColumn { get { return (ColumnEdit == null || ColumnEdit is RepositoryItemTextEdit) && View != null && View.OptionsBehavior.Editable && OptionsColumn.AllowEdit; } }
 	}
 }
 
@@ -259,18 +259,18 @@ namespace DevExpress.XtraGrid.Views.Grid
 			if (GetRow(handle) == null) return;
 			var row = RowOf(handle);
 			if (row != null) GridControl.CurrentCell = row.Cells[column.Index];
-			PostEdit(handle, column, value, () => column.ColumnEdit.OnEditValueChanged(
+			PostEdit(handle, column, value, () => column.ColumnEdit?.OnEditValueChanged(
 				column.ColumnEdit is RepositoryItemComboBox ? (Control)new ComboBoxEdit { Text = Convert.ToString(value) } : new TextEdit { Text = Convert.ToString(value) }));
 		}
 
-		/// <summary>Runs the editor's events with the value as EditingValue, writes the value to the row, then raises CellValueChanged.</summary>
+		/// <summary>Runs the editor's events with the value as EditingValue, writes the value to the row (which is then validated as the focus leaves it), then raises CellValueChanged.</summary>
 		private void PostEdit(int handle, GridColumn column, object value, Action raiseEditorEvents)
 		{
 			try
 			{
 				EditingValue = value;
 				raiseEditorEvents();
-				Post(handle, column, value);
+				if (Post(handle, column, value)) editedRowHandle = handle;
 			}
 			finally
 			{

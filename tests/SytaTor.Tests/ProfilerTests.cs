@@ -11,6 +11,7 @@ using Devart.Shell;
 using Devart.Shell.Wizards;
 using Devart.SytaTor;
 using Devart.SytaTor.Shell.StartPage.Model;
+using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.SqlServer.Trace.UI;
 using Devart.SytaTor.SqlServer.Trace.Views;
 using Xunit;
@@ -162,6 +163,8 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			{
 				IDataConnection connection = Connect(shell);
 				WizardForm form = OpenWizard(shell);
+				DateTimePicker stopAt = shell.Ui(() => Find<DateTimePicker>(form, "dtpStopAt"));
+				Assert.Equal(shell.Ui(() => stopAt.Value.ToString("G")), shell.Ui(() => stopAt.Text));
 				ChooseTemplate(shell, form, "User Events");
 
 				GridControl events = Next(shell, form, "Events");
@@ -242,9 +245,12 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				shell.Ui(() =>
 				{
 					view.FocusedRowHandle = 1;
-					view.SetRowCellValue(1, view.Columns["Pattern"], "53");
-					view.FocusedRowHandle = 0;
+					filters.CurrentCell = filters.CurrentRow.Cells[view.Columns["Pattern"].Index];
+					filters.BeginEdit(true);
+					filters.EditingControl.Text = "53";
+					filters.EndEdit();
 				});
+				shell.Ui(() => view.FocusedRowHandle = 0);
 				Assert.True(shell.Ui(() => form.NextButton.Enabled && form.FinishButton.Enabled));
 				shell.CloseWizard(form);
 			}
@@ -302,6 +308,37 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ServerEventProfiler", "StartTrace"), null));
 				Assert.True(shell.Ui(() => opened.IsTraceRunning()));
 				Assert.Equal("user_event", Query(connection, "SELECT name FROM sys.server_event_session_events").Single()[0]);
+			}
+		}
+
+		[Fact]
+		public void ATraceWithoutATemplateSavedAfterAClearOpensInTheNextRunWithTheEventsShownThen()
+		{
+			string file;
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IDataConnection connection = Connect(shell);
+				WizardForm form = OpenWizard(shell);
+				shell.Ui(() => Find<CheckBox>(form, "chkUseTemplate").Checked = false);
+				shell.Ui(() => Find<TextBox>(form, "txtTraceFile").Text = Path.Combine(shell.ConfigFolder, "Run1.pdtf"));
+				Check<Enums.EventItem>(shell, Next(shell, form, "Events"), e => e.SystemName == "user_event");
+				Assert.True(shell.Ui(() => form.FinishButton.Enabled));
+				shell.Ui(() => form.FinishButton.PerformClick());
+				ProfilerDocument document = shell.WaitFor(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().FirstOrDefault(d => d.Window != null && d.IsTraceRunning()));
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'cleared'");
+				shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.Contains("'cleared'")));
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("ServerEventProfiler", "ClearTraceWindow"), null));
+				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'kept'");
+				shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.Contains("'kept'")));
+				file = Path.Combine(shell.ConfigFolder, "Run1" + ProfilerDocument.Extension);
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "SaveAs"), file));
+			}
+			using (var shell = new RunningShell(licensed: true))
+			{
+				shell.Ui(() => ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "Open"), file));
+				List<string> rows = Rows(shell, shell.Ui(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().Single()));
+				Assert.Single(rows, r => r.Contains("'kept'"));
+				Assert.DoesNotContain(rows, r => r.Contains("'cleared'"));
 			}
 		}
 
@@ -364,7 +401,11 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				ICommand command = shell.Ui(() => ServiceManager.Commands.FindCommand("ServerEventProfiler", "ProfileServerEvents"));
 				shell.Ui(() => ServiceManager.Commands.UpdateCommand(command, old));
 				Assert.True(shell.Ui(() => command.Enabled), "A closed connection is not asked yet.");
-				shell.Ui(() => old.ConnectionSupport.Open());
+				shell.Form.BeginInvoke((Action)(() => ServiceManager.Commands.InvokeCommand(command, null)));
+				WizardForm form = shell.WaitForForm<WizardForm>();
+				Assert.Equal(SqlTraceSR.ServerNotSupportXEvents, shell.WaitFor(() => Find<Label>(form, "lblConnectionError")?.Text is string text && text.Length > 0 ? text : null));
+				shell.Ui(() => form.Close());
+				shell.WaitUntilClosed(form);
 				shell.Ui(() => ServiceManager.Commands.UpdateCommand(command, old));
 				Assert.False(shell.Ui(() => command.Enabled));
 				IDataConnection current = Connect(shell);
@@ -391,13 +432,15 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				Assert.True(shell.Ui(() => View(document).AutoScroll));
 
 				// The context menu extracts the focused event's SQL to a query.
-				shell.Ui(() =>
+				ContextMenuStrip menu = shell.Ui(() =>
 				{
 					var grid = Find<GridControl>(View(document));
 					((GridView)grid.MainView).FocusedRowHandle = 1;
-					ContextMenuStrip menu = Devart.SytaTor.SqlServer.Trace.ProfilerBootstrap.PopupProvider.CreateMenu(document);
-					((ToolStripMenuItem)((ToolStripMenuItem)menu.Items["ExtractEventDataTo"]).DropDownItems["ScriptChangesToQuery"]).PerformClick();
+					return Devart.SytaTor.SqlServer.Trace.ProfilerBootstrap.PopupProvider.CreateMenu(document);
 				});
+				Assert.Equal(new[] { "Start Trace", "Stop Trace", "Extract Event Data", "To New SQL &Window", "To &Clipboard", "Select &All", "&Copy", "Copy C&ell" },
+					shell.Ui(() => menu.Items.Cast<ToolStripMenuItem>().SelectMany(i => i.DropDownItems.Cast<ToolStripItem>().Prepend(i)).Select(i => i.Text).ToArray()));
+				shell.Ui(() => ((ToolStripMenuItem)((ToolStripMenuItem)menu.Items["ExtractEventDataTo"]).DropDownItems["ScriptChangesToQuery"]).PerformClick());
 				Assert.Equal("EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'one'", shell.Ui(() => ServiceManager.Documents.Documents.OfType<ISqlDocument>().Single().Text));
 
 				// Stopped from the toolbar, the trace starts again from it.

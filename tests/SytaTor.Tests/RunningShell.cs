@@ -21,6 +21,7 @@ namespace SytaTor.Tests
 	{
 		private readonly Thread thread;
 		private Exception failure;
+		private bool closing;
 
 		/// <param name="licensed">Puts the test's own validated licence state in place first, for the
 		/// tests of the jobs that check the licence; Dispose takes it away.</param>
@@ -70,7 +71,7 @@ namespace SytaTor.Tests
 		/// <summary>What the shell's command-line provider returned.</summary>
 		public int ExitCode { get; private set; }
 
-		/// <summary>The messages the shell has shown, answered with yes.</summary>
+		/// <summary>The messages the shell has shown, answered with yes (with no as it closes: its changed documents are not saved).</summary>
 		public List<string> Messages { get; } = new List<string>();
 
 		public Form Form { get; private set; }
@@ -131,7 +132,7 @@ namespace SytaTor.Tests
 		{
 			lock (Messages)
 				Messages.Add(e.Text);
-			e.Answer = true;
+			e.Answer = !closing;
 		}
 
 		/// <summary>Polls on the UI thread until the probe returns a value.</summary>
@@ -182,6 +183,7 @@ namespace SytaTor.Tests
 
 		public void Dispose()
 		{
+			closing = true;
 			if (Form != null && !Form.IsDisposed)
 				Ui(() => Form.Close());
 			thread.Join(TimeSpan.FromSeconds(30));

@@ -132,6 +132,14 @@ namespace FileCache
       }
     }
     /// <summary>
+    /// Writes the records appended so far to the file; until then the package holds them in memory.
+    /// </summary>
+    public void Flush()
+    {
+      lock (syncRoot)
+        package.Flush();
+    }
+    /// <summary>
     /// Nothing is erased; earlier records only become unreachable through ReadRecord.
     /// </summary>
     public void MarkFlushed()

@@ -144,11 +144,12 @@ namespace Presentation
 		}
 
 		/// <summary>
-		/// Next is enabled while some event is checked.
+		/// Next is enabled while some event is checked, Start while the settings can be applied.
 		/// </summary>
 		public void PerformEventGroupChecking()
 		{
 			presenter.SetNextButtonEnabled(HasCheckedEvents());
+			presenter.SetStartTraceEnabled(presenter.CanApplySettings());
 		}
 
 		/// <summary>
@@ -171,7 +172,7 @@ namespace Presentation
 
 		private void Ready()
 		{
-			presenter.SetNextButtonEnabled(HasCheckedEvents());
+			PerformEventGroupChecking();
 			view.OnReady();
 		}
 

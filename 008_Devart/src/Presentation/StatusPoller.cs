@@ -2,6 +2,8 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Devart.SytaTor;
+using Devart.SytaTor.SqlServer;
+using Devart.SytaTor.SqlServer.Trace.Views;
 using Devart.Shell.Controls;
 
 namespace Presentation
@@ -75,6 +77,8 @@ namespace Presentation
 			}
 			if (controller.GetTraceSettings().UpdateSupportState())
 				controller.SetStartTraceEnabled(controller.CanApplySettings());
+			else
+				((GeneralView)controller.GetTraceSettings().GetView()).ShowConnectionError(SqlTraceSR.ServerNotSupportXEvents);
 			// The user may have gone on meanwhile: the page shown then is entered now.
 			IWizardStep current = controller.GetCurrentPageView();
 			if (current == null || ReferenceEquals(current, view))

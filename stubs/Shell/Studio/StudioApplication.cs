@@ -147,6 +147,9 @@ namespace Devart.Shell.Studio
 			AddShellCommand("ShowErrorList", "&Error List", "CRViewMenu", 25, (ICommand c, ref CommandStatus s, object i) => ServiceManager.ErrorList.Window.Activate());
 			AddShellCommand("Options", "&Options...", "CRToolsMenu", 9000, (ICommand c, ref CommandStatus s, object i) => { using (var form = new OptionsForm()) form.ShowDialog(mainForm); });
 			AddShellCommand("ResetWindowsLayout", "&Reset Window Layout", "CRWindowMenu", 10, (ICommand c, ref CommandStatus s, object i) => ResetWindowLayout());
+			// The shell's edit commands that documents handle and place (a context menu's Copy and Select All).
+			commands.AddCommand("Copy", "Standard", "Shell", "&Copy", null, -1);
+			commands.AddCommand("SelectAll", "Standard", "Shell", "Select &All", null, -1);
 		}
 
 		/// <summary>Adds a command of the shell's Standard group to a bar, handled by the shell.</summary>
@@ -251,7 +254,7 @@ namespace Devart.Shell.Studio
 				ServiceManager.SyncInvoke = mainForm;
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
-				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; };
+				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; if (!cancel) CloseDocuments(); };
 				// An exception that a part's control lets out of its event is shown as the shell shows errors.
 				System.Threading.ThreadExceptionEventHandler report = (s, e) => ServiceManager.HandleException(mainForm, e.Exception);
 				Application.ThreadException += report;
@@ -374,6 +377,24 @@ namespace Devart.Shell.Studio
 				}
 			document.Save(fileName);
 			document.Window.OnDocumentStateChanged();
+		}
+
+		/// <summary>
+		/// Closes the documents as the main window closes (their tabs go with it); a changed one that a file keeps (or
+		/// will) is saved first when the user says so.
+		/// </summary>
+		private void CloseDocuments()
+		{
+			foreach (IDocument document in ServiceManager.Documents.ToList())
+			{
+				var persistent = document as IPersistentDocument;
+				if (persistent != null && persistent.Modified && ServiceManager.Messages.AskQuestionFormatted(mainForm, "Save the changes of {0}?", document.Name))
+				{
+					document.Window.Activate();
+					SaveDocument(false, null);
+				}
+				windows.Close(document);
+			}
 		}
 
 		/// <summary>The command targets in routing order: the active window, the modules, the shell.</summary>

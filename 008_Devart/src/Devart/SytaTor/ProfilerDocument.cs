@@ -187,28 +187,29 @@ namespace Devart.SytaTor
 
 		/// <summary>
 		/// Writes the trace's connection, session, columns and settings, the trace file's name and id,
-		/// and the layout; the trace file is kept from then on (a temporary one is copied next to the
-		/// document first).
+		/// and the layout; the trace file is written again with the records still shown (a temporary
+		/// one goes to a file next to the document) and kept from then on.
 		/// </summary>
 		public void Save(string fileName)
 		{
 			if (model == null)
 				throw new InvalidOperationException("The document has no trace to save.");
-			if (cache != null && !model.IsTraceFileUsed())
+			if (cache != null)
 			{
-				var file = new FileBackedCache(Path.ChangeExtension(fileName, ".pdtf"));
-				file.Initialize(true);
-				for (int i = 0; i < cache.GetPendingCount(); i++)
-					file.Append(cache.ReadRecord(i));
+				string traceFile = model.IsTraceFileUsed() ? model.GetTraceFileName() : Path.ChangeExtension(fileName, ".pdtf");
+				List<CacheRecord> records = Enumerable.Range(0, cache.GetPendingCount()).Select(cache.ReadRecord).ToList();
 				cache.Dispose();
-				cache = file;
-				model.SetTraceFile(Path.ChangeExtension(fileName, ".pdtf"));
+				cache = new FileBackedCache(traceFile);
+				cache.Initialize(true);
+				records.ForEach(cache.Append);
+				model.SetTraceFile(traceFile);
 			}
 			var xml = new XmlProfilerDocument(connection, model);
 			if (cache != null)
 			{
 				xml.TraceFile = XmlTraceFile.Create(model.GetTraceFileName(), cache.GetCacheId());
 				cache.SetCreatedFile(false);
+				cache.Flush();
 			}
 			xml.DocumentLayout = view.GetLayout();
 			using (Stream stream = File.Create(fileName))
@@ -327,7 +328,7 @@ namespace Devart.SytaTor
 			wizard.Execute();
 		}
 
-		/// <summary>Empties the window; the events before stay in the trace file but are no longer shown or saved.</summary>
+		/// <summary>Empties the window; the events before are no longer shown, and Save leaves them out of the trace file.</summary>
 		private void ClearTraceWindow()
 		{
 			if (cache != null)

@@ -85,6 +85,7 @@ namespace Devart.SytaTor.SqlServer.Trace
 			commands.AddCommand("AutoScrollWindow", "ServerEventProfiler", "ServerEventProfiler",
 					  SqlTraceSR.AutoScrollWindowCommandText, SqlTraceSR.AutoScrollWindowCommandDisplayText,
 					  0x100A, CommandBehaviour.Dynamic);
+			UiRegistrar.Register(typeof(Module).GUID);
 
 			IUIContextsService uIContexts = ServiceManager.GetService<IUIContextsService>();
 			uIContexts.RegisterUIContext("Profiler", UIContexts.ProfilerID);

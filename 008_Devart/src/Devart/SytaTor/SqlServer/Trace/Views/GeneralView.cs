@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using Devart.Shell;
@@ -28,7 +29,7 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 		private readonly Button btnBrowse = new Button { Name = "btnBrowse", AutoSize = true };
 		private readonly Label lblTraceFileError = new Label { Name = "lblTraceFileError", AutoSize = true, ForeColor = Color.Red };
 		private readonly CheckBox chkStopTrace = new CheckBox { Name = "chkStopTrace", AutoSize = true };
-		private readonly DateTimePicker dtpStopAt = new DateTimePicker { Name = "dtpStopAt", Format = DateTimePickerFormat.Custom, CustomFormat = "G" };
+		private readonly DateTimePicker dtpStopAt = new DateTimePicker { Name = "dtpStopAt", Format = DateTimePickerFormat.Custom, CustomFormat = DateTimeFormatInfo.CurrentInfo.ShortDatePattern + " " + DateTimeFormatInfo.CurrentInfo.LongTimePattern };
 		private TraceWizardController controller;
 		private TraceViewModel settings;
 		private bool loading;
