@@ -26,7 +26,13 @@ namespace SqlServerStandIn
             protected static string Db(object[] a, int i) => a.Length > i && !(a[i] is DBNull) ? Str(S.Scalar("SELECT name FROM master.\"sys.databases\" WHERE database_id = @p0", a[i])) : S.CurrentDb;
             protected static object Catalog(string db, string view, string column, string where, object arg) =>
                 db == null ? null : S.Scalar("SELECT " + column + " FROM " + Session.Table(db, "sys", view) + " WHERE " + where + " = @p0", arg);
-            public override object Invoke(object[] a) => Call(a) ?? DBNull.Value;
+            /// <summary>An error is the function's result, which ends the statement: thrown, it would pass through SQLite's
+            /// native frames and leave the connection locked. The session raises it as the statement fails.</summary>
+            public override object Invoke(object[] a)
+            {
+                try { return Call(a) ?? DBNull.Value; }
+                catch (SqlException e) { return S.FunctionError = e; }
+            }
             protected abstract object Call(object[] a);
         }
 

@@ -42,6 +42,7 @@ namespace SqlServerStandIn
         public readonly int Spid;
         public string Database { get; private set; }
         public SqlException Error;   // the error the running CATCH block handles
+        public SqlException FunctionError;   // the error a function raised in the running statement, which ended it
         public Frame Frame;          // the frame running now
         readonly SqliteConnection c;
         readonly List<string> attached = new List<string>();   // least recently used first
@@ -331,7 +332,12 @@ namespace SqlServerStandIn
                         return r.FieldCount > 0 ? Read(r) : null;
                     }
                 }
-                catch (SqliteException e) { throw Translate(e); }
+                catch (SqliteException e)
+                {
+                    SqlException error = FunctionError ?? Translate(e);
+                    FunctionError = null;
+                    throw error;
+                }
             }
         }
 

@@ -184,9 +184,23 @@ namespace SytaTor.Tests
 		public void Dispose()
 		{
 			closing = true;
-			if (Form != null && !Form.IsDisposed)
-				Ui(() => Form.Close());
-			thread.Join(TimeSpan.FromSeconds(30));
+			// A window that a dialog's loop has disabled ignores Close (the dialog that a test has just closed may still be
+			// ending its loop), so Close is asked again until the shell has ended.
+			for (int i = 0; i < 60 && Form != null && !thread.Join(i == 0 ? 0 : 500); i++)
+			{
+				try
+				{
+					Ui(() =>
+					{
+						if (Form.Enabled)
+							Form.Close();
+					});
+				}
+				catch (InvalidOperationException)
+				{
+					// The window is gone as the shell ends.
+				}
+			}
 			MessageService.Showing -= OnMessage;
 			Licensing.ActivationLicenseProvider.SetTestLicenseState(false);
 			if (failure != null)
