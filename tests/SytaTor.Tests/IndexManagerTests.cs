@@ -217,6 +217,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 					Find<NumericUpDown>(dialog, "spReorganizeThreshold").Value = 5;
 					Find<Button>(dialog, "btOk").PerformClick();
 				});
+				shell.WaitUntilClosed(dialog);
 
 				Click(shell, view, "btRefresh");
 				WaitForAnalysis(shell, view, 3);

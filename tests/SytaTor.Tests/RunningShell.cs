@@ -154,10 +154,10 @@ namespace SytaTor.Tests
 			return WaitFor(() => Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible));
 		}
 
-		/// <summary>Waits until the form has closed.</summary>
+		/// <summary>Waits until the form has closed and, when it was shown as a dialog, its loop has ended.</summary>
 		public void WaitUntilClosed(Form form)
 		{
-			WaitFor(() => Application.OpenForms.Cast<Form>().Contains(form) ? null : form);
+			WaitFor(() => Application.OpenForms.Cast<Form>().Contains(form) || form.Modal ? null : form);
 		}
 
 		/// <summary>Clicks Tools > Options without waiting (the dialog is modal) and waits for the dialog.</summary>
@@ -184,15 +184,16 @@ namespace SytaTor.Tests
 		public void Dispose()
 		{
 			closing = true;
-			// A window that a dialog's loop has disabled ignores Close (the dialog that a test has just closed may still be
-			// ending its loop), so Close is asked again until the shell has ended.
+			// A dialog that a test has just closed may still be waiting in its loop for its next message, and a main window
+			// closed from inside that loop ends without ending the program's loop; so it is closed only from the program's
+			// own loop, and asked again until the shell has ended.
 			for (int i = 0; i < 60 && Form != null && !thread.Join(i == 0 ? 0 : 500); i++)
 			{
 				try
 				{
 					Ui(() =>
 					{
-						if (Form.Enabled)
+						if (new System.Diagnostics.StackTrace().GetFrames().Count(f => f.GetMethod().Name == "RunLoop") == 1)
 							Form.Close();
 					});
 				}
