@@ -84,6 +84,8 @@ namespace Devart.Shell
 
 		public void StartGroup(string caption)
 		{
+			if (Text.Length > 0 && !Text.EndsWith(Environment.NewLine))
+				OutputString(Environment.NewLine);
 			OutputString("------ " + caption + " ------" + Environment.NewLine);
 		}
 

@@ -185,6 +185,7 @@ GO";
 			{
 				ActivityView view = LinkToNewRepository(shell, out _, out string repository);
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh"));
+				Assert.All(shell.Ui(() => ServiceManager.Output.Text).Split('\n').Where(l => l.Contains("------")), l => Assert.StartsWith("------", l));
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Add", "Table dbo.Customers Add" }, Rows(shell, view, p => p.GetCommitItems()));
 				Assert.Equal(2, shell.Ui(() => Find<GridControl>(view, "gridCommit").DisplayedRowCount(false)));
 				Assert.StartsWith("tests-", shell.Ui(() => Find<Devart.SytaTor.SourceControl.Views.DocumentTopPanel>(view.Parent.Parent).SourceLine1));
@@ -364,13 +365,13 @@ GO";
 		}
 
 		[Fact]
-		public void GetLatestRunsTheRepositorysScriptsOfAChangedProcedureAndAHandWrittenTableOnTheServer()
+		public void GetLatestRunsTheRepositorysScriptsOfAChangedProcedureAndAHandWrittenTableOnTheServerAfterWhichOnlyAChangedLiteralDiffers()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
 				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
-				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT Name FROM dbo.Customers ORDER BY Name;");
-				File.WriteAllText(Path.Combine(repository, "Orders.sql"), "CREATE TABLE [dbo].[Orders]([OrderId] INT NOT NULL, [Total] INT NULL)");
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT N'Name: ' + Name FROM dbo.Customers ORDER BY Name;");
+				File.WriteAllText(Path.Combine(repository, "Orders.sql"), "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, Total INT NULL);");
 				ClickRefresh(shell, view);
 				WaitForJob(shell, "Refresh", 2);
 				Tick(shell, view, "gridGetLatest", "ListCustomers");
@@ -382,6 +383,8 @@ GO";
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
 				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
 				Assert.Single(Directory.GetFiles(Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop"), "*Orders.sql", SearchOption.AllDirectories));
+				ChangeAndRefresh(shell, view, connection, 4, "ALTER PROCEDURE dbo.ListCustomers AS SELECT N'Name:' + Name FROM dbo.Customers ORDER BY Name;");
+				Assert.Equal(new[] { "Procedure dbo.ListCustomers Modify" }, Rows(shell, view, p => p.GetCommitItems()));
 			}
 		}
 
@@ -610,6 +613,13 @@ GO";
 				shell.Ui(() => shell.MenuItem("CRDatabaseMenu", "NewSourceControlDocument").PerformClick());
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 2));
 				ActivityView linked = ActivityView(shell, "Source Control: Shop(Shop)");
+				// A row clicked: the document closes while its grid has the focus.
+				shell.Ui(() =>
+				{
+					var grid = Find<GridControl>(linked, "gridCommit");
+					grid.Focus();
+					grid.CurrentCell = grid.Rows[0].Cells.Cast<DataGridViewCell>().First(c => c.Visible);
+				});
 
 				Post(shell, () => shell.MenuItem("CRDatabaseMenu", "UnlinkDatabase").PerformClick());
 				UnlinkDialogForm dialog = shell.WaitForForm<UnlinkDialogForm>();

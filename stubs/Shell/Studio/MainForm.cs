@@ -181,7 +181,12 @@ namespace Devart.Shell.Studio
 		{
 			var page = window.Control.Control.Parent as TabPage;
 			if (page != null)
+			{
+				// Mono's tab control fails to move the focus off a page as it is removed.
+				if (page.Contains(ActiveControl))
+					ActiveControl = tabs;
 				tabs.TabPages.Remove(page);
+			}
 			UpdateContext();
 			if (window is ToolWindow)
 				((ToolWindow)window).Visible = false;

@@ -166,12 +166,14 @@ namespace Devart.SytaTor.Compare
 				ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
 		}
 
-		/// <summary>A script with its line ends and runs of white space made one space, none next to punctuation,
-		/// trimmed and without a closing GO.</summary>
+		/// <summary>A script with, outside its string literals (left as written), its line ends and runs of white space made
+		/// one space, none next to punctuation, and identifiers without brackets, trimmed and without a closing ; or GO.</summary>
 		private static string Normalize(string script)
 		{
-			string text = Regex.Replace(Regex.Replace(script ?? string.Empty, @"\s+", " ").Trim(), @" ?([^\w ]) ?", "$1");
-			return Regex.Replace(text, @" ?\bGO$", string.Empty, RegexOptions.IgnoreCase);
+			string[] parts = Regex.Split(script ?? string.Empty, @"('(?:[^']|'')*')");
+			for (int i = 0; i < parts.Length; i += 2)
+				parts[i] = Regex.Replace(Regex.Replace(Regex.Replace(parts[i], @"\s+", " "), @"\[([^\]]*)\]", "$1"), @" ?([^\w ]) ?", "$1").Trim();
+			return Regex.Replace(string.Concat(parts), @";?( ?\bGO)?$", string.Empty, RegexOptions.IgnoreCase);
 		}
 
 		public void Dispose()
