@@ -254,15 +254,18 @@ GO
 		}
 
 		[Fact]
-		public void ALoginIsRenamedOnItsGeneralPage()
+		public void ALoginIsRenamedOnItsGeneralPageAndKeepsItsMappedUser()
 		{
 			using (var manager = new Manager())
 			{
-				Control general = SelectTab(manager.Shell, manager.Select("Logins", "clerk"), "General");
+				Control editor = manager.Select("Logins", "clerk");
+				Control general = SelectTab(manager.Shell, editor, "General");
 				Assert.Equal("clerk", manager.Shell.Ui(() => Find<Control>(general, "edPrivilegeGroupName").Text));
+				SelectTab(manager.Shell, editor, "User Mapping");
 				SetText(manager.Shell, general, "edPrivilegeGroupName", "cashier");
 				manager.Click("Apply Changes");
-				Assert.Single(manager.Query("SELECT name FROM sys.server_principals WHERE name = 'cashier'"));
+				Assert.Empty(manager.Shell.Messages);
+				Assert.Single(manager.Query("SELECT u.name FROM sys.database_principals u JOIN sys.server_principals l ON l.sid = u.sid WHERE u.name = 'clerk' AND l.name = 'cashier'"));
 			}
 		}
 

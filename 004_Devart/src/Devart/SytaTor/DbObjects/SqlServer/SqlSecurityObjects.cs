@@ -263,7 +263,8 @@ WHERE p.grantee_principal_id = @p0";
       if (((DbObject)login).IsNotCreated)
         return null;
       SqlDatabaseSecurity dbSecurity = security.GetDbSecurity(databaseName);
-      return dbSecurity == null ? null : dbSecurity.Users.Cast<SqlUser>().FirstOrDefault(u => string.Equals(u.LoginName, login.Name, StringComparison.OrdinalIgnoreCase));
+      object[] mapped = dbSecurity == null ? null : dbSecurity.ReadRows("SELECT u.name FROM sys.database_principals u JOIN sys.server_principals l ON l.sid = u.sid WHERE l.principal_id = @p0", (int)((DbObject)login).ObjectId).FirstOrDefault();
+      return mapped == null ? null : dbSecurity.Users.Cast<SqlUser>().FirstOrDefault(u => u.Name == (string)mapped[0]);
     }
 
     /// <summary>Forgets what was read of the server: it is read again when next asked for.</summary>
