@@ -69,7 +69,7 @@ namespace SqlServerStandIn
             "server_event_session_actions(event_session_id INT, event_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_targets(event_session_id INT, target_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_fields(event_session_id INT, object_id INT, name SYSNAME, value SQL_VARIANT)",
-            // The fragmentation of each index partition is what a seed sets here; the stand-in has none of its own.
+            // The fragmentation of each index partition is what a seed sets here; an index it sets none for has 0 (Storage.cs).
             "dm_db_index_physical_stats(database_id INT, object_id INT, index_id INT, partition_number INT DEFAULT 1, alloc_unit_type_desc NVARCHAR(60) DEFAULT 'IN_ROW_DATA', avg_fragmentation_in_percent FLOAT)",
             // The events the file targets of the event sessions have written, read as the function reads them.
             "fn_xe_file_target_read_file(module_guid UNIQUEIDENTIFIER, package_guid UNIQUEIDENTIFIER, object_name NVARCHAR(256), event_data NVARCHAR(MAX), file_name NVARCHAR(260), file_offset BIGINT)",

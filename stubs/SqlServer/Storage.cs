@@ -1,6 +1,7 @@
 // Stands in for what SQL Server knows of its storage: sys.dm_db_partition_stats, filled from the data each time a
-// statement reads it. Each index of a user table has one partition; its rows are the table's, and its pages are those
-// of the SQLite b-tree that holds it (the table's own for a heap or clustered index, else the index's).
+// statement reads it, and a row of sys.dm_db_index_physical_stats for each index. Each index of a user table has one
+// partition; its rows are the table's, and its pages are those of the SQLite b-tree that holds it (the table's own for
+// a heap or clustered index, else the index's).
 using System.Collections.Generic;
 using System.Linq;
 using System;
@@ -14,6 +15,19 @@ namespace SqlServerStandIn
         {
             if (view.Equals("dm_db_partition_stats", StringComparison.OrdinalIgnoreCase))
                 PartitionStats(db);
+            else if (view.Equals("dm_db_index_physical_stats", StringComparison.OrdinalIgnoreCase))
+                IndexPhysicalStats(CurrentDb);
+        }
+
+        /// <summary>Gives each index of the database without a row in sys.dm_db_index_physical_stats one, unfragmented; of two
+        /// rows of one partition, the one inserted last (a seed's) is kept.</summary>
+        void IndexPhysicalStats(string db)
+        {
+            string stats = Sys("master", "dm_db_index_physical_stats");
+            Sql("DELETE FROM " + stats + " WHERE rowid IN (SELECT s.rowid FROM " + stats + " s JOIN " + stats + " p ON p.database_id = s.database_id AND p.object_id = s.object_id "
+                + "AND p.index_id = s.index_id AND p.partition_number = s.partition_number AND p.alloc_unit_type_desc = s.alloc_unit_type_desc AND p.rowid > s.rowid)");
+            Sql("INSERT INTO " + stats + " (database_id, object_id, index_id, avg_fragmentation_in_percent) SELECT d.database_id, i.object_id, i.index_id, 0 FROM " + Sys(db, "indexes")
+                + " i JOIN master.\"sys.databases\" d ON d.name = @p0 WHERE NOT EXISTS (SELECT 1 FROM " + stats + " p WHERE p.database_id = d.database_id AND p.object_id = i.object_id AND p.index_id = i.index_id)", db);
         }
 
         void PartitionStats(string db)

@@ -16,7 +16,8 @@ namespace SytaTor.Tests
 	{
 		/// <summary>
 		/// Orders holds 2000 rows and Notes long texts, so their indexes span pages; Tiny's one row fits
-		/// one. The fragmentation of each index is what the seed sets in sys.dm_db_index_physical_stats.
+		/// one. The fragmentation of each index is what the seed sets in sys.dm_db_index_physical_stats;
+		/// Tools's, which it doesn't set, is 0.
 		/// </summary>
 		private static readonly string Seed = @"CREATE DATABASE Shop;
 GO
@@ -27,6 +28,7 @@ CREATE INDEX IX_Orders_CustomerId ON dbo.Orders (CustomerId);
 CREATE INDEX IX_Orders_Total ON dbo.Orders (Total);
 CREATE TABLE dbo.Notes (NoteId INT NOT NULL CONSTRAINT PK_Notes PRIMARY KEY, Body NTEXT NOT NULL);
 CREATE TABLE dbo.Tiny (Id INT NOT NULL CONSTRAINT PK_Tiny PRIMARY KEY);
+CREATE TABLE dbo.Tools (ToolId INT NOT NULL CONSTRAINT PK_Tools PRIMARY KEY);
 CREATE TABLE dbo.Digits (d INT NOT NULL);
 GO
 INSERT INTO dbo.Digits (d) VALUES (0), (1), (2), (3), (4), (5), (6), (7), (8), (9);
@@ -116,7 +118,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 			{
 				IndexManagerView view = Open(shell);
 				Assert.Equal(new[] { "PK_Notes Rebuild", "IX_Orders_CustomerId Reorganize", "PK_Orders Rebuild" }, Rows(shell, view, "gcAction", IndexManagerPresenter.ColActionType));
-				Assert.Equal(new[] { "IX_Orders_Total Fragmentation < 10%", "PK_Tiny Size < 2 pages" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColReason));
+				Assert.Equal(new[] { "IX_Orders_Total Fragmentation < 10%", "PK_Tiny Size < 2 pages", "PK_Tools Size < 2 pages" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColReason));
 				Assert.Equal(new[] { "PK_Notes 10", "IX_Orders_CustomerId 2000", "PK_Orders 2000" }, Rows(shell, view, "gcAction", IndexManagerPresenter.ColPartitionRowCount));
 			}
 		}
@@ -145,7 +147,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 				// The server's figures for the fixed indexes are gone; the others are as they were.
 				Click(shell, view, "btRefresh");
 				WaitForAnalysis(shell, view, 0);
-				Assert.Equal(new[] { "PK_Notes 0", "IX_Orders_CustomerId 0", "IX_Orders_Total 3", "PK_Orders 0", "PK_Tiny 80" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColFragmentation));
+				Assert.Equal(new[] { "PK_Notes 0", "IX_Orders_CustomerId 0", "IX_Orders_Total 3", "PK_Orders 0", "PK_Tiny 80", "PK_Tools 0" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColFragmentation));
 			}
 		}
 
@@ -223,7 +225,7 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 				WaitForAnalysis(shell, view, 3);
 				Assert.Equal(new[] { "PK_Notes Fragmentation >= 12%", "IX_Orders_CustomerId Fragmentation >= 12%", "PK_Orders Fragmentation >= 12%" },
 					Rows(shell, view, "gcAction", IndexManagerPresenter.ColReason));
-				Assert.Equal(new[] { "IX_Orders_Total Fragmentation < 5%", "PK_Tiny Size < 2 pages" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColReason));
+				Assert.Equal(new[] { "IX_Orders_Total Fragmentation < 5%", "PK_Tiny Size < 2 pages", "PK_Tools Size < 2 pages" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColReason));
 				Assert.Equal(30, ((IndexManagerOptions)ServiceManager.Options.GetOptionGroup("SqlIndexManagerOptions")).RebuildThreshold);
 			}
 		}
