@@ -102,20 +102,23 @@ namespace SqlServerStandIn
         public static string TypeName(int systemTypeId) => SystemTypes.FirstOrDefault(t => t.SystemId == systemTypeId)?.Name;
 
         /// <summary>A T-SQL column type as the SQLite column is declared: SYSNAME as NVARCHAR(128), (MAX) as (-1),
-        /// and character types compared case-insensitively as SQL Server's default collation does.</summary>
+        /// DECIMAL, NUMERIC and MONEY with REAL affinity (so that a value without a fraction stays a decimal in
+        /// arithmetic), and character types compared case-insensitively as SQL Server's default collation does.</summary>
         public static string Declare(string type)
         {
             type = Regex.Replace(type, @"\bSYSNAME\b", "NVARCHAR(128)", RegexOptions.IgnoreCase);
             type = Regex.Replace(type, @"\(\s*MAX\s*\)", "(-1)", RegexOptions.IgnoreCase);
+            type = Regex.Replace(type, @"^\s*(DECIMAL|NUMERIC|MONEY|SMALLMONEY)\b", "$1 REAL", RegexOptions.IgnoreCase);
             return IsText(type) ? type + " COLLATE NOCASE" : type;
         }
 
         public static bool IsText(string type) => Regex.IsMatch(type, "CHAR|TEXT|XML|UNIQUEIDENTIFIER|SYSNAME", RegexOptions.IgnoreCase);
 
-        /// <summary>The sys.types row and lengths for a declared column type such as NVARCHAR(50) or DECIMAL(10,2).</summary>
+        /// <summary>The sys.types row and lengths for a declared column type such as NVARCHAR(50) or DECIMAL(10,2) (or
+        /// DECIMAL REAL(10,2), as Declare gives it).</summary>
         public static TypeRow Describe(string declared)
         {
-            var m = Regex.Match(declared ?? "", @"^\s*(\w+)\s*(?:\(\s*(-?\d+)\s*(?:,\s*(\d+)\s*)?\))?");
+            var m = Regex.Match(declared ?? "", @"^\s*(\w+)(?:\s+REAL)?\s*(?:\(\s*(-?\d+)\s*(?:,\s*(\d+)\s*)?\))?");
             string name = m.Groups[1].Value.ToLowerInvariant();
             name = name == "integer" ? "int" : name == "character" ? "char" : name == "double" ? "float" : name;
             var row = SystemTypes.FirstOrDefault(t => t.Name == name) ?? SystemTypes.First(t => t.Name == "sql_variant");

@@ -54,8 +54,9 @@ namespace SqlServerStandIn
             }
         }
 
-        [SqliteFunction(Name = "__divisor", Arguments = 1, FuncType = FunctionType.Scalar)]
-        sealed class Divisor : Fn { protected override object Call(object[] a) => a[0] is long l && l == 0 || a[0] is double d && d == 0 ? throw new SqlException("Divide by zero error encountered.", 8134) : a[0]; }
+        /// <summary>(divisor, dividend): a NULL dividend gives NULL whatever the divisor.</summary>
+        [SqliteFunction(Name = "__divisor", Arguments = 2, FuncType = FunctionType.Scalar)]
+        sealed class Divisor : Fn { protected override object Call(object[] a) => !(a[1] is DBNull) && (a[0] is long l && l == 0 || a[0] is double d && d == 0) ? throw new SqlException("Divide by zero error encountered.", 8134) : a[0]; }
 
         [SqliteFunction(Name = "DATEDIFF", Arguments = 3, FuncType = FunctionType.Scalar)]
         sealed class DateDiff : Fn

@@ -297,7 +297,8 @@ namespace SqlServerStandIn
             return r;
         }
 
-        /// <summary>SQL Server raises error 8134 for / and % by zero, where SQLite gives NULL: every divisor becomes __divisor(divisor).</summary>
+        /// <summary>SQL Server raises error 8134 for / and % by zero (unless the dividend is NULL), where SQLite gives NULL: every
+        /// divisor becomes __divisor(divisor, dividend). An unfinished division is left as it is, for SQLite's syntax error.</summary>
         static List<Token> Divisors(List<Token> t)
         {
             var r = new List<Token>();
@@ -305,20 +306,39 @@ namespace SqlServerStandIn
             {
                 r.Add(t[i]);
                 if (!t[i].IsSym("/") && !t[i].IsSym("%") || i + 1 == t.Count) continue;
-                int j = i + 1;
-                while (t[j].IsSym("-") || t[j].IsSym("+") || t[j].IsSym("~")) j++;
-                if (t[j].IsSym("(")) j = Lexer.Close(t, j);
-                else if (t[j].Is("CASE")) for (int d = 1; !t[j].Is("END") || --d > 0; ) { if (t[++j].Is("CASE")) d++; }
+                int j = i + 1, from = Dividend(r);
+                while (j < t.Count && (t[j].IsSym("-") || t[j].IsSym("+") || t[j].IsSym("~"))) j++;
+                if (j < t.Count && t[j].IsSym("(")) j = Lexer.Close(t, j);
+                else if (j < t.Count && t[j].Is("CASE")) for (int d = 1; ++j < t.Count && (!t[j].Is("END") || --d > 0); ) { if (t[j].Is("CASE")) d++; }
                 else
                 {
                     while (j + 2 < t.Count && t[j + 1].IsSym(".")) j += 2;
                     if (j + 1 < t.Count && t[j + 1].IsSym("(")) j = Lexer.Close(t, j + 1);
                 }
-                r.Add(W("__divisor")); r.Add(Sym("(")); r.AddRange(Divisors(t.GetRange(i + 1, j - i))); r.Add(Sym(")"));
+                if (j == t.Count || from == r.Count - 1) continue;
+                var dividend = r.GetRange(from, r.Count - 1 - from);
+                r.Add(W("__divisor")); r.Add(Sym("(")); r.AddRange(Divisors(t.GetRange(i + 1, j - i))); r.Add(Sym(",")); r.AddRange(dividend); r.Add(Sym(")"));
                 i = j;
             }
             return r;
         }
+
+        /// <summary>Where the dividend of the / or % that ends r starts: the operands before it (a value, a name, a call, a
+        /// group or CASE … END) joined by *, / and %, which bind before the other operators.</summary>
+        static int Dividend(List<Token> r)
+        {
+            int j = r.Count - 1;
+            for (int d = 0; j > 0; )
+            {
+                if (r[--j].IsSym(")") || r[j].Is("END")) d++;
+                else if (r[j].IsSym("(") || r[j].Is("CASE")) d--;
+                if (d == 0 && (j == 0 || !(Binds(r[j - 1]) || Binds(r[j]) || r[j].Is("OVER") || r[j].IsSym("(") && r[j - 1].IsName && !PlusStops.Contains(r[j - 1].Upper)))) break;
+            }
+            return j;
+        }
+
+        /// <summary>A dot of a name, or an operator that binds as / does.</summary>
+        static bool Binds(Token k) => k.IsSym(".") || k.IsSym("*") || k.IsSym("/") || k.IsSym("%");
 
         /// <summary>T-SQL's + also joins strings: every binary + becomes __plus(left, right).</summary>
         static List<Token> Plus(List<Token> t, int from, int to)

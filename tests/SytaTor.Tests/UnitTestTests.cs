@@ -226,13 +226,30 @@ GO
 		}
 
 		[Fact]
-		public void ATestThatDividesByZeroIsInError()
+		public void ATestDividesAsSqlServerDoes()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
 				shell.Connect(ShopWithTests + @"CREATE PROCEDURE CustomerTests.[test the average order]
 AS
   SELECT 100 / COUNT(*) FROM dbo.Orders;
+GO
+CREATE PROCEDURE CustomerTests.[test no orders have no average total]
+AS
+  IF (SELECT SUM(Total) / COUNT(*) FROM dbo.Orders) IS NOT NULL
+    EXEC tSQLt.Fail 'No orders have an average total.';
+GO
+CREATE PROCEDURE CustomerTests.[test a fifth of a total]
+AS
+BEGIN
+  INSERT INTO dbo.Orders VALUES (1, 4);
+  IF (SELECT Total / 5 FROM dbo.Orders) <> 0.8
+    EXEC tSQLt.Fail 'A fifth of 4.00 is not 0.8.';
+END;
+GO
+CREATE PROCEDURE CustomerTests.[test an unfinished division]
+AS
+  EXEC ('SELECT 1 / CASE WHEN 1 = 1 THEN 0');
 GO
 ");
 				TreeView tree = OpenManager(shell);
@@ -241,6 +258,9 @@ GO
 				Assert.Equal(new[]
 				{
 					"[ ]|" + TestSupportSR.StatusSucceded + "| a customer is kept|CustomerTests|",
+					"[ ]|" + TestSupportSR.StatusSucceded + "| a fifth of a total|CustomerTests|",
+					"[x]|" + TestSupportSR.StatusError + "| an unfinished division|CustomerTests|incomplete input",
+					"[ ]|" + TestSupportSR.StatusSucceded + "| no orders have no average total|CustomerTests|",
 					"[x]|" + TestSupportSR.StatusError + "| the average order|CustomerTests|Divide by zero error encountered."
 				}, Results(shell));
 			}
