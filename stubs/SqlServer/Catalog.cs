@@ -69,7 +69,7 @@ namespace SqlServerStandIn
             "server_event_session_actions(event_session_id INT, event_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_targets(event_session_id INT, target_id INT, name SYSNAME, package SYSNAME, module SYSNAME)",
             "server_event_session_fields(event_session_id INT, object_id INT, name SYSNAME, value SQL_VARIANT)",
-            // The fragmentation of each index partition is what a seed sets here; the stand-in has none of its own.
+            // The fragmentation of each index partition is what a seed sets here; an index it sets none for has 0 (Storage.cs).
             "dm_db_index_physical_stats(database_id INT, object_id INT, index_id INT, partition_number INT DEFAULT 1, alloc_unit_type_desc NVARCHAR(60) DEFAULT 'IN_ROW_DATA', avg_fragmentation_in_percent FLOAT)",
             // The events the file targets of the event sessions have written, read as the function reads them.
             "fn_xe_file_target_read_file(module_guid UNIQUEIDENTIFIER, package_guid UNIQUEIDENTIFIER, object_name NVARCHAR(256), event_data NVARCHAR(MAX), file_name NVARCHAR(260), file_offset BIGINT)",
@@ -102,20 +102,23 @@ namespace SqlServerStandIn
         public static string TypeName(int systemTypeId) => SystemTypes.FirstOrDefault(t => t.SystemId == systemTypeId)?.Name;
 
         /// <summary>A T-SQL column type as the SQLite column is declared: SYSNAME as NVARCHAR(128), (MAX) as (-1),
-        /// and character types compared case-insensitively as SQL Server's default collation does.</summary>
+        /// DECIMAL, NUMERIC and MONEY with REAL affinity (so that a value without a fraction stays a decimal in
+        /// arithmetic), and character types compared case-insensitively as SQL Server's default collation does.</summary>
         public static string Declare(string type)
         {
             type = Regex.Replace(type, @"\bSYSNAME\b", "NVARCHAR(128)", RegexOptions.IgnoreCase);
             type = Regex.Replace(type, @"\(\s*MAX\s*\)", "(-1)", RegexOptions.IgnoreCase);
+            type = Regex.Replace(type, @"^\s*(DECIMAL|NUMERIC|MONEY|SMALLMONEY)\b", "$1 REAL", RegexOptions.IgnoreCase);
             return IsText(type) ? type + " COLLATE NOCASE" : type;
         }
 
         public static bool IsText(string type) => Regex.IsMatch(type, "CHAR|TEXT|XML|UNIQUEIDENTIFIER|SYSNAME", RegexOptions.IgnoreCase);
 
-        /// <summary>The sys.types row and lengths for a declared column type such as NVARCHAR(50) or DECIMAL(10,2).</summary>
+        /// <summary>The sys.types row and lengths for a declared column type such as NVARCHAR(50) or DECIMAL(10,2) (or
+        /// DECIMAL REAL(10,2), as Declare gives it).</summary>
         public static TypeRow Describe(string declared)
         {
-            var m = Regex.Match(declared ?? "", @"^\s*(\w+)\s*(?:\(\s*(-?\d+)\s*(?:,\s*(\d+)\s*)?\))?");
+            var m = Regex.Match(declared ?? "", @"^\s*(\w+)(?:\s+REAL)?\s*(?:\(\s*(-?\d+)\s*(?:,\s*(\d+)\s*)?\))?");
             string name = m.Groups[1].Value.ToLowerInvariant();
             name = name == "integer" ? "int" : name == "character" ? "char" : name == "double" ? "float" : name;
             var row = SystemTypes.FirstOrDefault(t => t.Name == name) ?? SystemTypes.First(t => t.Name == "sql_variant");
