@@ -230,12 +230,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 		public object GetRowCellValue(int rowHandle, string fieldName) { return GetRowCellValue(rowHandle, Columns[fieldName]); }
 
-		/// <summary>Writes the value to the row's item, then raises the column editor's EditValueChanged and CellValueChanged.</summary>
+		/// <summary>Writes the value to the row's item and shows the row again, then raises the column editor's EditValueChanged and CellValueChanged.</summary>
 		public void SetRowCellValue(int rowHandle, GridColumn column, object value)
 		{
 			if (Post(rowHandle, column, value))
 			{
 				editedRowHandle = rowHandle;
+				RefreshRow(rowHandle);
 				// The sender of a check editor's change is a check box with the new state, as an editor in place is.
 				column.ColumnEdit?.OnEditValueChanged(column.ColumnEdit is RepositoryItemCheckEdit ? new DevExpress.XtraEditors.CheckEdit { Checked = Equals(value, true) } : (object)this);
 			}

@@ -197,6 +197,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			};
 			grid.CellBeginEdit += (s, e) =>
 			{
+				e.Cancel = !((GridColumn)grid.Columns[e.ColumnIndex]).IsTextColumn;
+				if (e.Cancel) return;
 				var cancel = new CancelEventArgs();
 				ShowingEditor?.Invoke(this, cancel);
 				e.Cancel = cancel.Cancel;

@@ -217,15 +217,26 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 		}
 
 		[Fact]
-		public void AFilterWithoutAPatternIsRefusedUntilItHasOne()
+		public void TheWizardsGridsEditOnlyTheColumnsThatAllowItAndAFilterWithoutAPatternIsRefusedUntilItHasOne()
 		{
 			using (var shell = new RunningShell(licensed: true))
 			{
 				Connect(shell);
 				WizardForm form = OpenWizard(shell);
 				ChooseTemplate(shell, form, "User Events");
-				Next(shell, form, "Events");
-				Next(shell, form, "Actions");
+				// Whether an editor opens in the column's cell of the first data row, as typing in it does.
+				Func<GridControl, string, bool> editable = (grid, field) => shell.Ui(() =>
+				{
+					grid.CurrentCell = grid.Rows.Cast<DataGridViewRow>().First(r => (int)r.Tag >= 0).Cells[((GridView)grid.MainView).Columns[field].Index];
+					bool editing = grid.BeginEdit(true);
+					grid.CancelEdit();
+					grid.EndEdit();
+					return editing;
+				});
+				Assert.False(editable(Next(shell, form, "Events"), "Name"));
+				GridControl actions = Next(shell, form, "Actions");
+				Assert.False(editable(actions, "Name"));
+				Assert.False(editable(actions, "Description"));
 				GridControl filters = Next(shell, form, "Filters");
 				var view = (GridView)filters.MainView;
 				shell.Ui(() =>
@@ -239,6 +250,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 					view.SetRowCellValue(row, view.Columns["Comparator"], presenter.GetComparators().First(c => c.Name == "equal_uint64"));
 					view.FocusedRowHandle = 0;
 				});
+				Assert.Equal(shell.Ui(() => view.GetRowCellDisplayText(1, view.Columns["Event"])), shell.Ui(() => filters.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Tag == 1).Cells[view.Columns["Event"].Index].FormattedValue));
 				Assert.True(shell.Ui(() => view.HasColumnErrors));
 				Assert.False(shell.Ui(() => form.NextButton.Enabled || form.FinishButton.Enabled));
 
@@ -287,10 +299,20 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				Query(connection, "EXEC sp_trace_generate_event @eventid = 82, @userinfo = N'kept'");
 				shell.WaitFor(() => Rows(shell, document).FirstOrDefault(r => r.EndsWith("|kept")));
 
+				// Yes to saving the trace as the program closes, then the file dialog cancelled: the program stays open with it.
+				shell.Form.BeginInvoke((Action)shell.Form.Close);
+				Form dialog = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != shell.Form && f.Visible));
+				shell.Ui(() => dialog.Close());
+				shell.WaitUntilClosed(dialog);
+				Assert.Equal("Save the changes of Trace?", shell.Messages.Last());
+				Assert.Same(document, shell.Ui(() => ServiceManager.Documents.Documents.OfType<ProfilerDocument>().SingleOrDefault()));
+
+				// Saved as another file after, the document leaves the first file's trace file as it was.
 				string file = Path.Combine(shell.ConfigFolder, "Events" + ProfilerDocument.Extension);
 				shell.Ui(() =>
 				{
 					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "SaveAs"), file);
+					ServiceManager.Commands.InvokeCommand(ServiceManager.Commands.FindCommand("Standard", "SaveAs"), Path.Combine(shell.ConfigFolder, "Copy" + ProfilerDocument.Extension));
 					ServiceManager.Documents.CloseDocument(document, SaveOptions.None);
 				});
 				Assert.Empty(Query(connection, "SELECT name FROM sys.server_event_sessions"));

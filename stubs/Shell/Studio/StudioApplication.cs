@@ -254,7 +254,7 @@ namespace Devart.Shell.Studio
 				ServiceManager.SyncInvoke = mainForm;
 				windows.Host = mainForm;
 				mainForm.Shown += (s, e) => OnShown();
-				mainForm.FormClosing += (s, e) => { bool cancel = false; IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; if (!cancel) CloseDocuments(); };
+				mainForm.FormClosing += (s, e) => { bool cancel = !SaveDocuments(); if (!cancel) IdeClosing?.Invoke(ref cancel); e.Cancel = cancel; if (!cancel) CloseDocuments(); };
 				// An exception that a part's control lets out of its event is shown as the shell shows errors.
 				System.Threading.ThreadExceptionEventHandler report = (s, e) => ServiceManager.HandleException(mainForm, e.Exception);
 				Application.ThreadException += report;
@@ -360,30 +360,31 @@ namespace Devart.Shell.Studio
 				ServiceManager.Messages.ShowError(mainForm, string.Format("No document opens the file '{0}'.", fileName));
 		}
 
-		/// <summary>Saves the active document to the file given, to its own file, or to one asked for (always with Save As).</summary>
-		private void SaveDocument(bool saveAs, string fileName)
+		/// <summary>Saves the active document to the file given, to its own file, or to one asked for (always with Save As); false when the file dialog is cancelled.</summary>
+		private bool SaveDocument(bool saveAs, string fileName)
 		{
 			var document = mainForm.ActiveDocument as IPersistentDocument;
 			if (document == null)
-				return;
+				return true;
 			if (fileName == null && !saveAs)
 				fileName = document.FileName;
 			if (fileName == null)
 				using (var dialog = new SaveFileDialog { Filter = ServiceManager.Documents.FileFilter })
 				{
 					if (dialog.ShowDialog(mainForm) != DialogResult.OK)
-						return;
+						return false;
 					fileName = dialog.FileName;
 				}
 			document.Save(fileName);
 			document.Window.OnDocumentStateChanged();
+			return true;
 		}
 
 		/// <summary>
-		/// Closes the documents as the main window closes (their tabs go with it); a changed one that a file keeps (or
-		/// will) is saved first when the user says so.
+		/// As the main window closes, saves each changed document that a file keeps (or will) when the user says so;
+		/// false when a save is cancelled, which keeps the window open with its documents.
 		/// </summary>
-		private void CloseDocuments()
+		private bool SaveDocuments()
 		{
 			foreach (IDocument document in ServiceManager.Documents.ToList())
 			{
@@ -391,10 +392,18 @@ namespace Devart.Shell.Studio
 				if (persistent != null && persistent.Modified && ServiceManager.Messages.AskQuestionFormatted(mainForm, "Save the changes of {0}?", document.Name))
 				{
 					document.Window.Activate();
-					SaveDocument(false, null);
+					if (!SaveDocument(false, null))
+						return false;
 				}
-				windows.Close(document);
 			}
+			return true;
+		}
+
+		/// <summary>Closes the documents as the main window closes (their tabs go with it).</summary>
+		private void CloseDocuments()
+		{
+			foreach (IDocument document in ServiceManager.Documents.ToList())
+				windows.Close(document);
 		}
 
 		/// <summary>The command targets in routing order: the active window, the modules, the shell.</summary>

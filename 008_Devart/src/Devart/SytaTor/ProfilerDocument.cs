@@ -188,7 +188,8 @@ namespace Devart.SytaTor
 		/// <summary>
 		/// Writes the trace's connection, session, columns and settings, the trace file's name and id,
 		/// and the layout; the trace file is written again with the records still shown (a temporary
-		/// one goes to a file next to the document) and kept from then on.
+		/// one, or one that the document's earlier file names, goes to a file next to the document)
+		/// and kept from then on.
 		/// </summary>
 		public void Save(string fileName)
 		{
@@ -196,7 +197,7 @@ namespace Devart.SytaTor
 				throw new InvalidOperationException("The document has no trace to save.");
 			if (cache != null)
 			{
-				string traceFile = model.IsTraceFileUsed() ? model.GetTraceFileName() : Path.ChangeExtension(fileName, ".pdtf");
+				string traceFile = model.IsTraceFileUsed() && (FileName == null || FileName == fileName) ? model.GetTraceFileName() : Path.ChangeExtension(fileName, ".pdtf");
 				List<CacheRecord> records = Enumerable.Range(0, cache.GetPendingCount()).Select(cache.ReadRecord).ToList();
 				cache.Dispose();
 				cache = new FileBackedCache(traceFile);
