@@ -241,6 +241,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 		private readonly HashSet<string> collapsedGroups = new HashSet<string>();
 		private readonly Dictionary<GridColumn, string> columnErrors = new Dictionary<GridColumn, string>();
 		private int editedRowHandle = GridControl.InvalidRowHandle;
+		private int validatingRowHandle = GridControl.InvalidRowHandle;
 
 		public event Base.RowEventHandler GroupRowExpanded;
 		public event Base.RowEventHandler GroupRowCollapsed;
@@ -307,14 +308,20 @@ namespace DevExpress.XtraGrid.Views.Grid
 		{
 			if (column == null) return;
 			columnErrors[column] = errorText;
-			if (GridControl?.CurrentRow != null) GridControl.CurrentRow.Cells[column.Index].ErrorText = errorText;
+			if (ErrorRow != null) ErrorRow.Cells[column.Index].ErrorText = errorText;
 		}
 
 		public void ClearColumnErrors()
 		{
 			columnErrors.Clear();
-			if (GridControl?.CurrentRow != null)
-				foreach (DataGridViewCell cell in GridControl.CurrentRow.Cells) cell.ErrorText = string.Empty;
+			if (ErrorRow != null)
+				foreach (DataGridViewCell cell in ErrorRow.Cells) cell.ErrorText = string.Empty;
+		}
+
+		/// <summary>The row whose cells column errors mark: the row being validated, else the current one.</summary>
+		private DataGridViewRow ErrorRow
+		{
+			get { return validatingRowHandle != GridControl.InvalidRowHandle ? RowOf(validatingRowHandle) : GridControl?.CurrentRow; }
 		}
 
 		private void SetGroupsExpanded(bool expanded)
@@ -372,15 +379,25 @@ namespace DevExpress.XtraGrid.Views.Grid
 			editor.Focus();
 		}
 
-		/// <summary>Validates the changed row the focus leaves.</summary>
+		/// <summary>Validates the changed row the focus leaves; a valid row's column errors go.</summary>
 		private void ValidateEditedRow(int leaving)
 		{
 			if (leaving != editedRowHandle || !IsDataRow(leaving)) return;
 			editedRowHandle = GridControl.InvalidRowHandle;
-			var e = new Base.ValidateRowEventArgs(leaving, GetRow(leaving));
-			ValidateRow?.Invoke(this, e);
-			if (!e.Valid)
-				InvalidRowException?.Invoke(this, new Base.InvalidRowExceptionEventArgs(e.ErrorText));
+			validatingRowHandle = leaving;
+			try
+			{
+				var e = new Base.ValidateRowEventArgs(leaving, GetRow(leaving));
+				ValidateRow?.Invoke(this, e);
+				if (e.Valid)
+					ClearColumnErrors();
+				else
+					InvalidRowException?.Invoke(this, new Base.InvalidRowExceptionEventArgs(e.ErrorText));
+			}
+			finally
+			{
+				validatingRowHandle = GridControl.InvalidRowHandle;
+			}
 		}
 	}
 }

@@ -569,6 +569,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.DoubleClick += (s, e) => DoubleClick?.Invoke(this, e);
 			grid.GotFocus += (s, e) => GotFocus?.Invoke(this, e);
 			grid.CurrentCellChanged += OnCurrentCellChanged;
+			// The edited row is validated also as the focus leaves the grid, once the edit is posted.
+			grid.Validating += (s, e) => grid.BeginInvoke(new Action(() => ValidateEditedRow(focusedRowHandle)));
 			grid.CellPainting += OnCellPainting;
 			grid.RowPostPaint += OnRowPostPaint;
 			grid.Paint += OnPaint;

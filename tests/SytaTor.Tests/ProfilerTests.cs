@@ -251,19 +251,23 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 					view.FocusedRowHandle = 0;
 				});
 				Assert.Equal(shell.Ui(() => view.GetRowCellDisplayText(1, view.Columns["Event"])), shell.Ui(() => filters.Rows.Cast<DataGridViewRow>().Single(r => (int)r.Tag == 1).Cells[view.Columns["Event"].Index].FormattedValue));
+				// The error marks the invalid row that was left, not the row the focus went to.
+				Func<string> errors = () => shell.Ui(() => string.Join(",", filters.Rows.Cast<DataGridViewRow>().Where(r => (int)r.Tag >= 0).Select(r => r.Tag + ":" + r.Cells.Cast<DataGridViewCell>().Count(c => c.ErrorText != ""))));
+				Assert.Equal("0:0,1:1", errors());
 				Assert.True(shell.Ui(() => view.HasColumnErrors));
 				Assert.False(shell.Ui(() => form.NextButton.Enabled || form.FinishButton.Enabled));
 
+				// A pattern typed and Next clicked at once: the row is validated as the focus leaves the grid.
 				shell.Ui(() =>
 				{
 					view.FocusedRowHandle = 1;
 					filters.CurrentCell = filters.CurrentRow.Cells[view.Columns["Pattern"].Index];
 					filters.BeginEdit(true);
 					filters.EditingControl.Text = "53";
-					filters.EndEdit();
 				});
-				shell.Ui(() => view.FocusedRowHandle = 0);
-				Assert.True(shell.Ui(() => form.NextButton.Enabled && form.FinishButton.Enabled));
+				shell.Ui(() => form.NextButton.Select());
+				Next(shell, form, "Columns");
+				Assert.Equal("0:0,1:0", errors());
 				shell.CloseWizard(form);
 			}
 		}

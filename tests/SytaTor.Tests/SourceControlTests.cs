@@ -370,7 +370,7 @@ GO";
 			using (var shell = new RunningShell(licensed: true))
 			{
 				ActivityView view = LinkToNewRepository(shell, out IDataConnection connection, out string repository, withItsScripts: true);
-				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS SELECT N'Name: ' + Name FROM dbo.Customers ORDER BY Name;");
+				File.WriteAllText(Path.Combine(repository, "ListCustomers.sql"), "CREATE PROCEDURE dbo.ListCustomers AS -- don't count them\r\nSELECT N'Name: ' + Name FROM dbo.Customers ORDER BY Name;");
 				File.WriteAllText(Path.Combine(repository, "Orders.sql"), "CREATE TABLE dbo.Orders (OrderId INT NOT NULL, Total INT NULL);");
 				ClickRefresh(shell, view);
 				WaitForJob(shell, "Refresh", 2);
@@ -383,7 +383,7 @@ GO";
 				Assert.EndsWith("Refresh done", WaitForJob(shell, "Refresh", 3));
 				Assert.Empty(Rows(shell, view, p => p.GetCommitItems()).Concat(Rows(shell, view, p => p.GetLatestItems())).Concat(Rows(shell, view, p => p.GetConflictItems())));
 				Assert.Single(Directory.GetFiles(Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop"), "*Orders.sql", SearchOption.AllDirectories));
-				ChangeAndRefresh(shell, view, connection, 4, "ALTER PROCEDURE dbo.ListCustomers AS SELECT N'Name:' + Name FROM dbo.Customers ORDER BY Name;");
+				ChangeAndRefresh(shell, view, connection, 4, "ALTER PROCEDURE dbo.ListCustomers AS -- don't count them\r\nSELECT N'Name:' + Name FROM dbo.Customers ORDER BY Name;");
 				Assert.Equal(new[] { "Procedure dbo.ListCustomers Modify" }, Rows(shell, view, p => p.GetCommitItems()));
 			}
 		}

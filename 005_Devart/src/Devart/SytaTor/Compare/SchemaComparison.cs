@@ -166,12 +166,17 @@ namespace Devart.SytaTor.Compare
 				ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
 		}
 
-		/// <summary>A script with, outside its string literals (left as written), its line ends and runs of white space made
-		/// one space, none next to punctuation, and identifiers without brackets, trimmed and without a closing ; or GO.</summary>
+		/// <summary>A script with, outside its string literals (left as written; an apostrophe in a comment starts none), its line
+		/// ends and runs of white space made one space, none next to punctuation, and identifiers without brackets, trimmed and
+		/// without a closing ; or GO.</summary>
 		private static string Normalize(string script)
 		{
-			string[] parts = Regex.Split(script ?? string.Empty, @"('(?:[^']|'')*')");
-			for (int i = 0; i < parts.Length; i += 2)
+			var parts = new List<string> { string.Empty };
+			string[] pieces = Regex.Split(script ?? string.Empty, @"('(?:[^']|'')*'|--[^\r\n]*|/\*[\s\S]*?\*/)");
+			for (int i = 0; i < pieces.Length; i++)
+				if (i % 2 == 1 && pieces[i].StartsWith("'")) parts.AddRange(new[] { pieces[i], string.Empty });
+				else parts[parts.Count - 1] += pieces[i];
+			for (int i = 0; i < parts.Count; i += 2)
 				parts[i] = Regex.Replace(Regex.Replace(Regex.Replace(parts[i], @"\s+", " "), @"\[([^\]]*)\]", "$1"), @" ?([^\w ]) ?", "$1").Trim();
 			return Regex.Replace(string.Concat(parts), @";?( ?\bGO)?$", string.Empty, RegexOptions.IgnoreCase);
 		}
