@@ -209,7 +209,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 				var column = (GridColumn)grid.Columns[e.ColumnIndex];
 				int handle = (int)grid.Rows[e.RowIndex].Tag;
 				object value = grid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
-				grid.BeginInvoke(new Action(() => PostText(handle, column, value)));
+				PostText(handle, column, value);
 			};
 			grid.SelectionChanged += (s, e) => SelectionChanged?.Invoke(this, new DevExpress.Data.SelectionChangedEventArgs());
 		}
@@ -255,12 +255,10 @@ namespace DevExpress.XtraGrid.Views.Grid
 			grid.Invalidate();
 		}
 
-		/// <summary>Posts a cell's edited text: the row becomes current, the editor's EditValueChanged runs, the value is written.</summary>
+		/// <summary>Posts a cell's edited text as the edit ends, before the focus leaves its row: the editor's EditValueChanged runs, the value is written.</summary>
 		private void PostText(int handle, GridColumn column, object value)
 		{
 			if (GetRow(handle) == null) return;
-			var row = RowOf(handle);
-			if (row != null) GridControl.CurrentCell = row.Cells[column.Index];
 			PostEdit(handle, column, value, () => column.ColumnEdit?.OnEditValueChanged(
 				column.ColumnEdit is RepositoryItemComboBox ? (Control)new ComboBoxEdit { Text = Convert.ToString(value) } : new TextEdit { Text = Convert.ToString(value) }));
 		}

@@ -257,6 +257,19 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				Assert.True(shell.Ui(() => view.HasColumnErrors));
 				Assert.False(shell.Ui(() => form.NextButton.Enabled || form.FinishButton.Enabled));
 
+				// A pattern typed and another row clicked: the grid ends the edit, the row left is valid, the clicked row stays current.
+				shell.Ui(() =>
+				{
+					view.FocusedRowHandle = 1;
+					filters.CurrentCell = filters.CurrentRow.Cells[view.Columns["Pattern"].Index];
+					filters.BeginEdit(true);
+					filters.EditingControl.Text = "44";
+					filters.CurrentCell = filters.Rows.Cast<DataGridViewRow>().First(r => (int)r.Tag == 0).Cells[view.Columns["Pattern"].Index];
+				});
+				Assert.Equal("0:0,1:0", errors());
+				Assert.True(shell.Ui(() => form.NextButton.Enabled && form.FinishButton.Enabled && view.FocusedRowHandle == 0));
+				Assert.Equal("44", shell.Ui(() => Convert.ToString(view.GetRowCellValue(1, view.Columns["Pattern"]))));
+
 				// A pattern typed and Next clicked at once: the row is validated as the focus leaves the grid.
 				shell.Ui(() =>
 				{
