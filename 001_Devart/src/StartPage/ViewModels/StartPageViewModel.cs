@@ -48,9 +48,12 @@ namespace StartPage.ViewModels
                 ServiceManager.Container.Resolve<IExplorerService>().CurrentConnectionChanged += this.OnCurrentConnectionChanged; 
             }
 
-            this.dataConnectionService.ConnectionAdded += this.OnConnectionListChanged;
-            this.dataConnectionService.ConnectionRemoved += this.OnConnectionListChanged;
-            this.dataConnectionService.ConnectionRenamed += this.OnConnectionRenamed; 
+            if (this.dataConnectionService != null)
+            {
+                this.dataConnectionService.ConnectionAdded += this.OnConnectionListChanged;
+                this.dataConnectionService.ConnectionRemoved += this.OnConnectionListChanged;
+                this.dataConnectionService.ConnectionRenamed += this.OnConnectionRenamed; 
+            }
 
             // Connections must be loaded before the explorer's current connection is synced below.
             // The handler looks the item up by name in Connections, and on an empty list the
@@ -100,6 +103,13 @@ namespace StartPage.ViewModels
                 this.RecentFilesService.Changed -= this.OnRecentFilesChanged;
                 // Clearing the field makes any later UpdateRecentItems call return early.
                 this.RecentFilesService = null;
+            }
+
+            if (this.dataConnectionService != null)
+            {
+                this.dataConnectionService.ConnectionAdded -= this.OnConnectionListChanged;
+                this.dataConnectionService.ConnectionRemoved -= this.OnConnectionListChanged;
+                this.dataConnectionService.ConnectionRenamed -= this.OnConnectionRenamed;
             }
 
             if (ServiceManager.Features.IsAvailable(Devart.SytaTor.EntityNames.Service_ExplorerService))
