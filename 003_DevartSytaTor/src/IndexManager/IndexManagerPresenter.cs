@@ -126,6 +126,16 @@ namespace Devart.SytaTor.IndexManager
 
 			// Stops any running task before the old manager is disposed under it.
 			this.Cancel();
+			if (this.IsBusy)
+			{
+				try
+				{
+					this.currentTask.Wait();
+				}
+				catch (AggregateException)
+				{
+				}
+			}
 			if (this.manager != null)
 			{
 				if (this.manager.ErrorProvider != null)
@@ -368,12 +378,13 @@ namespace Devart.SytaTor.IndexManager
 
 			// Registered last, but continuations with the same scheduler are not ordered, so other
 			// handlers must not rely on the token source still existing.
+			CancellationTokenSource source = this.cancellationTokenSource;
 			this.currentTask.ContinueWith(
 				t =>
 				{
-					if (this.cancellationTokenSource != null)
+					source.Dispose();
+					if (this.cancellationTokenSource == source)
 					{
-						this.cancellationTokenSource.Dispose();
 						this.cancellationTokenSource = null;
 					}
 				}, 
