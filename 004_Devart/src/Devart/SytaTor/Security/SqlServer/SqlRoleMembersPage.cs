@@ -240,7 +240,7 @@ namespace Devart.SytaTor.Security.SqlServer
 						if (roleMembers.Contains(roleMember))
 							roleMembers.Remove(roleMember);
 				}
-				else
+				else if (GetRoleMember(principal, objectId) == null)
 					roleMembers.Add(new RoleMember(objectId, name));
 			}
 			WasChanged = true;
