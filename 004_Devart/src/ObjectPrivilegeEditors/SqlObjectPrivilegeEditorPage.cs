@@ -301,11 +301,16 @@ namespace ObjectPrivilegeEditors
             }
             foreach (DataRow row in dtPrivileges.Rows)
             {
+                if (row.RowState == DataRowState.Deleted)
+                    continue;
+
                 row[columnDenyIndex] = CheckState.Checked;
                 row[columnGrantOptionIndex] = CheckState.Unchecked;
                 row[columnGrantIndex] = CheckState.Unchecked;
+                ((ISqlPrivilege)row[columnPrivilegeObjectIndex]).State = SqlPrivilegeState.Deny;
                 row.AcceptChanges();
             }
+            this.WasChanged = true;
         }
         #endregion
 
