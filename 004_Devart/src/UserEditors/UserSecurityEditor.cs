@@ -80,9 +80,9 @@ namespace UserEditors
 			if (LocalObject.IsNotCreated)
 			{
 				SqlUser sqlUser = LocalObject as SqlUser;
-				// Applies only to Windows-authenticated users on servers supporting default
+				// Applies only to users authenticated by password on servers supporting default
 				// language.
-				if (sqlUser != null && sqlUser.AutentificationType == AutentificationType.Windows && sqlUser.ServerInformation.IsPropertySupported("SupportsDefaultLanguage"))
+				if (sqlUser != null && sqlUser.AutentificationType == AutentificationType.SqlServer && sqlUser.ServerInformation.IsPropertySupported("SupportsDefaultLanguage"))
 				{
 					// The user is refused only when no certificate, asymmetric key, login or
 					// password is given.
