@@ -86,8 +86,8 @@ namespace App.Revert
 							string directory = Path.GetDirectoryName(translatedPath);
 							// Removes the containing directory only when it now holds no files and
 							// is not the repository's local root folder. Files in subfolders are
-							// not counted, and the delete is recursive.
-							if (!Equals(client.RepositoryInfo.LocalFolder, directory) && !Directory.EnumerateFiles(directory).Any())
+							// counted as well, and the delete is recursive.
+							if (!Equals(client.RepositoryInfo.LocalFolder, directory) && !Directory.EnumerateFiles(directory, "*", SearchOption.AllDirectories).Any())
 							{
 								Directory.Delete(directory, true);
 							}
