@@ -367,6 +367,15 @@ namespace Devart.SytaTor.SourceControl
                         {
                          wcGetRevisions.Visible = false;
                         }
+                        if (t.IsFaulted)
+                        {
+                            Exception error = t.Exception.GetBaseException();
+                            if (!IsDisposed)
+                            {
+                                OnCommitExceptionHandled(this, error);
+                            }
+                            return;
+                        }
                         // After Dispose has cancelled the token, this throw ends the continuation
                         // before Initialize can run on a disposed control. It leaves the
                         // continuation task in the cancelled state.
