@@ -7,7 +7,7 @@ namespace Devart.SytaTor.SourceControl {
   /// </summary>
   public class IocModuleRegistration : IIocModuleRegistration {
     public void Register(IIocContainerBuilder builder) {
-      ((IIocContainerBuilder)ServiceManager.Container).RegisterSingletone<SourceControlOptions, ISourceControlService>();
+      builder.RegisterSingletone<SourceControlOptions, ISourceControlService>();
     }
   }
 }
