@@ -29,6 +29,7 @@ namespace SourceControl.LinkWizard
         private RepositoryInitializeOperation progressService;
         private Exception exception;
         private IDatabaseToVersionControlLink link;
+        private string createdLocalFolder;
 
         public LinkWizard2(IDataConnectionSupport e)
 		{
@@ -159,15 +160,21 @@ namespace SourceControl.LinkWizard
                 // Opens a fresh connection from the provider's container to ask the server whether
                 // linking is supported.
                 connectionSupport.Open();
+                try
+                {
+                    if (!connectionSupport.ServerInformation.IsPropertySupported("SupportsSourceControlLink"))
+                        throw new MessageException(Devart.SytaTor.SourceControlSR.ServerVersionNotSupported);
 
-                if (!connectionSupport.ServerInformation.IsPropertySupported("SupportsSourceControlLink"))
-                    throw new MessageException(Devart.SytaTor.SourceControlSR.ServerVersionNotSupported);
-
-                // An existing link matches when its login is equivalent and the database name is
-                // equal case-sensitively.
-                this.link = scService.Links.FirstOrDefault(
-                    l => connectionSupport.LoginEquivalentTo(l.ConnectionString) &&
-                     string.Equals(l.Database, link.Database, StringComparison.Ordinal));
+                    // An existing link matches when its login is equivalent and the database name is
+                    // equal case-sensitively.
+                    this.link = scService.Links.FirstOrDefault(
+                        l => connectionSupport.LoginEquivalentTo(l.ConnectionString) &&
+                         string.Equals(l.Database, link.Database, StringComparison.Ordinal));
+                }
+                finally
+                {
+                    connectionSupport.Close();
+                }
                 if (this.link != null)
                 {
                     // A link whose connection can no longer be found is treated as unused; if the
@@ -333,7 +340,8 @@ namespace SourceControl.LinkWizard
 
             // Deletes the local folder created in IsWizardValid so a failed or cancelled run
             // leaves no partial checkout; deletion errors are only traced.
-            var localFolder = this.ViewModel.SourceFolderPath;
+            var localFolder = this.createdLocalFolder;
+            this.createdLocalFolder = null;
             try
             {
                 if (System.IO.Directory.Exists(localFolder))
@@ -417,7 +425,10 @@ namespace SourceControl.LinkWizard
             try
             {
                 if (!System.IO.Directory.Exists(localFolder))
+                {
                     System.IO.Directory.CreateDirectory(localFolder);
+                    this.createdLocalFolder = localFolder;
+                }
             }
             catch (Exception x)
             {
