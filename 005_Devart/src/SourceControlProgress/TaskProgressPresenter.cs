@@ -150,6 +150,8 @@ namespace SourceControlProgress
         // The row lookup compares task references, so the task must be the same instance passed to
         // ExecuteTasks; a task with no row leaves item null.
         var item = this.GetItems().FirstOrDefault(i => i.GetTask() == task);
+        if (item == null)
+          return;
 
         if (taskInfo.Result == ItemStatus.Active)
         {
