@@ -409,15 +409,25 @@ namespace SourceControlUi3
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void RefreshItems()
 		{
+			RefreshItems(true);
+		}
+
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void RefreshItems(bool saveSelection)
+		{
 			fm.SetActionsEnabled(false);
 
 			BackgroundWorker worker = new BackgroundWorker();
 
-			// The operation starts and the current ticks are saved before the lists are rebuilt in
-			// ReloadItems. This lets RefreshControlCollections restore them.
+			// The operation starts and, unless the caller has just set the selections, the current
+			// ticks are saved before the lists are rebuilt in ReloadItems. This lets
+			// RefreshControlCollections restore them.
 			Controller.StartOperation(false);
 
-			UpdateAllSelectedItems();
+			if (saveSelection)
+				UpdateAllSelectedItems();
+			else
+				this.fm.BeginUpdate2();
 
 			worker.DoWork += delegate
 												{
@@ -768,6 +778,9 @@ namespace SourceControlUi3
 			// A database among the objects switches the selection to recursive matching, so
 			// objects inside it count as selected.
 			bool optionsRecursive = dbObjects.Any(db => db.ObjectType == "Database");
+			bool reload = !this.Controller.GetInProgress();
+			if (reload)
+				DoUpdateCheckedItemsCollections();
 
 			// List events are off while the selection is reset and refilled. Listeners see only
 			// the final contents.
@@ -782,9 +795,9 @@ namespace SourceControlUi3
 
 			// With an operation running, the lists are not rebuilt now. The stored selection
 			// applies at the next refresh.
-			if (!this.Controller.GetInProgress())
+			if (reload)
 			{
-				RefreshItems();
+				RefreshItems(false);
 			}
 		}
 
