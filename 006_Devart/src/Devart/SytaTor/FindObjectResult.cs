@@ -30,6 +30,7 @@ namespace Devart.SytaTor
     private int imageIndex;
     private ITextCache cache = null;
     private bool isInvalidObject = false;
+    private string dataDocumentName;
 
     [SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity")]
     public FindObjectResult(IDataConnectionSupport connectionSupport, DbObjectInfo info, int matchesCount,
@@ -356,7 +357,7 @@ namespace Devart.SytaTor
     private void AsyncCompleted(object d, EventArgs e)
     {
       (d as IAsyncSqlOperation).Completed -= this.AsyncCompleted;
-      string docName = this.GetDbObject().OwnerObject.FullName + "(found data)";
+      string docName = this.dataDocumentName;
       docName = FileUtils.ValidateDocumentName(docName);
       IDocument document = ServiceManager.Documents.FindDocument(docName);
       if (document == null)
@@ -397,6 +398,7 @@ namespace Devart.SytaTor
           // While the view is still loading, moving to the row waits until loading is done.
           if (view.IsRefreshing)
           {
+            this.dataDocumentName = docName;
             document.AsyncSqlOperation.Completed += AsyncCompleted;
           }
           else
