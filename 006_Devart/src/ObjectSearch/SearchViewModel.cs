@@ -148,9 +148,9 @@ namespace ObjectSearch
             Clear();
             if (m_DataConnectionSupport != null)
             {
-                // The flag is set when the provider's explorer service has no window; with a null
+                // The flag is set when the provider's explorer service has a window; with a null
                 // connection it keeps its previous value.
-                isGetObjectExplorerAvailable = ServiceManager.GetContainer(m_DataConnectionSupport.Provider).Resolve<IExplorerService>().Window == null;
+                isGetObjectExplorerAvailable = ServiceManager.GetContainer(m_DataConnectionSupport.Provider).Resolve<IExplorerService>().Window != null;
             }
             m_SearchResultView.BindResults(resetMRU);
         }      
