@@ -937,7 +937,7 @@ WHERE [schema_id] != 4";
         while (objectReader.Read())
         {
           string objectName = objectReader.GetString(objectReader.GetOrdinal("object_name"));
-          string schemaName = objectReader.GetString(objectReader.GetOrdinal("schema_name"));
+          string schemaName = objectReader.GetValue(objectReader.GetOrdinal("schema_name")) as string;
           // A row is kept if either its object name or its schema name matches. An empty pattern
           // keeps every row.
           if (!filterByName || IsMatch(objectName, objectSearchPattern, !FindOptions.MatchCase) || IsMatch(schemaName, objectSearchPattern, !FindOptions.MatchCase))
