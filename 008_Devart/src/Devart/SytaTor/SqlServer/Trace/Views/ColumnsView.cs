@@ -393,9 +393,6 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
 
             _presenter.ResetToDefaultSettings();
 
-            gridControlEventFields.EndUpdate();
-            gridControlColumns.EndUpdate();
-
             Done();
         }
 
