@@ -344,19 +344,22 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
         /// </summary>
         private void UpdateValidity()
         {
-            // With no filters left nothing can fail to format, so Next depends only on errors
-            // still marked in the grid.
+            // With no filters left nothing can fail to format, so errors still marked in the grid
+            // are cleared and Next is enabled.
             if (this.filtersViewModel.GetFilters().Count == 0)
             {
-                this.viewModel.SetNextButtonEnabled(!this.gridView.HasColumnErrors);
+                this.gridView.ClearColumnErrors();
+                this.viewModel.SetNextButtonEnabled(true);
             }
             else
             {
                 string field, message;
+                bool valid = true;
                 foreach (FilterPredicate item in this.filtersViewModel.GetFilters())
                 {
                     if (!this.filtersViewModel.TryFormatFilter(item, out field, out message))
                     {
+                        valid = false;
                         this.gridView.ClearColumnErrors();
                         this.gridView.SetColumnError(this.gridView.Columns[field], message);
                         // Stops at the first invalid row, since the grid shows one column error at
@@ -364,6 +367,13 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
                         break;
                     }
                 }
+
+                if (valid)
+                {
+                    this.gridView.ClearColumnErrors();
+                }
+
+                this.viewModel.SetNextButtonEnabled(valid);
             }
         }
 
