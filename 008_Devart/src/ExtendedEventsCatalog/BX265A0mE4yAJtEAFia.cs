@@ -82,7 +82,9 @@ AND c.name = 'keyword') k
   ON k.event_package = c.event_package
   AND k.event = c.event
 INNER JOIN sys.dm_xe_packages p
-  ON p.guid = c.event_package";
+  ON p.guid = c.event_package
+WHERE (p.capabilities IS NULL
+OR p.capabilities & 1 = 0)";
           using (var reader = (SqlDataReader)command.ExecuteReader())
           {
             while (reader.Read())
