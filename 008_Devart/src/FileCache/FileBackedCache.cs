@@ -112,15 +112,15 @@ namespace FileCache
           bucketDataFile.Seek(offset, SeekOrigin.Begin);
 
           byte[] isMessageData = new byte[1];
-          bucketDataFile.Read(isMessageData, 0, 1);
+          ReadFully(bucketDataFile, isMessageData, 1);
           bool bIsMessage = BitConverter.ToBoolean(isMessageData, 0);
 
           byte[] textLengthData = new byte[4];
-          bucketDataFile.Read(textLengthData, 0, 4);
+          ReadFully(bucketDataFile, textLengthData, 4);
           Int32 textLength = BitConverter.ToInt32(textLengthData, 0);
 
           byte[] textData = new byte[textLength];
-          bucketDataFile.Read(textData, 0, textLength);
+          ReadFully(bucketDataFile, textData, textLength);
 
           CacheRecord res = new CacheRecord(System.Text.Encoding.UTF8.GetString(textData), bIsMessage);
           return res;
@@ -145,6 +145,17 @@ namespace FileCache
     public void MarkFlushed()
     {
       skipped = offsets.Count;
+    }
+    private static void ReadFully(Stream stream, byte[] buffer, int count)
+    {
+      int total = 0;
+      while (total < count)
+      {
+        int read = stream.Read(buffer, total, count - total);
+        if (read <= 0)
+          throw new EndOfStreamException();
+        total += read;
+      }
     }
     private void WriteFileHeader()
     {
@@ -173,7 +184,7 @@ namespace FileCache
           // Leaves the stream just past the header; Append seeks to the end itself.
           bucketDataFile.Seek(0, SeekOrigin.Begin);
           byte[] array = new byte[16];
-          bucketDataFile.Read(array, 0, 16);
+          ReadFully(bucketDataFile, array, 16);
           SetCacheId(new Guid(array));
         }
       }
@@ -203,8 +214,9 @@ namespace FileCache
       {
         byte[] offsetData = new byte[8];
         // Reads 8-byte entries until the end of the part; each entry is one record position.
-        while (fileStream.Read(offsetData, 0, 8) > 0)
+        while (fileStream.Position < fileStream.Length)
         {
+          ReadFully(fileStream, offsetData, 8);
           Int64 offset = BitConverter.ToInt64(offsetData, 0);
           offsets.Add(offset);
         }
