@@ -302,9 +302,9 @@ namespace Presentation
           eventItem = new EventItem(eventKey, this.GetTemplateCatalog()) { Checked = true };
           events.Add(eventItem);
         }
-        // Predicates attach to the resolved item, which is null when a ServerVersion 1 event was
-        // not found.
-        if (xmlEvent.Predicates != null && xmlEvent.Predicates.Count > 0)
+        // Predicates attach to the resolved item; a ServerVersion 1 event that was not found is
+        // null, and its predicates are skipped.
+        if (eventItem != null && xmlEvent.Predicates != null && xmlEvent.Predicates.Count > 0)
           this.GetFiltersPanel().AddFiltersFromPredicates(xmlEvent.Predicates, eventItem);
       }
 

@@ -165,10 +165,12 @@ namespace Presenters
 				{
 					if (item.Predicates != null && item.Predicates.Count > 0)
 					{
-						// FindEvent may give null here; AddFiltersFromPredicates would then throw
-						// through its argument guard.
+						// FindEvent may give null here; such an event is skipped.
 						EventItem eventItem = controller.GetEventsPanel().FindEvent(item);
-						AddFiltersFromPredicates(item.Predicates, eventItem);
+						if (eventItem != null)
+						{
+							AddFiltersFromPredicates(item.Predicates, eventItem);
+						}
 					}
 				}
 			}
@@ -542,6 +544,10 @@ namespace Presenters
 			{
 				EventNameMatcher eventNameMatcher = new EventNameMatcher();
 				eventNameMatcher.eventViewModel = GetFilters()[i].Event;
+				if (ReferenceEquals(eventNameMatcher.eventViewModel, EventItem.AllEvents))
+				{
+					continue;
+				}
 				if (eventNameMatcher.eventViewModel == null)
 				{
 					GetFilters().RemoveAt(i);
