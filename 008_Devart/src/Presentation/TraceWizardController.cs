@@ -457,8 +457,9 @@ namespace Presentation
           }
           // Clearing the operator changes the shared filter object itself, so the loop below adds
           // the common group with no leading operator. That loop covers checked events with no
-          // group of their own, which get the common filters only. The filter list keeps this
-          // change after the build.
+          // group of their own, which get the common filters only. The operator is put back after
+          // the loop, so the filter list keeps it for the next build.
+          var savedOperator = commonGroup.First().Operator;
           if (commonOperatorFirst)
             commonGroup.First().Operator = null;
 
@@ -473,6 +474,7 @@ namespace Presentation
               ((EventKey)checkedItem).SetFilter(eventFilter);
             }
           }
+          commonGroup.First().Operator = savedOperator;
         }
       }
 

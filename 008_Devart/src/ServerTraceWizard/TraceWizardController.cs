@@ -421,6 +421,7 @@ namespace ServerTraceWizard
                             ((EventDescriptor)groupByEvent.Key).SetFilter(predicateBuilder);
                         }
                     }
+                    var savedOperator = commonGroup.First().Operator;
                     if (eventMatch)
                     {
                         // This runs once, after every per-event group has been built with the
@@ -441,6 +442,7 @@ namespace ServerTraceWizard
                             ((EventDescriptor)modelElement).SetFilter(predicateBuilder);
                         }
                     }
+                    commonGroup.First().Operator = savedOperator;
                 }
             }
             EventDescriptor[] events = checkedEvents.Select(a => (EventDescriptor)a).ToArray();
