@@ -279,10 +279,10 @@ namespace TraceColumnSelection
 						if (column.HasSameSource(c))
 						{
 							ActiveColumns.RemoveAt(j);
-							// Removing an item at or below i shifts the outer index as well. If
+							// Removing an item below i shifts the outer index as well. If
 							// three columns share a source at indexes 2, 3 and 4 and i is 4, all
-							// three are removed and i is decremented for each one.
-							i--;
+							// three are removed and i is decremented for the two below it.
+							if (j < i) i--;
 						}
 					}
 					// The excluded copies of the same source are dropped too, so that restoring
@@ -361,7 +361,7 @@ namespace TraceColumnSelection
 						if (column.HasSameSource(c))
 						{
 							ActiveColumns.RemoveAt(j);
-							i--;
+							if (j < i) i--;
 						}
 					}
 					excludedColumns.RemoveAll(c => c.HasSameSource(column));
