@@ -404,6 +404,9 @@ namespace TraceProfiler
                 return;
             }
 
+            if (GetConnection().ConnectionSupport.IsBusy)
+                return;
+
             ((IWaitContainer)GetView()).BeginWaiting();
             _presenter.SetNavigationEnabled(false);
 
@@ -449,10 +452,10 @@ namespace TraceProfiler
         {
             if (String.IsNullOrWhiteSpace(_traceFileName))
                 TraceFileErrorText = SqlTraceSR.ChooseTraceFile;
-            else if (!HasFileExtension(_traceFileName))
-                TraceFileErrorText = String.Format(SqlTraceSR.WarningTextSpecifyName, _defaultExtension);
             else if (HasInvalidChars(_traceFileName))
                 TraceFileErrorText = SqlTraceSR.WarningTextInvalidChars;
+            else if (!HasFileExtension(_traceFileName))
+                TraceFileErrorText = String.Format(SqlTraceSR.WarningTextSpecifyName, _defaultExtension);
             else if (DirectoryExists(_traceFileName) == false)
                 TraceFileErrorText = SqlTraceSR.WarningTextDirectoryNotExists;
             else if (HasWritePermissions(_traceFileName) == false)
@@ -599,7 +602,7 @@ namespace TraceProfiler
                 {
                     // For a file that does not exist yet, the rights of its parent folder decide
                     // whether it can be created.
-                    fSec = Directory.GetAccessControl(Path.GetDirectoryName(filePath));
+                    fSec = Directory.GetAccessControl(new FileInfo(filePath).DirectoryName);
                 }
                 catch (IOException)
                 {
