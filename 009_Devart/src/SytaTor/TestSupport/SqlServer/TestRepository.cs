@@ -304,9 +304,8 @@ namespace Devart.SytaTor.TestSupport.SqlServer
 				Parent = schemaModel.Parent
 			};
 			testProcedureModel.ParentUID = schemaModel.UID;
-			// The root UID is the schema's own UID, mirroring how the schema model takes the
-			// database UID as its root.
-			testProcedureModel.RootUID = schemaModel.UID;
+			// The root UID is the database's UID, the root that the schema model takes as well.
+			testProcedureModel.RootUID = schemaModel.Parent.Object.UID;
 			testProcedureModel.UID = container.Resolve<IDbObjectUIDGenerator>().Generate(testProcedureModel, null);
 			return testProcedureModel;
 		}
