@@ -134,9 +134,18 @@ namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards.Pages
         {
             if (Connection != null && !String.IsNullOrEmpty(Database))
             {
-                await Repository.GetDatabases(Connection, false);
+                IList<IDbObjectModel> objects;
+                try
+                {
+                    await Repository.GetDatabases(Connection, false);
 
-                IList<IDbObjectModel> objects = await Repository.GetClasses(Connection, Database);
+                    objects = await Repository.GetClasses(Connection, Database);
+                }
+                catch (Exception ex)
+                {
+                    ServiceManager.Messages.ShowError(this, ex);
+                    return;
+                }
 
                 cbClassName.Properties.Items.Clear();
                 int index = -1;
