@@ -258,7 +258,17 @@ namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards
 			OnExecutionBegun(EventArgs.Empty);
 
 			OnProgress(new WizardProgressEventArgs(1, TestSupportSR.CheckFrameworkMessage));
-			var model = await this.Repository.GetDatabase(this.ConnectionSupport, this.Database);
+			TestDatabaseModel model;
+			try
+			{
+				model = await this.Repository.GetDatabase(this.ConnectionSupport, this.Database);
+			}
+			catch (Exception ex)
+			{
+				ServiceManager.Messages.ShowError(Window, ex);
+				ExecuteAgain();
+				return;
+			}
 			bool needInstall = false;
 			bool needUpdate = false;
 			// No framework model means it is not installed. In both branches needUpdate carries

@@ -96,7 +96,16 @@ namespace Devart.SytaTor.TestSupport.SqlServer.UI.Wizards.Pages
 				waitControl.Visible = true;
 				// The await resumes on the UI thread, so the controls below can be updated
 				// directly.
-				TestDatabaseModel database = await wizard.Repository.GetDatabase(Connection, wizard.Database);
+				TestDatabaseModel database;
+				try
+				{
+					database = await wizard.Repository.GetDatabase(Connection, wizard.Database);
+				}
+				catch (Exception ex)
+				{
+					ServiceManager.Messages.ShowError(this, ex);
+					database = null;
+				}
 				waitControl.Visible = false;
 				icon.Visible = errorMessage.Visible = (database != null);
 
