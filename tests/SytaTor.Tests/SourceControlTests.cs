@@ -233,6 +233,27 @@ GO";
 			}
 		}
 
+		[Fact]
+		public void ALinkWhoseRepositoryCannotBeMadeKeepsTheLocalFolderThatWasThereWithItsFiles()
+		{
+			using (var shell = new RunningShell())
+			{
+				shell.Connect(Seed, open: true);
+				string kept = Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop", "notes.txt");
+				Directory.CreateDirectory(Path.GetDirectoryName(kept));
+				File.WriteAllText(kept, "Notes");
+				string notAFolder = Path.Combine(shell.ConfigFolder, "repository.txt");
+				File.WriteAllText(notAFolder, "Not a folder");
+				WizardForm wizard = OpenLinkWizard(shell, "Repo", notAFolder);
+				Post(shell, () => wizard.NextButton.PerformClick());
+				Label summary = shell.WaitFor(() => Find<Label>(wizard, "summary") != null && Find<Label>(wizard, "summary").Visible ? Find<Label>(wizard, "summary") : null);
+				Assert.Equal(SourceControlSR.LinkWizard_FailMsg, shell.Ui(() => summary.Text));
+				shell.CloseWizard(wizard);
+				Assert.Empty(shell.Ui(() => ServiceManager.Container.Resolve<ISourceControlService>().Links.ToList()));
+				Assert.True(File.Exists(kept));
+			}
+		}
+
 		/// <summary>Clicks a button of the view (Commit, Get Latest, Get Local, Get Remote) as the user does.</summary>
 		private static void ClickButton(RunningShell shell, ActivityView view, string name)
 		{
@@ -325,6 +346,25 @@ GO";
 				string workingCopy = Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop");
 				Assert.Empty(Directory.GetFiles(workingCopy, "*", SearchOption.AllDirectories));
 				Assert.Empty(Directory.GetFiles(repository, "*", SearchOption.AllDirectories));
+			}
+		}
+
+		[Fact]
+		public void ACommitThatFailsKeepsTheFilesInTheSubfoldersOfAFolderItsRevertEmpties()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				ActivityView view = LinkToNewRepository(shell, out _, out string repository);
+				string workingCopy = Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop");
+				string kept = Path.Combine(workingCopy, "Table", "Archive", "keep.sql");
+				Directory.CreateDirectory(Path.GetDirectoryName(kept));
+				File.WriteAllText(kept, "-- kept");
+				// Without its folder the repository takes no commit, nor gives its files back.
+				Directory.Delete(repository, true);
+				Tick(shell, view, "gridCommit", "Customers");
+				Assert.EndsWith("Commit failed", Commit(shell, view, "Customers"));
+				Assert.False(File.Exists(Path.Combine(workingCopy, "Table", "dbo.Customers.sql")));
+				Assert.True(File.Exists(kept));
 			}
 		}
 
