@@ -254,6 +254,54 @@ INSERT INTO dbo.Tiny (Id) VALUES (1);
 		}
 
 		[Fact]
+		public void ChoosingTheDatabaseAgainWhileAnExportRunsAnalysesItAfresh()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				IndexManagerView view = Open(shell);
+				shell.Ui(() => QueryHelper.ExecuteNonQuery(SytaTorUtils.GetCurrentConnection(true).ConnectionSupport.CreateCommand(string.Empty), "DROP INDEX IX_Orders_Total ON Shop.dbo.Orders"));
+				var database = shell.Ui(() => Find<Devart.SytaTor.Controls.DatabaseComboBox>(view, "cbDatabase"));
+				shell.Ui(() => Raise(database, "OnDropDown"));
+
+				// The export goes to a pipe, so it runs until the test reads the pipe.
+				string pipe = Path.Combine(shell.ConfigFolder, "indexes.csv");
+				shell.Form.BeginInvoke((Action)Find<Button>(view, "btExportToCsv").PerformClick);
+				Form dialog = shell.WaitFor(() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != shell.Form));
+				shell.Ui(() =>
+				{
+					dialog.Controls.OfType<ComboBox>().Single(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = pipe;
+					((Button)dialog.AcceptButton).PerformClick();
+					System.Diagnostics.Process.Start("mkfifo", "\"" + pipe + "\"").WaitForExit();
+				});
+				shell.WaitFor(() => view.Presenter.IsBusy ? view : null);
+
+				// The database is chosen again from the program's loop, as the user does. The program may wait there for the
+				// export, which ends only once the pipe is read, so the choice gets two seconds before the test reads it.
+				var chosen = new System.Threading.ManualResetEventSlim();
+				shell.Form.BeginInvoke((Action)(() =>
+				{
+					try
+					{
+						database.SelectedIndex = -1;
+						database.SelectedItem = "Shop";
+					}
+					catch (Exception e)
+					{
+						Application.OnThreadException(e);
+					}
+					chosen.Set();
+				}));
+				chosen.Wait(TimeSpan.FromSeconds(2));
+				File.ReadAllText(pipe);
+
+				shell.WaitFor(() => shell.Messages.Count > 0 || !view.Presenter.IsBusy && Find<Control>(view, "tlpHeader").Enabled ? view : null);
+				Assert.Empty(shell.Messages);
+				Assert.Equal(new[] { "PK_Tiny Size < 2 pages", "PK_Tools Size < 2 pages" }, Rows(shell, view, "gcNoAction", IndexManagerPresenter.ColReason));
+				Assert.Equal(new[] { "PK_Notes Rebuild", "IX_Orders_CustomerId Reorganize", "PK_Orders Rebuild" }, Rows(shell, view, "gcAction", IndexManagerPresenter.ColActionType));
+			}
+		}
+
+		[Fact]
 		public void WithoutAValidatedLicenceTheMenuEntryAndTheStartPageLinkEndAtTheLicenceCheck()
 		{
 			using (var shell = new RunningShell())

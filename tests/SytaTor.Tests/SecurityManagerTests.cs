@@ -322,6 +322,58 @@ GO
 		}
 
 		[Fact]
+		public void ANewWindowsUserIsCreatedWithoutAPassword()
+		{
+			using (var manager = new Manager())
+			{
+				manager.Select("Databases", "Shop");
+				Control general = SelectTab(manager.Shell, manager.New("New User"), "General");
+				SetText(manager.Shell, general, "edPrivilegeGroupName", @"SHOP\reporter");
+				manager.Shell.Ui(() =>
+				{
+					var type = Find<LookUpEdit>(general, "cbType");
+					type.SelectedIndex = type.Items.IndexOf("Windows user");
+				});
+				manager.Click("Script Changes");
+				Assert.Equal(Lines("SET TRANSACTION ISOLATION LEVEL REPEATABLE READ", "GO", "USE [Shop]", "GO", @"CREATE USER [SHOP\reporter]", "GO", ""), manager.LastDocument);
+				manager.Click("Apply Changes");
+				Assert.Empty(manager.Shell.Messages);
+				Assert.Equal(new[] { @"SHOP\reporter WINDOWS_USER" }, manager.Query("SELECT name, type_desc FROM sys.database_principals").Select(r => r[0] + " " + r[1]).Where(r => r.StartsWith(@"SHOP\")).ToArray());
+			}
+		}
+
+		[Fact]
+		public void DenyAllOnTheObjectPermissionsPageDeniesEveryPermissionOnTheObject()
+		{
+			using (var manager = new Manager())
+			{
+				Control editor = manager.Select("Databases", "Shop", "Users", "clerk");
+				var page = manager.Shell.Ui(() => Find<DbObjectPrivilegeEditorPage>(SelectTab(manager.Shell, editor, "Object Permissions")));
+				string[] available = manager.Shell.Ui(() =>
+				{
+					TreeView objects = Find<TreeView>(page, "objectTree");
+					objects.SelectedNode = objects.Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "dbo").Nodes.Cast<TreeNode>().Single(n => n.Text == "Orders");
+					// The page fills its menu as the right button comes up on the list of permissions.
+					var list = Find<CheckedListBoxControl>(page, "clbAvailablePrivileges");
+					typeof(Control).GetMethod("OnMouseUp", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+						.Invoke(list, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+					var popup = (PopupMenu)typeof(DbObjectPrivilegeEditorPage).GetField("contextMenu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(page);
+					var menu = (ContextMenuStrip)typeof(PopupMenu).GetField("menu", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(popup);
+					menu.Items.Cast<ToolStripItem>().Single(i => i.Text == SqlObjectEditorsRes.SqlObjectPrivilegeEditorPage_miDenyAll_Caption).PerformClick();
+					menu.Close();
+					return list.Items.Select(i => (string)i.Value).ToArray();
+				});
+				Assert.Contains("SELECT", available);
+
+				manager.Click("Script Changes");
+				Assert.Equal(Lines(new[] { "SET TRANSACTION ISOLATION LEVEL REPEATABLE READ", "GO", "USE [Shop]", "GO" }.Concat(available.SelectMany(p => new[] { "DENY " + p + " ON [dbo].[Orders] TO [clerk]", "GO" })).Concat(new[] { "" }).ToArray()), manager.LastDocument);
+				manager.Click("Apply Changes");
+				Assert.Equal(available.OrderBy(p => p).Select(p => p + " D").ToArray(), manager.Query("SELECT u.name, o.name, p.permission_name, p.state FROM sys.database_permissions p JOIN sys.objects o ON o.object_id = p.major_id JOIN sys.database_principals u ON u.principal_id = p.grantee_principal_id ORDER BY p.permission_name")
+					.Where(r => Equals(r[0], "clerk") && Equals(r[1], "Orders")).Select(r => r[2] + " " + r[3]).ToArray());
+			}
+		}
+
+		[Fact]
 		public void RolesWithMembersApplicationRolesAndSchemasAreCreated()
 		{
 			using (var manager = new Manager())
