@@ -60,6 +60,16 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
   (N'statement', 3, N'rpc_completed', '" + Package + @"', N'unicode_string', '" + Package0 + @"', N'data', NULL, N'The call');
 ";
 
+		/// <summary>A private package (capability 1) and its event, which lacks the capability itself.</summary>
+		private static readonly string PrivateEvent = @"
+INSERT INTO sys.dm_xe_packages (name, guid, description, capabilities, module_guid) VALUES
+  (N'secaudit', 'b4e2a6c1-0d3f-4a8e-9c71-2f5d8e6a3b90', N'Private events', 1, '" + Module + @"');
+INSERT INTO sys.dm_xe_objects (name, object_type, package_guid, description, capabilities, type_name, type_package_guid) VALUES
+  (N'audit_login', N'event', 'b4e2a6c1-0d3f-4a8e-9c71-2f5d8e6a3b90', N'A login was audited', NULL, NULL, NULL);
+INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_package_guid, type_name, type_package_guid, column_type, column_value, description) VALUES
+  (N'CHANNEL', 0, N'audit_login', 'b4e2a6c1-0d3f-4a8e-9c71-2f5d8e6a3b90', N'etw_channel', '" + Package0 + @"', N'readonly', N'2', NULL);
+";
+
 		/// <summary>A server seeded with the script (and the extended events), made the current connection.</summary>
 		internal static IDataConnection Connect(RunningShell shell, string script = "")
 		{
@@ -196,6 +206,57 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 		}
 
 		[Fact]
+		public void TheEventsPageLeavesOutTheEventOfAPrivatePackage()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell, PrivateEvent);
+				WizardForm form = OpenWizard(shell);
+				shell.Ui(() => form.NextButton.PerformClick());
+				// The events listed once the page is ready, or none when an error is shown first.
+				string[] events = shell.WaitFor(() =>
+				{
+					Wizard wizard = WizardOf(form);
+					GridControl grid = wizard.CurrentPageId == "Events" ? Find<GridControl>(wizard.CurrentPage) : null;
+					if (shell.Messages.Count > 0)
+						return new string[0];
+					return grid?.DataSource != null && wizard.CurrentPage.Enabled && form.NextButton.Enabled ? ((IEnumerable<Enums.EventItem>)grid.DataSource).Select(e => e.SystemName).OrderBy(n => n).ToArray() : null;
+				});
+				List<string> shown = shell.Ui(() => shell.Messages.ToList());
+				shell.CloseWizard(form);
+				Assert.Empty(shown);
+				Assert.Equal(new[] { "rpc_completed", "sql_batch_completed", "user_event" }, events);
+			}
+		}
+
+		[Fact]
+		public void ResetToDefaultOnTheFiltersPageSkipsTheFiltersOfATemplateEventTheServerLacks()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				Connect(shell, "DELETE FROM sys.dm_xe_objects WHERE name = N'user_event';");
+				WizardForm form = OpenWizard(shell);
+				ChooseTemplate(shell, form, "User Events");
+				// The template's event is not on the server, so none is checked and Next waits for one.
+				shell.Ui(() => form.NextButton.PerformClick());
+				GridControl events = shell.WaitFor(() => WizardOf(form).CurrentPageId == "Events" && WizardOf(form).CurrentPage.Enabled && Find<GridControl>(WizardOf(form).CurrentPage) is GridControl grid && grid.DataSource != null ? grid : null);
+				shell.Ui(() => ((DevExpress.XtraBars.BarCheckItem)typeof(EventsView).GetField("barCheckItemShowAll", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Find<EventsView>(form))).PerformClick());
+				Check<Enums.EventItem>(shell, events, e => e.SystemName == "sql_batch_completed");
+				Next(shell, form, "Actions");
+				GridControl filters = Next(shell, form, "Filters");
+				shell.WaitFor(() => Find<FiltersView>(form).Enabled && form.NextButton.Enabled ? form : null);
+				// Reset to default: the template's filter on the missing event is left out, without an error.
+				Exception reset = Record.Exception(() => shell.Ui(() => Find<Button>(form, "btnResetToDefault").PerformClick()));
+				int count = shell.Ui(() => ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Count());
+				bool next = shell.Ui(() => form.NextButton.Enabled);
+				shell.CloseWizard(form);
+				Assert.Null(reset);
+				Assert.Equal(0, count);
+				Assert.True(next);
+			}
+		}
+
+		[Fact]
 		public void TheTemplatesOfferedAreThoseOfTheServersVersion()
 		{
 			using (var shell = new RunningShell(licensed: true))
@@ -222,6 +283,7 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 			using (var shell = new RunningShell(licensed: true))
 			{
 				Connect(shell);
+				IDataConnection other = shell.Connect(Seed, "Other", null, current: false);
 				WizardForm form = OpenWizard(shell);
 				ChooseTemplate(shell, form, "User Events");
 				// Whether an editor opens in the column's cell of the first data row, as typing in it does.
@@ -281,7 +343,41 @@ INSERT INTO sys.dm_xe_object_columns (name, column_id, object_name, object_packa
 				shell.Ui(() => form.NextButton.Select());
 				Next(shell, form, "Columns");
 				Assert.Equal("0:0,1:0", errors());
+
+				// Back on the General page another connection chosen: on the Filters page again, the filter on all events stays.
+				foreach (string page in new[] { "Filters", "Actions", "Events", "General" })
+				{
+					shell.Ui(() => form.BackButton.PerformClick());
+					shell.WaitFor(() => WizardOf(form).CurrentPageId == page && WizardOf(form).CurrentPage.Enabled && form.NextButton.Enabled ? form : null);
+				}
+				shell.Ui(() => Find<ComboBox>(form, "cbConnection").SelectedItem = other);
+				shell.WaitFor(() => Find<GeneralView>(form).Enabled && form.NextButton.Enabled ? form : null);
+				foreach (string page in new[] { "Events", "Actions", "Filters" })
+				{
+					// Each page waits until its view has loaded for the other server.
+					Next(shell, form, page);
+					shell.WaitFor(() => WizardOf(form).CurrentPage.Controls[0].Enabled && form.NextButton.Enabled ? form : null);
+				}
+				string kept = shell.Ui(() => string.Join(",", ((IEnumerable<Tracing.Filters.FilterPredicate>)filters.DataSource).Select(f => f.Event)));
+
+				// An invalid row added and then every row deleted with the Delete key: no error is left and Next opens.
+				shell.Ui(() => { view.AddNewRow(); view.FocusedRowHandle = 0; });
+				Assert.True(shell.Ui(() => view.HasColumnErrors && !form.NextButton.Enabled));
+				shell.Ui(() =>
+				{
+					foreach (int row in new[] { 2, 1, 0 })
+					{
+						view.FocusedRowHandle = row;
+						// The Delete key pressed in the grid.
+						typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(filters, new object[] { new KeyEventArgs(Keys.Delete) });
+					}
+				});
+				bool open = shell.Ui(() => !view.HasColumnErrors && form.NextButton.Enabled);
+				string left = errors();
 				shell.CloseWizard(form);
+				Assert.Equal("User Event,(All events)", kept);
+				Assert.Equal("", left);
+				Assert.True(open, "Errors are left or Next stays closed with no filters.");
 			}
 		}
 
