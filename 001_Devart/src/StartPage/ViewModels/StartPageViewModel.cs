@@ -25,7 +25,7 @@ namespace StartPage.ViewModels
     /// <summary>
     /// Represents a view model for the SytaTor start page
     /// </summary>
-    internal class StartPageViewModel : DevExpress.Xpf.Mvvm.ViewModelBase, IDisposable, dEBxXAepuIyFhSQ1Sr.IConnectionPage
+    internal class StartPageViewModel : DevExpress.Xpf.Mvvm.ViewModelBase, IDisposable, IConnectionPage
     {
         /// <summary>
         /// Default start page constructor
@@ -33,10 +33,10 @@ namespace StartPage.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         public StartPageViewModel()
         {
-            this.NewConnectionCommand = new QGVZtyidBDSx66uO4is.NewConnectionCommand();
+            this.NewConnectionCommand = new StartPage.Commands.NewConnectionCommand();
             #region Initializing recent files
 
-            this.SetOpenFileCommand(new yNLHPIithcXBJQCE2Z3.OpenFileCommand());
+            this.SetOpenFileCommand(new StartPage.Commands.OpenFileCommand());
 
             // UpdateConnections treats a null service as zero connections.
             this.dataConnectionService = ServiceManager.GetService<IDataConnectionService>(); 
@@ -160,17 +160,17 @@ namespace StartPage.ViewModels
         /// <summary>
         /// Property RecentItems
         /// </summary>
-        public ObservableCollection<WLXwCqx6YtPqr25bwo.RecentFileItem> RecentItems
+        public ObservableCollection<RecentFileItem> RecentItems
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
-            get { return this.recentItems ?? (this.recentItems = new ObservableCollection<WLXwCqx6YtPqr25bwo.RecentFileItem>()); }
+            get { return this.recentItems ?? (this.recentItems = new ObservableCollection<RecentFileItem>()); }
         }
 
         /// <summary>
         /// Returns the pinned items
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public List<j1DGVN4V4tUZJUUfEY.RecentFileGroup> GetRecentFileGroups() { return this.pinnedItems ?? (this.pinnedItems = new List<j1DGVN4V4tUZJUUfEY.RecentFileGroup>()); }
+        public List<RecentFileGroup> GetRecentFileGroups() { return this.pinnedItems ?? (this.pinnedItems = new List<RecentFileGroup>()); }
 
         /// <summary>
         /// Property Connections
@@ -273,7 +273,7 @@ namespace StartPage.ViewModels
 
                     // Name is copied when the item is built, so a rename shows only after a
                     // rebuild, which OnConnectionRenamed triggers.
-                    this.Connections.Add(new ConnectionItem(connection) { Name = connection.Name, Image = link != null ? I1h5x6srP6hiEArhf6.ImageConverter.nnYtBdGhGV(link) : null});
+                    this.Connections.Add(new ConnectionItem(connection) { Name = connection.Name, Image = link != null ? ImageConverter.ToBitmapSource(link) : null});
                 }
             }
         }
@@ -383,7 +383,7 @@ namespace StartPage.ViewModels
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void UpdateRecentItemImages()
         {
-            foreach (WLXwCqx6YtPqr25bwo.RecentFileItem o in this.RecentItems)
+            foreach (RecentFileItem o in this.RecentItems)
             {
                 int iconIndex = this.GetFilesHelper().GetIconIndexByFileName(o.FilePath);
                 string xamlResource = Devart.Shell.ServiceManager.Images.GetXaml(iconIndex, SkinColors.Default);
@@ -398,7 +398,7 @@ namespace StartPage.ViewModels
         {
             foreach (var collection in this.GetRecentFileGroups())
             {
-                foreach (j5RT7bblv5F0XUwNDn.GroupItem pinnedItem in collection.uvR6yEOyOj())
+                foreach (GroupItem pinnedItem in collection.GetItems())
                 {
                     // Clearing the images drops the old skin's pictures from every pinned item in
                     // every group.
@@ -445,16 +445,16 @@ namespace StartPage.ViewModels
                 int iconIndex = this.GetFilesHelper().GetIconIndexByFileName(path);
                 FrameworkElement element1 = XamlImage.LoadFrameworkElement(Devart.Shell.ServiceManager.Images.GetXaml(iconIndex, SkinColors.Default), 16, 16);
 
-                WLXwCqx6YtPqr25bwo.RecentFileItem item = new WLXwCqx6YtPqr25bwo.RecentFileItem()
+                RecentFileItem item = new RecentFileItem()
                 {
                     FilePath = path,
                     Image = element1,
                     Name = System.IO.Path.GetFileName(path)
                 };
-                item.TUl6IAPSLF("content");
+                item.SetTemplate("content");
                 // The position suffix gives each item a distinct string, for example
                 // "not_pinned_0" and "not_pinned_1".
-                item.XcC6fojLt7("not_pinned_" + i);
+                item.SetKey("not_pinned_" + i);
                 this.RecentItems.Add(item);
             }
         }
@@ -466,8 +466,8 @@ namespace StartPage.ViewModels
         /// This stays 0 when there is no recent files service, and in that case it is never read.
         /// </summary>
         private int maxRecentCount;
-        private ObservableCollection<WLXwCqx6YtPqr25bwo.RecentFileItem> recentItems;
-        private List<j1DGVN4V4tUZJUUfEY.RecentFileGroup> pinnedItems;
+        private ObservableCollection<RecentFileItem> recentItems;
+        private List<RecentFileGroup> pinnedItems;
         private ObservableCollection<ConnectionItem> connections;
         private ConnectionItem selectedConnection;
         private IRecentFilesService RecentFilesService;

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
-using j5RT7bblv5F0XUwNDn;
 
-namespace j1DGVN4V4tUZJUUfEY
+namespace StartPage.ViewModels
 {
 	/// <summary>
 	/// A group of pinned items of the start page.
@@ -13,7 +12,7 @@ namespace j1DGVN4V4tUZJUUfEY
 		/// <summary>
 		/// Gets the items of the group.
 		/// </summary>
-		public List<GroupItem> uvR6yEOyOj()
+		public List<GroupItem> GetItems()
 		{
 			return items;
 		}

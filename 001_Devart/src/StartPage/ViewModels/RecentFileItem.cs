@@ -1,7 +1,7 @@
 using System.Windows;
 using Devart.Shell.Common;
 
-namespace WLXwCqx6YtPqr25bwo
+namespace StartPage.ViewModels
 {
 	/// <summary>
 	/// A recent file as the start page lists it.
@@ -30,12 +30,12 @@ namespace WLXwCqx6YtPqr25bwo
 		/// </summary>
 		public string Key { get; private set; }
 
-		public void TUl6IAPSLF(string template)
+		public void SetTemplate(string template)
 		{
 			Template = template;
 		}
 
-		public void XcC6fojLt7(string key)
+		public void SetKey(string key)
 		{
 			Key = key;
 		}

@@ -1,4 +1,4 @@
-namespace dEBxXAepuIyFhSQ1Sr
+namespace StartPage.ViewModels
 {
 	/// <summary>
 	/// A page that lists the connections.

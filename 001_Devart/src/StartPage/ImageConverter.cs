@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Interop;
 using System.Windows.Media.Imaging;
 
-namespace I1h5x6srP6hiEArhf6
+namespace StartPage
 {
 	/// <summary>
 	/// Converts WinForms images for the WPF views.
@@ -14,7 +14,7 @@ namespace I1h5x6srP6hiEArhf6
 		/// <summary>
 		/// Converts a bitmap to a WPF bitmap source.
 		/// </summary>
-		public static BitmapSource nnYtBdGhGV(Bitmap bitmap)
+		public static BitmapSource ToBitmapSource(Bitmap bitmap)
 		{
 			IntPtr handle = bitmap.GetHbitmap();
 			return Imaging.CreateBitmapSourceFromHBitmap(handle, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());

@@ -1,8 +1,8 @@
 using Devart.Shell;
 using Devart.Shell.Common;
-using WLXwCqx6YtPqr25bwo;
+using StartPage.ViewModels;
 
-namespace yNLHPIithcXBJQCE2Z3
+namespace StartPage.Commands
 {
 	/// <summary>
 	/// Opens a recent file through the shell's Open command.

@@ -1,7 +1,7 @@
 using System.Windows;
 using Devart.Shell.Common;
 
-namespace j5RT7bblv5F0XUwNDn
+namespace StartPage.ViewModels
 {
 	/// <summary>
 	/// A pinned item of the start page.

@@ -1,6 +1,4 @@
-using StartPage.Commands;
-
-namespace QGVZtyidBDSx66uO4is
+namespace StartPage.Commands
 {
 	/// <summary>
 	/// Runs the shell's New Connection command.
