@@ -13,11 +13,10 @@ using Devart.SytaTor.SqlServer;
 using Devart.SytaTor.Security;
 using Devart.SytaTor.Security.Sql;
 using Devart.SytaTor.Security.SqlServer;
-using B80NgtuiCw2BFQQ6Qq;
 using HelpKeywords;
 using PrivilegeEditors;
 using SqlLoginEditor;
-using SqlLoginUserMappingPage = B80NgtuiCw2BFQQ6Qq.SqlLoginEditorUserMappingPage;
+using SqlLoginUserMappingPage = LoginEditors.SqlLoginEditorUserMappingPage;
 
 namespace LoginEditors
 {

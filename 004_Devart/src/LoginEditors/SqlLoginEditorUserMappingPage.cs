@@ -34,7 +34,7 @@ using Timer = System.Timers.Timer;
 using ElapsedEventArgs = System.Timers.ElapsedEventArgs;
 using ElapsedEventHandler = System.Timers.ElapsedEventHandler;
 
-namespace B80NgtuiCw2BFQQ6Qq
+namespace LoginEditors
 {
     /// <summary>
     /// Defines a controls for editing a user mappings.
