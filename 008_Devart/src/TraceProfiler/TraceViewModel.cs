@@ -17,7 +17,6 @@ using Devart.Shell.Utils;
 using Devart.Shell.Common.Utils;
 using Presentation;
 using ProfilerTemplates;
-using WnMnow4EpWClVi0McrE;
 
 namespace TraceProfiler
 {

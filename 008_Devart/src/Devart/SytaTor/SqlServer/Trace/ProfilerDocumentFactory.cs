@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.InteropServices;
 using System.Text;
 using Devart.Shell;
-using QWauHm4MDiUOGxoIRgV;
 
 namespace Devart.SytaTor.SqlServer.Trace
 {

@@ -2,7 +2,7 @@ using System;
 using Devart.SytaTor;
 using Devart.Shell.Utils;
 
-namespace WnMnow4EpWClVi0McrE
+namespace TraceProfiler
 {
 	/// <summary>
 	/// Opens connections on a worker thread; Done comes on the UI thread once every connection is

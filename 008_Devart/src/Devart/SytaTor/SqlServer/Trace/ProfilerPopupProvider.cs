@@ -8,7 +8,7 @@ using Devart.Shell;
 using Devart.Shell.Utils;
 using DevExpress.XtraGrid.Views.Grid.ViewInfo;
 
-namespace QWauHm4MDiUOGxoIRgV
+namespace Devart.SytaTor.SqlServer.Trace
 {
 	/// <summary>
 	/// Context-menu provider for the profiler document, registering its trace commands and the
