@@ -4,7 +4,7 @@ using System.Reflection;
 using Devart.Shell;
 using Devart.Shell.Common.Utils;
 
-namespace d5HZLcGtRIQZuYCvua
+namespace ShortcutSchemes.Bds
 {
 	/// <summary>
     /// BDS shortcut scheme.
