@@ -19,7 +19,6 @@ using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Columns;
 using CheckDependency;
 using SourceControlUi;
-using SourceControlUi3;
 using SytaTorDocumentView;
 using Xunit;
 using static SytaTor.Tests.ControlSearch;

@@ -24,8 +24,7 @@ using Devart.Shell.Controls;
 using Devart.Shell.LanguageService;
 using Devart.Shell.Utils;
 using SourceControl.Sorting;
-using SourceControlUi2;
-using SourceControlUi3;
+using SourceControlUi;
 
 namespace ActivityUi
 {

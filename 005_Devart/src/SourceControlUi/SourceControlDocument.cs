@@ -12,7 +12,6 @@ using SytaTorDocumentView;
 using SourceControlSettings;
 using OperationsBase;
 using SourceControl.LinkModels;
-using SourceControlUi2;
 
 namespace SourceControlUi
 {

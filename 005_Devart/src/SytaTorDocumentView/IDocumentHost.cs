@@ -17,7 +17,7 @@ namespace SytaTorDocumentView
     using Devart.Shell.Controls;
     using ProgressUI;
     using VisualStyling;
-    using SourceControlUi2;
+    using SourceControlUi;
 
     /// <summary>
     /// Hosts the registered views under a top bar with refresh and settings. It routes commands to

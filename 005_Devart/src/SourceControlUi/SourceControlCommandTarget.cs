@@ -25,10 +25,9 @@ using ComparisonItems;
 using DatabaseLinks;
 using SourceControl.Resources;
 using SourceControl.Sorting;
-using SourceControlUi2;
 #endregion
 
-namespace SourceControlUi3
+namespace SourceControlUi
 {
 	/// <summary>
 	/// Command target for the source-control panel. It keeps three checkable lists (changes to

@@ -14,7 +14,7 @@ using Devart.SytaTor.VersionControl;
 using OperationsBase;
 using SourceControlSettings;
 using SytaTorDocumentView;
-namespace SourceControlUi2
+namespace SourceControlUi
 {
     /// <summary>
     /// Ties a source-control document to its host, picks the operations module for the link's

@@ -1,4 +1,4 @@
-namespace SourceControlUi3
+namespace SourceControlUi
 {
     using System;
     using System.Collections.Generic;
