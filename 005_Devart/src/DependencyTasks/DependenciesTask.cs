@@ -11,7 +11,7 @@ using DataSourceTypes;
 using SourceControlTasks;
 using AlgorithmKinds;
 using ISchemaComparisonObject = Devart.SytaTor.Compare.ISchemaComparisonObject;
-using SchemaComparisonBatch = SchemaComparison2.SchemaComparisonBatch;
+using SchemaComparisonBatch = SchemaComparison.SchemaComparisonBatch;
 using IComparisonResult = Devart.SytaTor.Compare.IComparisonResult;
 using CancellableOperation = CancellableOperations.CancellableOperation;
 using OperationRunner = VersionControl.Operations.OperationRunner;

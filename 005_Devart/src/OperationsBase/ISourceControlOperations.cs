@@ -19,7 +19,7 @@ namespace OperationsBase
     using NamedObjectBatches;
     using ObjectBatchJobs;
     using OperationKinds;
-    using SchemaComparison2;
+    using SchemaComparison;
     using SourceControl.LinkModels;
     using TaskHandling;
     using VersionControl.Session;

@@ -3,7 +3,7 @@ using Devart.SytaTor.Compare;
 using ComparisonItems;
 using ObjectBatches;
 
-namespace SchemaComparison2
+namespace SchemaComparison
 {
   /// <summary>
   /// Batch whose Result collection is supplied by the caller, so results are collected into that
