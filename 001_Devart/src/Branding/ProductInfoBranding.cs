@@ -22,12 +22,12 @@ namespace Branding
 		/// <returns>The product icon.</returns>
 		protected override System.Drawing.Icon LoadIcon()
 		{
-			return dp.ProductResources.Studio;
+			return ProductResources.Studio;
 		}
 
         public override DevExpress.Utils.Svg.SvgImage GetLogo()
         {
-            return dp.ProductResources.SvgLogo;
+            return ProductResources.SvgLogo;
         }
 
         public override Image GetImage(ProductImage kind, double width, double height)
@@ -35,11 +35,11 @@ namespace Branding
 	        switch (kind)
 			{
 				case ProductImage.LogoFull:
-					return ProductPresentation.GetLogoFull(this, dp.ProductResources.LogoFull, width, height);
+					return ProductPresentation.GetLogoFull(this, ProductResources.LogoFull, width, height);
 				case ProductImage.Logo:
-					return XamlImage.Load(dp.ProductResources.Logo, 48, 48, width, height);
+					return XamlImage.Load(ProductResources.Logo, 48, 48, width, height);
 				case ProductImage.About:
-					return ProductPresentation.GetAboutImage(dp.ProductResources.About, dp.ProductResources.Logo);
+					return ProductPresentation.GetAboutImage(ProductResources.About, ProductResources.Logo);
 				default:
 					return base.GetImage(kind);
 			}

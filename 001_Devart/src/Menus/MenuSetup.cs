@@ -145,7 +145,7 @@ namespace Menus
 					ServiceManager.Features.IsAvailable("DataExport") ||
 					ServiceManager.Features.IsAvailable("SchemaExportImport"))
 				{
-					ci.Notifications.Notify(126);
+					ShellApp.Notifications.Notify(126);
 				}
 
 				if (ServiceManager.Features.IsAvailable("QueryProfilerModule"))

@@ -23,7 +23,7 @@ namespace ShellApp
         public override void RegisterCommands(ICommandsIntegration commandsIntegration)
         {
             base.RegisterCommands(commandsIntegration);
-            ci.Notifications.RegisterCommands(commandsIntegration);
+            Notifications.RegisterCommands(commandsIntegration);
 
             ICommandBarService commandBars = ServiceManager.CommandBars;
             if (ServiceManager.Features.IsAvailable("ExecuteScript"))
@@ -31,27 +31,27 @@ namespace ShellApp
                 commandBars.AddBarControl(CommandBarControlType.Button, "ExecuteScript", "ScriptExecution", "CRDatabaseMenu", 3020, null, CommandBarItemFlags.None);
             }
 
-            ci.Notifications.AddMenuItems21();
-            ci.Notifications.AddMenuItems1();
-            ci.Notifications.AddMenuItems2();
-            ci.Notifications.AddMenuItems3();
-            ci.Notifications.AddMenuItems6();
-            ci.Notifications.AddMenuItems7();
-            ci.Notifications.AddMenuItems8();
-            ci.Notifications.AddMenuItems9();
-            ci.Notifications.AddMenuItems10();
-            ci.Notifications.AddMenuItems19();
-            ci.Notifications.AddMenuItems18();
-            ci.Notifications.AddMenuItems13();
-            ci.Notifications.AddMenuItems14();
-            ci.Notifications.AddMenuItems15();
-            ci.Notifications.AddMenuItems16();
-            ci.Notifications.AddMenuItems4();
-            ci.Notifications.AddMenuItems17();
-            ci.Notifications.AddMenuItems20();
-            ci.Notifications.AddMenuItems11();
-            ci.Notifications.AddMenuItems12();
-            ci.Notifications.AddMenuItems5();
+            Notifications.AddMenuItems21();
+            Notifications.AddMenuItems1();
+            Notifications.AddMenuItems2();
+            Notifications.AddMenuItems3();
+            Notifications.AddMenuItems6();
+            Notifications.AddMenuItems7();
+            Notifications.AddMenuItems8();
+            Notifications.AddMenuItems9();
+            Notifications.AddMenuItems10();
+            Notifications.AddMenuItems19();
+            Notifications.AddMenuItems18();
+            Notifications.AddMenuItems13();
+            Notifications.AddMenuItems14();
+            Notifications.AddMenuItems15();
+            Notifications.AddMenuItems16();
+            Notifications.AddMenuItems4();
+            Notifications.AddMenuItems17();
+            Notifications.AddMenuItems20();
+            Notifications.AddMenuItems11();
+            Notifications.AddMenuItems12();
+            Notifications.AddMenuItems5();
 
             Menus.MenuSetup.AddCodeAnalysisMenu();
             Menus.MenuSetup.AddDatabaseObjectMenus();
@@ -71,7 +71,7 @@ namespace ShellApp
         protected override void RegisterCommandHandlers()
         {
             base.RegisterCommandHandlers();
-            ci.Notifications.RegisterCommandHandlers(CommandTarget);
+            Notifications.RegisterCommandHandlers(CommandTarget);
             Menus.MenuSetup.RegisterFindInvalidObjectsHandler(CommandTarget);
         }
 

@@ -14,15 +14,15 @@ namespace Startup
         internal static void Main(string[] args)
         {
             LicenseManager.Validate(typeof(Program));
-            SetCoInitializeSecurity(aw.NativeSecurity.CoInitializeSecurity(
+            SetCoInitializeSecurity(NativeSecurity.CoInitializeSecurity(
                 IntPtr.Zero,
                 -1,
                 IntPtr.Zero,
                 IntPtr.Zero,
-                aw.NativeSecurity.AuthenticationLevel.Default,
-                aw.NativeSecurity.ImpersonationLevel.Impersonate,
+                NativeSecurity.AuthenticationLevel.Default,
+                NativeSecurity.ImpersonationLevel.Impersonate,
                 IntPtr.Zero,
-                aw.NativeSecurity.SecurityCapabilities.None,
+                NativeSecurity.SecurityCapabilities.None,
                 IntPtr.Zero));
             Run();
         }
@@ -41,7 +41,7 @@ namespace Startup
         {
             try
             {
-                if (Devart.Cef.Runtime.RunLoop(df.AssemblyResolver.Resolve(Assembly.GetExecutingAssembly())))
+                if (Devart.Cef.Runtime.RunLoop(AssemblyResolver.Resolve(Assembly.GetExecutingAssembly())))
                     return;
 
                 // create a product information object

@@ -2,7 +2,7 @@ using Devart.Shell;
 using Devart.Shell.Core.Interfaces.Services.Command;
 using Devart.Shell.Integration.Interfaces;
 
-namespace ci
+namespace ShellApp
 {
 	/// <summary>
 	/// The product's notification menus. No file of the program holds their entries or texts, so

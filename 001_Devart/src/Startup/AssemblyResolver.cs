@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Reflection;
 
-namespace df
+namespace Startup
 {
 	/// <summary>
 	/// Resolves the assemblies that the program loads from its own folder.

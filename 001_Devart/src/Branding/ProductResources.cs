@@ -1,7 +1,7 @@
 using System.Drawing;
 using DevExpress.Utils.Svg;
 
-namespace dp
+namespace Branding
 {
 	/// <summary>
 	/// The product's icon and logos. The program ships no art, so each is a blank placeholder.

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-namespace aw
+namespace Startup
 {
 	/// <summary>
 	/// Sets the process-wide COM security.
