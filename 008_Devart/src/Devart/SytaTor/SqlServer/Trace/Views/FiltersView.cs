@@ -353,27 +353,20 @@ namespace Devart.SytaTor.SqlServer.Trace.Views
             }
             else
             {
+                // Formatting a filter sets Next, so Next follows the first invalid filter, or the
+                // last one when all are valid.
                 string field, message;
-                bool valid = true;
+                this.gridView.ClearColumnErrors();
                 foreach (FilterPredicate item in this.filtersViewModel.GetFilters())
                 {
                     if (!this.filtersViewModel.TryFormatFilter(item, out field, out message))
                     {
-                        valid = false;
-                        this.gridView.ClearColumnErrors();
                         this.gridView.SetColumnError(this.gridView.Columns[field], message);
                         // Stops at the first invalid row, since the grid shows one column error at
                         // a time.
                         break;
                     }
                 }
-
-                if (valid)
-                {
-                    this.gridView.ClearColumnErrors();
-                }
-
-                this.viewModel.SetNextButtonEnabled(valid);
             }
         }
 
