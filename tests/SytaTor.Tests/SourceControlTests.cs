@@ -368,6 +368,22 @@ GO";
 		}
 
 		[Fact]
+		public void ACommitThatFailsRevertsOnlyTheChosenItemsAndKeepsTheOtherLocalFiles()
+		{
+			using (var shell = new RunningShell(licensed: true))
+			{
+				ActivityView view = LinkToNewRepository(shell, out _, out string repository);
+				string kept = Path.Combine(shell.ConfigFolder, "Repositories", "Shop", "Shop", "keep.sql");
+				File.WriteAllText(kept, "-- kept");
+				// Without its revisions the repository takes no commit, but still gives its files back.
+				Directory.Delete(Path.Combine(repository, ".revisions"), true);
+				Tick(shell, view, "gridCommit", "Customers");
+				Assert.EndsWith("Commit failed", Commit(shell, view, "Customers"));
+				Assert.True(File.Exists(kept));
+			}
+		}
+
+		[Fact]
 		public void InTheSharedModelARefreshComparesTheDatabaseWithTheRepositoryAndACommitChecksInItsChanges()
 		{
 			using (var shell = new RunningShell(licensed: true))

@@ -100,9 +100,8 @@ namespace App.Revert
 						}
 					}
 				}
-				// The null argument is passed as it stands to the client's Revert. This call is
-				// made regardless of which items were selected.
-				client.Revert(null);
+				// The client reverts the selected items only.
+				client.Revert(RevisionItems());
 			}
 			finally
 			{
